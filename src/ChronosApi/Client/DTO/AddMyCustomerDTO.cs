@@ -1,0 +1,7 @@
+namespace RalleLia.ChronosApi.Client.DTO
+{
+    public class AddMyCustomerDTO
+    {
+        public string Name { get; set; }
+    }
+}

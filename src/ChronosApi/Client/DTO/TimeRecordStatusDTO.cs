@@ -1,0 +1,12 @@
+using RalleLia.ChronosApi.Models;
+
+namespace RalleLia.ChronosApi.Client.DTO
+{
+    public class TimeRecordStatusDTO
+    {
+        public long UserId { get; set; }
+        public string LocalDateTime { get; set; }
+        public GeoInformation GeoInformation { get; set; }
+        public string PhotoDataBase64 { get; set; }
+    }
+}

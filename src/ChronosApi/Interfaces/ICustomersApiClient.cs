@@ -1,0 +1,15 @@
+/*
+ * Reads the current customer and updates its billing information, reporting the update's success
+ * as a boolean.
+ */
+using RalleLia.ChronosApi.Models;
+using System.Threading.Tasks;
+
+namespace RalleLia.ChronosApi.Interfaces
+{
+    public interface ICustomersApiClient: IBaseApiClient
+    {
+        Task<bool> UpdateBillingInformation(BillingInformation billingInformation);
+        Task<Customer> GetCustomerAsync();
+    }
+}

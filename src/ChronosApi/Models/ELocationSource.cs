@@ -1,0 +1,10 @@
+namespace RalleLia.ChronosApi.Models
+{
+    public enum ELocationSource
+    {
+        GPS,
+        Wifi,
+        CannotDetect,
+        NotAuthorized
+    }
+}

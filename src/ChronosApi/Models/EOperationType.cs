@@ -1,0 +1,11 @@
+namespace RalleLia.ChronosApi.Models
+{
+    public enum EOperationType
+    {
+        ADD,
+        UPDATE,
+        DELETE,
+        VALIDATE,
+        UNVALIDATE
+    }
+}

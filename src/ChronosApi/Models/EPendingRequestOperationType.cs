@@ -1,0 +1,11 @@
+namespace RalleLia.ChronosApi.Models
+{
+    public enum EPendingRequestOperationType
+    {
+        AddWorkday,
+        DeleteWorkday,
+        UpdateTimeRecord,
+        AddPause,
+        AddUpdateCompleteWorkday
+    }
+}

@@ -1,0 +1,7 @@
+namespace RalleLia.ChronosApi.Models
+{
+    public enum EProduct
+    {
+        CHRONOS
+    }
+}

@@ -1,0 +1,9 @@
+namespace RalleLia.ChronosApi.Models
+{
+    public enum ERole
+    {
+        Employee,
+        Manager,
+        TeamLeader
+    }
+}

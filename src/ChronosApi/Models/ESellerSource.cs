@@ -1,0 +1,9 @@
+namespace RalleLia.ChronosApi.Models
+{
+    public enum ESellerSource
+    {
+        APPLE_STORE,
+
+        ZOHO_SUBSCRIPTIONS
+    }
+}

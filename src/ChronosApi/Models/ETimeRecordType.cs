@@ -1,0 +1,10 @@
+namespace RalleLia.ChronosApi.Models
+{
+    public enum ETimeRecordType
+    {
+        StartWorkday,
+        PauseWorkday,
+        ResumeWorkday,
+        EndWorkday
+    }
+}

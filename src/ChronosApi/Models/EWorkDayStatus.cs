@@ -1,0 +1,9 @@
+namespace RalleLia.ChronosApi.Models
+{
+    public enum EWorkDayStatus
+    {
+        NotWorking = 0,
+        Working = 1,
+        Paused = 2
+    }
+}

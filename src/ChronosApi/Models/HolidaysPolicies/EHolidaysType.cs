@@ -1,0 +1,9 @@
+namespace RalleLia.ChronosApi.Models.HolidaysPolicies
+{
+    public enum EHolidaysType
+    {
+        WorkingDay,
+
+        CalendarDay,
+    }
+}

@@ -1,0 +1,10 @@
+namespace RalleLia.ChronosApi.Models.HolidaysRequests
+{
+    public enum EHolidaysRequestNoteType
+    {
+        Request,
+        RequestApproved,
+        RequestDenied,
+        Information = 5
+    }
+}

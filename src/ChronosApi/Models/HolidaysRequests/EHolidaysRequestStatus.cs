@@ -1,0 +1,9 @@
+namespace RalleLia.ChronosApi.Models.HolidaysRequests
+{
+    public enum EHolidaysRequestStatus
+    {
+        Request,
+        RequestApproved,
+        RequestDenied,
+    }
+}

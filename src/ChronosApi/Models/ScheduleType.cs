@@ -1,0 +1,8 @@
+namespace RalleLia.ChronosApi.Models
+{
+    public enum ScheduleType
+    {
+        VARIABLE,
+        ANNUAL,
+    }
+}

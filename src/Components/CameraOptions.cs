@@ -1,0 +1,11 @@
+/*
+ * Choice between the rear and the front camera.
+ */
+namespace RalleLia.Components
+{
+    public enum CameraOptions
+    {
+        Rear,
+        Front,
+    }
+}

@@ -1,0 +1,11 @@
+using Xamarin.Forms;
+
+namespace RalleLia.Components
+{
+    public class ChronosPicker : Picker
+    {
+        public ChronosPicker()
+        {
+        }
+    }
+}

@@ -1,0 +1,12 @@
+namespace RalleLia.Components
+{
+    internal enum EDateOptions
+    {
+        Today,
+        ThisWeek,
+        PreviousWeek,
+        ThisMonth,
+        PreviousMonth,
+        Custom
+    }
+}

@@ -1,0 +1,9 @@
+namespace RalleLia.Components
+{
+    public enum EFontStyle
+    {
+        Bold,
+        Semibold,
+        Regular
+    }
+}

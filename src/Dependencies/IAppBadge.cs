@@ -1,0 +1,7 @@
+namespace RalleLia.Dependencies
+{
+    public interface IAppBadge
+    {
+        void SetNumberPendingMessages(int number);
+    }
+}

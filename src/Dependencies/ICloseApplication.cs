@@ -1,0 +1,8 @@
+namespace RalleLia.Dependencies
+{
+    public interface ICloseApplication
+    {
+        // App close
+        void Quit();
+    }
+}

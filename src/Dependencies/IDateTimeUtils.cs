@@ -1,0 +1,7 @@
+namespace RalleLia.Dependencies
+{
+    public interface IDateTimeUtils
+    {
+        string GetTimeZoneName();
+    }
+}

@@ -1,0 +1,7 @@
+namespace RalleLia.Dependencies
+{
+    public interface IRateApp
+    {
+        void LaunchRateDialog();
+    }
+}

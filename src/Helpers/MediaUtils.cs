@@ -1,0 +1,33 @@
+using System.IO;
+using System.Threading.Tasks;
+using Xamarin.Essentials;
+
+namespace RalleLia.Helpers
+{
+    public static class MediaUtils
+    {
+        public static async Task<byte[]> ToByteArrayAsync(this FileResult photo)
+        {
+            byte[] imageData = null;
+            if (photo != null)
+            {
+                if (photo.OpenReadAsync() != null)
+                {
+                    using (MemoryStream memoryStream = new MemoryStream())
+                    {
+                        using (Stream stream = await photo.OpenReadAsync())
+                        {
+                            await stream.CopyToAsync(memoryStream);
+                        }
+                        imageData = memoryStream.ToArray();
+                    }
+                }
+            }
+
+            return imageData;
+        }
+
+
+
+    }
+}

@@ -1,0 +1,7 @@
+namespace RalleLia.Interfaces
+{
+    public interface IAppBadge
+    {
+        void SetNumberPendingMessages(int number);
+    }
+}

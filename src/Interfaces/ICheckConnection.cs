@@ -1,0 +1,9 @@
+using System.Threading.Tasks;
+
+namespace RalleLia.Interfaces
+{
+    public interface ICheckConnection
+    {
+        Task<bool> CheckConnectionAsync();
+    }
+}

@@ -1,0 +1,10 @@
+using RalleLia.Models;
+using System.Threading.Tasks;
+
+namespace RalleLia.Interfaces
+{
+    public interface ICustomers
+    {
+        Task<Customer> GetCustomerAsync();
+    }
+}

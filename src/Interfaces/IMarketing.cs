@@ -1,0 +1,9 @@
+using System.Threading.Tasks;
+
+namespace RalleLia.Interfaces
+{
+    public interface IMarketing
+    {
+        Task<bool> SendMessageToMarketingAsync(string message);
+    }
+}

@@ -1,0 +1,25 @@
+using RalleLia.Resources;
+
+namespace RalleLia.Models.Enums
+{
+    public static class EHolidaysTypeExtension
+    {
+        public static string ToFriendlyString(EHolidaysType code)
+        {
+            var message = "";
+
+            switch (code)
+            {
+                case EHolidaysType.WorkingDay:
+                    message = AppResources.HolidaysType_WorkingDay;
+                    break;
+
+                case EHolidaysType.CalendarDay:
+                    message = AppResources.HolidaysType_CalendarDay;
+                    break;
+            }
+
+            return message;
+        }
+    }
+}

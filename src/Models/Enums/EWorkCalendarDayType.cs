@@ -1,0 +1,59 @@
+using RalleLia.Resources;
+using System;
+using System.Collections.Generic;
+
+namespace RalleLia.Models.Enums
+{
+    public class CalendarDayType
+    {
+        public int Id { get; set; }
+        public string Value { get; set; }
+    }
+
+    public static class EWorkCalendarDayTypeExtension
+    {
+        public static string ToFriendlyString(EWorkCalendarDayType code)
+        {
+            var message = "";
+
+            switch (code)
+            {
+                case EWorkCalendarDayType.PublicHoliday:
+                    message = AppResources.WorkCalendarDayType_PublicHoliday;
+                    break;
+
+                case EWorkCalendarDayType.NonWorkingDay:
+                    message = AppResources.WorkCalendarDayType_NonWorkingDay;
+                    break;
+
+                case EWorkCalendarDayType.WorkingDay:
+                    message = AppResources.WorkCalendarDayType_WorkingDay;
+                    break;
+
+                case EWorkCalendarDayType.UserHoliday:
+                    message = AppResources.WorkCalendarDayType_UserHoliday;
+                    break;
+            }
+
+            return message;
+        }
+
+        public static List<CalendarDayType> ListOfDayTypes()
+        {
+            List<CalendarDayType> typeList = new List<CalendarDayType>();
+            foreach (int enumValue in Enum.GetValues(typeof(EWorkCalendarDayType)))
+            {
+                if (enumValue != 4)
+                {
+                    typeList.Add(new CalendarDayType
+                    {
+                        Id = enumValue,
+                        Value = ToFriendlyString((EWorkCalendarDayType)enumValue)
+                    });
+                }
+            }
+
+            return typeList;
+        }
+    }
+}

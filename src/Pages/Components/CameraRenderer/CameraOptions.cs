@@ -1,0 +1,8 @@
+namespace RalleLia.Pages.Components.CameraRenderer
+{
+    public enum CameraOptions
+    {
+        Rear,
+        Front
+    }
+}

@@ -1,0 +1,9 @@
+namespace RalleLia.Pages.Components
+{
+    public class ChronosEntryOverlapped : ChronosEntry
+    {
+        public ChronosEntryOverlapped() : base()
+        {
+        }
+    }
+}

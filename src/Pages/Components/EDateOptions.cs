@@ -1,0 +1,12 @@
+namespace RalleLia.Pages.Components
+{
+    enum EDateOptions
+    {
+        Today,
+        ThisWeek,
+        PreviousWeek,
+        ThisMonth,
+        PreviousMonth,
+        Custom
+    }
+}

@@ -1,0 +1,9 @@
+namespace RalleLia.Pages.Components
+{
+    public enum EFontStyle
+    {
+        Bold,
+        Semibold,
+        Regular
+    }
+}

@@ -1,0 +1,8 @@
+namespace RalleLia.Pages
+{
+    public enum EDataSource
+    {
+        ReadFromUser,
+        ReadFromToken,
+    }
+}

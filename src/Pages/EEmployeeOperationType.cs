@@ -1,0 +1,8 @@
+namespace RalleLia.Pages
+{
+    public enum EEmployeeOperationType
+    {
+        Add,
+        Update
+    }
+}

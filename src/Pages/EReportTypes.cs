@@ -1,0 +1,15 @@
+namespace RalleLia.Pages
+{
+    internal enum EReportTypes
+    {
+        EWorkDaysByEmployee,
+        EWorkDaysMultipleEmployees,
+        EWorkSummary,
+        EExtraHoursSummary,
+        EExtraHoursPerUser,
+        EWorkInProject,
+        EWorkAnyProjectUser,
+        ENewSoon,
+        EWorkMonthUserProject,
+    }
+}

@@ -1,0 +1,8 @@
+namespace RalleLia.Pages
+{
+    public enum NoInfoYetType
+    {
+        WORKDAYS,
+        TIMERECORDS
+    }
+}

@@ -1,0 +1,9 @@
+namespace RalleLia.Pages.Procedures
+{
+    internal enum EProceduresOption
+    {
+        ApprovedWorkdays,
+        MyHolidays,
+        ApproveDenyHolidays,
+    }
+}

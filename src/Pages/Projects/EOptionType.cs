@@ -1,0 +1,10 @@
+namespace RalleLia.Pages.Projects
+{
+    internal enum EOptionType
+    {
+        NoProjectAssigned,
+        ChangeCustomer,
+        ChangeProject,
+        ChangeTask,
+    }
+}

@@ -1,0 +1,28 @@
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+using RalleLia.ViewModels;
+
+namespace RalleLia.Views
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class RecoverPasswordView : ContentPage
+    {
+        private RecoverPasswordViewModel viewModel;
+
+        public RecoverPasswordView()
+        {
+            InitializeComponent();
+
+            var serviceProvider = Startup.ServiceProvider;
+            viewModel = serviceProvider?.GetService<RecoverPasswordViewModel>() ?? new RecoverPasswordViewModel(null,null);
+            viewModel.Navigation = Navigation;
+            BindingContext = viewModel;
+        }
+
+        protected override bool OnBackButtonPressed()
+        {
+            viewModel.GoToLoginCommand.Execute(null);
+            return true;
+        }
+    }
+}

@@ -1,0 +1,12 @@
+using Xamarin.Forms;
+
+namespace RalleLia.Views
+{
+    public partial class WorkdayEditView : ContentPage
+    {
+        public WorkdayEditView ()
+        {
+            InitializeComponent();
+        }
+    }
+}
