@@ -5,6 +5,7 @@
  */
 using RalleLia.BL;
 using RalleLia.ChronosApi.Models;
+using RalleLia.Models;
 using System.Collections.Generic;
 
 namespace RalleLia.Analytics

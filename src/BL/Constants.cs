@@ -4,7 +4,7 @@
  * event names and a message-center key. Because these are const, each value is copied into the
  * calling code at compile time, so changing one means rebuilding every assembly that uses it.
  */
-using RalleLia.ChronosApi.Models;
+using RalleLia.Models;
 
 namespace RalleLia.BL
 {

@@ -10,8 +10,8 @@
  */
 using System;
 using System.Threading.Tasks;
-using RalleLia.Analytics;
-using RalleLia.BL.Models;
+using RalleLia.ChronosAnalytics;
+using RalleLia.Models;
 using RalleLia.ChronosApi.Client;
 using RalleLia.ChronosApi.Interfaces;
 using RalleLia.ChronosApi.Mock;

@@ -5,7 +5,8 @@ using Plugin.Geolocator;
 using Plugin.Geolocator.Abstractions;
 using System.Threading;
 using RalleLia.ChronosApi.Models;
-using RalleLia.BL.Models;
+using RalleLia.Models;
+using RalleLia.Models.Enums;
 
 namespace RalleLia.BL
 {

@@ -2,7 +2,8 @@ using System;
 using System.Threading.Tasks;
 using RalleLia.ChronosApi.Interfaces;
 using RalleLia.ChronosApi.Models;
-using RalleLia.ChronosApi.Models.InAppPurchase;
+using RalleLia.Models;
+using RalleLia.Models.Enums;
 
 namespace RalleLia.BL
 {

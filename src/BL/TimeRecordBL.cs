@@ -2,12 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Threading.Tasks;
-using RalleLia.ChronosApi.Client.DTO;
+using RalleLia.Models;
+using RalleLia.Models.Enums;
 using RalleLia.ChronosApi.Interfaces;
 using RalleLia.ChronosApi.Models;
 using RalleLia.ChronosApi.Models.AddOfflineWorkday;
 using RalleLia.ChronosApi.Models.Exceptions;
-using RalleLia.ChronosApi.Models.TimeLine;
 using RalleLia.Dependencies;
 using Xamarin.Forms;
 

@@ -1,6 +1,5 @@
 using RalleLia.Helpers.DateTimeHelper;
 using RalleLia.Resources;
-using RalleLia.Services.PreopDbService;
 using RalleLia.Styles;
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,3 @@
-using RalleLia.Helpers.ApiClient;
 using RalleLia.Styles;
 using Xamarin.Forms;
 

@@ -1,4 +1,3 @@
-using Xamarin.Forms.Xaml;
 using RalleLia.BL;
 using RalleLia.MessageService;
 using RalleLia.Models;
@@ -45,7 +44,7 @@ namespace RalleLia.Helpers
                         return;
                     }
 
-                    newPage = new NavigationPage(new PremiumInfoView(isStartUp: false));
+                    newPage = new NavigationPage(new PremiumInfoView(showReturnButton: false));
                 }
                 else if (parameters["controller"] == "Holidays" && parameters["view"] == "HolidaysRequesting")
                 {

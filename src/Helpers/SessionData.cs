@@ -1,5 +1,4 @@
 using RalleLia.ChronosAnalytics;
-using RalleLia.Utils;
 using RalleLia.BL;
 using RalleLia.Exceptions;
 using RalleLia.Models;
@@ -15,7 +14,6 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using Xamarin.Essentials;
 using Xamarin.Forms;
-using Xamarin.Forms.Xaml;
 
 namespace RalleLia.Helpers
 {

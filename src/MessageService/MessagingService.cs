@@ -24,7 +24,7 @@ namespace RalleLia.MessageService
             {
                 Device.BeginInvokeOnMainThread(async () => await Application.Current.MainPage.Navigation.PushModalAsync(new NoConnectionView(exception.Message)));
             }
-            else if (exception.MessageType == EMessageType.Error)
+            else if (exception.MessageType == EMessageType.Error || exception.MessageType == EMessageType.Warning)
             {
                 await UserDialogs.Instance.AlertAsync(exception.Message, AppResources.Alert_Warning, AppResources.Alert_Ok);
             }

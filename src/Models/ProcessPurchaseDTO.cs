@@ -1,4 +1,3 @@
-using RalleLia.Payment;
 using Newtonsoft.Json;
 
 namespace RalleLia.Models

@@ -1,5 +1,8 @@
 using RalleLia.BL;
+using RalleLia.Helpers.DateTimeHelper;
 using RalleLia.ChronosApi.Models;
+using RalleLia.Models;
+using RalleLia.Models.Enums;
 using RalleLia.ChronosApi.Models.AddOfflineWorkday;
 using RalleLia.Exceptions;
 using RalleLia.Pages.Components;

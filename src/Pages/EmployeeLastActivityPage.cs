@@ -1,10 +1,12 @@
 using RalleLia.BL;
 using RalleLia.ChronosApi.Models;
-using RalleLia.ChronosApi.Models.TimeLine;
+using RalleLia.Models;
+using RalleLia.Models.Enums;
 using RalleLia.Pages.Components.TimeRecordTimeLineComponent;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
+using RalleLia.Styles;
 using Xamarin.Forms;
 
 namespace RalleLia.Pages

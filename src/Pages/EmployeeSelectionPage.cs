@@ -1,5 +1,6 @@
 using RalleLia.BL;
 using RalleLia.ChronosApi.Models;
+using RalleLia.Models;
 using RalleLia.Resources;
 using System;
 using System.Collections.Generic;

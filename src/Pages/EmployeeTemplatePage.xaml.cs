@@ -1,6 +1,8 @@
 using RalleLia.BL;
-using RalleLia.ChronosApi.Client.Exceptions;
+using RalleLia.Helpers.DateTimeHelper;
 using RalleLia.ChronosApi.Models;
+using RalleLia.Models;
+using RalleLia.Models.Enums;
 using RalleLia.Exceptions;
 using RalleLia.Pages.InAppPurchase;
 using RalleLia.Resources;

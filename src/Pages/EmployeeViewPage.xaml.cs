@@ -7,6 +7,8 @@
  * to this page's own subscribers.
  */
 using RalleLia.ChronosApi.Models;
+using RalleLia.Models;
+using RalleLia.Models.Enums;
 using RalleLia.Resources;
 using System;
 using System.Threading.Tasks;

@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using RalleLia.BL;
 using RalleLia.ChronosApi;
 using RalleLia.ChronosApi.Models;
+using RalleLia.Models;
+using RalleLia.Models.Enums;
 using RalleLia.ViewModels.Employees;
 using Xamarin.Forms;
 

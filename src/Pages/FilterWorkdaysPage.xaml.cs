@@ -1,6 +1,8 @@
 using RalleLia.BL;
 using RalleLia.ChronosApi;
 using RalleLia.ChronosApi.Models;
+using RalleLia.Models;
+using RalleLia.Models.Enums;
 using RalleLia.Pages.Components;
 using RalleLia.Resources;
 using System;

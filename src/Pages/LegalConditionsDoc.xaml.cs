@@ -4,6 +4,8 @@ using Xamarin.Forms;
 using RalleLia.Pages.MultimediaControls;
 using Xamarin.Forms.Xaml;
 using RalleLia.ChronosApi.Models;
+using RalleLia.Models;
+using RalleLia.Models.Enums;
 using RalleLia.BL;
 using RalleLia.Resources;
 

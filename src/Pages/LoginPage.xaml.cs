@@ -5,7 +5,9 @@ using RalleLia.Exceptions;
 using RalleLia.Resources;
 using RalleLia.BL;
 using RalleLia.ChronosApi.Models;
-using RalleLia.Analytics;
+using RalleLia.Models;
+using RalleLia.Models.Enums;
+using RalleLia.ChronosAnalytics;
 
 namespace RalleLia.Pages
 {

@@ -2,6 +2,7 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using RalleLia.BL;
 using RalleLia.ChronosApi.Models;
+using RalleLia.Models.Enums;
 using RalleLia.Pages.Components;
 
 namespace RalleLia.Pages

@@ -2,6 +2,7 @@ using RalleLia.BL;
 using RalleLia.Exceptions;
 using RalleLia.ChronosApi;
 using RalleLia.ChronosApi.Models;
+using RalleLia.Models;
 using Plugin.Media.Abstractions;
 using System;
 using System.Collections.Generic;

@@ -1,7 +1,7 @@
-using RalleLia.Analytics;
+using RalleLia.ChronosAnalytics;
 using RalleLia.BL;
-using RalleLia.ChronosApi.Client.Exceptions;
 using RalleLia.ChronosApi.Models;
+using RalleLia.Models;
 using RalleLia.Exceptions;
 using RalleLia.Pages.Manager;
 using RalleLia.Pages.StartUp;

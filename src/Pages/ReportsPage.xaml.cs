@@ -1,6 +1,8 @@
-using RalleLia.Analytics;
+using RalleLia.ChronosAnalytics;
 using RalleLia.BL;
 using RalleLia.ChronosApi.Models;
+using RalleLia.Models;
+using RalleLia.Models.Enums;
 using RalleLia.Pages.Components;
 using RalleLia.Pages.InAppPurchase;
 using RalleLia.Pages.ReportsPages;

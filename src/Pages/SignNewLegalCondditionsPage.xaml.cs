@@ -1,6 +1,7 @@
 using System;
 using RalleLia.BL;
 using RalleLia.ChronosApi.Models;
+using RalleLia.Models.Enums;
 using RalleLia.Pages.Components;
 using RalleLia.Resources;
 using Xamarin.Forms;

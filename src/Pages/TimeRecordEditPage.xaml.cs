@@ -9,6 +9,8 @@
  */
 using RalleLia.BL;
 using RalleLia.ChronosApi.Models;
+using RalleLia.Models;
+using RalleLia.Models.Enums;
 using RalleLia.Exceptions;
 using RalleLia.Resources;
 using System;

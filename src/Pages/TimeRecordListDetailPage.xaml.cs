@@ -5,13 +5,14 @@ using System.Collections.Generic;
 using RalleLia.BL;
 using RalleLia.BL.Enums;
 using RalleLia.ChronosApi.Models;
-using RalleLia.ChronosApi.Models.AssistedTimeRecords;
-using RalleLia.ChronosApi.Models.TimeLine;
+using RalleLia.Models.Enums;
+using RalleLia.Models;
 using RalleLia.Pages.AssistedTimeRecords;
 using RalleLia.Pages.Components;
 using RalleLia.Pages.Components.TimeRecordTimeLineComponent;
 using RalleLia.Pages.Workdays;
 using RalleLia.Resources;
+using RalleLia.Styles;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

@@ -1,7 +1,7 @@
 using RalleLia.BL;
-using RalleLia.ChronosApi.Client.DTO;
+using RalleLia.Models;
+using RalleLia.Models.Enums;
 using RalleLia.ChronosApi.Models;
-using RalleLia.ChronosApi.Models.WorkCalendars;
 using RalleLia.Pages.InAppPurchase;
 using RalleLia.Resources;
 using System;

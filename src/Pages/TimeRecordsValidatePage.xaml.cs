@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using RalleLia.BL;
 using RalleLia.ChronosApi.Models;
+using RalleLia.Models;
 using RalleLia.Pages.Components;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

@@ -207,7 +207,7 @@ namespace RalleLia.Services
 
         }
 
-        public async Task<bool> InsertWorkLeaveRequestAsync(WorkLeaveRequestInsertDTO workLeaveRequest)
+        public async Task<bool> InsertWorkLeaveRequestAsync(WorkLeaveRequest workLeaveRequest)
         {
 
             try
@@ -231,7 +231,7 @@ namespace RalleLia.Services
         }
 
 
-        public async Task<bool> UpdateWorkLeaveRequestAsync(WorkLeaveRequestUpdateDTO workLeaveRequest)
+        public async Task<bool> UpdateWorkLeaveRequestAsync(WorkLeaveRequest workLeaveRequest)
         {
             try
             {
@@ -254,7 +254,7 @@ namespace RalleLia.Services
         }
 
 
-        public async Task<bool> UpdateWorkLeaveRequestNoteAsync(WorkLeaveRequestNotesInsertDTO workLeaveRequestNote)
+        public async Task<bool> UpdateWorkLeaveRequestNoteAsync(WorkLeaveRequestNote workLeaveRequestNote)
         {
             try
             {

@@ -617,7 +617,7 @@ namespace RalleLia.ViewModels
                         else
                         {
                             MessagingCenter.Send<AssistedTimeRecordConfirmationViewModel>(this, "TimeRecordPanel_AssistedTimeRecordsReturnSelected");
-                            MessagingCenter.Send<AssistedTimeRecordConfirmationViewModel>(this, "PinViewModel_AssistedTimeRecordsReturnSelected");
+                            MessagingCenter.Send<AssistedTimeRecordConfirmationViewModel>(this, "PinViewModel_AssistedTimeRecordsProcessed");
                             MessagingCenter.Send<AssistedTimeRecordConfirmationViewModel>(this, "WorkdayList_AssistedTimeRecordsReturnSelected");
                             MessagingCenter.Send<AssistedTimeRecordConfirmationViewModel>(this, "TimeRecordListDetail_AssistedTimeRecordsReturnSelected");
                         }

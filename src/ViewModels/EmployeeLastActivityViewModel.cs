@@ -288,7 +288,7 @@ namespace RalleLia.ViewModels
             {
                 visualizationType = EVisualizationType.TimeLine;
 
-                List<TimeRecordExtended> data = await timeRecordsBL.GetInTimeLineAsync(User.Id, filterStartDate, filterEndDate);
+                TimeRecordTimeLine data = await timeRecordsBL.GetInTimeLineAsync(User.Id, filterStartDate, filterEndDate);
 
                 TimeRecordTimeLineViewer timeRecordTimeLineViewer = new TimeRecordTimeLineViewer(data);
 

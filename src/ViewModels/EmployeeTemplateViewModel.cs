@@ -604,7 +604,7 @@ namespace RalleLia.ViewModels
                                 // Update user
                                 // Push data
                                 string timezoneId = Helpers.DateTimeHelper.DateUtils.GetTimeZoneId();
-                                string language = LanguageUtils.Detect();
+                                ELanguages language = LanguageUtils.Detect();
 
                                 result = await provisioningBL.UpdateUserAsync(userId, role, userName, email, timezoneId, language, SwitchRequestLocationIsToggled, pin, SwitchRequestPhotoIsToggled, EntrySSNText);
                                 break;

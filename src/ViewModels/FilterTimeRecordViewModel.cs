@@ -212,7 +212,7 @@ namespace RalleLia.ViewModels
                             SessionData.Licence = await licencesBL.GetLicenceAsync(); ;
                         }
 
-                        if (SessionData.Licence.ProductPlan == EProductPlan.Basic)
+                        if (SessionData.Licence.ProductPlan == EProductPlans.CHRONOS_FREE)
                         {
                             //Si es anterior a un mes doy el mensaje por código
                             if (startDate < DateTime.UtcNow.AddMonths(-1))

@@ -6,7 +6,6 @@ using System.Threading.Tasks;
 using Acr.UserDialogs;
 using RalleLia.BL;
 using RalleLia.Exceptions;
-using RalleLia.Extensions;
 using RalleLia.Helpers;
 using RalleLia.MessageService;
 using RalleLia.Models;

@@ -8,7 +8,6 @@ using System.Runtime.CompilerServices;
 using Xamarin.Forms;
 using Acr.UserDialogs;
 
-using RalleLia.Types;
 using RalleLia.Models;
 using RalleLia.MessageService;
 using RalleLia.BL;

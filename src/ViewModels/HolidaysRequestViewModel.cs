@@ -485,7 +485,7 @@ namespace RalleLia.ViewModels
                     {
                         DayOfYear = day.DayOfYear,
                         Name = "",
-                        TypeOfDay = EWorkCalendarDayType.UserHoliday
+                        TypeOfDay = (int)EWorkCalendarDayType.UserHoliday
                     };
                     holidaysRequestDays.Add(CalendarDay);
                 }
@@ -570,7 +570,7 @@ namespace RalleLia.ViewModels
                 foreach (var Day in holidaysRequestDays)
                 {
                     var CalendarDay = daysOfYear.First(f => f.DayOfYear == Day.DayOfYear);
-                    CalendarDay.TypeOfDay = EWorkCalendarDayType.UserHoliday;
+                    CalendarDay.TypeOfDay = (int)EWorkCalendarDayType.UserHoliday;
                 }
             }
             catch (RentariaException ex)
@@ -593,7 +593,7 @@ namespace RalleLia.ViewModels
                     {
                         DayOfYear = i,
                         Name = "",
-                        TypeOfDay = EWorkCalendarDayType.CompanyWorker
+                        TypeOfDay = (int)EWorkCalendarDayType.CompanyWorker
                     });
                 }
             }
@@ -655,7 +655,7 @@ namespace RalleLia.ViewModels
                 {
                     DayOfYear = e.DayOfYear,
                     Name = "",
-                    TypeOfDay = EWorkCalendarDayType.UserHoliday
+                    TypeOfDay = (int)EWorkCalendarDayType.UserHoliday
                 });
             // Si tenía tipo de día y se ha seleccionado cualquier otro diferente de vacaciones, se elimina de la lista de festivos
             else if (CalendarDayInList != null && (e.DayType != EWorkCalendarDayType.UserHoliday))

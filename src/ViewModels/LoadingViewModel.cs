@@ -2,8 +2,6 @@ using RalleLia.BL;
 using RalleLia.Exceptions;
 using RalleLia.Helpers;
 using RalleLia.MessageService;
-using RalleLia.MessageService.OptionsForMessages;
-using RalleLia.Models.Auth;
 using RalleLia.Models.Enums;
 using RalleLia.Resources;
 using RalleLia.Services;

@@ -157,6 +157,8 @@ namespace RalleLia.ViewModels
             public string UserMatch { get; set; }
             public long UserId { get; set; }
             public bool MatchLineVisible { get; set; }
+            public Color HolidayTypeColor { get; set; }
+            public Color MatchColor { get; set; }
 
             public EHolidaysRequestStatus HolidayRequestStatus { get; set; }
         }

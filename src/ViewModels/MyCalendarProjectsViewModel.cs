@@ -96,6 +96,7 @@ namespace RalleLia.ViewModels
             }
         }
 
+        private Color dayTextColor;
         public Color DayTextColor
         {
             get => dayTextColor;
@@ -104,6 +105,7 @@ namespace RalleLia.ViewModels
                 SetProperty(ref dayTextColor, value);
             }
         }
+        private Color weekTextColor;
         public Color WeekTextColor
         {
             get => weekTextColor;
@@ -112,6 +114,7 @@ namespace RalleLia.ViewModels
                 SetProperty(ref weekTextColor, value);
             }
         }
+        private Color monthTextColor;
         public Color MonthTextColor
         {
             get => monthTextColor;
@@ -120,6 +123,7 @@ namespace RalleLia.ViewModels
                 SetProperty(ref monthTextColor, value);
             }
         }
+        private Color yearTextColor;
         public Color YearTextColor
         {
             get => yearTextColor;
@@ -128,6 +132,7 @@ namespace RalleLia.ViewModels
                 SetProperty(ref yearTextColor, value);
             }
         }
+        private Color customTextColor;
         public Color CustomTextColor
         {
             get => customTextColor;

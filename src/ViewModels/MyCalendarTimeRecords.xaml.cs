@@ -52,6 +52,11 @@ namespace RalleLia.ViewModels
         private bool nextTXTVisible;
         private string filterDateTXT;
 
+        private Color dayTextColor;
+        private Color weekTextColor;
+        private Color monthTextColor;
+        private Color yearTextColor;
+        private Color customTextColor;
         private bool isVisibleDAY;
         private bool isVisibleWEEK;
         private bool isVisibleMONTH;

@@ -1,7 +1,6 @@
 using RalleLia.Helpers;
 using RalleLia.Models.Enums;
 using RalleLia.Resources;
-using RalleLia.Views.MyCalendar;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
@@ -227,7 +226,7 @@ namespace RalleLia.ViewModels
                 item.IsVisible = !item.IsVisible;
                 if (item.IsVisible)
                 {
-                    item.TimeRecords = await GetTimeRecordsByWeek(item.UserId, selectedDateStart, selectedDateEnd);
+                    item.TimeRecords = await GetMyCalendarByWeek(item.UserId, selectedDateStart, selectedDateEnd);
                     item.Schedule = await GetScheduleByWeek(item.UserId, selectedDateStart, selectedDateEnd);
                     var holidays = await GetHolidays(item.UserId, selectedDateStart, selectedDateEnd);
                     item.HolidaysApproved = AppResources.MyCalendarTimerecordsPage_ApprovedHolidays + holidays.Item1;
@@ -388,7 +387,7 @@ namespace RalleLia.ViewModels
                 item.IsVisible = !item.IsVisible;
                 if (item.IsVisible)
                 {
-                    item.TimeRecords = await GetTimeRecordsByMonth(item.UserId, selectedDateStart, selectedDateEnd);
+                    item.TimeRecords = await GetMyCalendarByMonth(item.UserId, selectedDateStart, selectedDateEnd);
                     item.Schedule = await GetScheduleByMonth(item.UserId, selectedDateStart, selectedDateEnd);
                     var holidays = await GetHolidays(item.UserId, selectedDateStart, selectedDateEnd);
                     item.HolidaysApproved = AppResources.MyCalendarTimerecordsPage_ApprovedHolidays + holidays.Item1;

@@ -105,6 +105,7 @@ namespace RalleLia.ViewModels
             public DateTime Date { get; set; }
             public long WorkedInSeconds { get; set; }
             public long PausedInSeconds { get; set; }
+            public Color TimeColor { get; set; }
             public long WorkdayId { get; set; }
             public long TimeRecordId { get; set; }
             public long UserId { get; set; }
@@ -117,6 +118,7 @@ namespace RalleLia.ViewModels
             public DateTime Date { get; set; }
             public long WorkedInSeconds { get; set; }
             public long PausedInSeconds { get; set; }
+            public Color TimeColor { get; set; }
         } 
         #endregion
         #region Constructors
@@ -142,7 +144,7 @@ namespace RalleLia.ViewModels
                 }
                 else
                 {
-                    item.TimeRecords = await GetTimeRecordsByYear(item.UserId, this.selectedDateStart, this.selectedDateEnd);
+                    item.TimeRecords = await GetMyCalendarTimeRecordsByUserAndDateAsync(item.UserId, this.selectedDateStart, this.selectedDateEnd);
                     item.Schedule = await GetScheduleByYear(item.UserId, this.selectedDateStart, this.selectedDateEnd);
                     var values = await GetHolidays(item.UserId, this.selectedDateStart, this.selectedDateEnd);
                     item.HolidaysApproved = AppResources.MyCalendarTimerecordsPage_ApprovedHolidays + values.Item1.ToString();
@@ -165,135 +167,6 @@ namespace RalleLia.ViewModels
                     item.WorkedProjects = $"{AppResources.MyCalendarTimerecordsPage_Projects}{GetDHMS(projectsSeconds)}";
                 }
                 return item;
-            }
-            catch (Exceptions.RentariaException bixEx)
-            {
-                throw bixEx;
-            }
-            catch (Exception ex)
-            {
-                throw ex;
-            }
-        }
-        private async Task<List<TimeRecordsDTO>> GetTimeRecordsByYear(long userid, DateTime dateStart, DateTime dateEnd)
-        {
-            try
-            {
-                List<GetSummaryByUserInIntervalWorkDayDTO> daysTR = await myCalendarBL.GetWorkdayByWeekYearMonth(userid, dateStart, dateEnd);
-                List<WorkCalendarDay> listWorkDays = await calendarBL.GetWorkCalendarDayFilter(myPreferences.GetWorkCalendarId());
-
-                List<TimeRecordsDTO> result = new List<TimeRecordsDTO>();
-                foreach (DateTime day in EachDay(dateStart, dateEnd))
-                {
-                    var item0 = daysTR.Where(o => o.StartLocalDate.ToString("d") == day.ToString("d")).FirstOrDefault();
-                    if (item0 == null)
-                    {
-                        var itemworkday = listWorkDays.Where(f => f.DayOfYear == day.DayOfYear).FirstOrDefault();
-                        
-                        TimeRecordsDTO item = new TimeRecordsDTO()
-                        {
-                            TimeIcon = null,
-                            PreLabel = day.ToString("m"),
-                            Type = null,
-                            Time = itemworkday != null ? AppResources.MyCalendarTimerecordsPage_NONWORK : "",
-                            DaysDiff = "",
-                            Date = day,
-                            WorkedInSeconds = 0,
-                            PausedInSeconds = 0,
-                            UserId = userid
-                        };
-                        result.Add(item);
-                    }
-                    else
-                    {
-                        List<GetSummaryByUserInIntervalDetailDTO> detailSorted = item0.DetailList.OrderBy(o => o.EntryUtcDate).ToList();
-                        foreach (GetSummaryByUserInIntervalDetailDTO item in detailSorted)
-                        {
-                            TimeRecordsDTO itemLoop = new TimeRecordsDTO()
-                            {
-                                TimeIcon = GetTimeRecordIconByType(item.Type),
-                                PreLabel = item.Type == ETimeRecordType.Work || item.Type == ETimeRecordType.Pause ?
-                                            item.LocalDate.ToString("t") + " - " : "",
-                                Type = item.Type,
-                                Time = GetTimeRecordNameByType(item.Type),
-                                DaysDiff = GetDayTranslation(item.LocalDate, item.EndLocalDate),
-                                Date = item.LocalDate,
-                                WorkedInSeconds = item.Type == ETimeRecordType.Work ? item.TotalSecondsWorked : 0,
-                                PausedInSeconds = item.Type == ETimeRecordType.Pause ? item.TotalSecondsWorked : 0,
-                                WorkdayId = item0.WorkdayId,
-                                TimeRecordId = userid > 0 && item.Type == ETimeRecordType.Work ? item.Id : 0,
-                                UserId = userid
-                            };
-
-                            //ONLY USER WORKDAY CREATE TIME OR PLANNED .  OTHER DONT ADD TIMES
-                            if (item.Type == ETimeRecordType.Work)
-                            {
-                                if (userid > 0)
-                                {
-                                    result.Add(itemLoop);
-                                }
-                            }
-                            else
-                            {
-                                result.Add(itemLoop);
-                            }
-                        }
-                    }
-                }
-                return result;
-            }
-            catch (Exceptions.RentariaException bixEx)
-            {
-                throw bixEx;
-            }
-            catch (Exception ex)
-            {
-                throw ex;
-            }
-        }
-        private async Task<List<ScheduleDTO>> GetScheduleByYear(long userid, DateTime dateStart, DateTime dateEnd)
-        {
-            try
-            {
-                List<GetSummaryByUserInIntervalDetailDTO> list = await myCalendarBL.GetMySchedule(userid, dateStart, dateEnd);
-                List<WorkCalendarDay> listWorkDays = await calendarBL.GetWorkCalendarDayFilter(myPreferences.GetWorkCalendarId());
-
-                List<ScheduleDTO> result = new List<ScheduleDTO>();
-
-                foreach (DateTime day in EachDay(dateStart, dateEnd))
-                {
-                    var itemworkday = listWorkDays.Where(f => f.DayOfYear == day.DayOfYear).FirstOrDefault();
-                    foreach (GetSummaryByUserInIntervalDetailDTO item in list)
-                    {
-                        if (item.DayOfYear == day.DayOfYear)
-                        {
-                            ScheduleDTO itemLoop = new ScheduleDTO()
-                            {
-                                TimeIcon = GetTimeRecordIconByType(item.Type),
-                                Type = item.Type,
-                                Time = item.StartHour.ToString(@"hh\:mm") + " - " + item.EndHour.ToString(@"hh\:mm"),
-                                Date = item.LocalDate,
-                                WorkedInSeconds = item.Type == ETimeRecordType.Work && itemworkday != null ? item.TotalSecondsWorked : -1,
-                                PausedInSeconds = item.Type == ETimeRecordType.Pause && itemworkday != null ? item.TotalSecondsWorked : -1
-                            };
-                            result.Add(itemLoop);
-                        }
-                    }
-                    if (list.Where(f => f.DayOfYear == day.DayOfYear).Count() == 0 && itemworkday != null)
-                    {
-                        var itemNOP = new ScheduleDTO()
-                        {
-                            TimeIcon = null,
-                            Type = ETimeRecordType.NOP,
-                            Time = AppResources.MyCalendarTimerecordsPage_NoSchedule,
-                            Date = day,
-                            WorkedInSeconds = -1,
-                            PausedInSeconds = -1
-                        };
-                        result.Add(itemNOP);
-                    }
-                }
-                return result;
             }
             catch (Exceptions.RentariaException bixEx)
             {
@@ -420,8 +293,8 @@ namespace RalleLia.ViewModels
                 }
                 else
                 {
-                    item.TimeRecords = await GetTimeRecordsByCustom(item.UserId, this.selectedDateStart, this.selectedDateEnd);
-                    item.Schedule = await GetScheduleByCustom(item.UserId, this.selectedDateStart, this.selectedDateEnd);
+                    item.TimeRecords = await GetMyCalendarByCustom(item.UserId, this.selectedDateStart, this.selectedDateEnd);
+                    item.Schedule = await GetSchedulesByUserAndInterval(item.UserId, this.selectedDateStart, this.selectedDateEnd);
                     var values = await GetHolidays(item.UserId, this.selectedDateStart, this.selectedDateEnd);
                     item.HolidaysApproved = AppResources.MyCalendarTimerecordsPage_ApprovedHolidays + values.Item1.ToString();
                     item.HolidaysPending = AppResources.MyCalendarTimerecordsPage_PendingHolidays + values.Item2.ToString();
@@ -444,124 +317,6 @@ namespace RalleLia.ViewModels
                 }
                 return item;
 
-            }
-            catch (Exceptions.RentariaException bixEx)
-            {
-                throw bixEx;
-            }
-            catch (Exception ex)
-            {
-                throw ex;
-            }
-        }
-        private async Task<List<TimeRecordsDTO>> GetTimeRecordsByCustom(long userid, DateTime dateStart, DateTime dateEnd)
-        {
-            try
-            {
-                List<GetSummaryByUserInIntervalWorkDayDTO> daysTR = await myCalendarBL.GetWorkdayByWeekYearMonth(userid, dateStart, dateEnd);
-                List<WorkCalendarDay> listWorkDays = await calendarBL.GetWorkCalendarDayFilter(myPreferences.GetWorkCalendarId());
-
-                List<TimeRecordsDTO> result = new List<TimeRecordsDTO>();
-                foreach (DateTime day in EachDay(dateStart, dateEnd))
-                {
-                    var item0 = daysTR.Where(o => o.StartLocalDate.ToString("d") == day.ToString("d")).FirstOrDefault();
-                    if (item0 == null)
-                    {
-                        var itemworkday = listWorkDays.Where(f => f.DayOfYear == day.DayOfYear).FirstOrDefault();
-
-                        TimeRecordsDTO item = new TimeRecordsDTO()
-                        {
-                            TimeIcon = null,
-                            PreLabel = day.ToString("m"),
-                            Type = null,
-                            Time = itemworkday != null ? AppResources.MyCalendarTimerecordsPage_NONWORK : "",
-                            DaysDiff = "",
-                            Date = day,
-                            WorkedInSeconds = 0,
-                            PausedInSeconds = 0,
-                            UserId = userid
-                        };
-                        result.Add(item);
-                    }
-                    else
-                    {
-                        List<GetSummaryByUserInIntervalDetailDTO> detailSorted = item0.DetailList.OrderBy(o => o.EntryUtcDate).ToList();
-                        foreach (GetSummaryByUserInIntervalDetailDTO item in detailSorted)
-                        {
-                            TimeRecordsDTO itemLoop = new TimeRecordsDTO()
-                            {
-                                TimeIcon = GetTimeRecordIconByType(item.Type),
-                                PreLabel = item.Type == ETimeRecordType.Work || item.Type == ETimeRecordType.Pause ?
-                                            item.LocalDate.ToString("t") + " - " : "",
-                                Type = item.Type,
-                                Time = GetTimeRecordNameByType(item.Type),
-                                DaysDiff = GetDayTranslation(item.LocalDate, item.EndLocalDate),
-                                Date = item.LocalDate,
-                                WorkedInSeconds = item.Type == ETimeRecordType.Work ? item.TotalSecondsWorked : 0,
-                                PausedInSeconds = item.Type == ETimeRecordType.Pause ? item.TotalSecondsWorked : 0,
-                                WorkdayId = item0.WorkdayId,
-                                TimeRecordId = item.Type == ETimeRecordType.Work ? item.Id : 0,
-                                UserId = userid
-                            };
-
-                            result.Add(itemLoop);                        
-                        }
-                    }
-                }
-                return result;
-            }
-            catch (Exceptions.RentariaException bixEx)
-            {
-                throw bixEx;
-            }
-            catch (Exception ex)
-            {
-                throw ex;
-            }
-        }
-        private async Task<List<ScheduleDTO>> GetScheduleByCustom(long userid, DateTime dateStart, DateTime dateEnd)
-        {
-            try
-            {
-                List<GetSummaryByUserInIntervalDetailDTO> list = await myCalendarBL.GetMySchedule(userid, dateStart, dateEnd);
-                List<WorkCalendarDay> listWorkDays = await calendarBL.GetWorkCalendarDayFilter(myPreferences.GetWorkCalendarId());
-
-                List<ScheduleDTO> result = new List<ScheduleDTO>();
-
-                foreach (DateTime day in EachDay(dateStart, dateEnd))
-                {
-                    var itemworkday = listWorkDays.Where(f => f.DayOfYear == day.DayOfYear).FirstOrDefault();
-                    foreach (GetSummaryByUserInIntervalDetailDTO item in list)
-                    {
-                        if (item.DayOfYear == day.DayOfYear)
-                        {
-                            ScheduleDTO itemLoop = new ScheduleDTO()
-                            {
-                                TimeIcon = GetTimeRecordIconByType(item.Type),
-                                Type = item.Type,
-                                Time = item.StartHour.ToString(@"hh\:mm") + " - " + item.EndHour.ToString(@"hh\:mm"),
-                                Date = item.LocalDate,
-                                WorkedInSeconds = item.Type == ETimeRecordType.Work && itemworkday != null ? item.TotalSecondsWorked : -1,
-                                PausedInSeconds = item.Type == ETimeRecordType.Pause && itemworkday != null ? item.TotalSecondsWorked : -1
-                            };
-                            result.Add(itemLoop);
-                        }
-                    }
-                    if (list.Where(f => f.DayOfYear == day.DayOfYear).Count() == 0 && itemworkday != null)
-                    {
-                        var itemNOP = new ScheduleDTO()
-                        {
-                            TimeIcon = null,
-                            Type = ETimeRecordType.NOP,
-                            Time = AppResources.MyCalendarTimerecordsPage_NoSchedule,
-                            Date = day,
-                            WorkedInSeconds = -1,
-                            PausedInSeconds = -1
-                        };
-                        result.Add(itemNOP);
-                    }
-                }
-                return result;
             }
             catch (Exceptions.RentariaException bixEx)
             {

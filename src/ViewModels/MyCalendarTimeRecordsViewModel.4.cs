@@ -1,7 +1,5 @@
-using RalleLia.Controls;
 using RalleLia.Exceptions;
 using RalleLia.Models;
-using RalleLia.Models.Chronos;
 using RalleLia.Models.Enums;
 using RalleLia.Resources;
 using System;

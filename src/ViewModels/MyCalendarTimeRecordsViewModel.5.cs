@@ -1,6 +1,4 @@
-using RalleLia.BusinessLogics;
 using RalleLia.Exceptions;
-using RalleLia.Extensions;
 using RalleLia.Helpers.DateTimeHelper;
 using RalleLia.Interfaces;
 using RalleLia.Models;
@@ -18,61 +16,6 @@ namespace RalleLia.ViewModels
 {
     public partial class MyCalendarTimeRecordsViewModel : BaseViewModel
     {
-        public async Task<List<TimeRecordsDTO>> GetTimeRecordsConsolidatedByDayAsync(long userid, DateTime dateStart, DateTime dateEnd)
-        {
-            try
-            {
-                var workDaysResult = await this.timeRecordBL.GetWorkDayListConsolidatedAsync(userid, dateStart, dateEnd);
-                List<TimeRecordsDTO> result = new List<TimeRecordsDTO>();
-
-                foreach (var day in workDaysResult)
-                {
-                    bool existCurrentDay = result.Exists(w => w.date == day.currentDay);
-
-                    if (!existCurrentDay)
-                    {
-                        var recordsByDayResult = from x in workDaysResult where x.currentDay == day.currentDay select x;
-                        List<TimeRecordsDTO.WorkTimeRecords> workTimeRecords = new List<TimeRecordsDTO.WorkTimeRecords>();
-
-                        foreach (var record in recordsByDayResult)
-                        {
-                            TimeRecordsDTO.WorkTimeRecords peDTO = new TimeRecordsDTO.WorkTimeRecords();
-                            peDTO.beginTime = record.pe.beginTimeTimeRecord == null ? (DateTime?)null : record.pe.beginTimeTimeRecord.Value.ToWorkDateLocalTime();
-                            peDTO.endTime = record.pe.endTimeTimeRecord == null ? (DateTime?)null : record.pe.endTimeTimeRecord.Value.ToWorkDateLocalTime();
-                            peDTO.hasConflict = record.pe.hasConflict;
-
-                            TimeRecordsDTO.WorkTimeRecords psDTO = new TimeRecordsDTO.WorkTimeRecords();
-                            psDTO.beginTime = record.ps.beginTimeTimeRecord == null ? (DateTime?)null : record.ps.beginTimeTimeRecord.Value.ToWorkDateLocalTime();
-                            psDTO.endTime = record.ps.endTimeTimeRecord == null ? (DateTime?)null : record.ps.endTimeTimeRecord.Value.ToWorkDateLocalTime();
-                            psDTO.hasConflict = record.ps.hasConflict;
-
-                            workTimeRecords.Add(psDTO);
-                            workTimeRecords.Add(peDTO);
-                        }
-
-                        result.Add(new TimeRecordsDTO()
-                        {
-                            date = day.currentDay,
-                            workTimeRecords = workTimeRecords
-                        });
-                    }
-                }
-
-                return result;
-            }
-            catch (RentariaException ex)
-            {
-                throw ex;
-            }
-            catch (Exception ex)
-            {
-                throw ex;
-            }
-        }
-        public async Task<List<TimeRecordWorkDay>> GetTimeRecordsByDayAsync(long userIdRequest, DateTime startDate, DateTime endDate)
-        {
-            return await this.timeRecordBL.GetWorkDayListAsync(userIdRequest, startDate, endDate);
-        }
         public async Task<List<ScheduleDTO>> GetScheduleByWeek(long userid, DateTime dateStart, DateTime dateEnd)
         {
             try

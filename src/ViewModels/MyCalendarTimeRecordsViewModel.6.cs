@@ -1,11 +1,8 @@
 using RalleLia.Exceptions;
-using RalleLia.Groups;
 using RalleLia.Helpers;
 using RalleLia.Helpers.DateTimeHelper;
-using RalleLia.Helpers.Extensions;
 using RalleLia.Models;
 using RalleLia.Models.Enums;
-using RalleLia.Models.Params;
 using RalleLia.Resources;
 using System;
 using System.Collections.Generic;
@@ -230,7 +227,7 @@ namespace RalleLia.ViewModels
                                 WorkdayId = item.WorkDayId,
                                 TimeRecordId = item.Id,
                                 UserId = userid,
-                                TimeColor = item.Type == ETimeRecordType.ClockIn ? Color.Green :
+                                TimeColor = item.Type == ETimeRecordType.StartWorkday ? Color.Green :
                                             item.Type == ETimeRecordType.PauseWorkday ? Color.Orange :
                                             item.Type == ETimeRecordType.ResumeWorkday ? Color.LightBlue :
                                             item.Type == ETimeRecordType.EndWorkday ? Color.Red : (Color)App.Current.Resources["LabelTextColor"]

@@ -477,8 +477,8 @@ namespace RalleLia.ViewModels
                 else
                 {
 
-                    item.TimeRecords = await GetTimeRecordsByDay(item.UserId, selectedDateStart, selectedDateEnd);
-                    item.Schedule = await GetScheduleByDay(item.UserId, selectedDateStart.DayOfYear, selectedDateStart.Year);
+                    item.TimeRecords = await GetMyCalendarByDay(item.UserId, selectedDateStart, selectedDateEnd);
+                    item.Schedule = await GetDaySchedulesByUserAndDay(item.UserId, selectedDateStart.Year, selectedDateStart.DayOfYear);
                     item.WorkcalendarDay = workCalendarDay;
                     var holidays = await GetHolidays(item.UserId, selectedDateStart, selectedDateEnd);
 
@@ -532,75 +532,6 @@ namespace RalleLia.ViewModels
                 throw ex;
             }
         }
-
-        async Task<List<TimeRecordsDTO>> GetTimeRecordsByDay(long userid, DateTime dateStart, DateTime dateEnd)
-        {
-            try
-            {
-                var data = await timeRecordsBL.GetTimeRecordByUser(userid, dateStart, dateEnd);
-
-
-                List<TimeRecordsDTO> records = new List<TimeRecordsDTO>();
-
-                foreach (var record in data)
-                {
-                    TimeSpan intervalToCompute;
-
-                    if (record.DateEnd == DateTime.MinValue )
-                    {
-                        intervalToCompute = DateTime.Now - record.DateStart;
-                    }
-                    else
-                    {
-                        intervalToCompute = record.DateEnd - record.DateStart;
-                    }
-
-                    records.Add(new TimeRecordsDTO() { TimeRecordId = record.Id, Date = record.DateStart, UserName = record.User.Name, ProjectName = record.Project.Name, TaskName = record.TimerecordTask.Name, Seconds = intervalToCompute.TotalSeconds, Latitude = record.DateStartLatitude, Longitude = record.DateStartLongitude, DateTimeOff = record.DateStart });
-                }
-
-                return records;
-            }
-            catch (Exception ex)
-            {
-                throw ex;
-            }
-
-        }
-
-        async Task<List<ScheduleDTO>> GetScheduleByDay(long userid, int dayofyear, int year)
-        {
-            try
-            {
-
-                var data = await timeRecordsBL.GetSchedulingByUser(userid, year);
-
-
-                var result = data.Where(sc => (sc.PeriodStart.DayOfYear <= dayofyear && sc.PeriodEnd.DayOfYear >= dayofyear || (((sc.PeriodStart.DayOfYear > ((sc.PeriodEnd.DayOfYear))) && ((sc.PeriodEnd.Year > year && sc.PeriodStart.Year == year && (sc.PeriodEnd.DayOfYear >= dayofyear) || (sc.PeriodStart.DayOfYear <= dayofyear)))))));
-                                             
-
-                List<ScheduleDTO> records = new List<ScheduleDTO>();
-
-                foreach (var record in result)
-                {
-                    string name = record.WorkcalendarId == 1 ? Resources.AppResources.MyCalendarTimerecordsPage_HolidayPartial : (record.WorkcalendarId == 2 ? Resources.AppResources.MyCalendarTimerecordsPage_HolidayTotal : "" );
-
-
-                    records.Add(new ScheduleDTO() { WorkCalendarScheduleId = record.Id, PeriodStart = record.PeriodStart, PeriodEnd = record.PeriodEnd, WorkcalendarName = name, WorkcalendarIn = record.PeriodStart, WorkcalendarOut = record.PeriodEnd, WorkcalendarToWork = "00:00:00", WorkcalendarToPause = "00:00:00" });
-                }
-
-                if (workCalendarDay == "")
-                {
-                    workCalendarDay = Resources.AppResources.MyCalendarTimerecordsPage_NoSchedule;
-                }
-
-                return records;
-            }
-            catch (Exception ex)
-            {
-                throw ex;
-            }
-        }
-
 
         #endregion
 

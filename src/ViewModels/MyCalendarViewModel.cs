@@ -118,7 +118,7 @@ namespace RalleLia.ViewModels
                         SessionData.Licence = await licencesBL.GetLicenceAsync();
 
                     // Check if the plan is free - if so return
-                    if (SessionData.Licence.ProductPlan == EProductPlan.Free)
+                    if (SessionData.Licence.ProductPlan == EProductPlans.CHRONOS_FREE)
                     {
                         // Return
                         return;

@@ -117,6 +117,8 @@ namespace RalleLia.ViewModels
             set { SetProperty(ref stackNoCustomersIsVisible, value); }
         }
 
+        public bool EmptyViewIsVisible { get; set; }
+
 
         /// <summary>
         /// OnAppearing

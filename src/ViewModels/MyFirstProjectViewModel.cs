@@ -1,6 +1,5 @@
 using Acr.UserDialogs;
 using RalleLia.BL;
-using RalleLia.Constants;
 using RalleLia.Exceptions;
 using RalleLia.MessageService;
 using RalleLia.Models;

@@ -157,6 +157,7 @@ namespace RalleLia.ViewModels
                 {
                     OverlayIsVisible = false;
                     MessagingCenter.Send(this, "TimeRecordPanel_UpdatePause", new PauseTimeRecordStatusDTO { Reason = Reason, ExtraInformation = DescriptionText });
+                    MessagingCenter.Send(this, "PinClock_UpdatePause", new PauseTimeRecordStatusDTO { Reason = Reason, ExtraInformation = DescriptionText });
                 }
                 else
                 {

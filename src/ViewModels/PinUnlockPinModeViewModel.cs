@@ -2,7 +2,6 @@ using System;
 using System.Threading.Tasks;
 using Acr.UserDialogs;
 using RalleLia.BL;
-using RalleLia.Enums;
 using RalleLia.Exceptions;
 using RalleLia.Helpers;
 using RalleLia.Interfaces;

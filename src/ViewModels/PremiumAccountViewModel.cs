@@ -9,7 +9,6 @@ using System;
 using System.Threading.Tasks;
 using RalleLia.Resources;
 using Xamarin.Forms;
-using RalleLia.Extensions;
 
 namespace RalleLia.ViewModels
 {

@@ -3,10 +3,9 @@ using System;
 using System.Threading.Tasks;
 using Xamarin.Forms;
 
-using RalleLia.DTO;
 using RalleLia.MessageService;
 using RalleLia.Resources;
-using RalleLia.Pages.Components;
+using RalleLia.Components;
 using RalleLia.Exceptions;
 using RalleLia.ChronosAnalytics;
 using RalleLia.Views;

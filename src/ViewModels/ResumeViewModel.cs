@@ -7,12 +7,9 @@ using RalleLia.Exceptions;
 using RalleLia.Helpers;
 using RalleLia.MessageService;
 using RalleLia.Models.Enums;
-using RalleLia.NetStandardAbstraction;
-using RalleLia.Purchase;
 using RalleLia.Views;
 using Plugin.InAppBilling;
 using Xamarin.Forms;
-using Xamarin.Forms.Xaml;
 
 namespace RalleLia.ViewModels
 {

@@ -1,4 +1,4 @@
-using RalleLia.Pages.Components;
+using RalleLia.Components;
 using RalleLia.Helpers;
 using RalleLia.MessageService;
 using RalleLia.Models;
@@ -14,7 +14,6 @@ using Xamarin.Essentials;
 using RalleLia.Styles;
 using Device = Xamarin.Forms.Device;
 using RalleLia.Components;
-using RalleLia.DTO.RequestBodys;
 using Plugin.InAppBilling;
 using System.Linq;
 using RalleLia.Views;
@@ -439,7 +438,7 @@ namespace RalleLia.ViewModels
                 {
                     if (await CheckSubscriptionsAndroid ())
                     {
-                        ResumeView page = new ResumeView (_interval, _selectedProductId, _licenceManager.NumberLicences, _selectedPrice, isExternal: true, "");
+                        ResumeView page = new ResumeView (_interval, _selectedProductId, _licenceManager.NumberLicences, _selectedPrice, isNewPurchase: true, "");
                         await Navigation.PushAsync (page);
                     }
                     else

@@ -138,6 +138,7 @@ namespace RalleLia.ViewModels
                 SetProperty(ref stackPhotoInstructionsIsVisible, value);
             }
         }
+        private Color btnMapBackgroundColor;
         public Color BtnMapBackgroundColor
         {
             get { return btnMapBackgroundColor; }
@@ -146,6 +147,7 @@ namespace RalleLia.ViewModels
                 SetProperty(ref btnMapBackgroundColor, value);
             }
         }
+        private Color btnPhotoBackgroundColor;
         public Color BtnPhotoBackgroundColor
         {
             get { return btnPhotoBackgroundColor; }

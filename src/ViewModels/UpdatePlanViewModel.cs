@@ -2,13 +2,11 @@ using Acr.UserDialogs;
 using RalleLia.BL;
 using RalleLia.Exceptions;
 using RalleLia.Helpers;
-using RalleLia.Logger;
 using RalleLia.MessageService;
 using RalleLia.Models;
 using RalleLia.Models.Enums;
-using RalleLia.Pages.Components;
+using RalleLia.Components;
 using RalleLia.Resources;
-using RalleLia.Services.Logger;
 using RalleLia.Styles;
 using RalleLia.Views;
 using Plugin.InAppBilling;
@@ -68,13 +66,17 @@ namespace RalleLia.ViewModels
         public bool StackDiscountIsVisible { get { return stackDiscountIsVisible; } set { SetProperty(ref stackDiscountIsVisible, value); } }
 
 
+        private Color btnYearBackgroundColor;
         public Color BtnYearBackgroundColor { get { return btnYearBackgroundColor; } set { SetProperty(ref btnYearBackgroundColor, value); } }
+        private Color btnYearTextColor;
         public Color BtnYearTextColor { get { return btnYearTextColor; } set { SetProperty(ref btnYearTextColor, value); } }
+        private Color btnMonthBackgroundColor;
         public Color BtnMonthBackgroundColor
         {
             get { return btnMonthBackgroundColor; }
             set { SetProperty(ref btnMonthBackgroundColor, value); }
         }
+        private Color btnMonthTextColor;
         public Color BtnMonthTextColor { get { return btnMonthTextColor; } set { SetProperty(ref btnMonthTextColor, value); } }
 
 

@@ -2,7 +2,6 @@ using RalleLia.Exceptions;
 using RalleLia.Models;
 using RalleLia.BL;
 using RalleLia.MessageService;
-using RalleLia.Services.Navigation;
 using RalleLia.Views;
 using System;
 using System.Threading.Tasks;
@@ -11,7 +10,6 @@ using Acr.UserDialogs;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using Syncfusion.SfComboBox.XForms;
-using RalleLia.Data.LocalModels;
 
 namespace RalleLia.ViewModels
 {

@@ -275,6 +275,7 @@ namespace RalleLia.ViewModels
             set => SetProperty(ref statusDescription, value);
         }
 
+        private Color statusColor;
         public Color StatusColor
         {
             get => statusColor;

@@ -11,7 +11,6 @@ using RalleLia.MessageService;
 using RalleLia.Models;
 using RalleLia.Models.Enums;
 using RalleLia.Resources;
-using RalleLia.Utils;
 using Xamarin.Forms;
 
 namespace RalleLia.ViewModels

@@ -5,7 +5,6 @@ using RalleLia.MessageService;
 using RalleLia.Models;
 using RalleLia.Models.Enums;
 using RalleLia.Resources;
-using RalleLia.Services.Interfaces;
 using RalleLia.Styles;
 using System;
 using System.Collections.Generic;
@@ -192,7 +191,7 @@ namespace RalleLia.ViewModels
                     DateTime end = PauseItem.DateEnd.AddSeconds(PauseItem.DateEnd.Second * -1); end = end.AddMilliseconds(end.Millisecond * -1);
                     TimeSpan timespan = end.Subtract(start);
 
-                    PauseItem.Duration = DateTimeHelper.DateUtils.ToReadableString(Convert.ToInt64(timespan.TotalSeconds), false);
+                    PauseItem.Duration = Helpers.DateTimeHelper.DateUtils.ToReadableString(Convert.ToInt64(timespan.TotalSeconds), false);
 
                     //Enviar mensaje
                     MessagingCenter.Send(this, "WorkdayEdit_UpdatePauses", PauseItem);

@@ -628,7 +628,7 @@ namespace RalleLia.ViewModels
         {
             try
             {
-                List<AssistedTimeRecordExtended> assistedTimeRecords = await assistedTimeRecordsBL.GetAssistedTimeRecordsGeneratedFirstWorkdayAsync();
+                List<AssistedTimeRecordGeneratedDTO> assistedTimeRecords = await assistedTimeRecordsBL.GetAssistedTimeRecordsGeneratedFirstWorkdayAsync();
 
                 AssistedTimeRecordConfirmationView assistedTimeRecordsPage = new AssistedTimeRecordConfirmationView(assistedTimeRecords, SessionData.LoggedUser.Id, false, true);
 

@@ -93,6 +93,7 @@ namespace RalleLia.ViewModels
         public string RecordAddDeleteLblText { get { return recordAddDeleteLblText; } set { SetProperty(ref recordAddDeleteLblText, value); } }
         public bool DataLayoutIsVisible { get { return dataLayoutIsVisible; } set { SetProperty(ref dataLayoutIsVisible, value); } }
         public string LblRecordTypeText { get { return lblRecordTypeText; } set { SetProperty(ref lblRecordTypeText, value); } }
+        private Color lblRecordTypeTextColor;
         public Color LblRecordTypeTextColor { get { return lblRecordTypeTextColor; } set { SetProperty(ref lblRecordTypeTextColor, value); } }
         public string NoteToApproversText { get { return noteToApproversText; } set { SetProperty(ref noteToApproversText, value); } }
         public string StartDateText { get { return startDateText; } set { SetProperty(ref startDateText, value); } }

@@ -3,7 +3,6 @@ using RalleLia.Exceptions;
 using RalleLia.MessageService;
 using RalleLia.Models;
 using Acr.UserDialogs;
-using RalleLia.Offline.Models;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
@@ -11,8 +10,6 @@ using System.Collections.ObjectModel;
 using System.Threading.Tasks;
 using Xamarin.Forms;
 using RalleLia.Views;
-using RalleLia.ViewModels.ViewCells;
-using RalleLia.Configuration;
 using RalleLia.Resources;
 
 namespace RalleLia.ViewModels

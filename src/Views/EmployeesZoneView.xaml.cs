@@ -1,15 +1,10 @@
-using RalleLia.Artifact;
 using RalleLia.i18n;
-using RalleLia.Logic;
-using RalleLia.Repository;
 using RalleLia.Services;
 using RalleLia.ViewModels;
 using Syncfusion.XForms.BadgeView;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using System;
-using RalleLia.MessageProcessor;
-using RalleLia.Enums;
 
 namespace RalleLia.Views
 {

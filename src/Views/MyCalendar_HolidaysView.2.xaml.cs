@@ -10,18 +10,10 @@ namespace RalleLia.Views
     using Xamarin.Forms;
     using Xamarin.Forms.Xaml;
 
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class MyCalendar_HolidaysView : ContentPage
     {
         private MyCalendar_HolidaysView MyCalendarHolidaysView;
         private AbsoluteLayout absLayout;
-
-        public MyCalendar_HolidaysView()
-        {
-            InitializeComponent();
-
-            absLayout.BackgroundColor = (Color)Application.Current.Resources["backgroundColor"];
-        }
 
         private void InitializeComponent()
         {
@@ -318,6 +310,17 @@ namespace RalleLia.Views
         private static string Translate(string key)
         {
             return (string)((IMarkupExtension)new TranslateExtension { Text = key }).ProvideValue(null);
+        }
+
+        private sealed class ItemTemplateLoader
+        {
+            internal object[] parentValues;
+            internal MyCalendar_HolidaysView root;
+
+            internal object LoadDataTemplate()
+            {
+                return root.CreateUserHolidaysTemplate();
+            }
         }
     }
 }

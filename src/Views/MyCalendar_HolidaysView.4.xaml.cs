@@ -3,7 +3,6 @@ using Xamarin.Forms.Xaml;
 
 namespace RalleLia.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class MyCalendar_HolidaysView : ContentPage
     {
         private View CreateUserHolidaysTemplate()
@@ -70,7 +69,7 @@ namespace RalleLia.Views
                 VerticalOptions = LayoutOptions.FillAndExpand
             };
             holidays.SetBinding(BindableLayout.ItemsSourceProperty, "Holidays");
-            BindableLayout.SetItemTemplate(holidays, new DataTemplate(CreateHolidayItemTemplate));
+            BindableLayout.SetItemTemplate(holidays, CreateHolidayTemplate());
             root.Children.Add(holidays);
 
             var totals = new StackLayout

@@ -7,11 +7,6 @@ namespace RalleLia.Views
 	[XamlFilePath("Views\\MyCalendar\\MyCalendar_HolidaysView.xaml")]
 	public partial class MyCalendar_HolidaysView : ContentPage
 	{
-		public MyCalendar_HolidaysView ()
-		{
-			InitializeComponent ();
-		}
-
 		private DataTemplate CreateHolidayTemplate ()
 		{
 			return new DataTemplate (() =>

@@ -1,15 +1,5 @@
 using RalleLia.Models;
-using RalleLia.Models.Flow;
-using RalleLia.Models.Gallery;
-using RalleLia.Models.Leaves;
-using RalleLia.OvertimesService;
-using RalleLia.Services.APIAccess;
-using RalleLia.Services.APIAccess.Users;
-using RalleLia.Services.Overtimes;
 using RalleLia.ViewModels;
-using RalleLia.ViewModels.Approver;
-using RalleLia.ViewModels.Leaves;
-using RalleLia.ViewModels.Overtimes;
 using Plugin.Geolocator;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
@@ -24,6 +14,7 @@ namespace RalleLia.Views
         public MyCalendar_HolidaysView()
         {
             InitializeComponent();
+            absLayout.BackgroundColor = (Color)Application.Current.Resources["backgroundColor"];
             viewModel = Startup.ServiceProvider?.GetService<MyCalendarHolidaysViewModel>()
                ?? new MyCalendarHolidaysViewModel(null, null,null,null,null);
             viewModel.Navigation = Navigation;

@@ -15,10 +15,8 @@ namespace RalleLia.Views
 {
     public partial class MyCalendar_ProjectsView : ContentPage
     {
-        public MyCalendar_ProjectsView()
-        {
-            InitializeComponent();
-        }
+        private MyCalendar_ProjectsView MyCalendarProjectsView;
+        private StackLayout listView;
 
         private void InitializeComponent()
         {
@@ -366,6 +364,17 @@ namespace RalleLia.Views
         private static string Translate(string key)
         {
             return (string)((IMarkupExtension)new TranslateExtension { Text = key }).ProvideValue(null);
+        }
+
+        private sealed class ItemTemplateLoader
+        {
+            internal object[] parentValues;
+            internal MyCalendar_ProjectsView root;
+
+            internal object LoadDataTemplate()
+            {
+                return root.CreateUserProjectsTemplate();
+            }
         }
     }
 }

@@ -3,7 +3,6 @@ using Xamarin.Forms.Xaml;
 
 namespace RalleLia.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class MyCalendar_ProjectsView : ContentPage
     {
         private object CreateUserProjectsTemplate()
@@ -72,8 +71,8 @@ namespace RalleLia.Views
                 Padding = new Thickness(10)
             };
             projectsList.SetBinding(BindableLayout.ItemsSourceProperty, "Projects");
-            BindableLayout.SetEmptyViewTemplate(projectsList, new DataTemplate(CreateProjectsEmptyView));
-            BindableLayout.SetItemTemplate(projectsList, new DataTemplate(CreateProjectItemView));
+            BindableLayout.SetEmptyViewTemplate(projectsList, CreateNoProjectsTemplate());
+            BindableLayout.SetItemTemplate(projectsList, CreateProjectItemTemplate());
             projectsLayout.Children.Add(projectsList);
 
             var summaryLayout = new StackLayout
@@ -99,8 +98,8 @@ namespace RalleLia.Views
             };
             customerSummaryLayout.SetBinding(BindableLayout.ItemsSourceProperty, "CustomerSummary");
             customerSummaryLayout.SetBinding(VisualElement.IsVisibleProperty, "CustomerSummaryVisible");
-            BindableLayout.SetEmptyViewTemplate(customerSummaryLayout, new DataTemplate(CreateCustomerSummaryEmptyView));
-            BindableLayout.SetItemTemplate(customerSummaryLayout, new DataTemplate(CreateCustomerSummaryItemView));
+            BindableLayout.SetEmptyViewTemplate(customerSummaryLayout, CreateNoProjectsTemplate());
+            BindableLayout.SetItemTemplate(customerSummaryLayout, CreateProjectTemplate());
             userLayout.Children.Add(customerSummaryLayout);
 
             return userLayout;

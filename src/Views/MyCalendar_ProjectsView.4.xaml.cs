@@ -6,19 +6,7 @@ using Xamarin.Forms.Xaml;
 
 namespace RalleLia.Views {
 
-    [XamlCompilation(XamlCompilationOptions.Compile)]
-    [QueryProperty(nameof(ProjectGuid), "projectGuid")]
-    [QueryProperty(nameof(ProjectTaskTypeGuidList), "projectTaskTypeGuidList")]
-    [QueryProperty(nameof(ProjectTaskTypeGuid), "projectTaskTypeGuid")]
-    [QueryProperty(nameof(ProjectTaskTypeNo), "projectTaskTypeNo")]
-    [QueryProperty(nameof(ProjectTaskGuid), "projectTaskGuid")]
-    [QueryProperty(nameof(MyCalendarChangeHandling), "myCalendarChangeHandling")]
-    [QueryProperty(nameof(MyCalendarType), "myCalendarType")]
     public partial class MyCalendar_ProjectsView : ContentPage {
-        public MyCalendar_ProjectsView() {
-            InitializeComponent();
-        }
-
         private static DataTemplate CreateNoProjectsTemplate() {
             return new DataTemplate(() => {
                 var layout = new StackLayout();

@@ -5,33 +5,8 @@ using Xamarin.Forms.Xaml;
 
 namespace RalleLia.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class MyCalendar_ProjectsView : ContentPage
     {
-        public MyCalendar_ProjectsView()
-        {
-            InitializeComponent();
-        }
-
-        private static DataTemplate CreateNoProjectsTemplate()
-        {
-            return new DataTemplate(() =>
-            {
-                var noProjectsLabel = new Label
-                {
-                    Text = (string)((IMarkupExtension)new TranslateExtension { Text = "MyCalendarProjectsPage_NoProjects" }).ProvideValue(null),
-                    VerticalOptions = LayoutOptions.Center,
-                    HorizontalOptions = LayoutOptions.Start,
-                    FontSize = 14,
-                    TextColor = Color.Red
-                };
-
-                var layout = new StackLayout();
-                layout.Children.Add(noProjectsLabel);
-                return layout;
-            });
-        }
-
         private DataTemplate CreateProjectTemplate()
         {
             return new DataTemplate(() =>
@@ -72,7 +47,7 @@ namespace RalleLia.Views
 
                 var summaryLayout = new StackLayout();
                 summaryLayout.SetBinding(BindableLayout.ItemsSourceProperty, "ProjectSummary");
-                BindableLayout.SetItemTemplate(summaryLayout, CreateProjectSummaryTemplate());
+                BindableLayout.SetItemTemplate(summaryLayout, new DataTemplate(CreateProjectItemView));
                 layout.Children.Add(summaryLayout);
 
                 var separator = new BoxView

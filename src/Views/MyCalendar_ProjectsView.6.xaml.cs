@@ -7,7 +7,6 @@ using Xamarin.Forms.Xaml;
 
 namespace RalleLia.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class MyCalendar_ProjectsView : ContentPage
     {
         private View CreateProjectItemView()
@@ -41,7 +40,7 @@ namespace RalleLia.Views
 
             var taskTypeSummaryLayout = new StackLayout();
             taskTypeSummaryLayout.SetBinding(BindableLayout.ItemsSourceProperty, "TaskTypeSummary");
-            BindableLayout.SetItemTemplate(taskTypeSummaryLayout, new DataTemplate(CreateTaskTypeSummaryItemView));
+            BindableLayout.SetItemTemplate(taskTypeSummaryLayout, CreateTaskTypeDataTemplate());
 
             var contentLayout = new StackLayout
             {

@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using RalleLia.Behaviors;
 using RalleLia.Components;
@@ -299,6 +300,18 @@ namespace RalleLia.Views
             okButton.SetBinding (Button.CommandProperty, okCommandPath);
             buttons.Children.Add (okButton);
             return buttons;
+        }
+
+        private sealed class ItemTemplateLoader
+        {
+            internal object[] parentValues;
+            internal MyCalendar_TimeRecordsView root;
+
+            internal object LoadDataTemplate ()
+            {
+                using (var reader = new StreamReader (typeof (MyCalendar_TimeRecordsView).Assembly.GetManifestResourceStream ("RalleLia.Views.MyCalendar_TimeRecordsView.2.xaml")))
+                    return new StackLayout ().LoadFromXaml (reader.ReadToEnd ());
+            }
         }
     }
 }

@@ -1,7 +1,6 @@
 using RalleLia.Components;
 using RalleLia.Styles;
 using RalleLia.ViewModels;
-using Microsoft.Extensions.DependencyInjection;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

@@ -8,7 +8,7 @@ namespace RalleLia.Views
     using Xamarin.Forms;
     using Xamarin.Forms.Xaml;
     
-    using RalleLia.Domain.Helpers;using System;
+    using System;
     
     using RalleLia.Views;
     

@@ -3,10 +3,7 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 using RalleLia.ViewModels;
-using RalleLia.Models.Events;
 using RalleLia.Models.Enums;
-using RalleLia.Models.Context.Repositories;
-using RalleLia.Views.TimeRecords;
 
 namespace RalleLia.Views
 {

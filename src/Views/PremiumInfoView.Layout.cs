@@ -12,6 +12,12 @@ namespace RalleLia.Views
 	{
 		private static readonly Color ClearColor = new Color(0, 0, 0, 0);
 
+		private Image ImgBackground;
+		private ChronosButton BtnReturn;
+		private Image ImgBackground2;
+		private ChronosButton BtnContinue2;
+		private ChronosButton BtnReturn2;
+
 		private void InitializeComponent()
 		{
 			ImgBackground = new Image();

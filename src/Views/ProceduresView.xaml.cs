@@ -1,4 +1,3 @@
-using RalleLia.Config;
 using RalleLia.Services;
 using RalleLia.Styles;
 using RalleLia.ViewModels;

@@ -4,7 +4,6 @@ using Xamarin.Forms.Xaml;
 using RalleLia.ViewModels;
 using RalleLia.Models;
 using RalleLia.Styles;
-using RalleLia.Services.GeoInformationService;
 
 using RalleLia.Components;
 using RalleLia.Behaviors;

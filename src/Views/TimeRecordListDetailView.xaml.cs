@@ -12,7 +12,7 @@ namespace RalleLia.Views
     {
         private TimeRecordListDetailViewModel viewModel;
 
-        public TimeRecordListDetailView(long userId, DateTime startDateTime, DateTime endDateTime, long? workDayId)
+        public TimeRecordListDetailView(long userId, DateTime startDateTime, DateTime endDateTime, long? workDayId = null)
         {
             InitializeComponent();
 

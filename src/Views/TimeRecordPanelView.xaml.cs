@@ -2,6 +2,7 @@ using RalleLia.Behaviors;
 using RalleLia.Components;
 using RalleLia.Models.Enums;
 using RalleLia.Styles;
+using RalleLia.ViewModels;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using i18n = RalleLia.i18n;
@@ -32,9 +33,14 @@ namespace RalleLia.Views {
         private ChronosEditor EntryDescription;
         private ChronosEntry EntryNote;
 
+        TimeRecordPanelViewModel viewModel;
+
         public TimeRecordPanelView()
         {
             InitializeComponent();
+            viewModel = Startup.ServiceProvider?.GetService<TimeRecordPanelViewModel>() ?? new TimeRecordPanelViewModel();
+            viewModel.Navigation = Navigation;
+            BindingContext = viewModel;
         }
 
         private void InitializeComponent()

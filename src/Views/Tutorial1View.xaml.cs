@@ -3,7 +3,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using RalleLia.BL;
 using RalleLia.i18n;
-using RalleLia.I18nResources;
 using RalleLia.Models;
 using RalleLia.Models.Enums;
 using RalleLia.Services;

@@ -1,16 +1,22 @@
 using RalleLia.Behaviors;
 using RalleLia.Components;
 using RalleLia.i18n;
-using RalleLia.ViewModels.WorkLeavesRequests;
+using RalleLia.ViewModels;
 using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 namespace RalleLia.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class WorkLeavesRequestView : ContentPage
     {
+        private ChronosPicker PickerWorkLeavesType;
+        private StackLayout StackToHide;
+        private ChronosEntry EntryName;
+        private StackLayout StackWorkLeavesRequestNotes;
+        private StackLayout WorkLeavesRequestNotesList;
+        private ChronosEntry EntryNote;
+
         public WorkLeavesRequestView()
         {
             InitializeComponent();
@@ -331,7 +337,7 @@ namespace RalleLia.Views
             WorkLeavesRequestNotesList = new StackLayout();
             WorkLeavesRequestNotesList.SetBinding(BindableLayout.ItemsSourceProperty, new Binding("WorkLeavesRequestNotesListItemsSource"));
             WorkLeavesRequestNotesList.SetBinding(IsVisibleProperty, new Binding("StackWorkLeavesRequestNotesIsVisible"));
-            BindableLayout.SetItemTemplate(WorkLeavesRequestNotesList, new DataTemplate(LoadNoteItemTemplate));
+            BindableLayout.SetItemTemplate(WorkLeavesRequestNotesList, CreateWorkLeavesRequestNoteTemplate());
             StackWorkLeavesRequestNotes.Children.Add(WorkLeavesRequestNotesList);
             StackToHide.Children.Add(StackWorkLeavesRequestNotes);
 

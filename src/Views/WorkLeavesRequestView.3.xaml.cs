@@ -4,7 +4,6 @@ using Xamarin.Forms.Xaml;
 
 namespace RalleLia.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class WorkLeavesRequestView : ContentPage
     {
         private static DataTemplate CreateWorkLeavesRequestNoteTemplate()

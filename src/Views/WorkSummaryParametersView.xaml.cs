@@ -1,7 +1,6 @@
 using RalleLia.Behaviors;
 using RalleLia.Components;
 using RalleLia.i18n;
-using RalleLia.Services.UserDialog;
 using RalleLia.Styles;
 using RalleLia.ViewModels;
 using Xamarin.Forms;

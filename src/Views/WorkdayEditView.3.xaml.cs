@@ -8,12 +8,6 @@ namespace RalleLia.Views
 {
     public partial class WorkdayEditView : ContentPage
     {
-        public WorkdayEditView()
-        {
-            InitializeComponent();
-            PauseList.ItemTemplate = CreatePauseItemTemplate();
-        }
-
         private DataTemplate CreatePauseItemTemplate()
         {
             return new DataTemplate(() =>

@@ -8,6 +8,8 @@ namespace RalleLia.Views
     {
         private sealed partial class ProjectItemTemplate
         {
+            internal object[] parentValues;
+
             internal object LoadDataTemplate()
             {
                 var page = parentValues.OfType<WorkdayEditView>().FirstOrDefault();

@@ -13,6 +13,8 @@ namespace RalleLia.Views
         public WorkdayEditView(long userId, long workdayId)
         {
             InitializeComponent();
+            PauseList.ItemTemplate = CreatePauseItemTemplate();
+            ProjectList.ItemTemplate = new DataTemplate(new ProjectItemTemplate { parentValues = new object[] { this } }.LoadDataTemplate);
             viewModel = Startup.ServiceProvider?.GetService<WorkdayEditViewModel>() ?? new WorkdayEditViewModel(null, null, null, null, null);
             viewModel.Navigation = this.Navigation;
             viewModel.Title = AppResources.WorkdayEditPage_TitleEdit;
@@ -27,6 +29,8 @@ namespace RalleLia.Views
         public WorkdayEditView()
         {
             InitializeComponent();
+            PauseList.ItemTemplate = CreatePauseItemTemplate();
+            ProjectList.ItemTemplate = new DataTemplate(new ProjectItemTemplate { parentValues = new object[] { this } }.LoadDataTemplate);
             viewModel = Startup.ServiceProvider?.GetService<WorkdayEditViewModel>() ?? new WorkdayEditViewModel(null, null, null, null, null);
             viewModel.Navigation = this.Navigation;
 

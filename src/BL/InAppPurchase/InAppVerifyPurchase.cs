@@ -1,19 +1,22 @@
-using RalleLia.ChronosApi.Models.InAppPurchase;
+using RalleLia.BL;
+using RalleLia.Models;
 using System;
 using System.Threading.Tasks;
 using Plugin.InAppBilling;
 using Xamarin.Forms;
 
-namespace RalleLia.BL.InAppPurchase
+namespace RalleLia.Purchase
 {
     public class InAppVerifyPurchase : IInAppBillingVerifyPurchase
     {
+        private PaymentsBL _paymentsBL;
         private string _internalId;
         private string _promotionalCode;
         private const string IOS_BUNDLE_ID = "com.rentaria.chronos";
 
-        public InAppVerifyPurchase(string internalId, string promotionalCode)
+        public InAppVerifyPurchase(PaymentsBL paymentsBL, string internalId = null, string promotionalCode = null)
         {
+            _paymentsBL = paymentsBL;
             _internalId = internalId;
             _promotionalCode = promotionalCode;
         }
@@ -27,10 +30,10 @@ namespace RalleLia.BL.InAppPurchase
             receipt.ProviderTransactionId = transactionId;
             receipt.ProductId = productId;
 
-            return await GlobalVariables.Instance.GetPaymentBL().ProcessApplePaymentAsync(receipt, _promotionalCode);
+            return await _paymentsBL.ProcessApplePaymentAsync(receipt, _promotionalCode);
         }
 
-        public async Task<bool> VerifyPurchase(string signedData, string signature, string productId = null, string transactionId = null)
+        public async Task<bool> VerifyPurchase(string signedData, string productId = null, string transactionId = null)
         {
 
             bool bRes = false;

@@ -1,6 +1,6 @@
 using RalleLia.ChronosApi.Interfaces;
 using RalleLia.ChronosApi.Models;
-using RalleLia.ChronosApi.Models.InAppNotifications;
+using RalleLia.Models;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;

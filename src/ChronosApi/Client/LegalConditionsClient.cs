@@ -1,5 +1,7 @@
 using RalleLia.ChronosApi.Interfaces;
 using RalleLia.ChronosApi.Models;
+using RalleLia.Models;
+using RalleLia.Models.Enums;
 using Newtonsoft.Json;
 using System;
 using System.Threading.Tasks;

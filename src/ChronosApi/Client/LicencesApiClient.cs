@@ -1,5 +1,6 @@
 using RalleLia.ChronosApi.Interfaces;
 using RalleLia.ChronosApi.Models;
+using RalleLia.Models;
 using Newtonsoft.Json;
 using System;
 using System.Threading.Tasks;

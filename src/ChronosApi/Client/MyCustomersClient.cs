@@ -1,7 +1,6 @@
-using RalleLia.ChronosApi.Client.DTO;
+using RalleLia.Models;
 using RalleLia.ChronosApi.Interfaces;
 using RalleLia.ChronosApi.Models;
-using RalleLia.ChronosApi.Models.Mycustomers;
 using Newtonsoft.Json;
 using System.Collections.Generic;
 using System.Threading.Tasks;

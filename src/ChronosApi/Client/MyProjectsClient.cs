@@ -1,4 +1,4 @@
-using RalleLia.ChronosApi.Client.DTO;
+using RalleLia.Models;
 using RalleLia.ChronosApi.Interfaces;
 using RalleLia.ChronosApi.Models;
 using RalleLia.ChronosApi.Models.MyProjects;

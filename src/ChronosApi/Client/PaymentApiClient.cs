@@ -1,11 +1,11 @@
 using RalleLia.ChronosApi.Interfaces;
 using RalleLia.ChronosApi.Models;
+using RalleLia.Models;
+using RalleLia.Models.Enums;
 using System;
 using System.Globalization;
 using System.Net;
 using System.Threading.Tasks;
-using RalleLia.ChronosApi.Models.InAppPurchase;
-using RalleLia.ChronosApi.Client.DTO;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 

@@ -1,4 +1,5 @@
-using RalleLia.ChronosApi.Client.DTO;
+using RalleLia.Models;
+using RalleLia.Models.Enums;
 using RalleLia.ChronosApi.Interfaces;
 using RalleLia.ChronosApi.Models;
 using RalleLia.Exceptions;

@@ -1,4 +1,4 @@
-using RalleLia.ChronosApi.Client.DTO;
+using RalleLia.Models;
 using RalleLia.ChronosApi.Interfaces;
 using Newtonsoft.Json;
 using System;

@@ -1,7 +1,7 @@
 using RalleLia.ChronosApi.Interfaces;
 using RalleLia.ChronosApi.Models;
-using RalleLia.ChronosApi.Models.TimeLine;
-using RalleLia.ChronosApi.Client.DTO;
+using RalleLia.Models;
+using RalleLia.Models.Enums;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Plugin.Geolocator.Abstractions;

@@ -1,6 +1,8 @@
 using RalleLia.ChronosApi.Client;
 using RalleLia.ChronosApi.Interfaces;
 using RalleLia.ChronosApi.Models;
+using RalleLia.Models;
+using RalleLia.Models.Enums;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;

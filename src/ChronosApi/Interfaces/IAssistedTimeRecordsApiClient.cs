@@ -3,7 +3,7 @@
  * or a given user, counts them, and confirms each one either with its original date or with a
  * replacement local date.
  */
-using RalleLia.ChronosApi.Models.AssistedTimeRecords;
+using RalleLia.Models;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;

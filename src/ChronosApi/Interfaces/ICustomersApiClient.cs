@@ -3,6 +3,8 @@
  * as a boolean.
  */
 using RalleLia.ChronosApi.Models;
+using RalleLia.Models;
+using RalleLia.Interfaces;
 using System.Threading.Tasks;
 
 namespace RalleLia.ChronosApi.Interfaces

@@ -6,8 +6,7 @@
  */
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using RalleLia.ChronosApi.Models.HolidaysPolicies;
-using RalleLia.ChronosApi.Models.HolidaysRequests;
+using RalleLia.Models;
 
 namespace RalleLia.ChronosApi.Interfaces
 {

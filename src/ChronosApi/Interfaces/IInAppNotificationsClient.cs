@@ -4,7 +4,7 @@
  * RegisterNotificationToken, messages can be listed and counted by token or by user, and
  * AssignUserToNotificationTokenAsync attaches a token's messages to the current user.
  */
-using RalleLia.ChronosApi.Models.InAppNotifications;
+using RalleLia.Models;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 

@@ -1,5 +1,7 @@
 using System.Threading.Tasks;
 using RalleLia.ChronosApi.Models;
+using RalleLia.Models;
+using RalleLia.Models.Enums;
 
 namespace RalleLia.ChronosApi.Interfaces
 {

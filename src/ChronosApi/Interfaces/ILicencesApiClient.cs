@@ -2,6 +2,7 @@
  * Reads the current licence and whether the account has ever been premium.
  */
 using RalleLia.ChronosApi.Models;
+using RalleLia.Models;
 using System.Threading.Tasks;
 
 namespace RalleLia.ChronosApi.Interfaces

@@ -2,8 +2,7 @@
  * CRUD contract for the customer's own clients. Adding takes AddMyCustomerDTO, updating and
  * reading by id use MyCustomerDTO, and deletion takes only the long id.
  */
-using RalleLia.ChronosApi.Client.DTO;
-using RalleLia.ChronosApi.Models.Mycustomers;
+using RalleLia.Models;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 

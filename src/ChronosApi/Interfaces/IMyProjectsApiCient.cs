@@ -4,7 +4,7 @@
  * of worked intervals over local date ranges. Work intervals are also read, replaced or deleted
  * per workday, and the pending-request variants return intervals that are awaiting approval.
  */
-using RalleLia.ChronosApi.Client.DTO;
+using RalleLia.Models;
 using RalleLia.ChronosApi.Models.MyProjects;
 using System;
 using System.Collections.Generic;

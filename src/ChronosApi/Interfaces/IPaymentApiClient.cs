@@ -4,7 +4,8 @@
  * processing with a promotional code.
  */
 using RalleLia.ChronosApi.Models;
-using RalleLia.ChronosApi.Models.InAppPurchase;
+using RalleLia.Models;
+using RalleLia.Models.Enums;
 using System.Threading.Tasks;
 
 namespace RalleLia.ChronosApi.Interfaces

@@ -5,6 +5,8 @@
  * requests first, so the two are called in that order.
  */
 using RalleLia.ChronosApi.Models;
+using RalleLia.Models;
+using RalleLia.Models.Enums;
 using System.Threading.Tasks;
 
 namespace RalleLia.ChronosApi.Interfaces

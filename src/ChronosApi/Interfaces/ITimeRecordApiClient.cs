@@ -5,12 +5,12 @@
  * requests are counted, listed, read by kind, and then approved or rejected by id.
  */
 using RalleLia.ChronosApi.Models;
+using RalleLia.Models;
+using RalleLia.Models.Enums;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using RalleLia.ChronosApi.Models.TimeLine;
 using RalleLia.ChronosApi.Models.AddOfflineWorkday;
-using RalleLia.ChronosApi.Client.DTO;
 
 namespace RalleLia.ChronosApi.Interfaces
 {

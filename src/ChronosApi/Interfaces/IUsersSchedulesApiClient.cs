@@ -1,4 +1,4 @@
-using RalleLia.ChronosApi.Client.DTO;
+using RalleLia.Models;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;

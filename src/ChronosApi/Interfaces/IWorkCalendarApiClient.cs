@@ -1,4 +1,4 @@
-using RalleLia.ChronosApi.Models.WorkCalendars;
+using RalleLia.Models;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 

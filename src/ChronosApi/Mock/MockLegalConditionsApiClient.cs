@@ -7,6 +7,8 @@ using System;
 using System.Threading.Tasks;
 using RalleLia.ChronosApi.Interfaces;
 using RalleLia.ChronosApi.Models;
+using RalleLia.Models;
+using RalleLia.Models.Enums;
 
 namespace RalleLia.ChronosApi.Mock
 {

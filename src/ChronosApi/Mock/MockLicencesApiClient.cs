@@ -5,6 +5,7 @@
 using System.Threading.Tasks;
 using RalleLia.ChronosApi.Interfaces;
 using RalleLia.ChronosApi.Models;
+using RalleLia.Models;
 
 namespace RalleLia.ChronosApi.Mock
 {

@@ -6,7 +6,8 @@
  */
 using RalleLia.ChronosApi.Interfaces;
 using RalleLia.ChronosApi.Models;
-using RalleLia.ChronosApi.Models.InAppPurchase;
+using RalleLia.Models;
+using RalleLia.Models.Enums;
 using System;
 using System.Threading.Tasks;
 

@@ -1,8 +1,8 @@
-using RalleLia.ChronosApi.Client.DTO;
+using RalleLia.Models;
+using RalleLia.Models.Enums;
 using RalleLia.ChronosApi.Interfaces;
 using RalleLia.ChronosApi.Models;
 using RalleLia.ChronosApi.Models.AddOfflineWorkday;
-using RalleLia.ChronosApi.Models.TimeLine;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;

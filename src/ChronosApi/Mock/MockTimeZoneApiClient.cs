@@ -1,5 +1,4 @@
 using RalleLia.ChronosApi.Interfaces;
-using RalleLia.ChronosApi.Models.TimeZone;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 

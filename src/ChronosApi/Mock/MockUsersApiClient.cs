@@ -1,6 +1,7 @@
 using RalleLia.ChronosApi.Interfaces;
 using RalleLia.ChronosApi.Models;
-using RalleLia.ChronosApi.Models.AssistedTimeRecords;
+using RalleLia.Models;
+using RalleLia.Models.Enums;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;

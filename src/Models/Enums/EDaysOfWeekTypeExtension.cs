@@ -4,7 +4,7 @@ namespace RalleLia.Models.Enums
 {
     public static class EDaysOfWeekTypeExtension
     {
-        public static string ToFriendlyAbbString(EDaysOfWeek code)
+        public static string ToFriendlyAbbString(this EDaysOfWeek code)
         {
             var message = "";
 

@@ -4,7 +4,7 @@ namespace RalleLia.Models.Enums
 {
     public static class EHolidaysRequestNoteTypeExtension
     {
-        public static string ToFriendlyString(EHolidaysRequestNoteType code)
+        public static string ToFriendlyString(this EHolidaysRequestNoteType code)
         {
             var message = "";
 

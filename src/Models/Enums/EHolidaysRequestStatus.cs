@@ -5,6 +5,14 @@ using System.Linq;
 
 namespace RalleLia.Models.Enums
 {
+    public enum EHolidaysRequestStatus
+    {
+        Request,
+        RequestApproved,
+        RequestDenied,
+        Unknow,
+    }
+
     public class EHolidaysRequestStatusModel
     {
         public int Value { get; set; }

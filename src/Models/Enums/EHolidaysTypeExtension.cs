@@ -4,7 +4,7 @@ namespace RalleLia.Models.Enums
 {
     public static class EHolidaysTypeExtension
     {
-        public static string ToFriendlyString(EHolidaysType code)
+        public static string ToFriendlyString(this EHolidaysType code)
         {
             var message = "";
 

@@ -4,7 +4,7 @@ namespace RalleLia.Models.Enums
 {
     public static class EMonthsTypeExtension
     {
-        public static string ToFriendlyString(EMonths code)
+        public static string ToFriendlyString(this EMonths code)
         {
             var message = "";
 
@@ -62,7 +62,7 @@ namespace RalleLia.Models.Enums
             return message;
         }
 
-        public static string ToFriendlyAbbString(EMonths code)
+        public static string ToFriendlyAbbString(this EMonths code)
         {
             var message = "";
 

@@ -4,7 +4,7 @@ namespace RalleLia.Models.Enums
 {
     public static class EPauseReasonTypeExtension
     {
-        public static string ToFriendlyString(EPauseReason code)
+        public static string ToFriendlyString(this EPauseReason code)
         {
             var message = "";
 
@@ -38,7 +38,7 @@ namespace RalleLia.Models.Enums
             return message;
         }
 
-        public static string GetImageFile(EPauseReason pauseReason)
+        public static string GetImageFile(this EPauseReason pauseReason)
         {
             string image = "";
             switch (pauseReason)

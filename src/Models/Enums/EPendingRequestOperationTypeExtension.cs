@@ -4,7 +4,7 @@ namespace RalleLia.Models.Enums
 {
     public static class EPendingRequestOperationTypeExtension
     {
-        public static string ToFriendlyString(EPendingRequestOperationType code)
+        public static string ToFriendlyString(this EPendingRequestOperationType code)
         {
             string result = "";
 

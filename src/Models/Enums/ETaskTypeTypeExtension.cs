@@ -4,7 +4,7 @@ namespace RalleLia.Models.Enums
 {
     public static class ETaskTypeTypeExtension
     {
-        public static string ToFriendlyString(ETaskType? code)
+        public static string ToFriendlyString(this ETaskType? code)
         {
             string message = "";
 
@@ -33,7 +33,7 @@ namespace RalleLia.Models.Enums
             return message;
         }
 
-        public static string GetImageFile(ETaskType? task)
+        public static string GetImageFile(this ETaskType? task)
         {
             string image = "";
             if (task.HasValue)

@@ -4,7 +4,7 @@ namespace RalleLia.Models.Enums
 {
     public static class ETimeRecordTypeExtension
     {
-        public static string ToFriendlyString(ETimeRecordType code)
+        public static string ToFriendlyString(this ETimeRecordType code)
         {
             string message = "";
             switch (code)
@@ -29,7 +29,7 @@ namespace RalleLia.Models.Enums
             return message;
         }
 
-        public static string GetImage(ETimeRecordType type)
+        public static string GetImage(this ETimeRecordType type)
         {
             string image = "";
             switch (type)

@@ -1,9 +1,29 @@
 using RalleLia.Resources;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace RalleLia.Models.Enums
 {
+    public enum EWorkCalendarDayType
+    {
+        PublicHoliday = 0,
+
+        NonWorkingDay = 1,
+
+        WorkingDay = 3,
+
+        UserHoliday = 4,
+
+        Unknow = 5,
+
+        CompanyWorker = WorkingDay,
+
+        WorkingDate = WorkingDay,
+
+        Vacations = UserHoliday,
+    }
+
     public class CalendarDayType
     {
         public int Id { get; set; }
@@ -12,7 +32,7 @@ namespace RalleLia.Models.Enums
 
     public static class EWorkCalendarDayTypeExtension
     {
-        public static string ToFriendlyString(EWorkCalendarDayType code)
+        public static string ToFriendlyString(this EWorkCalendarDayType code)
         {
             var message = "";
 
@@ -41,7 +61,7 @@ namespace RalleLia.Models.Enums
         public static List<CalendarDayType> ListOfDayTypes()
         {
             List<CalendarDayType> typeList = new List<CalendarDayType>();
-            foreach (int enumValue in Enum.GetValues(typeof(EWorkCalendarDayType)))
+            foreach (int enumValue in Enum.GetValues(typeof(EWorkCalendarDayType)).Cast<int>().Distinct())
             {
                 if (enumValue != 4)
                 {

@@ -8,6 +8,23 @@ using System.Text;
 
 namespace RalleLia.Models.Enums
 {
+    public enum EWorkLeaveRequestNoteType
+    {
+        WorkLeaveNoteRequest,
+        WorkLeaveNoteRequestApproved,
+        WorkLeaveNoteRequestDenied,
+        WorkLeaveNoteDeleted,
+        WorkLeaveNoteUnDeleted,
+        WorkLeaveNoteUpdated,
+        WorkLeaveNoteJustificationSubmitted,
+        WorkLeaveNoteJustificationUnSubmitted,
+        Info,
+        Approved = WorkLeaveNoteRequestApproved,
+        Denied = WorkLeaveNoteRequestDenied,
+        Justified = WorkLeaveNoteJustificationSubmitted,
+        Unjustified = WorkLeaveNoteJustificationUnSubmitted
+    }
+
     public class EWorkLeaveRequestNoteTypeModel
     {
         public int Value { get; set; }
@@ -19,7 +36,7 @@ namespace RalleLia.Models.Enums
         public static List<EWorkLeaveRequestNoteTypeModel> ToList()
         {
 
-            return ((EWorkLeaveRequestNoteType[])Enum.GetValues(typeof(EWorkLeaveRequestNoteType)))
+            return ((EWorkLeaveRequestNoteType[])Enum.GetValues(typeof(EWorkLeaveRequestNoteType))).Distinct()
                     .Select(s => new EWorkLeaveRequestNoteTypeModel
                     {
                         Value = Convert.ToInt32(s),
@@ -29,7 +46,7 @@ namespace RalleLia.Models.Enums
                     .ToList();
         }
 
-        public static string GetLocalizedOption(EWorkLeaveRequestNoteType option)
+        public static string GetLocalizedOption(this EWorkLeaveRequestNoteType option)
         {
             ResourceManager rm = new ResourceManager(typeof(AppResources));
             CultureInfo cultureInfo = CultureInfo.CurrentUICulture;

@@ -8,6 +8,17 @@ using System.Text;
 
 namespace RalleLia.Models.Enums
 {
+    public enum EWorkLeaveRequestStatus
+    {
+        WorkLeaveRequest,
+        WorkLeaveRequestApproved,
+        WorkLeaveRequestDenied,
+        WorkLeaveRequestDeleted,
+        Pending = WorkLeaveRequest,
+        Approved = WorkLeaveRequestApproved,
+        Denied = WorkLeaveRequestDenied
+    }
+
     public class EWorkLeaveRequestStatusModel
     {
         public int Value { get; set; }
@@ -19,7 +30,7 @@ namespace RalleLia.Models.Enums
         public static List<EWorkLeaveRequestStatusModel> ToList()
         {
 
-            return ((EWorkLeaveRequestStatus[])Enum.GetValues(typeof(EWorkLeaveRequestStatus)))
+            return ((EWorkLeaveRequestStatus[])Enum.GetValues(typeof(EWorkLeaveRequestStatus))).Distinct()
                     .Select(s => new EWorkLeaveRequestStatusModel
                     {
                         Value = Convert.ToInt32(s),
@@ -29,7 +40,7 @@ namespace RalleLia.Models.Enums
                     .ToList();
         }
 
-        public static string GetLocalizedOption(EWorkLeaveRequestStatus option)
+        public static string GetLocalizedOption(this EWorkLeaveRequestStatus option)
         {
             ResourceManager rm = new ResourceManager(typeof(AppResources));
             CultureInfo cultureInfo = CultureInfo.CurrentUICulture;

@@ -1,6 +1,6 @@
 using RalleLia.ChronosApi.Models;
-using RalleLia.ChronosApi.Models.WorkCalendars;
-using RalleLia.ChronosApi.Models.HolidaysPolicies;
+using RalleLia.Models;
+using RalleLia.Models.Enums;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;

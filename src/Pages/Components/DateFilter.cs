@@ -1,6 +1,7 @@
 using RalleLia.Resources;
 using System;
 using System.Collections.Generic;
+using RalleLia.Styles;
 using Xamarin.Forms;
 
 namespace RalleLia.Pages.Components

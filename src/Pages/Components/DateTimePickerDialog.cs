@@ -1,5 +1,6 @@
 using System;
 using RalleLia.Resources;
+using RalleLia.Styles;
 using Xamarin.Forms;
 
 namespace RalleLia.Pages.Components

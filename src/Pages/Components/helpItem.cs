@@ -1,3 +1,4 @@
+using RalleLia.Styles;
 using Xamarin.Forms;
 
 namespace RalleLia.Pages.Components

@@ -11,6 +11,8 @@ using System;
 using System.Threading.Tasks;
 using RalleLia.BL;
 using RalleLia.ChronosApi.Models;
+using RalleLia.Models;
+using RalleLia.Models.Enums;
 using RalleLia.Pages.Calendar;
 using RalleLia.Pages.Help;
 using RalleLia.Pages.InAppPurchase;

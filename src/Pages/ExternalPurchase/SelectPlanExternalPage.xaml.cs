@@ -1,6 +1,7 @@
 using RalleLia.Resources;
 using System;
 using System.Threading.Tasks;
+using RalleLia.Styles;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

@@ -7,7 +7,9 @@
  * premium account page. The shared _stopTimer flag ends the polling.
  */
 using RalleLia.ChronosApi.Models;
-using RalleLia.Analytics;
+using RalleLia.Models;
+using RalleLia.Models.Enums;
+using RalleLia.ChronosAnalytics;
 using RalleLia.BL;
 using Plugin.Settings;
 using System;

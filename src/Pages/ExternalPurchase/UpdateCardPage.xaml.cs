@@ -1,7 +1,10 @@
 using System;
+using RalleLia.Styles;
 using Xamarin.Forms;
 using RalleLia.BL;
 using RalleLia.ChronosApi.Models;
+using RalleLia.Models;
+using RalleLia.Models.Enums;
 using RalleLia.Pages.InAppPurchase;
 
 namespace RalleLia.Pages.ExternalPurchase

@@ -1,7 +1,8 @@
 using RalleLia.Audit;
 using RalleLia.BL;
 using RalleLia.ChronosApi.Models;
-using RalleLia.ChronosApi.Models.HolidaysPolicies;
+using RalleLia.Models;
+using RalleLia.Models.Enums;
 using RalleLia.Exceptions;
 using RalleLia.Resources;
 using System;

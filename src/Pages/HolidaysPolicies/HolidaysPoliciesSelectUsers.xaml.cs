@@ -8,8 +8,8 @@ using System.Threading.Tasks;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using RalleLia.ChronosApi.Models;
+using RalleLia.Models;
 using System.ComponentModel;
-using RalleLia.ChronosApi.Models.HolidaysPolicies;
 
 namespace RalleLia.Pages.HolidaysPolicies
 {

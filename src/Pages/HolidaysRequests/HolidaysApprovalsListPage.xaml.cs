@@ -1,5 +1,6 @@
 using RalleLia.BL;
-using RalleLia.ChronosApi.Models.HolidaysRequests;
+using RalleLia.Models;
+using RalleLia.Models.Enums;
 using RalleLia.Resources;
 using System;
 using System.Collections.Generic;

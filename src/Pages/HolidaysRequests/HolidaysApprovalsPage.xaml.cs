@@ -1,9 +1,8 @@
 using RalleLia.Helpers;
 using RalleLia.Pages.Components;
 using RalleLia.ChronosApi.Models;
-using RalleLia.ChronosApi.Models.WorkCalendars;
-using RalleLia.ChronosApi.Models.HolidaysPolicies;
-using RalleLia.ChronosApi.Models.HolidaysRequests;
+using RalleLia.Models;
+using RalleLia.Models.Enums;
 using System;
 using System.Collections.Generic;
 using System.Globalization;

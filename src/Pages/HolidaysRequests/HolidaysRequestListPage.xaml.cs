@@ -1,6 +1,5 @@
 using RalleLia.BL;
-using RalleLia.ChronosApi.Models.HolidaysPolicies;
-using RalleLia.ChronosApi.Models.HolidaysRequests;
+using RalleLia.Models;
 using RalleLia.Resources;
 using System;
 using System.Collections.Generic;

@@ -1,7 +1,6 @@
 using RalleLia.ChronosApi.Models;
-using RalleLia.ChronosApi.Models.HolidaysPolicies;
-using RalleLia.ChronosApi.Models.HolidaysRequests;
-using RalleLia.ChronosApi.Models.WorkCalendars;
+using RalleLia.Models;
+using RalleLia.Models.Enums;
 using RalleLia.Exceptions;
 using System;
 using System.Collections.Generic;

@@ -3,6 +3,7 @@
  * XAML loads, and logs a screen view on every appearance.
  */
 using RalleLia.ChronosApi.Models;
+using RalleLia.Models.Enums;
 using RalleLia.ViewModels.InAppPurchase;
 using Xamarin.Forms;
 

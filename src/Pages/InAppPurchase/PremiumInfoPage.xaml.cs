@@ -1,4 +1,4 @@
-using RalleLia.Analytics;
+using RalleLia.ChronosAnalytics;
 using RalleLia.Pages.ExternalPurchase;
 using RalleLia.Resources;
 using System;

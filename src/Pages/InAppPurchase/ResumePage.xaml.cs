@@ -8,6 +8,8 @@
  * box, reloads the licence into global state, raises ProductPurchased and always disconnects.
  */
 using RalleLia.ChronosApi.Models;
+using RalleLia.Models;
+using RalleLia.Models.Enums;
 using Plugin.InAppBilling;
 using System;
 using System.Threading.Tasks;

@@ -10,9 +10,12 @@
  */
 using RalleLia.BL;
 using RalleLia.ChronosApi.Models;
+using RalleLia.Models;
+using RalleLia.Models.Enums;
 using RalleLia.Pages.Components;
 using Plugin.InAppBilling;
 using System.Threading.Tasks;
+using RalleLia.Styles;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

@@ -1,12 +1,15 @@
-using RalleLia.Analytics;
+using RalleLia.ChronosAnalytics;
 using RalleLia.BL;
 using RalleLia.ChronosApi.Models;
+using RalleLia.Models;
+using RalleLia.Models.Enums;
 using RalleLia.Pages.Components;
 using RalleLia.Pages.ExternalPurchase;
 using RalleLia.Resources;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
+using RalleLia.Styles;
 using Xamarin.Forms;
 
 namespace RalleLia.Pages.InAppPurchase

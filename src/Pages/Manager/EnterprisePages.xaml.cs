@@ -7,9 +7,11 @@
  * free-plan account gets an analytics event and the upgrade dialog instead of the screen.
  * ViewCell_Tapped separately keeps only the most recently tapped cell highlighted.
  */
-using RalleLia.Analytics;
+using RalleLia.ChronosAnalytics;
 using RalleLia.BL;
 using RalleLia.ChronosApi.Models;
+using RalleLia.Models;
+using RalleLia.Models.Enums;
 using RalleLia.Pages.Components;
 using RalleLia.Pages.HolidaysPolicies;
 using RalleLia.Pages.InAppPurchase;

@@ -1,4 +1,5 @@
 using System;
+using RalleLia.Models.Enums;
 
 namespace RalleLia.Pages.Manager
 {

@@ -1,5 +1,7 @@
 using RalleLia.BL;
 using RalleLia.ChronosApi.Models;
+using RalleLia.Models;
+using RalleLia.Models.Enums;
 using RalleLia.Dependencies;
 using RalleLia.Pages.Components.ToolBarItemBadge;
 using RalleLia.Resources;

@@ -2,6 +2,8 @@ using System;
 using System.Threading.Tasks;
 using RalleLia.BL;
 using RalleLia.ChronosApi.Models;
+using RalleLia.Models;
+using RalleLia.Models.Enums;
 using RalleLia.Helpers;
 using RalleLia.InAppBilling;
 using RalleLia.Pages.InAppPurchase;

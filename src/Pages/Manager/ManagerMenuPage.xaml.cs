@@ -1,7 +1,10 @@
 using RalleLia.BL;
 using RalleLia.ChronosApi.Models;
+using RalleLia.Models;
+using RalleLia.Models.Enums;
 using RalleLia.Helpers;
 using RalleLia.Pages.Components;
+using RalleLia.Styles;
 using Xamarin.Forms;
 
 using System;

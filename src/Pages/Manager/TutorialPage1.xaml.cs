@@ -1,5 +1,6 @@
 using RalleLia.BL;
 using RalleLia.ChronosApi.Models;
+using RalleLia.Models.Enums;
 using Xamarin.Forms;
 using  System;
 

@@ -1,5 +1,6 @@
 using RalleLia.BL;
 using RalleLia.ChronosApi.Models;
+using RalleLia.Models.Enums;
 using RalleLia.Resources;
 using System;
 using Xamarin.Forms;

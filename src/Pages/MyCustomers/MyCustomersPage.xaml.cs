@@ -1,5 +1,5 @@
 using RalleLia.BL;
-using RalleLia.ChronosApi.Models.Mycustomers;
+using RalleLia.Models;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;

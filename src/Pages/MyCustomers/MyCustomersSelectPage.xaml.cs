@@ -1,6 +1,7 @@
 using RalleLia.BL;
 using RalleLia.ChronosApi.Models;
-using RalleLia.ChronosApi.Models.Mycustomers;
+using RalleLia.Models;
+using RalleLia.Models.Enums;
 using RalleLia.Pages.Projects;
 using System;
 using System.Threading.Tasks;

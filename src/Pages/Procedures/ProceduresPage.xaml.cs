@@ -9,12 +9,13 @@ namespace RalleLia.Pages.Procedures
 
     using RalleLia.BL;
     using RalleLia.ChronosApi.Models;
+    using RalleLia.Models;
+    using RalleLia.Models.Enums;
     using RalleLia.ChronosApi.Models.ExceptionInfo;
     using RalleLia.Pages.Components;
     using RalleLia.Pages.BaseClocking;
     using RalleLia.Pages.Workdays;
     using RalleLia.Pages.HolidaysRequests;
-    using RalleLia.ChronosApi.Models.HolidaysPolicies;
     using RalleLia.Pages.InAppPurchase;
 
 

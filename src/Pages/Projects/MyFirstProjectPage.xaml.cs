@@ -6,10 +6,10 @@ using Xamarin.Forms.Xaml;
 using RalleLia.Resources;
 using RalleLia.BL;
 using RalleLia.ChronosApi.Models;
+using RalleLia.Models;
 
 
 
-using RalleLia.ChronosApi.Client.DTO;
 
 namespace RalleLia.Pages.Projects
 {

@@ -1,6 +1,5 @@
 using RalleLia.BL;
-using RalleLia.ChronosApi.Client.DTO;
-using RalleLia.ChronosApi.Models.Mycustomers;
+using RalleLia.Models;
 using RalleLia.ChronosApi.Models.MyProjects;
 using RalleLia.Resources;
 using RalleLia.Services;
@@ -11,7 +10,7 @@ using System.Threading.Tasks;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using static RalleLia.ChronosApi.Models.MyProjects.MyProjectDTO;
+using static RalleLia.Models.MyProjectDTO;
 
 namespace RalleLia.Pages.Projects
 {

@@ -1,6 +1,8 @@
 using RalleLia.BL;
 
 using RalleLia.ChronosApi.Models;
+using RalleLia.Models.Enums;
+using RalleLia.Models;
 using RalleLia.ChronosApi.Models.MyProjects;
 using RalleLia.Pages.Components;
 using RalleLia.Resources;

@@ -1,5 +1,5 @@
 using RalleLia.BL;
-using RalleLia.ChronosApi.Models.Mycustomers;
+using RalleLia.Models;
 using RalleLia.ChronosApi.Models.MyProjects;
 using RalleLia.Services;
 using RalleLia.Utility;
@@ -10,7 +10,7 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using static RalleLia.ChronosApi.Models.MyProjects.MyProjectDTO;
+using static RalleLia.Models.MyProjectDTO;
 
 namespace RalleLia.Pages.Projects
 {

@@ -1,6 +1,7 @@
 using RalleLia.BL;
 using RalleLia.ChronosApi.Models;
-using RalleLia.ChronosApi.Models.Mycustomers;
+using RalleLia.Models;
+using RalleLia.Models.Enums;
 using RalleLia.ChronosApi.Models.MyProjects;
 using RalleLia.Services;
 using RalleLia.Utility;
@@ -9,7 +10,7 @@ using System;
 using System.Threading.Tasks;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using static RalleLia.ChronosApi.Models.MyProjects.MyProjectDTO;
+using static RalleLia.Models.MyProjectDTO;
 
 namespace RalleLia.Pages.Projects
 {

@@ -8,8 +8,9 @@ namespace RalleLia.Pages.Projects
     using RalleLia.BL;
     using RalleLia.Pages.Components;
     using RalleLia.ChronosApi.Models.MyProjects;
+    using RalleLia.Models;
+    using RalleLia.Models.Enums;
     using RalleLia.ChronosApi.Models;
-    using RalleLia.ChronosApi.Models.Mycustomers;
 
     public partial class SelectProjectPage : ContentPage
     {

@@ -1,5 +1,7 @@
 using RalleLia.BL;
 using RalleLia.ChronosApi.Models;
+using RalleLia.Models;
+using RalleLia.Models.Enums;
 using RalleLia.Pages.Components;
 using RalleLia.Pages.InAppPurchase;
 using RalleLia.Resources;

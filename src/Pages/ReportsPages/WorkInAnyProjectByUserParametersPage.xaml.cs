@@ -1,5 +1,6 @@
 using RalleLia.BL;
 using RalleLia.ChronosApi.Models;
+using RalleLia.Models;
 using RalleLia.Pages.Components;
 using RalleLia.Resources;
 using System;

@@ -1,5 +1,5 @@
 using RalleLia.BL;
-using RalleLia.ChronosApi.Models.Mycustomers;
+using RalleLia.Models;
 using RalleLia.ChronosApi.Models.MyProjects;
 using RalleLia.Helpers;
 using RalleLia.Pages.Components;

@@ -1,5 +1,7 @@
 using RalleLia.BL;
 using RalleLia.ChronosApi.Models;
+using RalleLia.Models;
+using RalleLia.Models.Enums;
 using RalleLia.Helpers;
 using System;
 using System.Collections.Generic;

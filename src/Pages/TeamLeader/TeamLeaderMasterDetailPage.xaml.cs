@@ -1,6 +1,8 @@
 using System;
 using System.Threading.Tasks;
 using RalleLia.ChronosApi.Models;
+using RalleLia.Models;
+using RalleLia.Models.Enums;
 using RalleLia.Helpers;
 using Xamarin.Forms;
 

@@ -3,8 +3,10 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using RalleLia.ChronosApi;
 using RalleLia.ChronosApi.Models;
+using RalleLia.Models;
 using RalleLia.Helpers;
 using RalleLia.Resources;
+using RalleLia.Styles;
 using Xamarin.Forms;
 
 namespace RalleLia.Pages.TeamLeader

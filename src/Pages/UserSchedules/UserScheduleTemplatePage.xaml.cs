@@ -1,5 +1,4 @@
 using RalleLia.BL;
-using RalleLia.ChronosApi.Client.DTO;
 using RalleLia.Pages.Components;
 using RalleLia.Resources;
 using System;

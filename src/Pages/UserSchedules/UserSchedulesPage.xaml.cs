@@ -1,5 +1,5 @@
 using RalleLia.BL;
-using RalleLia.ChronosApi.Client.DTO;
+using RalleLia.Models;
 using RalleLia.Pages.Components;
 using RalleLia.Resources;
 using System;

@@ -1,5 +1,5 @@
 using RalleLia.ChronosApi.Models;
-using RalleLia.ChronosApi.Models.WorkCalendars;
+using RalleLia.Models;
 using RalleLia.Constants;
 using RalleLia.Pages.Components;
 using System;

@@ -1,6 +1,7 @@
 using RalleLia.BL;
 using RalleLia.ChronosApi.Models;
-using RalleLia.ChronosApi.Models.WorkCalendars;
+using RalleLia.Models;
+using RalleLia.Models.Enums;
 using System;
 using System.Collections.Generic;
 using System.Linq;

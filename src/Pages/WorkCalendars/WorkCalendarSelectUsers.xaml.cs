@@ -1,6 +1,6 @@
 using RalleLia.BL;
 using RalleLia.ChronosApi.Models;
-using RalleLia.ChronosApi.Models.WorkCalendars;
+using RalleLia.Models;
 using RalleLia.Resources;
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,5 @@
 using RalleLia.ChronosApi.Models;
+using RalleLia.Models.Enums;
 using System;
 
 namespace RalleLia.Pages.Workdays

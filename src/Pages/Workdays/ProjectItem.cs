@@ -1,4 +1,5 @@
 using RalleLia.ChronosApi.Models.MyProjects;
+using RalleLia.Models.Enums;
 using System;
 
 namespace RalleLia.Pages.Workdays

@@ -4,9 +4,11 @@ using System.Linq;
 using System.Threading.Tasks;
 using RalleLia.BL;
 using RalleLia.ChronosApi.Models;
+using RalleLia.Models.Enums;
 using RalleLia.Helpers;
 using RalleLia.Pages.Dialogs;
 using RalleLia.Pages.Projects;
+using RalleLia.Styles;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

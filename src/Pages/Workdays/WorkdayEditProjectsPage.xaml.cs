@@ -1,5 +1,7 @@
 using RalleLia.BL;
-using RalleLia.ChronosApi.Models.Mycustomers;
+using RalleLia.Helpers.DateTimeHelper;
+using RalleLia.Models;
+using RalleLia.Models.Enums;
 using RalleLia.ChronosApi.Models.MyProjects;
 using RalleLia.Helpers;
 using RalleLia.Resources;

@@ -1,5 +1,7 @@
 using RalleLia.BL;
-using RalleLia.ChronosApi.Client.DTO;
+using RalleLia.Helpers.DateTimeHelper;
+using RalleLia.Models;
+using RalleLia.Models.Enums;
 using RalleLia.ChronosApi.Models;
 using RalleLia.ChronosApi.Models.MyProjects;
 using RalleLia.Pages.Components;

@@ -1,4 +1,6 @@
 using RalleLia.ChronosApi.Models;
+using RalleLia.Models;
+using RalleLia.Models.Enums;
 using RalleLia.Constants;
 using System;
 using System.Collections.Generic;

@@ -1,7 +1,9 @@
 using RalleLia.BL;
+using RalleLia.Helpers.DateTimeHelper;
 using RalleLia.ChronosApi.Enumerates;
 using RalleLia.ChronosApi.Models;
-using RalleLia.ChronosApi.Models.HolidaysRequests;
+using RalleLia.Models;
+using RalleLia.Models.Enums;
 using RalleLia.Common;
 using RalleLia.Exceptions;
 using RalleLia.Pages.InAppPurchase;

@@ -1,9 +1,9 @@
 using RalleLia.BL;
-using RalleLia.ChronosApi.Client.DTO;
+using RalleLia.Helpers.DateTimeHelper;
+using RalleLia.Models;
+using RalleLia.Models.Enums;
 using RalleLia.ChronosApi.Models;
-using RalleLia.ChronosApi.Models.HolidaysRequests;
 using RalleLia.ChronosApi.Models.MyProjects;
-using RalleLia.ChronosApi.Models.WorkCalendars;
 using RalleLia.Exceptions;
 using RalleLia.Helpers;
 using RalleLia.Pages;

@@ -14,6 +14,8 @@ using System.Threading.Tasks;
 using Xamarin.Forms;
 using RalleLia.BL;
 using RalleLia.ChronosApi.Models;
+using RalleLia.Models;
+using RalleLia.Models.Enums;
 using System.Collections.ObjectModel;
 using RalleLia.Pages;
 

@@ -5,6 +5,8 @@
  */
 using System;
 using RalleLia.ChronosApi.Models;
+using RalleLia.Models;
+using RalleLia.Models.Enums;
 namespace RalleLia.ViewModels.Employees
 {
     /// <summary>

@@ -4,9 +4,11 @@
  * GlobalVariables singleton, and closes itself when the user accepts. The host page must assign
  * Navigation before AcceptCommand runs, because the command pops the modal stack through it.
  */
-using RalleLia.Analytics;
+using RalleLia.ChronosAnalytics;
 using RalleLia.BL;
 using RalleLia.ChronosApi.Models;
+using RalleLia.Models;
+using RalleLia.Models.Enums;
 using System;
 using System.Threading.Tasks;
 using Xamarin.Forms;

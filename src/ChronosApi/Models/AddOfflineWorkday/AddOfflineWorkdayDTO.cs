@@ -1,3 +1,4 @@
+using RalleLia.Models.Enums;
 /*
  * Describes a workday recorded offline for one owner: start and end as local date strings, plus a
  * list of pauses, each with its own start, end, reason and description.

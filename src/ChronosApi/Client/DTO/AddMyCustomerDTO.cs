@@ -1,7 +1,0 @@
-namespace RalleLia.ChronosApi.Client.DTO
-{
-    public class AddMyCustomerDTO
-    {
-        public string Name { get; set; }
-    }
-}

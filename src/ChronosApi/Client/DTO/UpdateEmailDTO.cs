@@ -1,8 +1,0 @@
-namespace RalleLia.ChronosApi.Client.DTO
-{
-    public class UpdateEmailDTO
-    {
-        public string Code { get; set; }
-        public string NewEmail { get; set; }
-    }
-}

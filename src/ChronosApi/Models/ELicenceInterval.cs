@@ -1,8 +1,0 @@
-namespace RalleLia.ChronosApi.Models
-{
-    public enum ELicenceInterval
-    {
-        Month,
-        Year
-    }
-}

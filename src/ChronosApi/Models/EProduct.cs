@@ -1,7 +1,0 @@
-namespace RalleLia.ChronosApi.Models
-{
-    public enum EProduct
-    {
-        CHRONOS
-    }
-}

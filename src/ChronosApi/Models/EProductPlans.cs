@@ -1,8 +1,0 @@
-namespace RalleLia.ChronosApi.Models
-{
-    public enum EProductPlans
-    {
-        CHRONOS_FREE,
-        CHRONOS_PREMIUM
-    }
-}

@@ -1,9 +1,0 @@
-namespace RalleLia.ChronosApi.Models
-{
-    public enum ERole
-    {
-        Employee,
-        Manager,
-        TeamLeader
-    }
-}

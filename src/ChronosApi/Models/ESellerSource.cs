@@ -1,9 +1,0 @@
-namespace RalleLia.ChronosApi.Models
-{
-    public enum ESellerSource
-    {
-        APPLE_STORE,
-
-        ZOHO_SUBSCRIPTIONS
-    }
-}

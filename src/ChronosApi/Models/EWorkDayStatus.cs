@@ -1,9 +1,0 @@
-namespace RalleLia.ChronosApi.Models
-{
-    public enum EWorkDayStatus
-    {
-        NotWorking = 0,
-        Working = 1,
-        Paused = 2
-    }
-}

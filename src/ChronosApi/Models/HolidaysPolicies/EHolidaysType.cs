@@ -1,9 +1,0 @@
-namespace RalleLia.ChronosApi.Models.HolidaysPolicies
-{
-    public enum EHolidaysType
-    {
-        WorkingDay,
-
-        CalendarDay,
-    }
-}

@@ -1,9 +1,0 @@
-namespace RalleLia.ChronosApi.Models.HolidaysRequests
-{
-    public enum EHolidaysRequestStatus
-    {
-        Request,
-        RequestApproved,
-        RequestDenied,
-    }
-}

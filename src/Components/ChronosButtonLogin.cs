@@ -1,0 +1,6 @@
+namespace RalleLia.Components
+{
+    public class ChronosButtonLogin : ChronosButton
+    {
+    }
+}

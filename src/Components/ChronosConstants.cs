@@ -1,0 +1,7 @@
+namespace RalleLia.Components
+{
+    public static class ChronosConstants
+    {
+        public const string ResourceKey_ListViewItemTextColor = "ListViewItemTextColor";
+    }
+}

@@ -1,0 +1,9 @@
+namespace RalleLia.Exceptions
+{
+    public class EmailAlreadyRegisteredException : RentariaException
+    {
+        public EmailAlreadyRegisteredException(string message = null) : base(message)
+        {
+        }
+    }
+}

@@ -1,0 +1,18 @@
+using RalleLia.Models;
+using System;
+using System.Collections.Generic;
+using System.Threading.Tasks;
+
+namespace RalleLia.Interfaces
+{
+    public interface IWorkCalendars
+    {
+        Task AddWorkCalendarAsync(WorkCalendar workCalendar);
+        Task<WorkCalendar> GetWorkCalendarByIdAsync(long workCalendarId);
+        Task<WorkCalendar> GetWorkCalendarAssignedToUserAsync(long userId);
+        Task<WorkCalendar> GetWorkCalendarAssignedToUserPerYearAsync(long userId, int year);
+        Task<List<WorkCalendar>> GetAllWorkCalendarsAsync();
+        Task UpdateWorkCalendarAsync(WorkCalendar workCalendar);
+        Task DeleteWorkCalendarAsync(long workCalendarId);
+    }
+}

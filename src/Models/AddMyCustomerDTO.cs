@@ -1,0 +1,7 @@
+namespace RalleLia.Models
+{
+    public class AddMyCustomerDTO
+    {
+        public string Name { get; set; }
+    }
+}

@@ -1,0 +1,8 @@
+namespace RalleLia.Models
+{
+    public class DeleteWorkDayPendingRequest
+    {
+        public long WorkDayId { get; set; }
+        public string note { get; set; }
+    }
+}

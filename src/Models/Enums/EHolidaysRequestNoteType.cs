@@ -1,0 +1,10 @@
+namespace RalleLia.Models.Enums
+{
+    public enum EHolidaysRequestNoteType
+    {
+        Request,
+        RequestApproved,
+        RequestDenied,
+        Information = 5
+    }
+}

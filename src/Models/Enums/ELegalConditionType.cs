@@ -1,0 +1,9 @@
+namespace RalleLia.Models.Enums
+{
+    public enum ELegalConditionType
+    {
+        GeneralConditions = 0,
+        PersonalData = 1,
+        UsersData = 2
+    }
+}

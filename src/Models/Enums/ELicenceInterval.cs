@@ -1,0 +1,8 @@
+namespace RalleLia.Models.Enums
+{
+    public enum ELicenceInterval
+    {
+        Month,
+        Year
+    }
+}

@@ -1,0 +1,10 @@
+namespace RalleLia.Models.Enums
+{
+    public enum ELocationSource
+    {
+        GPS,
+        Wifi,
+        CannotDetect,
+        NotAuthorized
+    }
+}

@@ -1,0 +1,9 @@
+namespace RalleLia.Models.Enums
+{
+    public enum EMessageType
+    {
+        Error,
+        Warning,
+        Info
+    }
+}

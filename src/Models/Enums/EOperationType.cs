@@ -1,0 +1,11 @@
+namespace RalleLia.Models.Enums
+{
+    public enum EOperationType
+    {
+        ADD,
+        UPDATE,
+        DELETE,
+        VALIDATE,
+        UNVALIDATE
+    }
+}

@@ -1,0 +1,10 @@
+namespace RalleLia.Models.Enums
+{
+    public enum EOptionType
+    {
+        NoProjectAssigned,
+        ChangeCustomer,
+        ChangeProject,
+        ChangeTask,
+    }
+}

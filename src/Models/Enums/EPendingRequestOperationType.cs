@@ -1,0 +1,12 @@
+namespace RalleLia.Models.Enums
+{
+    public enum EPendingRequestOperationType
+    {
+        AddWorkday,
+        DeleteWorkday,
+        UpdateTimeRecord,
+        AddPause,
+        AddUpdateCompleteWorkday,
+        AddNewWorkday = AddWorkday
+    }
+}

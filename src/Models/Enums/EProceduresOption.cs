@@ -1,0 +1,11 @@
+namespace RalleLia.Models.Enums
+{
+    public enum EProceduresOption
+    {
+        ApprovedWorkdays,
+        MyHolidays,
+        ApproveDenyHolidays,
+        MyWorkLeaves,
+        ManageWorkLeaves,
+    }
+}

@@ -1,0 +1,9 @@
+namespace RalleLia.Models.Enums
+{
+    public enum ERole
+    {
+        Employee,
+        Manager,
+        TeamLeader
+    }
+}

@@ -1,0 +1,11 @@
+namespace RalleLia.Models.Enums
+{
+    public enum ETimeRecordType
+    {
+        StartWorkday,
+        PauseWorkday,
+        ResumeWorkday,
+        EndWorkday,
+        ClockIn = StartWorkday
+    }
+}

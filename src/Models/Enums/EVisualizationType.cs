@@ -1,0 +1,8 @@
+namespace RalleLia.Models.Enums
+{
+    public enum EVisualizationType
+    {
+        TimeLine,
+        Table
+    }
+}

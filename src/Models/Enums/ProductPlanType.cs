@@ -1,0 +1,7 @@
+namespace RalleLia.Models.Enums
+{
+    public enum ProductPlanType
+    {
+        FREE
+    }
+}

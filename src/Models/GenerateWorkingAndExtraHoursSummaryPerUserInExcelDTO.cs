@@ -1,0 +1,13 @@
+using System.Collections.Generic;
+
+namespace RalleLia.Models
+{
+    public class GenerateWorkingAndExtraHoursSummaryPerUserInExcelDTO
+    {
+        public List<long> UsersID { get; set; }
+
+        public string LocalStartDateInString { get; set; }
+
+        public string LocalEndDateInString { get; set; }
+    }
+}

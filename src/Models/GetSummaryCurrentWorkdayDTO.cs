@@ -1,0 +1,27 @@
+using RalleLia.Models.Enums;
+using System;
+using System.Collections.Generic;
+
+namespace RalleLia.Models
+{
+    public class GetSummaryCurrentWorkdayDTO
+    {
+        public EScheduleType scheduleTypeId { get; set; }
+        /// <summary>
+        /// Expected minutes to work in a day
+        /// </summary>
+        public int expectedWorkingMinutes;
+        /// <summary>
+        /// Local start date of the schedule
+        /// </summary>
+        public DateTime startDate { get; set; }
+        /// <summary>
+        /// Local end date of the schedule
+        /// </summary>
+        public DateTime endDate { get; set; }
+        /// <summary>
+        /// List of pauses in schedule
+        /// </summary>
+        public List<PauseScheduleDTO> pauseList { get; set; }
+    }
+}

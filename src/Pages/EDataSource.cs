@@ -1,8 +1,0 @@
-namespace RalleLia.Pages
-{
-    public enum EDataSource
-    {
-        ReadFromUser,
-        ReadFromToken,
-    }
-}

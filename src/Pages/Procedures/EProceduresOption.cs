@@ -1,9 +1,0 @@
-namespace RalleLia.Pages.Procedures
-{
-    internal enum EProceduresOption
-    {
-        ApprovedWorkdays,
-        MyHolidays,
-        ApproveDenyHolidays,
-    }
-}

@@ -1,0 +1,212 @@
+// Stand-in for the phone platform that Xamarin.Forms runs on (the Android/iOS renderers).
+// It gives Device.PlatformServices, an ISystemResourcesProvider and a main thread with its own
+// dispatcher, so pages, bindings, timers and Device.BeginInvokeOnMainThread work without a renderer.
+using System;
+using System.Collections.Concurrent;
+using System.IO;
+using System.Reflection;
+using System.Security.Cryptography;
+using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
+using Xamarin.Forms;
+using Xamarin.Forms.Internals;
+
+[assembly: Dependency(typeof(Stubs.Platform.SystemResourcesProvider))]
+
+namespace Stubs.Platform
+{
+    /// <summary>The phone's main (UI) thread: one thread running queued work in order.</summary>
+    public sealed class MainThreadDispatcher : SynchronizationContext
+    {
+        readonly BlockingCollection<(SendOrPostCallback, object)> queue = new BlockingCollection<(SendOrPostCallback, object)>();
+        readonly Thread thread;
+
+        public MainThreadDispatcher()
+        {
+            thread = new Thread(Loop) { IsBackground = true, Name = "MainThread" };
+            thread.Start();
+        }
+
+        public bool IsCurrent => Thread.CurrentThread == thread;
+
+        void Loop()
+        {
+            SetSynchronizationContext(this);
+            foreach (var (callback, state) in queue.GetConsumingEnumerable())
+            {
+                try { callback(state); }
+                catch (Exception e) { PlatformStub.Log("unhandled on main thread: " + e); }
+            }
+        }
+
+        public override void Post(SendOrPostCallback d, object state) => queue.Add((d, state));
+
+        public override void Send(SendOrPostCallback d, object state)
+        {
+            if (IsCurrent) { d(state); return; }
+            using (var done = new ManualResetEventSlim())
+            {
+                Exception error = null;
+                Post(_ => { try { d(state); } catch (Exception e) { error = e; } finally { done.Set(); } }, null);
+                done.Wait();
+                if (error != null) throw error;
+            }
+        }
+
+        /// <summary>Runs work on the main thread and waits for the task it returns.</summary>
+        public Task<T> InvokeAsync<T>(Func<Task<T>> work)
+        {
+            var tcs = new TaskCompletionSource<T>(TaskCreationOptions.RunContinuationsAsynchronously);
+            Post(async _ =>
+            {
+                try { tcs.SetResult(await work()); }
+                catch (Exception e) { tcs.SetException(e); }
+            }, null);
+            return tcs.Task;
+        }
+
+        public Task InvokeAsync(Func<Task> work) => InvokeAsync(async () => { await work(); return true; });
+
+        public Task InvokeAsync(Action work) => InvokeAsync(() => { work(); return Task.CompletedTask; });
+    }
+
+    public static class PlatformStub
+    {
+        public static MainThreadDispatcher MainThread { get; private set; }
+        public static Action<string> Log { get; set; } = Console.WriteLine;
+
+        /// <summary>What Forms.Init does on a phone: platform services, idiom and resources.</summary>
+        public static void Init()
+        {
+            if (MainThread != null) return;
+            MainThread = new MainThreadDispatcher();
+            Device.PlatformServices = new PlatformServices();
+            Device.Info = new StubDeviceInfo();
+            Device.SetIdiom(TargetIdiom.Phone);
+            DependencyService.Register<ISystemResourcesProvider, SystemResourcesProvider>();
+        }
+    }
+
+    /// <summary>
+    /// What the renderer does with pages: it finds the page on screen (top modal, navigation top,
+    /// flyout detail), sends it Appearing once it comes up, and reports it.
+    /// </summary>
+    public static class Screen
+    {
+        public static Page Current(Application app)
+        {
+            if (app?.MainPage == null) return null;
+            var modal = app.MainPage.Navigation.ModalStack;
+            return Inner(modal.Count > 0 ? modal[modal.Count - 1] : app.MainPage);
+        }
+
+        static Page Inner(Page page)
+        {
+            switch (page)
+            {
+                case FlyoutPage f: return Inner(f.Detail);
+                case NavigationPage n when n.CurrentPage != null: return Inner(n.CurrentPage);
+                case TabbedPage t when t.CurrentPage != null: return Inner(t.CurrentPage);
+                case CarouselPage c when c.CurrentPage != null: return Inner(c.CurrentPage);
+                default: return page;
+            }
+        }
+
+        /// <summary>Watches the app on the main thread; calls shown with each new page.</summary>
+        public static void Watch(Application app, Action<Page> shown)
+        {
+            Page last = null;
+            Device.StartTimer(TimeSpan.FromMilliseconds(50), () =>
+            {
+                var page = Current(app);
+                if (page != null && page != last)
+                {
+                    last = page;
+                    shown?.Invoke(page);
+                    page.SendAppearing();
+                }
+                return true;
+            });
+        }
+    }
+
+    public class SystemResourcesProvider : ISystemResourcesProvider
+    {
+        public IResourceDictionary GetSystemResources() => new ResourceDictionary();
+    }
+
+    class StubDeviceInfo : DeviceInfo
+    {
+        public override Size PixelScreenSize => new Size(1080, 1920);
+        public override Size ScaledScreenSize => new Size(360, 640);
+        public override double ScalingFactor => 3;
+    }
+
+    class StubTicker : Ticker
+    {
+        Timer timer;
+        protected override void EnableTimer() =>
+            timer = new Timer(_ => PlatformStub.MainThread.Post(__ => SendSignals(), null), null, 0, 16);
+        protected override void DisableTimer() { timer?.Dispose(); timer = null; }
+    }
+
+    class PlatformServices : IPlatformServices
+    {
+        public bool IsInvokeRequired => !PlatformStub.MainThread.IsCurrent;
+        public OSAppTheme RequestedTheme => OSAppTheme.Light;
+        public string RuntimePlatform => Device.Android;
+
+        public void BeginInvokeOnMainThread(Action action) => PlatformStub.MainThread.Post(_ => action(), null);
+        public Ticker CreateTicker() => new StubTicker();
+        public Assembly[] GetAssemblies() => AppDomain.CurrentDomain.GetAssemblies();
+
+        public string GetHash(string input) => GetMD5Hash(input);
+        public string GetMD5Hash(string input)
+        {
+            using (var md5 = MD5.Create())
+                return BitConverter.ToString(md5.ComputeHash(Encoding.UTF8.GetBytes(input))).Replace("-", "");
+        }
+
+        public double GetNamedSize(NamedSize size, Type targetElementType, bool useOldSizes)
+        {
+            switch (size)
+            {
+                case NamedSize.Micro: return 10;
+                case NamedSize.Small: return 12;
+                case NamedSize.Large: return 22;
+                case NamedSize.Title: return 24;
+                case NamedSize.Header: return 14;
+                case NamedSize.Subtitle: return 16;
+                case NamedSize.Caption: return 12;
+                default: return 14;
+            }
+        }
+
+        public Color GetNamedColor(string name) => Color.Default;
+
+        public async Task<Stream> GetStreamAsync(Uri uri, CancellationToken cancellationToken)
+        {
+            using (var client = new System.Net.Http.HttpClient())
+                return new MemoryStream(await client.GetByteArrayAsync(uri));
+        }
+
+        public IIsolatedStorageFile GetUserStoreForApplication() => throw new NotSupportedException();
+
+        public void OpenUriAction(Uri uri) => PlatformStub.Log("open uri: " + uri);
+
+        public void StartTimer(TimeSpan interval, Func<bool> callback)
+        {
+            Timer timer = null;
+            timer = new Timer(_ => PlatformStub.MainThread.Post(__ =>
+            {
+                if (!callback()) timer.Dispose();
+            }, null), null, interval, interval);
+        }
+
+        public void QuitApplication() => PlatformStub.Log("quit application");
+
+        public SizeRequest GetNativeSize(VisualElement view, double widthConstraint, double heightConstraint) =>
+            new SizeRequest(new Size(Math.Min(widthConstraint, 100), Math.Min(heightConstraint, 40)));
+    }
+}
