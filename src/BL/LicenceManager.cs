@@ -1,3 +1,4 @@
+using Microsoft.Extensions.DependencyInjection;
 using RalleLia.Models;
 using RalleLia.Models.Enums;
 using System;

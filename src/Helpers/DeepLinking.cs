@@ -1,3 +1,4 @@
+using Xamarin.Forms.Xaml;
 using RalleLia.BL;
 using RalleLia.MessageService;
 using RalleLia.Models;

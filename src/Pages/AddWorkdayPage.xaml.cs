@@ -5,7 +5,7 @@ using RalleLia.Models;
 using RalleLia.Models.Enums;
 using RalleLia.ChronosApi.Models.AddOfflineWorkday;
 using RalleLia.Exceptions;
-using RalleLia.Pages.Components;
+using RalleLia.Components;
 using RalleLia.Resources;
 using System;
 using System.Collections.Generic;

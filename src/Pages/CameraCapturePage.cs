@@ -1,4 +1,4 @@
-using RalleLia.Pages.Components.CameraRenderer;
+using RalleLia.Components;
 using RalleLia.Resources;
 using System;
 using System.ComponentModel;

@@ -2,7 +2,7 @@ using RalleLia.BL;
 using RalleLia.ChronosApi.Models;
 using RalleLia.Models;
 using RalleLia.Models.Enums;
-using RalleLia.Pages.Components.TimeRecordTimeLineComponent;
+using RalleLia.Components;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;

@@ -3,7 +3,7 @@ using RalleLia.ChronosApi;
 using RalleLia.ChronosApi.Models;
 using RalleLia.Models;
 using RalleLia.Models.Enums;
-using RalleLia.Pages.Components;
+using RalleLia.Components;
 using RalleLia.Resources;
 using System;
 using System.Collections.Generic;

@@ -3,7 +3,7 @@ using Xamarin.Forms.Xaml;
 using RalleLia.BL;
 using RalleLia.ChronosApi.Models;
 using RalleLia.Models.Enums;
-using RalleLia.Pages.Components;
+using RalleLia.Components;
 
 namespace RalleLia.Pages
 {

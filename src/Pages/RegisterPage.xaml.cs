@@ -9,7 +9,7 @@ using RalleLia.Resources;
 using System;
 using Xamarin.Forms;
 using Xamarin.Forms.PlatformConfiguration.TizenSpecific;
-using RalleLia.Pages.Components;
+using RalleLia.Components;
 using RalleLia.Pages.InAppPurchase;
 using Plugin.Settings;
 using RalleLia.Pages.ReportsPages;

@@ -1,5 +1,5 @@
 using Xamarin.Forms;
-using RalleLia.Pages.Components;
+using RalleLia.Components;
 using RalleLia.BL;
 
 namespace RalleLia.Pages

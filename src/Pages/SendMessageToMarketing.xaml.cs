@@ -1,6 +1,6 @@
 using System;
 using RalleLia.BL;
-using RalleLia.Pages.Components;
+using RalleLia.Components;
 using RalleLia.Resources;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

@@ -2,7 +2,7 @@ using System;
 using RalleLia.BL;
 using RalleLia.ChronosApi.Models;
 using RalleLia.Models.Enums;
-using RalleLia.Pages.Components;
+using RalleLia.Components;
 using RalleLia.Resources;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

@@ -5,7 +5,7 @@ using RalleLia.ChronosApi.Models;
 using RalleLia.Models;
 using RalleLia.Models.Enums;
 using RalleLia.Exceptions;
-using RalleLia.Pages.Components;
+using RalleLia.Components;
 using RalleLia.Pages.Workdays;
 using RalleLia.Resources;
 using RalleLia.Styles;

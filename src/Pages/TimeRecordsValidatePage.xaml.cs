@@ -4,7 +4,7 @@ using System.Threading.Tasks;
 using RalleLia.BL;
 using RalleLia.ChronosApi.Models;
 using RalleLia.Models;
-using RalleLia.Pages.Components;
+using RalleLia.Components;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

@@ -1,7 +1,7 @@
 using RalleLia.BL;
 using RalleLia.ChronosApi.Models;
 using RalleLia.Models.Enums;
-using RalleLia.Pages.Components;
+using RalleLia.Components;
 using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

@@ -5,7 +5,7 @@ using RalleLia.Models.Enums;
 using RalleLia.Controllers;
 using RalleLia.Exceptions;
 using RalleLia.Pages.AssistedTimeRecords;
-using RalleLia.Pages.Components;
+using RalleLia.Components;
 using RalleLia.Pages.Workdays;
 using RalleLia.Resources;
 using Xamarin.Forms;

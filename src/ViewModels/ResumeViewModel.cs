@@ -7,9 +7,11 @@ using RalleLia.Exceptions;
 using RalleLia.Helpers;
 using RalleLia.MessageService;
 using RalleLia.Models.Enums;
+using RalleLia.Purchase;
 using RalleLia.Views;
 using Plugin.InAppBilling;
 using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
 
 namespace RalleLia.ViewModels
 {

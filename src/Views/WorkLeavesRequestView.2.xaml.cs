@@ -99,9 +99,10 @@ namespace RalleLia.Views
             {
                 VerticalOptions = LayoutOptions.Start
             };
+            Application.Current.Resources.TryGetValue("toNegativeBoolean", out var toNegativeBoolean);
             headerStack.SetBinding(IsVisibleProperty, new Binding("UsersIsVisible")
             {
-                Converter = (IValueConverter)Application.Current.Resources["toNegativeBoolean"]
+                Converter = (IValueConverter)toNegativeBoolean
             });
 
             var descriptionStack = new StackLayout

@@ -36,7 +36,7 @@ namespace Host
             {
                 app = new RalleLia.App(launch);
                 app.SendStart();
-                Screen.Watch(app, page => Console.WriteLine($"[screen] {page.GetType().FullName}"));
+                Screen.Watch(app, page => Console.WriteLine($"[screen] {app.MainPage.GetType().Name}: {page.GetType().FullName}"));
             }).Wait();
 
             if (link.Count > 0 || push.Count > 0)
@@ -45,7 +45,7 @@ namespace Host
                 PlatformStub.MainThread.InvokeAsync(() =>
                 {
                     if (link.Count > 0) app.OnAppLinkReceived(link);
-                    if (push.Count > 0) Plugin.FirebasePushNotification.CrossFirebasePushNotification.Deliver(push);
+                    if (push.Count > 0) Plugin.FirebasePushNotification.CrossFirebasePushNotification.Current.RaiseNotificationReceived(push);
                 }).Wait();
             }
 

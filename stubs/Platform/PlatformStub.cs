@@ -4,6 +4,7 @@
 using System;
 using System.Collections.Concurrent;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Security.Cryptography;
 using System.Text;
@@ -75,6 +76,8 @@ namespace Stubs.Platform
     {
         public static MainThreadDispatcher MainThread { get; private set; }
         public static Action<string> Log { get; set; } = Console.WriteLine;
+        /// <summary>The alerts pages showed, as "title: message".</summary>
+        public static readonly System.Collections.Generic.List<string> Alerts = new System.Collections.Generic.List<string>();
 
         /// <summary>What Forms.Init does on a phone: platform services, idiom and resources.</summary>
         public static void Init()
@@ -85,6 +88,24 @@ namespace Stubs.Platform
             Device.Info = new StubDeviceInfo();
             Device.SetIdiom(TargetIdiom.Phone);
             DependencyService.Register<ISystemResourcesProvider, SystemResourcesProvider>();
+            // The dialogs a page asks the platform for: printed, kept, and answered with their first button.
+            MessagingCenter.Subscribe<Page, AlertArguments>(Alerts, Page.AlertSignalName, (page, a) =>
+            {
+                Alerts.Add($"{a.Title}: {a.Message}");
+                Log($"[alert] {a.Title}: {a.Message}");
+                a.SetResult(a.Accept != null);
+            });
+            MessagingCenter.Subscribe<Page, ActionSheetArguments>(Alerts, Page.ActionSheetSignalName, (page, a) =>
+            {
+                Log($"[actionsheet] {a.Title}");
+                a.SetResult(a.Buttons?.FirstOrDefault() ?? a.Cancel);
+            });
+            DependencyService.Register<RalleLia.Interfaces.IAppBadge, DeviceServices>();
+            DependencyService.Register<RalleLia.Dependencies.IAppPermissions, DeviceServices>();
+            DependencyService.Register<RalleLia.Dependencies.IImageResizer, DeviceServices>();
+            DependencyService.Register<RalleLia.Dependencies.IRateApp, DeviceServices>();
+            DependencyService.Register<RalleLia.Dependencies.IDateTimeUtils, DeviceServices>();
+            DependencyService.Register<RalleLia.ChronosAnalytics.IFirebaseAnalyticsService, DeviceServices>();
         }
     }
 

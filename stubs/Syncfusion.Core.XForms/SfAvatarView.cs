@@ -8,7 +8,7 @@ namespace Syncfusion.XForms.AvatarView
 
     public enum ContentType { Default, Custom, Image }
 
-    public enum AvatarSize { Large, Size40 }
+    public enum AvatarSize { Large, Medium, MediumSize, Size40 }
 
     public class SfAvatarView : ContentView
     {

@@ -33,7 +33,7 @@ namespace Xamarin.Essentials
             lock (gate)
             {
                 var path = FilePath;
-                var root = File.Exists(path) ? JObject.Parse(File.ReadAllText(path)) : new JObject();
+                var root = File.Exists(path) ? JsonConvert.DeserializeObject<JObject>(File.ReadAllText(path), new JsonSerializerSettings { DateParseHandling = DateParseHandling.None }) : new JObject();
                 if (!(root[section] is JObject values))
                     root[section] = values = new JObject();
                 var result = action(values);
@@ -66,13 +66,13 @@ namespace Xamarin.Essentials
         public static bool Get(string key, bool defaultValue) => FileStore.Get(Section, key, defaultValue);
         public static int Get(string key, int defaultValue) => FileStore.Get(Section, key, defaultValue);
         public static long Get(string key, long defaultValue) => FileStore.Get(Section, key, defaultValue);
-        public static DateTime Get(string key, DateTime defaultValue) => FileStore.Get(Section, key, defaultValue);
+        public static DateTime Get(string key, DateTime defaultValue) => DateTime.FromBinary(FileStore.Get(Section, key, defaultValue.ToBinary()));
 
         public static void Set(string key, string value) => FileStore.Set(Section, key, value);
         public static void Set(string key, bool value) => FileStore.Set(Section, key, value);
         public static void Set(string key, int value) => FileStore.Set(Section, key, value);
         public static void Set(string key, long value) => FileStore.Set(Section, key, value);
-        public static void Set(string key, DateTime value) => FileStore.Set(Section, key, value);
+        public static void Set(string key, DateTime value) => FileStore.Set(Section, key, value.ToBinary());
     }
 
     public static class SecureStorage

@@ -11,7 +11,7 @@ namespace RalleLia.Helpers.DateTimeHelper
         /// <returns>The date as readable string.</returns>
         /// <param name="seconds">Seconds.</param>
         /// <param name="withseconds">If set to <c>true</c> withseconds.</param>
-        public static string ToReadableString(long seconds, bool withseconds = false)
+        public static string ToReadableString(this long seconds, bool withseconds = false)
         {
             return ToReadableString(TimeSpan.FromSeconds(seconds), withseconds);
         }

@@ -1,5 +1,5 @@
 using RalleLia.Helpers;
-using RalleLia.Pages.Components;
+using RalleLia.Components;
 using RalleLia.ChronosApi.Models;
 using RalleLia.Models;
 using RalleLia.Models.Enums;

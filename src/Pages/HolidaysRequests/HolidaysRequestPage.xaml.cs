@@ -8,7 +8,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using Xamarin.Forms;
 using RalleLia.Resources;
-using RalleLia.Pages.Components;
+using RalleLia.Components;
 using RalleLia.BL;
 using RalleLia.Helpers;
 using System.Globalization;

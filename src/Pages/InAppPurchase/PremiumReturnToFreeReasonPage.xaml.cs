@@ -2,7 +2,7 @@ using System;
 using RalleLia.BL;
 using RalleLia.Objects;
 using RalleLia.Resources;
-using RalleLia.Pages.Components;
+using RalleLia.Components;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

@@ -12,7 +12,7 @@ using RalleLia.BL;
 using RalleLia.ChronosApi.Models;
 using RalleLia.Models;
 using RalleLia.Models.Enums;
-using RalleLia.Pages.Components;
+using RalleLia.Components;
 using Plugin.InAppBilling;
 using System.Threading.Tasks;
 using RalleLia.Styles;

@@ -12,7 +12,7 @@ using RalleLia.BL;
 using RalleLia.ChronosApi.Models;
 using RalleLia.Models;
 using RalleLia.Models.Enums;
-using RalleLia.Pages.Components;
+using RalleLia.Components;
 using RalleLia.Pages.HolidaysPolicies;
 using RalleLia.Pages.InAppPurchase;
 using RalleLia.Pages.MyCustomers;

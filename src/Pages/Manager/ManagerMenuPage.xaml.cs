@@ -3,7 +3,7 @@ using RalleLia.ChronosApi.Models;
 using RalleLia.Models;
 using RalleLia.Models.Enums;
 using RalleLia.Helpers;
-using RalleLia.Pages.Components;
+using RalleLia.Components;
 using RalleLia.Styles;
 using Xamarin.Forms;
 

@@ -12,7 +12,7 @@ namespace RalleLia.Pages.Procedures
     using RalleLia.Models;
     using RalleLia.Models.Enums;
     using RalleLia.ChronosApi.Models.ExceptionInfo;
-    using RalleLia.Pages.Components;
+    using RalleLia.Components;
     using RalleLia.Pages.BaseClocking;
     using RalleLia.Pages.Workdays;
     using RalleLia.Pages.HolidaysRequests;

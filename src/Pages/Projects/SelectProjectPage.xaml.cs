@@ -6,7 +6,7 @@ namespace RalleLia.Pages.Projects
     using Xamarin.Forms.Xaml;
 
     using RalleLia.BL;
-    using RalleLia.Pages.Components;
+    using RalleLia.Components;
     using RalleLia.ChronosApi.Models.MyProjects;
     using RalleLia.Models;
     using RalleLia.Models.Enums;

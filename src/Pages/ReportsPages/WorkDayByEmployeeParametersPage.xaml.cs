@@ -2,7 +2,7 @@ using RalleLia.BL;
 using RalleLia.ChronosApi.Models;
 using RalleLia.Models;
 using RalleLia.Models.Enums;
-using RalleLia.Pages.Components;
+using RalleLia.Components;
 using RalleLia.Pages.InAppPurchase;
 using RalleLia.Resources;
 using System;

@@ -1,7 +1,7 @@
 using RalleLia.BL;
 using RalleLia.ChronosApi.Models;
 using RalleLia.Models;
-using RalleLia.Pages.Components;
+using RalleLia.Components;
 using RalleLia.Resources;
 using System;
 using System.Collections.Generic;

@@ -2,7 +2,7 @@ using RalleLia.BL;
 using RalleLia.Models;
 using RalleLia.ChronosApi.Models.MyProjects;
 using RalleLia.Helpers;
-using RalleLia.Pages.Components;
+using RalleLia.Components;
 using RalleLia.Resources;
 using System;
 using System.Collections.Generic;

@@ -2,7 +2,7 @@ using RalleLia.BL;
 using RalleLia.ChronosApi.Models;
 using RalleLia.Models;
 using RalleLia.Helpers;
-using RalleLia.Pages.Components;
+using RalleLia.Components;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -5,7 +5,7 @@ using RalleLia.ChronosApi.Models;
 using RalleLia.Models;
 using RalleLia.Models.Enums;
 using RalleLia.Dependencies;
-using RalleLia.Pages.Components;
+using RalleLia.Components;
 using RalleLia.Resources;
 using Plugin.Geolocator;
 using Xamarin.Forms;

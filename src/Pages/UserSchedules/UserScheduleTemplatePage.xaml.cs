@@ -1,5 +1,5 @@
 using RalleLia.BL;
-using RalleLia.Pages.Components;
+using RalleLia.Components;
 using RalleLia.Resources;
 using System;
 using System.Threading.Tasks;

@@ -1,6 +1,6 @@
 using RalleLia.BL;
 using RalleLia.Models;
-using RalleLia.Pages.Components;
+using RalleLia.Components;
 using RalleLia.Resources;
 using System;
 using System.Collections.Generic;

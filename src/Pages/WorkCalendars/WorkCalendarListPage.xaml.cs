@@ -1,7 +1,7 @@
 using RalleLia.ChronosApi.Models;
 using RalleLia.Models;
 using RalleLia.Constants;
-using RalleLia.Pages.Components;
+using RalleLia.Components;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -4,7 +4,7 @@ using RalleLia.Models;
 using RalleLia.Models.Enums;
 using RalleLia.ChronosApi.Models;
 using RalleLia.ChronosApi.Models.MyProjects;
-using RalleLia.Pages.Components;
+using RalleLia.Components;
 using RalleLia.Resources;
 using System;
 using System.Collections.Generic;

@@ -1,0 +1,70 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Threading.Tasks;
+using Microsoft.AspNetCore.Builder;
+using Microsoft.Extensions.DependencyInjection;
+using Stubs.Platform;
+using Xamarin.Forms;
+using Xunit;
+
+namespace RalleLia.Tests
+{
+    /// <summary>
+    /// The stand-in API on a loopback port, the platform stand-in, and the app's settings pointed at
+    /// that port: what the README's two start commands give, in one process.
+    /// </summary>
+    public sealed class AppFixture : IAsyncLifetime
+    {
+        public WebApplication Api { get; private set; }
+        public ApiServer.Outbox Outbox => Api.Services.GetRequiredService<ApiServer.Outbox>();
+
+        public async Task InitializeAsync()
+        {
+            Environment.SetEnvironmentVariable("RALLELIA_PREFERENCES", Path.Combine(Path.GetTempPath(), $"rallelia-{Guid.NewGuid():N}.json"));
+            Api = ApiServer.Program.Build(new[] { "--urls", "http://127.0.0.1:0" });
+            await Api.StartAsync();
+            var url = Api.Urls.First().TrimEnd('/');
+            Environment.SetEnvironmentVariable("RALLELIA_URL_API", url + "/api/");
+            Environment.SetEnvironmentVariable("RALLELIA_URL_TOKEN", url + "/connect/token");
+            Environment.SetEnvironmentVariable("RALLELIA_URL_RESEND_VALIDATION_EMAIL", url + "/account/resendvalidationemail?email=");
+            PlatformStub.Init();
+            await Main(() => Startup.Init());
+        }
+
+        public Task DisposeAsync() => Api.StopAsync();
+
+        public Task Main(Action work) => PlatformStub.MainThread.InvokeAsync(work);
+        public Task<T> Main<T>(Func<Task<T>> work) => PlatformStub.MainThread.InvokeAsync(work);
+        public Task Main(Func<Task> work) => PlatformStub.MainThread.InvokeAsync(work);
+
+        /// <summary>Starts the app as the host does and returns it once it shows a page.</summary>
+        public async Task<App> StartAppAsync(System.Collections.Generic.Dictionary<string, string> link = null)
+        {
+            App app = null;
+            await Main(() =>
+            {
+                app = new App(link ?? new System.Collections.Generic.Dictionary<string, string>());
+                app.SendStart();
+                Screen.Watch(app, null);
+            });
+            return app;
+        }
+
+        /// <summary>Waits, as a user looks at the screen, until the condition holds.</summary>
+        public static async Task Until(Func<bool> condition, int seconds = 20)
+        {
+            var end = DateTime.UtcNow.AddSeconds(seconds);
+            while (!await PlatformStub.MainThread.InvokeAsync(() => Task.FromResult(condition())))
+            {
+                if (DateTime.UtcNow > end) throw new TimeoutException("condition not met in time");
+                await Task.Delay(50);
+            }
+        }
+
+        public static Task<Page> ScreenOf(Application app) => PlatformStub.MainThread.InvokeAsync(() => Task.FromResult(Screen.Current(app)));
+    }
+
+    [CollectionDefinition("App", DisableParallelization = true)]
+    public class AppCollection : ICollectionFixture<AppFixture> { }
+}
