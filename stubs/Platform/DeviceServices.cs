@@ -23,7 +23,9 @@ namespace Stubs.Platform
 
         public void LaunchRateDialog() => PlatformStub.Log("[rate] rate dialog");
 
-        public string GetTimeZoneName() => System.TimeZoneInfo.Local.Id;
+        // The phone's Olson time zone: RALLELIA_TIMEZONE, or else the zone of the position the
+        // location stand-in gives (Madrid).
+        public string GetTimeZoneName() => System.Environment.GetEnvironmentVariable("RALLELIA_TIMEZONE") ?? "Europe/Madrid";
 
         public bool modeDevelop { get; set; }
         public bool modeDebug { get; set; }

@@ -62,6 +62,42 @@ namespace RalleLia.Tests
             }
         }
 
+        /// <summary>A new company whose manager is signed in, registered through the app's own BL.</summary>
+        public async Task<(string Email, string Password)> NewCompanyAsync()
+        {
+            var email = $"manager{Guid.NewGuid():N}@example.com";
+            await Main(async () =>
+            {
+                var provisioning = Startup.ServiceProvider.GetService<RalleLia.BL.ProvisioningBL>();
+                Assert.True(await provisioning.RegisterNewCustomerInProductAsync("Company " + email, email, "Manager", "secret1"));
+                Assert.True(await SignInAsync(email, "secret1"));
+            });
+            return (email, "secret1");
+        }
+
+        public Task<bool> SignInAsync(string email, string password) =>
+            Main(() => Startup.ServiceProvider.GetService<RalleLia.Services.AuthenticationMethod>().Authenticated(email, password));
+
+        /// <summary>
+        /// The signed-in manager adds a user of the role through the app's BL; the user sets a
+        /// password from the e-mailed link, as the link's page does. Signs the manager in again.
+        /// </summary>
+        public async Task<(long Id, string Email, string Password)> AddUserAsync(RalleLia.Models.Enums.ERole role, string pin = null)
+        {
+            var email = $"user{Guid.NewGuid():N}@example.com";
+            var manager = (RalleLia.Helpers.SessionData.Email, RalleLia.Helpers.SessionData.Password);
+            long id = await Main(async () =>
+            {
+                var provisioning = Startup.ServiceProvider.GetService<RalleLia.BL.ProvisioningBL>();
+                var userId = await provisioning.RegisterNewUserInCustomerAsync(email, "User " + role, role, false, pin, false, null);
+                var link = Outbox.Mails.Last(m => m.To == email && m.Link["view"] == "SetNewPassword").Link;
+                Assert.True(await Startup.ServiceProvider.GetService<RalleLia.BL.UsersBL>().SetNewPasswordAsync(link["token"], "secret2"));
+                return userId;
+            });
+            Assert.True(await SignInAsync(manager.Email, manager.Password));
+            return (id, email, "secret2");
+        }
+
         public static Task<Page> ScreenOf(Application app) => PlatformStub.MainThread.InvokeAsync(() => Task.FromResult(Screen.Current(app)));
     }
 
