@@ -135,6 +135,7 @@ namespace RalleLia
             services.AddTransient<ViewModels.LegalConditionsDocViewModel>();
             services.AddTransient<ViewModels.LegalConditionsViewModel>();
             services.AddTransient<ViewModels.LoadingViewModel>();
+            services.AddTransient<ViewModels.LoginViewModel>();
             services.AddTransient<ViewModels.ManagerDashboardViewModel>();
             services.AddTransient<ViewModels.MultiSelectEmployeesViewModel>();
             services.AddTransient<ViewModels.MyCalendarHolidaysViewModel>();
@@ -162,6 +163,7 @@ namespace RalleLia
             services.AddTransient<ViewModels.ProjectsInitialOptionsViewModel>();
             services.AddTransient<ViewModels.ProjectsListViewModel>();
             services.AddTransient<ViewModels.RecoverPasswordViewModel>();
+            services.AddTransient<ViewModels.RegisterViewModel>();
             services.AddTransient<ViewModels.ReportGeneratedViewModel>();
             services.AddTransient<ViewModels.ReportsSelectUsersViewModel>();
             services.AddTransient<ViewModels.ReportsViewModel>();

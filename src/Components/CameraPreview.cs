@@ -1,6 +1,6 @@
 /*
- * Vista de la cámara. La imagen la da el renderer de cada plataforma al capturar; sin cámara
- * (sin renderer) la captura deja Image vacía, que la página trata como error de cámara.
+ * Vista de la cámara. La imagen la da el renderer de cada plataforma al capturar; sin renderer la
+ * da la cámara del dispositivo (MediaPicker). Una Image vacía la página la trata como error de cámara.
  */
 using Xamarin.Forms;
 
@@ -23,11 +23,12 @@ namespace RalleLia.Components
         }
 
         /// <summary>
-        /// Pide una foto a la cámara del dispositivo; sin renderer la foto queda vacía
+        /// Pide una foto a la cámara del dispositivo
         /// </summary>
-        public void CapturePhoto()
+        public async void CapturePhoto()
         {
-            Image = new byte[0];
+            var photo = await Xamarin.Essentials.MediaPicker.CapturePhotoAsync();
+            Image = System.IO.File.ReadAllBytes(photo.FullPath);
         }
 
         public void ReleaseCamera()

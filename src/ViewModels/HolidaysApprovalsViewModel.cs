@@ -504,7 +504,7 @@ namespace RalleLia.ViewModels
         {
             try
             {
-                holidaysPolicy = await holidaysBL.GetPolicyByUserAsync(SessionData.LoggedUser.Id);
+                holidaysPolicy = await holidaysBL.GetPolicyByUserAsync(HolidaysRequest.UserId);
 
                 if (holidaysPolicy == null)
                     daysOfYear = workCalendar.CalendarDays;

@@ -212,8 +212,7 @@ namespace RalleLia.ViewModels
         #region Public Methods
         async Task Change_Filter(TypeFilterEnum typefilter)
         {
-            TypeFilter = typefilter;
-            await LoadData();
+            await RefreshData(typefilter);
         }
         #endregion
 

@@ -1601,7 +1601,7 @@ namespace RalleLia.ViewModels
 
                     EditorNoteToApproversText = workdayItem.noteToApprover;
 
-                    PickerStartDateDate = workdayItem.startWorkday;
+                    PickerStartDateDate = workdayItem.startWorkday.Date;
                     PickerStartTimeTime = workdayItem.startWorkday.TimeOfDay;
 
                     if (workdayItem.startValidate)
@@ -1623,7 +1623,7 @@ namespace RalleLia.ViewModels
 
                     SwitchMaintainPositionStartIsToggled = workdayItem.startWorkdayKeepPosition;
 
-                    PickerEndDateDate = workdayItem.endWorkday;
+                    PickerEndDateDate = workdayItem.endWorkday.Date;
                     PickerEndTimeTime = workdayItem.endWorkday.TimeOfDay;
 
                     SwitchMaintainPositionEndIsToggled = workdayItem.endWorkdayKeepPosition;

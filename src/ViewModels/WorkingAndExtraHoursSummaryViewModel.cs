@@ -80,7 +80,7 @@ namespace RalleLia.ViewModels
                         {
                             idUsers.Add(u.Id);
                         }
-                    await reportsBL.GenerateWorkingAndExtraHoursSummaryPerUserInExcel(idUsers, dates.Item1, dates.Item2);
+                    await reportsBL.GenerateWorkingAndExtraHoursSummaryReportInExcel(idUsers, dates.Item1, dates.Item2);
                     await Navigation.PushAsync(new ReportGeneratedView());
                 }
             }

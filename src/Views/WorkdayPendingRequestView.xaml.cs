@@ -36,7 +36,7 @@ namespace RalleLia.Views
             ToolbarItems.Add(new ToolbarItem
             {
                 IconImageSource = "toolbar_cancel",
-                Command = viewModel.AcceptCommand,
+                Command = viewModel.DenyCommand,
                 Priority = 0
             });
         }

@@ -44,6 +44,8 @@ namespace ApiServer
         public readonly Dictionary<string, (long UserId, string Purpose)> MailTokens = new();
         public readonly Outbox Outbox = new();
         public int FreeLicences { get; set; } = 5;
+        /// <summary>The price list: a licence's price per plan and interval ("CHRONOS_PREMIUM:Month"), from the settings.</summary>
+        public readonly Dictionary<string, double> PlanPrices = new(StringComparer.OrdinalIgnoreCase);
 
         public List<JsonObject> Table(string name)
         {

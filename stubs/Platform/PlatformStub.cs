@@ -111,7 +111,7 @@ namespace Stubs.Platform
 
     /// <summary>
     /// What the renderer does with pages: it finds the page on screen (top modal, navigation top,
-    /// flyout detail), sends it Appearing once it comes up, and reports it.
+    /// flyout detail), sends it Appearing once it comes up (and the page it covers Disappearing), and reports it.
     /// </summary>
     public static class Screen
     {
@@ -134,6 +134,10 @@ namespace Stubs.Platform
             }
         }
 
+        static readonly PropertyInfo PlatformEnabled = typeof(VisualElement).GetProperty("IsPlatformEnabled", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+
+        static readonly System.Collections.Generic.HashSet<NavigationPage> Animated = new System.Collections.Generic.HashSet<NavigationPage>();
+
         /// <summary>Watches the app on the main thread; calls shown with each new page.</summary>
         public static void Watch(Application app, Action<Page> shown)
         {
@@ -143,7 +147,15 @@ namespace Stubs.Platform
                 var page = Current(app);
                 if (page != null && page != last)
                 {
+                    last?.SendDisappearing();
                     last = page;
+                    // The renderer enables each page it shows, up to the root: queued alerts then go out.
+                    for (Element e = page; e != null; e = e.Parent)
+                        if (e is VisualElement v) PlatformEnabled.SetValue(v, true);
+                    // It animates each pop: the page leaves its navigation stack on a later turn of the main loop.
+                    for (Element e = page; e != null; e = e.Parent)
+                        if (e is NavigationPage n && Animated.Add(n))
+                            ((INavigationPageController)n).PopRequested += (sender, pop) => pop.Task = Task.Delay(10).ContinueWith(_ => true);
                     shown?.Invoke(page);
                     page.SendAppearing();
                 }

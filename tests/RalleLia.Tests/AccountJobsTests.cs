@@ -1,6 +1,17 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.Threading.Tasks;
+using Acr.UserDialogs;
+using Microsoft.Extensions.DependencyInjection;
+using RalleLia.BL;
 using RalleLia.Helpers;
 using RalleLia.Models.Enums;
+using RalleLia.Resources;
+using RalleLia.ViewModels;
+using RalleLia.Views;
+using Stubs.Platform;
+using Xamarin.Forms;
 using Xunit;
 
 namespace RalleLia.Tests
@@ -11,14 +22,394 @@ namespace RalleLia.Tests
         readonly AppFixture f;
         public AccountJobsTests(AppFixture f) { this.f = f; }
 
+        Task SignOutAsync() => f.Main(() => SessionData.Reset());
+
+        static T Vm<T>(Page page) => (T)page.BindingContext;
+
+        /// <summary>The page the menu shows, inside its navigation pages.</summary>
+        static Page Detail(App app)
+        {
+            Page page = ((MenuView)app.MainPage).Detail;
+            while (page is NavigationPage n) page = n.CurrentPage;
+            return page;
+        }
+
+        static Task<Page> Screen(App app) => AppFixture.ScreenOf(app);
+
+        /// <summary>A signed-out start: the welcome carousel, whose last slide is the login screen.</summary>
+        async Task<(App App, LoginViewModel Login)> StartSignedOutAsync()
+        {
+            await SignOutAsync();
+            var app = await f.StartAppAsync();
+            await AppFixture.Until(() => app.MainPage is WelcomeCarouselView);
+            var carousel = (WelcomeCarouselView)app.MainPage;
+            await f.Main(() => carousel.CurrentPage = carousel.Children.Last());
+            return (app, Vm<LoginViewModel>(await Screen(app)));
+        }
+
+        /// <summary>Signs the manager's legal conditions through the app's BL, as the sign screen does.</summary>
+        Task SignLegalAsync() => f.Main(async () =>
+        {
+            var legal = Startup.ServiceProvider.GetService<LegalConditionsBL>();
+            Assert.True(await legal.SignLastVersionAsync(ELegalConditionType.PersonalData));
+            Assert.True(await legal.SignLastVersionAsync(ELegalConditionType.GeneralConditions));
+        });
+
+        async Task<LoginViewModel> LogInAsync(LoginViewModel login, string email, string password)
+        {
+            await f.Main(() =>
+            {
+                login.EmailText = email;
+                login.PasswordText = password;
+                login.LoginCommand.Execute(null);
+            });
+            return login;
+        }
+
         [Fact]
-        public async Task Helpers_register_a_company_and_add_an_employee()
+        public async Task A1_first_launch_signed_out_shows_welcome_carousel_ending_in_login()
+        {
+            var (app, login) = await StartSignedOutAsync();
+            Assert.IsType<LoginView>(await Screen(app));
+            Assert.NotNull(login);
+        }
+
+        [Theory]
+        [InlineData(ERole.Manager, typeof(ManagerDashboardView))]
+        [InlineData(ERole.Employee, typeof(TimeRecordPanelView))]
+        public async Task A1_signed_in_start_shows_the_menu_with_the_roles_home(ERole role, Type home)
         {
             await f.NewCompanyAsync();
+            if (role != ERole.Manager)
+            {
+                var user = await f.AddUserAsync(role);
+                Assert.True(await f.SignInAsync(user.Email, user.Password));
+            }
+            var app = await StartSignedInAsync();
+            Assert.IsType(home, Detail(app));
+        }
+
+        [Fact]
+        public async Task A1_a_signed_in_start_in_pin_mode_shows_the_pin_screen()
+        {
+            await f.NewCompanyAsync();
+            SessionData.InPinMode = true;
+            try
+            {
+                var app = await f.StartAppAsync();
+                await AppFixture.Until(() => app.MainPage is PinView);
+            }
+            finally { SessionData.InPinMode = false; }
+        }
+
+        async Task<RegisterViewModel> OpenRegisterAsync()
+        {
+            var (app, login) = await StartSignedOutAsync();
+            await f.Main(() => login.RegisterFreeCommand.Execute(null));
+            await AppFixture.Until(() => Vm<SelectCompanyOrEmployeeViewModel>(Stubs.Platform.Screen.Current(app))?.RolesItems?.Count == 2);
+            var select = Vm<SelectCompanyOrEmployeeViewModel>(await Screen(app));
+            await f.Main(() => select.SelectedRole = select.RolesItems.First(r => r.RolId == "Manager"));
+            await AppFixture.Until(() => Stubs.Platform.Screen.Current(app) is RegisterView);
+            await Task.Delay(200);
+            return Vm<RegisterViewModel>(await Screen(app));
+        }
+
+        [Fact]
+        public async Task A2_registering_a_taken_e_mail_or_bad_fields_is_refused_with_the_views_messages()
+        {
+            var taken = await f.NewCompanyAsync();
+            var register = await OpenRegisterAsync();
+            UserDialogs.Shown.Clear();
+            await f.Main(() =>
+            {
+                register.EmailText = taken.Email;
+                register.PasswordText = "a+b";
+                register.ConfirmPasswordText = "other";
+                register.RegisterFreeCommand.Execute(null);
+            });
+            await AppFixture.Until(() => UserDialogs.Shown.Any());
+            Assert.Equal($"[alert] {AppResources.Alert_Warning}: {AppResources.Register_EmailAlreadyRegistered}", UserDialogs.Shown.Single());
+            Assert.True(register.AcceptConditionsErrorIsVisible && register.YourNameErrorIsVisible && register.CustomerNameErrorIsVisible);
+            Assert.Equal(AppResources.Login_PasswordInvalidCharacters, register.PasswordErrorText);
+            Assert.Null(SessionData.LoggedUser);
+        }
+
+        [Fact]
+        public async Task A2_a_company_registers_and_its_manager_reaches_the_menu()
+        {
+            var register = await OpenRegisterAsync();
+            var app = (App)Application.Current;
+            var email = $"new{Guid.NewGuid():N}@example.com";
+            await f.Main(() =>
+            {
+                register.CustomerNameText = "Acme";
+                register.YourNameText = "Ana";
+                register.EmailText = email;
+                register.PasswordText = register.ConfirmPasswordText = "pass1";
+                register.SwitchAcceptToggle = true;
+                register.RegisterFreeCommand.Execute(null);
+            });
+            await AppFixture.Until(() => app.MainPage is TutorialView);
+            var finish = await f.Main(() => Task.FromResult(((TutorialView)app.MainPage).Children.Last().LogicalChildren
+                .SelectMany(Descendants).OfType<Button>().Single()));
+            await f.Main(() => ((IButtonController)finish).SendClicked());
+            await AppFixture.Until(() => app.MainPage is MenuView);
+            Assert.IsType<ManagerDashboardView>(Detail(app));
+            Assert.Equal(email, SessionData.LoggedUser.Email);
             Assert.Equal(ERole.Manager, SessionData.LoggedUser.Role);
+        }
+
+        static IEnumerable<Element> Descendants(Element e) => new[] { e }.Concat(e.LogicalChildren.SelectMany(Descendants));
+
+        [Fact]
+        public async Task A2_an_employee_is_shown_the_sign_up_instructions()
+        {
+            var (app, login) = await StartSignedOutAsync();
+            await f.Main(() => login.RegisterFreeCommand.Execute(null));
+            await AppFixture.Until(() => Vm<SelectCompanyOrEmployeeViewModel>(Stubs.Platform.Screen.Current(app))?.RolesItems?.Count == 2);
+            var select = Vm<SelectCompanyOrEmployeeViewModel>(await Screen(app));
+            await f.Main(() => select.SelectedRole = select.RolesItems.First(r => r.RolId == "Employee"));
+            await AppFixture.Until(() => Stubs.Platform.Screen.Current(app) is EmployeeSignupInstructionsView);
+        }
+
+        [Fact]
+        public async Task A3_sign_in_then_sign_out_from_the_menu()
+        {
+            var manager = await f.NewCompanyAsync();
+            await SignLegalAsync();
+            var (app, login) = await StartSignedOutAsync();
+            await LogInAsync(login, manager.Email, manager.Password);
+            await AppFixture.Until(() => app.MainPage is MenuView);
+            Assert.Equal(manager.Email, SessionData.LoggedUser.Email);
+
+            var menu = (MenuView)app.MainPage;
+            await f.Main(() =>
+            {
+                var flyout = (MenuViewFlyout)menu.Flyout;
+                flyout.MenuList.SelectedItem = Vm<LeftMenuViewModel>(menu).MenuItems.Single(i => i.TargetType == typeof(LoginView));
+            });
+            await AppFixture.Until(() => app.MainPage is LoginView);
+            Assert.Equal("", SessionData.Email);
+        }
+
+        [Fact]
+        public async Task A3_a_wrong_password_shows_the_login_error_and_a_blank_one_the_required_message()
+        {
+            var manager = await f.NewCompanyAsync();
+            var (app, login) = await StartSignedOutAsync();
+            PlatformStub.Alerts.Clear();
+            await LogInAsync(login, manager.Email, "wrong");
+            await AppFixture.Until(() => PlatformStub.Alerts.Any());
+            Assert.Contains(AppResources.Login_InvalidUserNameOrPassword, PlatformStub.Alerts.Last());
+
+            await LogInAsync(login, manager.Email, "   ");
+            await AppFixture.Until(() => login.PasswordErrorIsVisible);
+            Assert.Equal(AppResources.Login_PasswordError, login.PasswordErrorText);
+            Assert.IsType<LoginView>(await Screen(app));
+        }
+
+        [Fact]
+        public async Task A4_password_recovery_mails_a_link_that_sets_a_new_password()
+        {
+            var manager = await f.NewCompanyAsync();
+            await SignLegalAsync();
+            var (app, login) = await StartSignedOutAsync();
+            await f.Main(() => login.ForgotPasswordCommand.Execute(null));
+            await AppFixture.Until(() => Stubs.Platform.Screen.Current(app) is RecoverPasswordView);
+            var recover = Vm<RecoverPasswordViewModel>(await Screen(app));
+            await f.Main(() => { recover.EmailText = manager.Email; recover.RecoverPasswordCommand.Execute(null); });
+            await AppFixture.Until(() => recover.ExplanationIsVisible);
+            Assert.Equal(AppResources.RecoverPassword_Instructions, recover.ExplanationText);
+
+            var link = f.Outbox.Mails.Last(m => m.To == manager.Email).Link.ToDictionary(p => p.Key, p => p.Value);
+            await f.Main(() => app.OnAppLinkReceived(link));
+            await AppFixture.Until(() => Stubs.Platform.Screen.Current(app) is SetNewPasswordView);
+            var set = Vm<SetNewPasswordViewModel>(await Screen(app));
+            await f.Main(() =>
+            {
+                set.NewPassword = set.ConfirmPassword = "newpass";
+                set.IsLegalConditionsChecked = true;
+                set.SetPasswordCommand.Execute(null);
+            });
+            await AppFixture.Until(() => app.MainPage is LoginView);
+            await LogInAsync(Vm<LoginViewModel>(app.MainPage), manager.Email, "newpass");
+            await AppFixture.Until(() => app.MainPage is MenuView);
+        }
+
+        [Fact]
+        public async Task A4_a_refused_new_password_shows_the_views_message_and_keeps_the_old_one()
+        {
+            var manager = await f.NewCompanyAsync();
+            var set = new SetNewPasswordViewModel(new MessageService.MessagingService(), Startup.ServiceProvider.GetService<UsersBL>());
+            UserDialogs.Shown.Clear();
+            await f.Main(() => { set.NewPassword = "one"; set.ConfirmPassword = "two"; set.SetPasswordCommand.Execute(null); });
+            await AppFixture.Until(() => UserDialogs.Shown.Any());
+            Assert.Equal($"[alert] {AppResources.Alert_Warning}: {AppResources.SetNewPasswordPage_PasswordsNoMatchError}", UserDialogs.Shown.Single());
+            Assert.True(await f.SignInAsync(manager.Email, manager.Password));
+        }
+
+        /// <summary>Taps the menu item that opens the page type and returns the page shown.</summary>
+        async Task<Page> OpenFromMenuAsync(App app, Type target)
+        {
+            await f.Main(() =>
+            {
+                var menu = (MenuView)app.MainPage;
+                ((MenuViewFlyout)menu.Flyout).MenuList.SelectedItem = Vm<LeftMenuViewModel>(menu).MenuItems.First(i => i.TargetType == target);
+            });
+            await AppFixture.Until(() => Stubs.Platform.Screen.Current(app).GetType() == target);
+            return await Screen(app);
+        }
+
+        /// <summary>A signed-in start, once the refresh it runs in the background has ended (it signs in again).</summary>
+        async Task<App> StartSignedInAsync()
+        {
+            bool refreshed = false;
+            var token = new object();
+            MessagingCenter.Subscribe<Application>(token, "MenuViewFlyout_MenuUpdate", _ => refreshed = true);
+            var app = await f.StartAppAsync();
+            await AppFixture.Until(() => app.MainPage is MenuView && refreshed);
+            MessagingCenter.Unsubscribe<Application>(token, "MenuViewFlyout_MenuUpdate");
+            return app;
+        }
+
+        [Fact]
+        public async Task A5_an_unvalidated_manager_resends_the_validation_mail_and_its_link_validates()
+        {
+            var manager = await f.NewCompanyAsync();
+            var app = await StartSignedInAsync();
+            var zone = await OpenFromMenuAsync(app, typeof(EmployeesZoneView));
+            await f.Main(() => Vm<EmployeesZoneViewModel>(zone).AddEmployeeCommand.Execute(null));
+            await AppFixture.Until(() => Stubs.Platform.Screen.Current(app) is EmailNotValidatedView);
+            var notValidated = Vm<EmailNotValidatedViewModel>(await Screen(app));
+
+            int mails = f.Outbox.Mails.Count(m => m.To == manager.Email);
+            await f.Main(() => notValidated.ResendEmailCommand.Execute(null));
+            await AppFixture.Until(() => f.Outbox.Mails.Count(m => m.To == manager.Email) == mails + 1);
+
+            var link = f.Outbox.Mails.Last(m => m.To == manager.Email).Link.ToDictionary(p => p.Key, p => p.Value);
+            Assert.Equal("ValidateEmail", link["view"]);
+            await f.Main(() => app.OnAppLinkReceived(link));
+            await AppFixture.Until(() => Stubs.Platform.Screen.Current(app) is ValidateEmailView);
+            await AppFixture.Until(() => Stubs.Platform.Screen.Current(app) is EmailNotValidatedView);
+            await f.Main(() => notValidated.ValidatedCommand.Execute(null));
+            await AppFixture.Until(() => Stubs.Platform.Screen.Current(app) is EmployeesZoneView);
+        }
+
+        [Fact]
+        public async Task A5_the_e_mail_is_changed_with_the_mailed_code_and_then_signs_in()
+        {
+            var manager = await f.NewCompanyAsync();
+            var app = await StartSignedInAsync();
+            var profile = await OpenFromMenuAsync(app, typeof(ProfileView));
+            await f.Main(() => Vm<ProfileViewModel>(profile).ChangeEmailCommand.Execute(null));
+            await AppFixture.Until(() => Stubs.Platform.Screen.Current(app) is ChangeEmailView);
+            var change = Vm<ChangeEmailViewModel>(await Screen(app));
+            await f.Main(() => change.SendCodeCommand.Execute(null));
+            await AppFixture.Until(() => change.StackStep2IsVisible);
+            var newEmail = $"moved{Guid.NewGuid():N}@example.com";
+            UserDialogs.Shown.Clear();
+            await f.Main(() =>
+            {
+                change.CodeText = f.Outbox.Mails.Last(m => m.To == manager.Email).Body;
+                change.NewEmailText = newEmail;
+                change.ChangeEmailCommand.Execute(null);
+            });
+            await AppFixture.Until(() => Stubs.Platform.Screen.Current(app) is ProfileView);
+            Assert.Contains($"[alert] {AppResources.Alert_Warning}: {AppResources.ChangeEmail_ChangedSuccesfully}", UserDialogs.Shown);
+            Assert.Contains(f.Outbox.Mails, m => m.To == newEmail && m.Link["view"] == "ValidateEmail");
+            Assert.True(await f.SignInAsync(newEmail, manager.Password));
+        }
+
+        [Fact]
+        public async Task A5_a_wrong_code_is_refused_with_the_views_message()
+        {
+            var manager = await f.NewCompanyAsync();
+            var change = await f.Main(() => Task.FromResult(Vm<ChangeEmailViewModel>(new ChangeEmailView())));
+            UserDialogs.Shown.Clear();
+            await f.Main(() => { change.CodeText = "123"; change.NewEmailText = "x@example.com"; change.ChangeEmailCommand.Execute(null); });
+            await AppFixture.Until(() => UserDialogs.Shown.Any());
+            Assert.Equal($"[alert] {AppResources.Alert_Warning}: {AppResources.ChangeEmail_ErrorShortCode}", UserDialogs.Shown.Single());
+            Assert.True(await f.SignInAsync(manager.Email, manager.Password));
+        }
+
+        [Fact]
+        public async Task A6_legal_conditions_are_shown_read_and_signed_at_sign_in_and_again_for_a_new_version()
+        {
+            var manager = await f.NewCompanyAsync();
+            var (app, login) = await StartSignedOutAsync();
+            await LogInAsync(login, manager.Email, manager.Password);
+            await AppFixture.Until(() => Stubs.Platform.Screen.Current(app) is SignNewLegalConditionsView);
+            var sign = Vm<SignNewLegalConditionsViewModel>(await Screen(app));
+
+            await f.Main(() => sign.ViewLegalConditionsCommand.Execute(null));
+            await AppFixture.Until(() => (Stubs.Platform.Screen.Current(app)?.BindingContext as LegalConditionsViewModel)?.Source is UrlWebViewSource);
+            var read = Vm<LegalConditionsViewModel>(await Screen(app));
+            Assert.Contains("/legal/GeneralConditions", ((UrlWebViewSource)read.Source).Url);
+            await f.Main(() => app.MainPage.Navigation.PopAsync());
+
+            await f.Main(() => sign.ContinueCommand.Execute(null));
+            Assert.True(sign.PleaseAcceptIsVisible);
+            await f.Main(() => { sign.SwitchAcceptToggle = true; sign.ContinueCommand.Execute(null); });
+            await AppFixture.Until(() => app.MainPage is MenuView);
+
+            ApiServer.AccountRoutes.PublishLegal(f.Api.Services.GetRequiredService<ApiServer.Store>(), "GeneralConditions", "http://127.0.0.1");
+            (app, login) = await StartSignedOutAsync();
+            await LogInAsync(login, manager.Email, manager.Password);
+            await AppFixture.Until(() => Stubs.Platform.Screen.Current(app) is SignNewLegalConditionsView);
+        }
+
+        [Fact]
+        public async Task A7_app_links_open_their_pages_and_refuse_with_the_codes_messages()
+        {
+            var manager = await f.NewCompanyAsync();
+            var app = await StartSignedInAsync();
+            var link = new Dictionary<string, string> { ["controller"] = "Subscriptions", ["view"] = "MeetPremium", ["token"] = "", ["email"] = "", ["id"] = "0", ["url"] = "" };
+            await f.Main(() => app.OnAppLinkReceived(link));
+            await AppFixture.Until(() => Detail(app) is PremiumInfoView);
+
+            PlatformStub.Alerts.Clear();
+            foreach (var route in new[] { ("Holidays", "HolidaysRequesting"), ("Holidays", "ApproveRejectHolidays"), ("TimeRecordsAssistance", "AssistedSigningPending") })
+            {
+                await f.Main(() => app.OnAppLinkReceived(new Dictionary<string, string>(link) { ["controller"] = route.Item1, ["view"] = route.Item2 }));
+                await AppFixture.Until(() => PlatformStub.Alerts.Count == 1);
+                Assert.Equal($"{AppResources.Alert_Informative}: {AppResources.App_OnlyPlanPremium}", PlatformStub.Alerts.Single());
+                PlatformStub.Alerts.Clear();
+            }
+
             var employee = await f.AddUserAsync(ERole.Employee);
             Assert.True(await f.SignInAsync(employee.Email, employee.Password));
-            Assert.Equal(ERole.Employee, SessionData.LoggedUser.Role);
+            await f.Main(() => app.OnAppLinkReceived(link));
+            await AppFixture.Until(() => PlatformStub.Alerts.Count == 1);
+            Assert.Equal($"{AppResources.Alert_Informative}: {AppResources.App_NotManagerToPremium}", PlatformStub.Alerts.Single());
+
+            await SignOutAsync();
+            PlatformStub.Alerts.Clear();
+            await f.Main(() => app.OnAppLinkReceived(link));
+            await AppFixture.Until(() => PlatformStub.Alerts.Count == 1);
+            Assert.Equal($"{AppResources.Alert_Informative}: {AppResources.App_LoginBefore}", PlatformStub.Alerts.Single());
+        }
+
+        [Fact]
+        public async Task A7_push_data_shows_the_toast_and_updates_debug_mode_notifications_and_licence()
+        {
+            await f.NewCompanyAsync();
+            var app = await StartSignedInAsync();
+            var menu = Vm<LeftMenuViewModel>(app.MainPage);
+            ApiServer.AccountRoutes.Notify(f.Api.Services.GetRequiredService<ApiServer.Store>(), SessionData.LoggedUser.Id, "Hello", "A notice");
+            UserDialogs.Shown.Clear();
+            await f.Main(() => Plugin.FirebasePushNotification.CrossFirebasePushNotification.Current.RaiseNotificationReceived(new Dictionary<string, object>
+            {
+                ["title"] = "Leave approved", ["body"] = "Leave approved", ["silent"] = "false",
+                ["debugmode"] = "true", ["inappnotificationsupdate"] = "true",
+            }));
+            await AppFixture.Until(() => menu.DebugModeIsVisible && menu.NotificationsNumberText == "1");
+            SessionData.Licence = null;
+            await f.Main(() => Plugin.FirebasePushNotification.CrossFirebasePushNotification.Current.RaiseNotificationReceived(
+                new Dictionary<string, object> { ["licenceupdate"] = "true" }));
+            await AppFixture.Until(() => SessionData.Licence != null);
+            Assert.Contains("[toast] Leave approved" + Environment.NewLine, UserDialogs.Shown);
+            Assert.Equal(EProductPlans.CHRONOS_FREE, SessionData.Licence.ProductPlan);
+            await f.Main(() => { SessionData.DebugMode = false; });
         }
     }
 }

@@ -103,8 +103,8 @@ namespace RalleLia.Helpers.DateTimeHelper
             //Get last day of month
             DateTime fl = new DateTime(date.Year, date.Month, DateTime.DaysInMonth(date.Year, date.Month));
 
-            int firstWeek = CultureInfo.CurrentUICulture.Calendar.GetWeekOfYear(fd, CalendarWeekRule.FirstDay, DayOfWeek.Monday);
-            int lastWeek = CultureInfo.CurrentUICulture.Calendar.GetWeekOfYear(fl, CalendarWeekRule.FirstDay, DayOfWeek.Monday);
+            int firstWeek = CultureInfo.CurrentUICulture.Calendar.GetWeekOfYear(fd, CalendarWeekRule.FirstDay, DateTimeFormatInfo.CurrentInfo.FirstDayOfWeek);
+            int lastWeek = CultureInfo.CurrentUICulture.Calendar.GetWeekOfYear(fl, CalendarWeekRule.FirstDay, DateTimeFormatInfo.CurrentInfo.FirstDayOfWeek);
 
             return lastWeek - firstWeek + 1;
         }

@@ -171,7 +171,7 @@ namespace ApiServer
             };
             m["GET Provisioning/GenerateUserCodeForChangingEmail"] = r =>
             {
-                string code = Random.Shared.Next(100000, 1000000).ToString();
+                string code = Random.Shared.Next(10000000, 100000000).ToString();
                 r.Me["EmailChangeCode"] = code;
                 r.S.Outbox.Send(Str(r.Me, "Email"), "Code to change your e-mail", code);
                 return null;
@@ -270,7 +270,7 @@ namespace ApiServer
             m["GET Payment/GetScheduledChanges"] = r => null;
             m["GET Payment/RequestModifySubscription"] = r => throw new ApiError(20001, "Payments are not available in this stand-in");
             m["GET Payment/GetSubscriptionPage"] = m["GET Payment/RequestModifySubscription"];
-            m["GET Payment/GetPlanPrice"] = m["GET Payment/RequestModifySubscription"];
+            m["GET Payment/GetPlanPrice"] = r => r.S.PlanPrices.TryGetValue($"{r.Q("plan")}:{r.Q("interval")}", out var price) ? price : throw new ApiError(20001, "The plan has no price");
             m["POST Payment/ProcessApplePayment"] = r => false;
             m["POST Payment/ProcessAndroidPayment"] = r => false;
 

@@ -277,7 +277,7 @@ namespace ApiServer
         static List<long> Team(Req r) => IsManager(r.Me) ? CompanyUsers(r).Select(u => Long(u, "Id")).ToList() : Longs(r.Me, "ManagedUserIds").Append(r.MyId).ToList();
 
         static JsonArray RecordsOf(Req r, IEnumerable<long> users, DateTime from, DateTime to, int take = int.MaxValue) =>
-            Array(r.S.Table("timeRecords").Where(t => users.Contains(Long(t, "UserId")) && Local(t) >= from && Local(t) <= to).OrderByDescending(t => Local(t)).Take(take));
+            Array(r.S.Table("timeRecords").Where(t => users.Contains(Long(t, "UserId")) && Local(t) >= from && Local(t) <= to).OrderByDescending(t => Local(t)).ThenByDescending(t => Long(t, "Id")).Take(take));
 
         static JsonObject Record(Req r, long id) =>
             r.S.Find("timeRecords", id) is { } t && Long(t, "CustomerId") == r.MyCustomer ? t : throw new ApiError(30303, "The time record does not exist");

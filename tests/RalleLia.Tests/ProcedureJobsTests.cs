@@ -1,0 +1,359 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Linq;
+using System.Threading.Tasks;
+using Acr.UserDialogs;
+using Microsoft.Extensions.DependencyInjection;
+using RalleLia.BL;
+using RalleLia.Components;
+using RalleLia.Helpers;
+using RalleLia.Models;
+using RalleLia.Models.DTOs;
+using RalleLia.Models.Enums;
+using RalleLia.Resources;
+using RalleLia.ViewModels;
+using RalleLia.Views;
+using Stubs.Platform;
+using Xamarin.Forms;
+using Xunit;
+
+namespace RalleLia.Tests
+{
+    [Collection("App")]
+    public class ProcedureJobsTests
+    {
+        readonly AppFixture f;
+        public ProcedureJobsTests(AppFixture f) { this.f = f; }
+
+        App app;
+
+        /// <summary>Starts the app as the signed-in user sees it and waits for the first screen.</summary>
+        async Task StartAsync()
+        {
+            app = await f.StartAppAsync();
+            await AppFixture.Until(() => app.MainPage is MenuView m && m.Detail != null);
+        }
+
+        /// <summary>Pushes the view as the menu that reaches it does and waits until it is on screen.</summary>
+        async Task<TModel> OpenAsync<TModel>(Page view, Func<TModel, bool> loaded = null) where TModel : BaseViewModel
+        {
+            await f.Main(() => ((MenuView)app.MainPage).Detail.Navigation.PushAsync(view));
+            return await OnScreenAsync(loaded);
+        }
+
+        async Task<TModel> OnScreenAsync<TModel>(Func<TModel, bool> loaded = null) where TModel : BaseViewModel
+        {
+            await AppFixture.Until(() => Screen.Current(app)?.BindingContext is TModel m && (loaded == null || loaded(m)));
+            return (TModel)(await AppFixture.ScreenOf(app)).BindingContext;
+        }
+
+        static T Get<T>() => Startup.ServiceProvider.GetService<T>();
+
+        /// <summary>A new company whose employee has a holidays policy that the manager approves; the manager stays signed in.</summary>
+        async Task<(long Id, string Email, string Password)> EmployeeWithPolicyAsync(int daysPerYear)
+        {
+            await f.NewCompanyAsync();
+            var employee = await f.AddUserAsync(ERole.Employee);
+            var policy = new HolidaysPolicy { Name = "Standard", TotalDaysPerYear = daysPerYear, MaxMonthValid = 12, MaxDayValid = 31, Approvers = new List<long> { SessionData.LoggedUser.Id }, AssignedUsers = new List<long> { employee.Id } };
+            await f.Main(() => Get<HolidaysBL>().AddPolicyAsync(policy));
+            return employee;
+        }
+
+        /// <summary>Taps the days of the month the calendar on screen shows.</summary>
+        Task TapDays(params int[] days) => f.Main(() =>
+        {
+            var calendar = Screen.Current(app).FindByName<StackLayout>("CalendarContainer").Children.OfType<ChronosCalendar>().Single();
+            foreach (var day in days) ((IButtonController)calendar.Children.OfType<Button>().Single(b => b.StyleId == day.ToString())).SendClicked();
+        });
+
+        /// <summary>Taps a row of the named list on screen, as the renderer selects it.</summary>
+        Task Select(string list, object item) => f.Main(() => Screen.Current(app).FindByName<ListView>(list).SelectedItem = item);
+
+        static Task Tap(Command command, object parameter = null) => PlatformStub.MainThread.InvokeAsync(() => command.Execute(parameter));
+
+        static int Dialogs() { lock (UserDialogs.Shown) return UserDialogs.Shown.Count; }
+
+        /// <summary>Waits until, after the first n dialogs, the user is warned with the message.</summary>
+        static Task Warned(int n, string message) => AppFixture.Until(() => { lock (UserDialogs.Shown) return UserDialogs.Shown.Skip(n).Contains($"[alert] {AppResources.Alert_Warning}: {message}"); });
+
+
+        [Fact]
+        public async Task Manager_creates_a_holidays_policy_and_assigns_it()
+        {
+            await f.NewCompanyAsync();
+            var employee = await f.AddUserAsync(ERole.Employee);
+            await StartAsync();
+            var list = await OpenAsync<HolidaysPoliciesListViewModel>(new HolidaysPoliciesListView(), m => m.CanExecute && m.StackNoHolidaysPolicyIsVisible);
+
+            await Tap(list.AddCommand);
+            var policy = await OnScreenAsync<HolidaysPoliciesViewModel>(m => m.CanExecute && m.PickerHolidaysTypeItemsSource != null);
+            await f.Main(() =>
+            {
+                policy.EntryNameText = "Standard";
+                policy.EntryTotalDaysPerYearText = "22";
+                policy.PickerHolidaysTypeSelectedIndex = (int)EHolidaysType.WorkingDay;
+                policy.PickerHolidaysValidityDaySelectedIndex = 30;
+                policy.PickerHolidaysValidityMonthSelectedIndex = 0;
+                policy.PickerHolidaysValidityYearSelectedIndex = 0;
+            });
+
+            await Tap(policy.ApproversCommand);
+            var approvers = await OnScreenAsync<HolidaysPoliciesSelectUsersViewModel>(m => m.CanExecute && m.UsersListItemsSource != null);
+            await Select("UsersList", approvers.UsersListItemsSource.Single(u => u.Id == SessionData.LoggedUser.Id));
+            await Tap(approvers.SaveCommand);
+            await OnScreenAsync<HolidaysPoliciesViewModel>(m => m.CanExecute && m.EntryApproversText == "Manager");
+
+            await Tap(policy.AssignedUsersCommand);
+            var users = await OnScreenAsync<HolidaysPoliciesSelectUsersViewModel>(m => m.CanExecute && m.UsersListItemsSource != null);
+            await Select("UsersList", users.UsersListItemsSource.Single(u => u.Id == employee.Id));
+            await Tap(users.SaveCommand);
+            await OnScreenAsync<HolidaysPoliciesViewModel>(m => m.CanExecute && m.EntryAssignedUsersText == "User Employee");
+
+            await Tap(policy.SaveCommand);
+            list = await OnScreenAsync<HolidaysPoliciesListViewModel>(m => m.CanExecute && m.HolidaysPoliciesListItemsSource?.Count == 1);
+            var saved = await f.Main(() => Get<HolidaysBL>().GetPolicyByUserAsync(employee.Id));
+            Assert.Equal(("Standard", 22, 1, 31), (saved.Name, saved.TotalDaysPerYear, saved.MaxMonthValid, saved.MaxDayValid));
+            Assert.Equal(new[] { SessionData.LoggedUser.Id }, saved.Approvers);
+        }
+
+        [Fact]
+        public async Task Employee_requests_holidays_and_sees_them_listed()
+        {
+            var employee = await EmployeeWithPolicyAsync(22);
+            Assert.True(await f.SignInAsync(employee.Email, employee.Password));
+            await StartAsync();
+            var list = await OpenAsync<HolidaysRequestListViewModel>(new HolidaysRequestListView(), m => m.CanExecute && m.StackNoHolidaysRequestIsVisible);
+
+            await Tap(list.AddCommand);
+            var request = await OnScreenAsync<HolidaysRequestViewModel>(m => m.CanExecute && m.PickerYearHolidaysSelectedItem > 0);
+            await TapDays(5, 6);
+            await f.Main(() => { request.EditorNoteToApproversText = "Family trip"; });
+            await Tap(request.SaveCommand);
+
+            list = await OnScreenAsync<HolidaysRequestListViewModel>(m => m.CanExecute && m.HolidaysRequestsListItemsSource?.Count == 1);
+            var shown = list.HolidaysRequestsListItemsSource.Single();
+            Assert.Equal((EHolidaysRequestStatus.Request, 2, 20), (shown.RequestStatusId, shown.DaysRequested, shown.DaysLeft));
+            Assert.Equal("Family trip", shown.Notes.Single().Note);
+        }
+
+        [Fact]
+        public async Task Approver_approves_a_holidays_request_with_a_note_and_the_employee_sees_it()
+        {
+            var employee = await EmployeeWithPolicyAsync(22);
+            var manager = (SessionData.Email, SessionData.Password);
+            Assert.True(await f.SignInAsync(employee.Email, employee.Password));
+            var day = DateTime.Today.AddDays(1).ToString("yyyyMMddHHmmss");
+            await f.Main(() => Get<HolidaysRequestBL>().AddHolidaysRequestAsync(new UpdateHolidaysRequestDTO { RequestedUserId = employee.Id, Year = DateTime.Today.Year, DaysRequested = new List<string> { day } }));
+            Assert.True(await f.SignInAsync(manager.Email, manager.Password));
+            await StartAsync();
+            var approvals = await OpenAsync<HolidaysApprovalsListViewModel>(new HolidaysApprovalsListView(), m => m.CanExecute && m.HolidaysApprovalsListItemsSource?.Count == 1);
+
+            int n = Dialogs();
+            await Tap(approvals.TapCommand, approvals.HolidaysApprovalsListItemsSource[0]);
+            var approval = await OnScreenAsync<HolidaysApprovalsViewModel>(m => m.CanExecute && m.LabelRequesterText == "User Employee");
+            await f.Main(() => { approval.EditorNoteToUserText = "Enjoy"; });
+            await Tap(approval.ApprovalCommand);
+            await OnScreenAsync<HolidaysApprovalsListViewModel>(m => m.CanExecute && m.StackNoHolidaysApprovalsIsVisible);
+            Assert.Equal(n, Dialogs());
+
+            Assert.True(await f.SignInAsync(employee.Email, employee.Password));
+            await StartAsync();
+            var list = await OpenAsync<HolidaysRequestListViewModel>(new HolidaysRequestListView(), m => m.CanExecute && m.HolidaysRequestsListItemsSource?.Count == 1);
+            var shown = list.HolidaysRequestsListItemsSource.Single();
+            Assert.Equal(EHolidaysRequestStatus.RequestApproved, shown.RequestStatusId);
+            Assert.Equal("Enjoy", shown.Notes.Last().Note);
+        }
+
+        [Fact]
+        public async Task Manager_creates_and_edits_a_work_leave_type()
+        {
+            await f.NewCompanyAsync();
+            var employee = await f.AddUserAsync(ERole.Employee);
+            await StartAsync();
+            var list = await OpenAsync<WorkLeavesListViewModel>(new WorkLeavesListView(), m => m.CanExecute && m.WorkLeavesListItemsSource?.Count == 0);
+
+            await Tap(list.AddCommand);
+            var leave = await OnScreenAsync<WorkLeavesViewModel>(m => m.CanExecute && m.WorkleavesUsers?.Count == 2);
+            await f.Main(() =>
+            {
+                leave.NameEntry = "Medical visit";
+                leave.DaysHoursEntry = "2";
+                leave.MinutesEntry = "30";
+                leave.SelectedWorkleavesUsers = new ObservableCollection<object>(leave.WorkleavesUsers.Where(u => u.Id == employee.Id));
+            });
+            await Tap(leave.SaveCommand);
+            list = await OnScreenAsync<WorkLeavesListViewModel>(m => m.CanExecute && m.WorkLeavesListItemsSource?.Count == 1);
+
+            await Tap(list.TapCommand, list.WorkLeavesListItemsSource[0]);
+            leave = await OnScreenAsync<WorkLeavesViewModel>(m => m.CanExecute && m.NameEntry == "Medical visit");
+            await f.Main(() => { leave.NameEntry = "Doctor"; });
+            await Tap(leave.SaveCommand);
+            await OnScreenAsync<WorkLeavesListViewModel>(m => m.CanExecute && m.WorkLeavesListItemsSource?.SingleOrDefault()?.Name == "Doctor");
+            var saved = (await f.Main(() => Get<WorkLeavesBL>().WorkLeaveGetByUser(employee.Id))).Single();
+            Assert.Equal(("Doctor", 2 * 3600 + 30 * 60L, true), (saved.Name, saved.DefaultTimeInSeconds, saved.Enabled));
+        }
+
+        [Fact]
+        public async Task Employee_requests_a_work_leave_and_the_approver_approves_it_with_a_note()
+        {
+            await f.NewCompanyAsync();
+            var manager = (SessionData.Email, SessionData.Password, SessionData.LoggedUser.Id);
+            var employee = await f.AddUserAsync(ERole.Employee);
+            await f.Main(async () =>
+            {
+                await Get<WorkLeavesBL>().InsertWorkLeaveAsync(new WorkLeave { Name = "Dentist", IsPerHours = true, DefaultTimeInSeconds = 7200, Enabled = true, RequesterUsersId = new List<long> { employee.Id } });
+                await Get<WorkLeavesBL>().WorkLeaveAssignApproversToUserAsync(new WorkLeaveAssignApproversToUserDTO { WorkLeaveUserId = employee.Id, ApproverIds = new List<long> { manager.Id } });
+            });
+            Assert.True(await f.SignInAsync(employee.Email, employee.Password));
+            await StartAsync();
+            var list = await OpenAsync<WorkLeavesRequestListViewModel>(new WorkLeavesRequestListView(), m => m.CanExecute && m.StackNoWorkLeavesRequestIsVisible);
+
+            await Tap(list.AddCommand);
+            var request = await OnScreenAsync<WorkLeavesRequestViewModel>(m => m.CanExecute && m.PickerWorkLeavesTypeItemsSource?.Count == 1);
+            await f.Main(() =>
+            {
+                request.PickerWorkLeavesTypeSelectedItem = request.PickerWorkLeavesTypeItemsSource[0];
+                request.EntryNameText = "Check-up";
+            });
+            await Tap(request.SaveCommand);
+            await AppFixture.Until(() => request.StackEntryNoteIsVisible);
+            await f.Main(() => { request.EntryNoteText = "Back at noon"; });
+            await Tap(request.AcceptCommand);
+            list = await OnScreenAsync<WorkLeavesRequestListViewModel>(m => m.CanExecute && m.WorkLeavesRequestsListItemsSource?.Count == 1);
+
+            Assert.True(await f.SignInAsync(manager.Email, manager.Password));
+            await StartAsync();
+            var manage = await OpenAsync<WorkLeavesRequestManageListViewModel>(new WorkLeavesRequestManageListView(), m => m.CanExecute && m.WorkLeavesRequestsListItemsSource?.Count == 1);
+            await Tap(manage.TapCommand, manage.WorkLeavesRequestsListItemsSource[0]);
+            var decision = await OnScreenAsync<WorkLeavesRequestManageViewModel>(m => m.CanExecute && m.WorkLeavesRequestNotesListItemsSource?.Count == 1);
+            await Tap(decision.ApproveCommand);
+            await AppFixture.Until(() => decision.StackEntryNoteIsVisible);
+            await f.Main(() => { decision.EntryNoteText = "Get well"; });
+            await Tap(decision.AcceptCommand);
+            await OnScreenAsync<WorkLeavesRequestManageListViewModel>(m => m.CanExecute);
+
+            var saved = await f.Main(() => Get<WorkLeavesRequestBL>().GetWorkLeaveRequestAsync(list.WorkLeavesRequestsListItemsSource[0].Id));
+            Assert.Equal((EWorkLeaveRequestStatus.Approved, "Check-up"), (saved.Status, saved.Name));
+            Assert.Equal(new[] { "Back at noon", "Get well" }, saved.Notes.OrderBy(n => n.NoteDateTime).Select(n => n.Note));
+        }
+
+        [Fact]
+        public async Task Manager_creates_a_work_calendar_with_a_holiday_and_assigns_it()
+        {
+            await f.NewCompanyAsync();
+            var employee = await f.AddUserAsync(ERole.Employee);
+            await StartAsync();
+            var list = await OpenAsync<WorkCalendarListViewModel>(new WorkCalendarListView(), m => m.CanExecute && m.StackNoWorkCalendarsIsVisible);
+
+            await Tap(list.AddCommand);
+            var calendar = await OnScreenAsync<WorkCalendarViewModel>(m => m.CanExecute && m.PickerYearSelectedItem != null);
+            await f.Main(() =>
+            {
+                calendar.EntryNameText = "Local holidays";
+                calendar.PickerDayTypeSelectedIndex = 0;
+            });
+            await TapDays(8);
+            await Tap(calendar.AssignedUsersCommand);
+            var users = await OnScreenAsync<WorkCalendarSelectUsersViewModel>(m => m.CanExecute && m.UsersListItemsSource != null);
+            await Select("UsersList", users.UsersListItemsSource.Single(u => u.Id == employee.Id));
+            await Tap(users.SaveCommand);
+            await OnScreenAsync<WorkCalendarViewModel>(m => m.CanExecute && m.EntryAssignedUsersText == "User Employee");
+            await Tap(calendar.SaveCommand);
+            await OnScreenAsync<WorkCalendarListViewModel>(m => m.CanExecute && m.WorkCalendarsListItemsSource?.Count == 1);
+
+            var saved = await f.Main(() => Get<WorkCalendarsBL>().GetWorkCalendarAssignedToUserAsync(employee.Id));
+            Assert.Equal(("Local holidays", DateTime.Today.Year), (saved.Name, saved.Year));
+            var holiday = new DateTime(DateTime.Today.Year, DateTime.Today.Month, 8).DayOfYear;
+            Assert.Equal(new[] { holiday }, saved.CalendarDays.Where(d => d.TypeOfDay == (int)EWorkCalendarDayType.PublicHoliday).Select(d => d.DayOfYear));
+        }
+
+        [Fact]
+        public async Task Manager_creates_schedules_of_each_type_and_assigns_one()
+        {
+            await f.NewCompanyAsync();
+            var employee = await f.AddUserAsync(ERole.Employee);
+            await StartAsync();
+            var schedules = await OpenAsync<UserSchedulesViewModel>(new UserSchedulesView(), m => m.CanExecute && m.StackNoSchedulesIsVisible);
+
+            await Tap(schedules.AddScheduleCommand);
+            var type = await OnScreenAsync<SelectScheduleTypeViewModel>(m => m.CanExecute);
+            await Tap(type.CalendarScheduleCommand);
+            var annual = await OnScreenAsync<CalendarScheduleTemplateViewModel>(m => m.CanExecute);
+            await Tap(annual.ReturnCommand);
+            await OnScreenAsync<UserSchedulesViewModel>(m => m.CanExecute);
+
+            await Tap(schedules.AddScheduleCommand);
+            type = await OnScreenAsync<SelectScheduleTypeViewModel>(m => m.CanExecute);
+            await Tap(type.FixScheduleCommand);
+            var template = await OnScreenAsync<UserScheduleTemplateViewModel>(m => m.CanExecute && m.PickerHoursSundayItemsSource != null);
+            await f.Main(() =>
+            {
+                template.ScheduleNameEntryText = "Office";
+                template.PickerHoursFridaySelectedIndex = 6;
+                template.PickerHoursSaturdaySelectedIndex = template.PickerHoursSundaySelectedIndex = 0;
+            });
+            await Tap(template.SaveCommand);
+            await OnScreenAsync<UserSchedulesViewModel>(m => m.CanExecute && m.SchedulesItems?.Count == 1);
+
+            await Tap(schedules.AssignScheduleCommand, schedules.SchedulesItems[0]);
+            var assign = await OnScreenAsync<AssignUserScheduleViewModel>(m => m.CanExecute && m.UsersListItemsSource?.Count == 2);
+            await f.Main(() => { assign.UsersListItemsSource.Single(u => u.UserId == employee.Id).Selected = true; });
+            await Tap(assign.SaveCommand);
+            await OnScreenAsync<UserSchedulesViewModel>(m => m.CanExecute);
+
+            var assigned = await f.Main(() => Get<UsersSchedulesBL>().GetScheduleTemplateAssignedToUserAsync(employee.Id));
+            var saved = await f.Main(() => Get<UsersSchedulesBL>().GetVariableScheduleTemplateAsync(schedules.SchedulesItems[0].Id));
+            Assert.Equal(("Office", "Office"), (assigned.Name, saved.Name));
+            Assert.Equal((480, 360, 0), (saved.MustWorkMinutesOnMonday, saved.MustWorkMinutesOnFriday, saved.MustWorkMinutesOnSunday));
+        }
+
+        [Fact]
+        public async Task Procedures_show_a_free_company_the_premium_warning()
+        {
+            await f.NewCompanyAsync();
+            await StartAsync();
+            await f.Main(() =>
+            {
+                var menu = ((MenuViewFlyout)((MenuView)app.MainPage).Flyout).MenuList;
+                menu.SelectedItem = ((IEnumerable<LeftMenuItem>)menu.ItemsSource).First(i => i.TargetType == typeof(ProceduresView));
+            });
+            var procedures = await OnScreenAsync<ProceduresViewModel>(m => m.Items?.Count > 0);
+            Assert.All(procedures.Items.Where(i => i.ProceduresOption != EProceduresOption.ApprovedWorkdays), i => Assert.Equal("premiumstar_20.png", i.PremiumStar));
+
+            await f.Main(() => procedures.SelectedItem = procedures.Items.First(i => i.ProceduresOption == EProceduresOption.MyHolidays));
+            await AppFixture.Until(() => Screen.Current(app) is PremiumWarningDialogView);
+        }
+
+        [Fact]
+        public async Task Holidays_requests_the_code_refuses_show_its_message()
+        {
+            var employee = await EmployeeWithPolicyAsync(22);
+            await StartAsync();
+            var list = await OpenAsync<HolidaysRequestListViewModel>(new HolidaysRequestListView(), m => m.CanExecute && m.StackNoHolidaysRequestIsVisible);
+            int n = Dialogs();
+            await Tap(list.AddCommand);
+            await Warned(n, AppResources.HolidaysRequestListPage_NoHolidaysPolicyMessage);
+            Assert.IsType<HolidaysRequestListView>(await AppFixture.ScreenOf(app));
+
+            Assert.True(await f.SignInAsync(employee.Email, employee.Password));
+            await StartAsync();
+            list = await OpenAsync<HolidaysRequestListViewModel>(new HolidaysRequestListView(), m => m.CanExecute && m.StackNoHolidaysRequestIsVisible);
+            await Tap(list.AddCommand);
+            var request = await OnScreenAsync<HolidaysRequestViewModel>(m => m.CanExecute && m.PickerYearHolidaysSelectedItem > 0);
+            n = Dialogs();
+            await Tap(request.SaveCommand);
+            await Warned(n, AppResources.HolidaysRequestPage_DaysNotSelected);
+
+            await TapDays(12);
+            await Tap(request.SaveAndContinueCommand);
+            await AppFixture.Until(() => request.CanExecute && request.LabelDaysLeftText.StartsWith("21"));
+            await TapDays(12);
+            n = Dialogs();
+            await Tap(request.SaveCommand);
+            await Warned(n, AppResources.HolidaysRequestRequestedDaysAlreadyRequestedException);
+            Assert.IsType<HolidaysRequestView>(await AppFixture.ScreenOf(app));
+            Assert.Single(await f.Main(() => Get<HolidaysRequestBL>().GetHolidaysRequestsByUserAsync(employee.Id, new List<int> { DateTime.Today.Year, DateTime.Today.Year - 1 })));
+        }
+    }
+}

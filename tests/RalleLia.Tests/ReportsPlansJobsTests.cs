@@ -1,0 +1,271 @@
+using System;
+using System.Linq;
+using System.Threading.Tasks;
+using Microsoft.Extensions.DependencyInjection;
+using RalleLia.BL;
+using RalleLia.Helpers;
+using RalleLia.Models;
+using RalleLia.Models.Enums;
+using RalleLia.ViewModels;
+using RalleLia.Views;
+using Stubs.Platform;
+using Xunit;
+using Acr.UserDialogs;
+using static RalleLia.ViewModels.ReportsViewModel;
+
+namespace RalleLia.Tests
+{
+    [Collection("App")]
+    public class ReportsPlansJobsTests
+    {
+        readonly AppFixture f;
+        public ReportsPlansJobsTests(AppFixture f) { this.f = f; }
+
+        /// <summary>A new company with an employee who worked from 01:00 to 03:30 today in project Build of customer Acme; the manager is on the dashboard.</summary>
+        async Task<(App App, string Manager)> CompanyWithWorkdayAsync(bool premium = false)
+        {
+            var manager = await f.NewCompanyAsync();
+            var employee = await f.AddUserAsync(ERole.Employee);
+            await f.Main(async () =>
+            {
+                var records = Startup.ServiceProvider.GetService<TimeRecordsBL>();
+                var user = (await Startup.ServiceProvider.GetService<UsersBL>().GetAllAsync()).Single(u => u.Id == employee.Id);
+                var customers = Startup.ServiceProvider.GetService<MyCustomersBL>();
+                var projects = Startup.ServiceProvider.GetService<MyProjectsBL>();
+                await customers.AddAsync("Acme");
+                long customer = (await customers.GetAllAsync()).Single().Id;
+                await projects.AddAsync(new AddMyProjectDTO { Name = "Build", MyCustomerId = customer });
+                await projects.StartWorkingInProjectForSupplantedUserAsync(new StartWorkingInProjectForSupplantedUserDTO { SupplantedUserId = user.Id, ProjectId = (await projects.GetByMyCustomerAsync(customer)).Single().Id });
+                Assert.True(await records.RegisterStartWorkdayAsync(user, DateTime.Today.AddHours(1), null));
+                Assert.True(await records.RegisterEndWorkdayAsync(user, DateTime.Today.AddHours(3.5), null));
+            });
+            if (premium) await PremiumAsync();
+            var app = await f.StartAppAsync();
+            await ShownAsync<ManagerDashboardView>(app);
+            return (app, manager.Email);
+        }
+
+        /// <summary>Test only: the company's licence in the stand-in API turned premium, as a paid plan would leave it.</summary>
+        async Task PremiumAsync(string seller = "GOOGLE_PLAY")
+        {
+            var store = f.Api.Services.GetRequiredService<ApiServer.Store>();
+            lock (store)
+            {
+                var licence = store.Find("licences", SessionData.LoggedUser.CustomerId, "CustomerId");
+                licence["ProductPlan"] = "CHRONOS_PREMIUM";
+                licence["SellerSource"] = seller;
+                licence["LicenceInterval"] = "Month";
+            }
+            await f.Main(() => SessionData.DownloadLicence());
+        }
+
+        Task OpenMenuAsync(App app, Type target) => f.Main(() =>
+        {
+            var menu = (MenuView)app.MainPage;
+            ((MenuViewFlyout)menu.Flyout).MenuList.SelectedItem = ((LeftMenuViewModel)menu.BindingContext).MenuItems.First(i => i.TargetType == target);
+        });
+
+        /// <summary>The page of the type once it is on screen (a carousel page shows one of its children).</summary>
+        async Task<T> ShownAsync<T>(App app) where T : Xamarin.Forms.Page
+        {
+            Func<T> page = () => Screen.Current(app) is var p && p is T ? (T)p : p?.Parent as T;
+            await AppFixture.Until(() => page() != null);
+            return await f.Main(() => Task.FromResult(page()));
+        }
+
+        async Task<ReportsViewModel> ReportsAsync(App app)
+        {
+            await OpenMenuAsync(app, typeof(ReportsView));
+            var reports = (ReportsViewModel)(await ShownAsync<ReportsView>(app)).BindingContext;
+            await AppFixture.Until(() => reports.ReportsListItemsSource?.Count == 8 && reports.CanExecute);
+            return reports;
+        }
+
+        Task Choose(ReportsViewModel reports, EReportTypes type) =>
+            f.Main(() => reports.ReportsListSelectedItem = reports.ReportsListItemsSource.Single(r => r.Type == type));
+
+        [Fact]
+        public async Task Manager_reports_the_workdays_an_employee_recorded()
+        {
+            var (app, manager) = await CompanyWithWorkdayAsync();
+            var reports = await ReportsAsync(app);
+            await Choose(reports, EReportTypes.EWorkDaysByEmployee);
+            var parameters = (WorkDayByEmployeeParametersViewModel)(await ShownAsync<WorkDayByEmployeeParametersView>(app)).BindingContext;
+            await AppFixture.Until(() => parameters.PickerUsersItemsSource?.Count == 2 && parameters.CanExecute);
+            await f.Main(() =>
+            {
+                parameters.PickerUsersSelectedIndex = parameters.PickerUsersItemsSource.IndexOf(parameters.PickerUsersItemsSource.Single(n => n.Contains("Employee")));
+                parameters.GenerateReportCommand.Execute(null);
+            });
+            await ShownAsync<ReportGeneratedView>(app);
+            var mail = f.Outbox.Mails.Last(m => m.To == manager);
+            Assert.Equal("Workdays by employee", mail.Subject);
+            Assert.Contains("User Employee: 1 workdays, 02:30:00 worked", mail.Body);
+        }
+        [Theory]
+        [InlineData(EReportTypes.EWorkDaysMultipleEmployees, typeof(WorkDayMultipleEmployeesParametersView), "Workdays of multiple employees")]
+        [InlineData(EReportTypes.EWorkSummary, typeof(WorkSummaryParametersView), "Work summary")]
+        [InlineData(EReportTypes.EExtraHoursSummary, typeof(WorkingAndExtraHoursSummaryView), "Working and extra hours summary")]
+        [InlineData(EReportTypes.EExtraHoursPerUser, typeof(WorkingAndExtraHoursPerUserView), "Working and extra hours per user")]
+        [InlineData(EReportTypes.EWorkAnyProjectUser, typeof(WorkInAnyProjectByUserParametersView), "Work in any project by user")]
+        [InlineData(EReportTypes.EWorkInProject, typeof(WorkInProjectParametersView), "Work in project")]
+        public async Task Premium_reports_take_the_chosen_users_and_report_their_workdays(EReportTypes type, Type view, string subject)
+        {
+            var (app, manager) = await CompanyWithWorkdayAsync(premium: true);
+            var reports = await ReportsAsync(app);
+            await Choose(reports, type);
+            await AppFixture.Until(() => Screen.Current(app)?.GetType() == view);
+            dynamic parameters = (await AppFixture.ScreenOf(app)).BindingContext;
+            if (type == EReportTypes.EWorkInProject)
+            {
+                var inProject = (WorkInProjectParametersViewModel)parameters;
+                await AppFixture.Until(() => inProject.PickerCustomerItemsSource?.Count == 1 && inProject.CanExecute);
+                await f.Main(() => inProject.PickerCustomerSelectedItem = inProject.PickerCustomerItemsSource[0]);
+                await AppFixture.Until(() => inProject.PickerProjectItemsSource?.Count == 1 && inProject.CanExecute);
+                await f.Main(() => inProject.PickerProjectSelectedIndex = 0);
+            }
+            else if (type == EReportTypes.EWorkAnyProjectUser)
+            {
+                await AppFixture.Until(() => parameters.PickerUsersItemsSource?.Count == 2 && parameters.CanExecute);
+                System.Collections.ObjectModel.ObservableCollection<string> names = parameters.PickerUsersItemsSource;
+                await f.Main(() => { parameters.PickerUsersSelectedIndex = names.IndexOf(names.Single(n => n.Contains("Employee"))); });
+            }
+            else
+            {
+                await AppFixture.Until(() => !string.IsNullOrEmpty(parameters.EntryUsersText) && parameters.CanExecute);
+                await f.Main(() => { parameters.UsersFocusedCommand.Execute(null); });
+                var select = (ReportsSelectUsersViewModel)(await ShownAsync<ReportsSelectUsersView>(app)).BindingContext;
+                await AppFixture.Until(() => select.UsersListItemsSource?.Count == 2 && select.CanExecute);
+                await f.Main(() => select.UsersListSelectedItem = select.UsersListItemsSource.Single(u => u.Name == "Manager"));
+                await AppFixture.Until(() => select.CanExecute);
+                await f.Main(() => select.AddSelectedUsersCommand.Execute(null));
+                await AppFixture.Until(() => Screen.Current(app)?.GetType() == view && parameters.EntryUsersText == "User Employee" && parameters.CanExecute);
+            }
+            await f.Main(() => { parameters.GenerateReportCommand.Execute(null); });
+            await ShownAsync<ReportGeneratedView>(app);
+            var mail = f.Outbox.Mails.Last(m => m.To == manager);
+            Assert.Equal(subject, mail.Subject);
+            Assert.Contains("User Employee: 1 workdays, 02:30:00 worked", mail.Body);
+            Assert.DoesNotContain("Manager:", mail.Body);
+            Assert.Contains("Acme / Build", mail.Body);
+        }
+        [Fact]
+        public async Task A_report_without_its_employee_or_project_is_refused()
+        {
+            var (app, manager) = await CompanyWithWorkdayAsync();
+            int mails = f.Outbox.Mails.Count;
+            var reports = await ReportsAsync(app);
+            await Choose(reports, EReportTypes.EWorkDaysByEmployee);
+            var byEmployee = (WorkDayByEmployeeParametersViewModel)(await ShownAsync<WorkDayByEmployeeParametersView>(app)).BindingContext;
+            await AppFixture.Until(() => byEmployee.PickerUsersItemsSource?.Count == 2 && byEmployee.CanExecute);
+            await f.Main(() => { byEmployee.PickerUsersSelectedIndex = -1; byEmployee.GenerateReportCommand.Execute(null); });
+            await AppFixture.Until(() => byEmployee.LabelEmptyUserIsVisible && byEmployee.CanExecute);
+
+            await PremiumAsync();
+            await f.Main(() => byEmployee.Navigation.PopAsync());
+            reports = await ReportsAsync(app);
+            await Choose(reports, EReportTypes.EWorkInProject);
+            var inProject = (WorkInProjectParametersViewModel)(await ShownAsync<WorkInProjectParametersView>(app)).BindingContext;
+            await AppFixture.Until(() => inProject.PickerCustomerItemsSource != null && inProject.CanExecute);
+            await f.Main(() => inProject.GenerateReportCommand.Execute(null));
+            await AppFixture.Until(() => inProject.LabelEmptyProjectIsVisible && inProject.CanExecute);
+            Assert.IsType<WorkInProjectParametersView>(await AppFixture.ScreenOf(app));
+            Assert.Equal(mails, f.Outbox.Mails.Count);
+        }
+
+        [Fact]
+        public async Task Free_manager_is_sent_to_the_plans_for_a_premium_report_and_a_purchase_ends_unpaid()
+        {
+            var (app, _) = await CompanyWithWorkdayAsync();
+            var reports = await ReportsAsync(app);
+            await Choose(reports, EReportTypes.EWorkSummary);
+            var warning = (PremiumWarningDialogViewModel)(await ShownAsync<PremiumWarningDialogView>(app)).BindingContext;
+            await AppFixture.Until(() => warning.GoToPremiumIsVisible && warning.CanExecute);
+            await f.Main(() => warning.GoToPremiumCommand.Execute(null));
+            var info = (PremiumInfoViewModel)(await ShownAsync<PremiumInfoView>(app)).BindingContext;
+            await AppFixture.Until(() => info.CanExecute);
+            await f.Main(() => info.OkCommand.Execute(null));
+            var plan = (SelectPlanViewModel)(await ShownAsync<SelectPlanView>(app)).BindingContext;
+            await AppFixture.Until(() => plan.CanExecute && plan.LblPriceText == "10€");
+            await f.Main(() => plan.YearCommand.Execute(null));
+            await AppFixture.Until(() => plan.CanExecute && plan.LblPriceText == "100€");
+            await f.Main(() => plan.ContinueCommand.Execute(null));
+            var resume = (ResumeViewModel)(await ShownAsync<ResumeView>(app)).BindingContext;
+            await AppFixture.Until(() => resume.CanExecute && resume.LblUsersText == "5" && resume.LblTotalText == "100€");
+            await f.Main(() => resume.PurchaseCommand.Execute(null));
+            await AppFixture.Until(() => resume.LblErrorLegalConditionsIsVisible && resume.CanExecute);
+            await f.Main(() => { resume.SwitchLegalConditionsIsToggled = true; resume.PurchaseCommand.Execute(null); });
+            await ShownAsync<FreeAccountView>(app);
+            var licence = await f.Main(() => Startup.ServiceProvider.GetService<LicencesBL>().GetLicenceAsync());
+            Assert.Equal(EProductPlans.CHRONOS_FREE, licence.ProductPlan);
+        }
+
+        [Theory]
+        [InlineData("GOOGLE_PLAY", "20€")]
+        [InlineData("ZOHO_SUBSCRIPTIONS", "12€")]
+        public async Task Premium_manager_changes_the_plan_but_nothing_is_bought_or_dropped(string seller, string price)
+        {
+            var (app, _) = await CompanyWithWorkdayAsync();
+            await PremiumAsync(seller);
+            await OpenMenuAsync(app, typeof(EnterpriseView));
+            var enterprise = (EnterpriseViewModel)(await ShownAsync<EnterpriseView>(app)).BindingContext;
+            await AppFixture.Until(() => enterprise.Items?.Count > 0);
+            await f.Main(() => enterprise.SelectedItem = enterprise.Items.Single(i => i.EnterpriseOption == EEnterpriseOption.Licences));
+            var account = (PremiumAccountViewModel)(await ShownAsync<PremiumAccountView>(app)).BindingContext;
+            await AppFixture.Until(() => account.CanExecute && account.LblNumberUsersTotalText == "5");
+            await f.Main(() => account.ChangePlanCommand.Execute(null));
+            await AppFixture.Until(() => Screen.Current(app) is UpdatePlanView || Screen.Current(app) is UpdatePlanExternalView);
+            dynamic plan = (await AppFixture.ScreenOf(app)).BindingContext;
+            Assert.Equal(seller == "GOOGLE_PLAY", plan is UpdatePlanViewModel);
+            await AppFixture.Until(() => plan.CanExecute && plan.LblPriceText == "10€");
+            await f.Main(() => { plan.ConvertToFreeCommand.Execute(null); });
+            var reason = (PremiumReturnToFreeReasonViewModel)(await ShownAsync<PremiumReturnToFreeReasonView>(app)).BindingContext;
+            await AppFixture.Until(() => reason.CanExecute && reason.PickerReasonItemsSource?.Count == 5);
+            await f.Main(() => reason.ContinueCommand.Execute(null));
+            await AppFixture.Until(() => reason.CanExecute);
+            Assert.IsType<PremiumReturnToFreeReasonView>(await AppFixture.ScreenOf(app));
+            await f.Main(() => reason.CancelCommand.Execute(null));
+            await AppFixture.Until(() => Screen.Current(app) is UpdatePlanView || Screen.Current(app) is UpdatePlanExternalView);
+            await Task.Delay(300); // the page appears again and reloads the licence before the user taps
+            await AppFixture.Until(() => plan.CanExecute && plan.LblPriceText == "10€");
+            await f.Main(() => { plan.PlusCommand.Execute(null); });
+            await AppFixture.Until(() => plan.CanExecute && plan.LblPriceText == price);
+            await f.Main(() => { plan.ContinueCommand.Execute(null); });
+            if (plan is UpdatePlanViewModel)
+            {
+                var resume = (ResumeViewModel)(await ShownAsync<ResumeView>(app)).BindingContext;
+                await AppFixture.Until(() => resume.CanExecute && resume.LblUsersText == "10");
+                await f.Main(() => { resume.SwitchLegalConditionsIsToggled = true; resume.PurchaseCommand.Execute(null); });
+                await ShownAsync<PremiumAccountView>(app);
+            }
+            else
+            {
+                await AppFixture.Until(() => plan.CanExecute && UserDialogs.Shown[^2].StartsWith("[confirm]") && UserDialogs.Shown[^1].StartsWith("[alert]"));
+                Assert.IsType<UpdatePlanExternalView>(await AppFixture.ScreenOf(app));
+            }
+            var licence = await f.Main(() => Startup.ServiceProvider.GetService<LicencesBL>().GetLicenceAsync());
+            Assert.Equal((EProductPlans.CHRONOS_PREMIUM, 5), (licence.ProductPlan, licence.NumberLicences));
+        }
+        [Fact]
+        public async Task Free_manager_asking_for_more_than_the_last_month_is_offered_premium()
+        {
+            var (app, manager) = await CompanyWithWorkdayAsync();
+            int mails = f.Outbox.Mails.Count;
+            var reports = await ReportsAsync(app);
+            await Choose(reports, EReportTypes.EWorkDaysByEmployee);
+            var page = await ShownAsync<WorkDayByEmployeeParametersView>(app);
+            var parameters = (WorkDayByEmployeeParametersViewModel)page.BindingContext;
+            await AppFixture.Until(() => parameters.PickerUsersItemsSource?.Count == 2 && parameters.CanExecute);
+            await f.Main(() =>
+            {
+                var filter = (Xamarin.Forms.Grid)((RalleLia.Components.DateFilter)((Xamarin.Forms.StackLayout)page.FindByName("StackDateFilter")).Children[0]).Children[0];
+                var previousMonth = (Xamarin.Forms.View)filter.Children[4];
+                ((Xamarin.Forms.TapGestureRecognizer)previousMonth.GestureRecognizers[0]).SendTapped(previousMonth);
+                parameters.GenerateReportCommand.Execute(null);
+            });
+            await ShownAsync<PremiumInfoView>(app);
+            Assert.StartsWith("[confirm]", UserDialogs.Shown.Last());
+            Assert.Equal(mails, f.Outbox.Mails.Count);
+        }
+    }
+}
