@@ -1,5 +1,6 @@
 // Stand-in for Plugin.InAppBilling, an app store: it connects, but nothing is ever bought here:
-// the store holds no purchases and every purchase or upgrade answers none (unpaid).
+// the store holds no purchases and every purchase or upgrade answers none (unpaid). Current can
+// be replaced, by a test alone, to reach the branch of a paid purchase.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -89,6 +90,6 @@ namespace Plugin.InAppBilling
     {
         public static bool IsSupported => true;
 
-        public static IInAppBilling Current { get; } = new InAppBillingImplementation();
+        public static IInAppBilling Current { get; set; } = new InAppBillingImplementation();
     }
 }

@@ -1,4 +1,5 @@
-// Stand-in for Xamarin.Essentials Connectivity: answers from the machine's network interfaces.
+// Stand-in for Xamarin.Essentials Connectivity: answers from the machine's network interfaces, or
+// None while the environment variable RALLELIA_NETWORK is "none" (the phone's network down).
 using System.Collections.Generic;
 using System.Linq;
 using System.Net.NetworkInformation;
@@ -17,7 +18,8 @@ namespace Xamarin.Essentials
         static bool IsLoopback(NetworkInterface i) => i.NetworkInterfaceType == NetworkInterfaceType.Loopback;
 
         public static NetworkAccess NetworkAccess =>
-            Up.Any(i => !IsLoopback(i)) ? NetworkAccess.Internet : Up.Any() ? NetworkAccess.Local : NetworkAccess.None;
+            System.Environment.GetEnvironmentVariable("RALLELIA_NETWORK") == "none" ? NetworkAccess.None
+            : Up.Any(i => !IsLoopback(i)) ? NetworkAccess.Internet : Up.Any() ? NetworkAccess.Local : NetworkAccess.None;
 
         public static IEnumerable<ConnectionProfile> ConnectionProfiles =>
             Up.Where(i => !IsLoopback(i)).Select(i =>

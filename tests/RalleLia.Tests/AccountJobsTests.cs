@@ -40,6 +40,7 @@ namespace RalleLia.Tests
         async Task<(App App, LoginViewModel Login)> StartSignedOutAsync()
         {
             await SignOutAsync();
+            await Task.Delay(1000); // the last app's screens end their loading (refused once signed out) before the next start
             var app = await f.StartAppAsync();
             await AppFixture.Until(() => app.MainPage is WelcomeCarouselView);
             var carousel = (WelcomeCarouselView)app.MainPage;
@@ -55,23 +56,18 @@ namespace RalleLia.Tests
             Assert.True(await legal.SignLastVersionAsync(ELegalConditionType.GeneralConditions));
         });
 
-        async Task<LoginViewModel> LogInAsync(LoginViewModel login, string email, string password)
+        Task LogInAsync(LoginViewModel login, string email, string password) => f.Main(() =>
         {
-            await f.Main(() =>
-            {
-                login.EmailText = email;
-                login.PasswordText = password;
-                login.LoginCommand.Execute(null);
-            });
-            return login;
-        }
+            login.EmailText = email;
+            login.PasswordText = password;
+            login.LoginCommand.Execute(null);
+        });
 
         [Fact]
         public async Task A1_first_launch_signed_out_shows_welcome_carousel_ending_in_login()
         {
-            var (app, login) = await StartSignedOutAsync();
+            var (app, _) = await StartSignedOutAsync();
             Assert.IsType<LoginView>(await Screen(app));
-            Assert.NotNull(login);
         }
 
         [Theory]
@@ -102,23 +98,41 @@ namespace RalleLia.Tests
             finally { SessionData.InPinMode = false; }
         }
 
-        async Task<RegisterViewModel> OpenRegisterAsync()
+        [Fact]
+        public async Task A1_with_the_sign_in_service_out_of_reach_the_no_connection_page_retries_into_the_menu()
+        {
+            await f.NewCompanyAsync();
+            SessionData.TokenExpirationDate = DateTime.MinValue;
+            var token = Environment.GetEnvironmentVariable("RALLELIA_URL_TOKEN");
+            Environment.SetEnvironmentVariable("RALLELIA_URL_TOKEN", "http://127.0.0.1:9/connect/token");
+            App app;
+            try { app = await f.StartAppAsync(); }
+            finally { Environment.SetEnvironmentVariable("RALLELIA_URL_TOKEN", token); }
+            await AppFixture.Until(() => app.MainPage is NoConnectionForAuthenticationView);
+
+            Startup.URL_TOKEN = token;
+            await f.Main(() => Vm<NoConnectionForAuthenticationViewModel>(app.MainPage).RetryCommand.Execute(null));
+            await AppFixture.Until(() => app.MainPage is MenuView);
+        }
+
+        /// <summary>From the login screen, "register" and the role chosen: the page it opens, once it has appeared.</summary>
+        async Task<(App App, Page Page)> ChooseRoleAsync(string role)
         {
             var (app, login) = await StartSignedOutAsync();
             await f.Main(() => login.RegisterFreeCommand.Execute(null));
             await AppFixture.Until(() => Vm<SelectCompanyOrEmployeeViewModel>(Stubs.Platform.Screen.Current(app))?.RolesItems?.Count == 2);
             var select = Vm<SelectCompanyOrEmployeeViewModel>(await Screen(app));
-            await f.Main(() => select.SelectedRole = select.RolesItems.First(r => r.RolId == "Manager"));
-            await AppFixture.Until(() => Stubs.Platform.Screen.Current(app) is RegisterView);
-            await Task.Delay(200);
-            return Vm<RegisterViewModel>(await Screen(app));
+            await f.Main(() => select.SelectedRole = select.RolesItems.First(r => r.RolId == role));
+            await AppFixture.Until(() => Stubs.Platform.Screen.Current(app) is not SelectCompanyOrEmployeeView);
+            await Task.Delay(200); // its Appearing resets the error labels
+            return (app, await Screen(app));
         }
 
         [Fact]
         public async Task A2_registering_a_taken_e_mail_or_bad_fields_is_refused_with_the_views_messages()
         {
             var taken = await f.NewCompanyAsync();
-            var register = await OpenRegisterAsync();
+            var register = Vm<RegisterViewModel>((await ChooseRoleAsync("Manager")).Page);
             UserDialogs.Shown.Clear();
             await f.Main(() =>
             {
@@ -137,8 +151,8 @@ namespace RalleLia.Tests
         [Fact]
         public async Task A2_a_company_registers_and_its_manager_reaches_the_menu()
         {
-            var register = await OpenRegisterAsync();
-            var app = (App)Application.Current;
+            var (app, page) = await ChooseRoleAsync("Manager");
+            var register = Vm<RegisterViewModel>(page);
             var email = $"new{Guid.NewGuid():N}@example.com";
             await f.Main(() =>
             {
@@ -164,12 +178,7 @@ namespace RalleLia.Tests
         [Fact]
         public async Task A2_an_employee_is_shown_the_sign_up_instructions()
         {
-            var (app, login) = await StartSignedOutAsync();
-            await f.Main(() => login.RegisterFreeCommand.Execute(null));
-            await AppFixture.Until(() => Vm<SelectCompanyOrEmployeeViewModel>(Stubs.Platform.Screen.Current(app))?.RolesItems?.Count == 2);
-            var select = Vm<SelectCompanyOrEmployeeViewModel>(await Screen(app));
-            await f.Main(() => select.SelectedRole = select.RolesItems.First(r => r.RolId == "Employee"));
-            await AppFixture.Until(() => Stubs.Platform.Screen.Current(app) is EmployeeSignupInstructionsView);
+            Assert.IsType<EmployeeSignupInstructionsView>((await ChooseRoleAsync("Employee")).Page);
         }
 
         [Fact]
@@ -182,13 +191,7 @@ namespace RalleLia.Tests
             await AppFixture.Until(() => app.MainPage is MenuView);
             Assert.Equal(manager.Email, SessionData.LoggedUser.Email);
 
-            var menu = (MenuView)app.MainPage;
-            await f.Main(() =>
-            {
-                var flyout = (MenuViewFlyout)menu.Flyout;
-                flyout.MenuList.SelectedItem = Vm<LeftMenuViewModel>(menu).MenuItems.Single(i => i.TargetType == typeof(LoginView));
-            });
-            await AppFixture.Until(() => app.MainPage is LoginView);
+            await OpenFromMenuAsync(app, typeof(LoginView));
             Assert.Equal("", SessionData.Email);
         }
 
@@ -240,7 +243,9 @@ namespace RalleLia.Tests
         public async Task A4_a_refused_new_password_shows_the_views_message_and_keeps_the_old_one()
         {
             var manager = await f.NewCompanyAsync();
-            var set = new SetNewPasswordViewModel(new MessageService.MessagingService(), Startup.ServiceProvider.GetService<UsersBL>());
+            await f.Main(() => Startup.ServiceProvider.GetService<UsersBL>().RecoverPasswordAsync(manager.Email));
+            var token = f.Outbox.Mails.Last(m => m.To == manager.Email).Link["token"];
+            var set = await f.Main(() => Task.FromResult(Vm<SetNewPasswordViewModel>(new SetNewPasswordView(token))));
             UserDialogs.Shown.Clear();
             await f.Main(() => { set.NewPassword = "one"; set.ConfirmPassword = "two"; set.SetPasswordCommand.Execute(null); });
             await AppFixture.Until(() => UserDialogs.Shown.Any());
@@ -353,8 +358,8 @@ namespace RalleLia.Tests
             await AppFixture.Until(() => app.MainPage is MenuView);
 
             ApiServer.AccountRoutes.PublishLegal(f.Api.Services.GetRequiredService<ApiServer.Store>(), "GeneralConditions", "http://127.0.0.1");
-            (app, login) = await StartSignedOutAsync();
-            await LogInAsync(login, manager.Email, manager.Password);
+            await OpenFromMenuAsync(app, typeof(LoginView));
+            await LogInAsync(Vm<LoginViewModel>(app.MainPage), manager.Email, manager.Password);
             await AppFixture.Until(() => Stubs.Platform.Screen.Current(app) is SignNewLegalConditionsView);
         }
 

@@ -72,6 +72,20 @@ namespace RalleLia.Tests
         }
 
         [Fact]
+        public async Task With_the_network_down_clocking_in_shows_the_no_connection_page()
+        {
+            var (app, panel) = await EmployeePanelAsync();
+            Environment.SetEnvironmentVariable("RALLELIA_NETWORK", "none");
+            try
+            {
+                await f.Main(() => panel.StartWorkdayCommand.Execute(null));
+                await AppFixture.Until(() => Screen.Current(app) is NoConnectionView);
+            }
+            finally { Environment.SetEnvironmentVariable("RALLELIA_NETWORK", null); }
+            Assert.Empty(await RecordsAsync());
+        }
+
+        [Fact]
         public async Task Location_and_photo_go_with_the_time_record_where_the_user_settings_ask()
         {
             var (app, panel) = await EmployeePanelAsync(locationAndPhoto: true);

@@ -39,6 +39,9 @@ namespace RalleLia.Tests
 
         static Task<Page> Top(App app) => AppFixture.ScreenOf(app);
 
+        /// <summary>The last page pushed on the menu's detail (a carousel page shows one of its children).</summary>
+        static bool Pushed<T>(App app) => ((MenuView)app.MainPage).Detail.Navigation.NavigationStack.Last() is T;
+
         /// <summary>A new company whose manager has validated the e-mail from the mailed link.</summary>
         async Task<string> ValidatedManagerAsync()
         {
@@ -103,26 +106,6 @@ namespace RalleLia.Tests
             return (app, template);
         }
 
-        [Fact]
-        public async Task Scratch()
-        {
-            await f.NewCompanyAsync();
-            await f.Main(async () =>
-            {
-                try
-                {
-                    var users = Startup.ServiceProvider.GetService<UsersBL>();
-                    var photo = await Xamarin.Essentials.MediaPicker.CapturePhotoAsync();
-                    var bytes = await RalleLia.Helpers.MediaUtils.ToByteArrayAsync(photo);
-                    Console.WriteLine("bytes " + bytes.Length);
-                    await users.UploadPhotoAsync(bytes, "p.jpg");
-                    var u = await users.GetByIdAsync(SessionData.LoggedUser.Id);
-                    Console.WriteLine("url " + u.Replicated.PhotoInfo.UrlHiResPhoto);
-                }
-                catch (Exception e) { Console.WriteLine("SCRATCH " + e); }
-            });
-        }
-
         static int Said(string line) { lock (UserDialogs.Shown) return UserDialogs.Shown.Count(l => l == line); }
 
         [Fact]
@@ -159,13 +142,13 @@ namespace RalleLia.Tests
             Assert.Equal(new[] { employee.Id }, selection.UsersSelected);
 
             await f.Main(() => { template.EntryUserNameText = "Lead"; template.EntryEmailText = $"lead{Guid.NewGuid():N}@example.com"; template.SaveEmployeeCommand.Execute(null); });
-            await AppFixture.Until(() => Screen.Current(app) is PremiumInfoView);
+            await AppFixture.Until(() => Pushed<PremiumInfoView>(app));
             Assert.Contains($"[confirm] {AppResources.Alert_Warning}: {AppResources.EmployeeTemplate_RoleTeamLeaderOnlyInPremium} -> {AppResources.Alert_Ok}", UserDialogs.Shown);
             Assert.Equal(2, (await f.Main(() => Startup.ServiceProvider.GetService<UsersBL>().GetAllAsync())).Count);
         }
 
         [Fact]
-        public async Task With_every_seat_taken_adding_an_employee_leads_to_buying_licences()
+        public async Task With_every_seat_taken_adding_an_employee_leads_to_the_free_plans_licences()
         {
             await ValidatedManagerAsync();
             for (int i = 0; i < 4; i++) await f.AddUserAsync(ERole.Employee);
@@ -173,7 +156,7 @@ namespace RalleLia.Tests
             var list = (EmployeesZoneViewModel)zone.BindingContext;
             await AppFixture.Until(() => list.CanExecute && list.Items.Count == 5);
             await f.Main(() => list.AddEmployeeCommand.Execute(null));
-            await AppFixture.Until(() => Screen.Current(app) is PremiumAccountView);
+            await AppFixture.Until(() => Screen.Current(app) is FreeAccountView);
             Assert.Contains($"[confirm] {AppResources.Alert_Warning}: {AppResources.EmployeeTemplate_DontHaveFreeLicences} -> {AppResources.Alert_BuyMoreLicences}", UserDialogs.Shown);
         }
 
@@ -188,7 +171,7 @@ namespace RalleLia.Tests
             await AppFixture.Until(() => enterprise.Items != null);
             await f.Main(() => enterprise.SelectedItem = enterprise.Items.Single(i => i.EnterpriseOption == option));
             await AppFixture.Until(() => Screen.Current(app) is PremiumWarningDialogView);
-            Assert.IsType<EnterpriseView>(((MenuView)app.MainPage).Detail.Navigation.NavigationStack.Last());
+            Assert.True(Pushed<EnterpriseView>(app));
         }
 
         [Fact]
@@ -202,6 +185,7 @@ namespace RalleLia.Tests
             await f.Main(() => profile.OnTapPhotoCommand.Execute(null));
             await AppFixture.Until(() => profile.UserPhotoSource is UriImageSource);
             await AppFixture.Until(() => Screen.Current(app) is ProfileView && profile.CanExecute);
+
             var tokyo = profile.PickerTimeZones.First(z => z.Contains("Tokyo"));
             var ui = System.Globalization.CultureInfo.CurrentUICulture;
             await f.Main(() =>

@@ -355,5 +355,39 @@ namespace RalleLia.Tests
             Assert.IsType<HolidaysRequestView>(await AppFixture.ScreenOf(app));
             Assert.Single(await f.Main(() => Get<HolidaysRequestBL>().GetHolidaysRequestsByUserAsync(employee.Id, new List<int> { DateTime.Today.Year, DateTime.Today.Year - 1 })));
         }
+
+        [Fact]
+        public async Task Work_leaves_the_code_refuses_show_its_message()
+        {
+            await f.NewCompanyAsync();
+            var employee = await f.AddUserAsync(ERole.Employee);
+            await StartAsync();
+            var list = await OpenAsync<WorkLeavesListViewModel>(new WorkLeavesListView(), m => m.CanExecute && m.WorkLeavesListItemsSource?.Count == 0);
+            await Tap(list.AddCommand);
+            var leave = await OnScreenAsync<WorkLeavesViewModel>(m => m.CanExecute && m.WorkleavesUsers?.Count == 2);
+            int n = Dialogs();
+            await Tap(leave.SaveCommand);
+            await Warned(n, AppResources.WorkLeavesEditPage_NameError);
+            await f.Main(() => { leave.NameEntry = "Dentist"; leave.DaysHoursEntry = "2"; });
+            await Tap(leave.SaveCommand);
+            await Warned(n, AppResources.WorkLeavesEditPage_UsersError);
+            Assert.Empty(await f.Main(() => Get<WorkLeavesBL>().WorkLeaveGetByCustomerAsync()));
+
+            await f.Main(() => { leave.SelectedWorkleavesUsers = new ObservableCollection<object>(leave.WorkleavesUsers.Where(u => u.Id == employee.Id)); });
+            await Tap(leave.SaveCommand);
+            await OnScreenAsync<WorkLeavesListViewModel>(m => m.CanExecute && m.WorkLeavesListItemsSource?.Count == 1);
+            Assert.True(await f.SignInAsync(employee.Email, employee.Password));
+            var type = (await f.Main(() => Get<WorkLeavesBL>().WorkLeaveGetByUser(employee.Id))).Single();
+            await f.Main(() => Get<WorkLeavesRequestBL>().WorkLeaveRequestUpdate(new WorkLeaveRequest { Name = "First", UserId = employee.Id, WorkLeaveId = type.Id, FromUtcDate = DateTime.Now, ToUtcDate = DateTime.Now.AddHours(3) }));
+            await StartAsync();
+            var requests = await OpenAsync<WorkLeavesRequestListViewModel>(new WorkLeavesRequestListView(), m => m.CanExecute && m.WorkLeavesRequestsListItemsSource?.Count == 1);
+            await Tap(requests.AddCommand);
+            var request = await OnScreenAsync<WorkLeavesRequestViewModel>(m => m.CanExecute && m.PickerWorkLeavesTypeItemsSource?.Count == 1);
+            await f.Main(() => { request.PickerWorkLeavesTypeSelectedItem = request.PickerWorkLeavesTypeItemsSource[0]; request.EntryNameText = "Second"; });
+            await Tap(request.SaveCommand);
+            await Tap(request.AcceptCommand);
+            await Warned(n, AppResources.WorkLeaveRequestOverlapsOthersException);
+            Assert.IsType<WorkLeavesRequestView>(await AppFixture.ScreenOf(app));
+        }
     }
 }

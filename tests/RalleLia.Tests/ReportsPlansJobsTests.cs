@@ -267,5 +267,53 @@ namespace RalleLia.Tests
             Assert.StartsWith("[confirm]", UserDialogs.Shown.Last());
             Assert.Equal(mails, f.Outbox.Mails.Count);
         }
+        /// <summary>Test only: an app store that reports every purchase as bought.</summary>
+        class PaidStore : Plugin.InAppBilling.IInAppBilling
+        {
+            public string ReceiptData => "receipt";
+            public Task<bool> ConnectAsync(bool enablePendingPurchases = true) => Task.FromResult(true);
+            public Task DisconnectAsync() => Task.CompletedTask;
+            public Task<System.Collections.Generic.IEnumerable<Plugin.InAppBilling.InAppBillingPurchase>> GetPurchasesAsync(Plugin.InAppBilling.ItemType itemType) =>
+                Task.FromResult(Enumerable.Empty<Plugin.InAppBilling.InAppBillingPurchase>());
+            public Task<Plugin.InAppBilling.InAppBillingPurchase> PurchaseAsync(string productId, Plugin.InAppBilling.ItemType itemType, string obfuscatedAccountId = null, string obfuscatedProfileId = null) =>
+                Task.FromResult(new Plugin.InAppBilling.InAppBillingPurchase { ProductId = productId, TransactionIdentifier = "t1", OriginalJson = "{}", State = Plugin.InAppBilling.PurchaseState.Purchased });
+            public Task<Plugin.InAppBilling.InAppBillingPurchase> PurchaseAsync(string productId, Plugin.InAppBilling.ItemType itemType, Plugin.InAppBilling.IInAppBillingVerifyPurchase verifyPurchase) => PurchaseAsync(productId, itemType);
+            public Task<Plugin.InAppBilling.InAppBillingPurchase> UpgradePurchasedSubscriptionAsync(string newProductId, string purchaseTokenOfOriginalSubscription, Plugin.InAppBilling.SubscriptionProrationMode prorationMode) => PurchaseAsync(newProductId, Plugin.InAppBilling.ItemType.Subscription);
+            public Task<bool> FinalizePurchaseAsync(params string[] transactionIdentifier) => Task.FromResult(true);
+        }
+
+        [Fact]
+        public async Task A_purchase_the_store_reports_as_paid_leaves_the_licence_free_without_the_licence_server()
+        {
+            var (app, _) = await CompanyWithWorkdayAsync();
+            var store = Plugin.InAppBilling.CrossInAppBilling.Current;
+            Plugin.InAppBilling.CrossInAppBilling.Current = new PaidStore();
+            try
+            {
+                await OpenMenuAsync(app, typeof(EnterpriseView));
+                var enterprise = (EnterpriseViewModel)(await ShownAsync<EnterpriseView>(app)).BindingContext;
+                await AppFixture.Until(() => enterprise.Items?.Count > 0);
+                await f.Main(() => enterprise.SelectedItem = enterprise.Items.Single(i => i.EnterpriseOption == EEnterpriseOption.Licences));
+                var free = (ViewModels.Subscriptions.FreeAccountViewModel)(await ShownAsync<FreeAccountView>(app)).BindingContext;
+                await AppFixture.Until(() => free.CanExecute);
+                await f.Main(() => free.DiscoverPremiumCommand.Execute(null));
+                var info = (PremiumInfoViewModel)(await ShownAsync<PremiumInfoView>(app)).BindingContext;
+                await AppFixture.Until(() => info.CanExecute);
+                await f.Main(() => info.OkCommand.Execute(null));
+                var plan = (SelectPlanViewModel)(await ShownAsync<SelectPlanView>(app)).BindingContext;
+                await AppFixture.Until(() => plan.CanExecute && plan.LblPriceText == "10€");
+                await f.Main(() => plan.ContinueCommand.Execute(null));
+                var resume = (ResumeViewModel)(await ShownAsync<ResumeView>(app)).BindingContext;
+                await AppFixture.Until(() => resume.CanExecute && resume.LblTotalText == "10€");
+                var menu = app.MainPage;
+                int shown = UserDialogs.Shown.Count;
+                await f.Main(() => { resume.SwitchLegalConditionsIsToggled = true; resume.PurchaseCommand.Execute(null); });
+                await AppFixture.Until(() => app.MainPage != menu && Screen.Current(app) is FreeAccountView);
+                Assert.DoesNotContain(UserDialogs.Shown.Skip(shown), l => l.StartsWith("[alert]"));
+                Assert.Equal(EProductPlans.CHRONOS_FREE, SessionData.Licence.ProductPlan);
+                Assert.False(SessionData.IsPremium);
+            }
+            finally { Plugin.InAppBilling.CrossInAppBilling.Current = store; }
+        }
     }
 }

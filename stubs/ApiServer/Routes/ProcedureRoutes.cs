@@ -284,7 +284,7 @@ namespace ApiServer
                 ["userId"] = u,
                 ["daysState"] = Array(Requests(r).Where(h => Long(h, "UserId") == u && Long(h, "RequestStatusId") != Denied).SelectMany(h => ((JsonArray)h["DaysRequestedList"])
                     .Where(d => ParseDate(d.ToString()) >= r.QD("fromDate") && ParseDate(d.ToString()) <= r.QD("toDate"))
-                    .Select(d => new JsonObject { ["dayHoliday"] = d.ToString(), ["dayHolidayState"] = Long(h, "RequestStatusId") }))),
+                    .Select(d => new JsonObject { ["dayHoliday"] = Iso(ParseDate(d.ToString()).Value), ["dayHolidayState"] = Long(h, "RequestStatusId") }))),
             }));
 
             m["POST Holidays/WorkLeaveInsert"] = r => { RequireManager(r); r.S.AddOwned("workLeaves", r.Json, r.MyCustomer)["Created"] = Compact(DateTime.Now); return null; };

@@ -248,6 +248,10 @@ namespace ApiServer
             {
                 var added = s.Add("intervals", i);
                 added["UserId"] = userId; added["WorkdayId"] = workdayId;
+                if (s.Find("projects", Long(added, "ProjectId")) is { } p)
+                {
+                    added["ProjectName"] = Str(p, "Name"); added["MyCustomerName"] = Str(s.Find("myCustomers", Long(p, "MyCustomerId")), "Name");
+                }
                 var from = Date(i, "StartDateInString"); var to = Date(i, "EndDateInString");
                 if (from != null && to != null) added["DurationInSeconds"] = (long)(to.Value - from.Value).TotalSeconds;
             }
