@@ -115,11 +115,18 @@ namespace Stubs.Platform
     /// </summary>
     public static class Screen
     {
+        /// <summary>
+        /// The page on screen. On the main thread of the running app it is also shown as the
+        /// renderer shows it, so no look at the screen sees a page before it has appeared.
+        /// </summary>
         public static Page Current(Application app)
         {
             if (app?.MainPage == null) return null;
             var modal = app.MainPage.Navigation.ModalStack;
-            return Inner(modal.Count > 0 ? modal[modal.Count - 1] : app.MainPage);
+            var page = Inner(modal.Count > 0 ? modal[modal.Count - 1] : app.MainPage);
+            if (page != null && app == Application.Current && PlatformStub.MainThread.IsCurrent && Watched.TryGetValue(app, out var state))
+                state.Show(page);
+            return page;
         }
 
         static Page Inner(Page page)
@@ -138,27 +145,45 @@ namespace Stubs.Platform
 
         static readonly System.Collections.Generic.HashSet<NavigationPage> Animated = new System.Collections.Generic.HashSet<NavigationPage>();
 
+        static readonly System.Runtime.CompilerServices.ConditionalWeakTable<Application, Watcher> Watched =
+            new System.Runtime.CompilerServices.ConditionalWeakTable<Application, Watcher>();
+
+        class Watcher
+        {
+            public Page Last;
+            public Action<Page> Shown;
+
+            public void Show(Page page)
+            {
+                if (page == Last) return;
+                Last?.SendDisappearing();
+                Last = page;
+                // The renderer enables each page it shows, up to the root: queued alerts then go out.
+                for (Element e = page; e != null; e = e.Parent)
+                    if (e is VisualElement v) PlatformEnabled.SetValue(v, true);
+                // It animates each pop: the page leaves its navigation stack on a later turn of the main loop.
+                for (Element e = page; e != null; e = e.Parent)
+                    if (e is NavigationPage n && Animated.Add(n))
+                        ((INavigationPageController)n).PopRequested += (sender, pop) => pop.Task = Task.Delay(10).ContinueWith(_ => true);
+                Shown?.Invoke(page);
+                page.SendAppearing();
+            }
+        }
+
         /// <summary>Watches the app on the main thread; calls shown with each new page.</summary>
         public static void Watch(Application app, Action<Page> shown)
         {
-            Page last = null;
+            var state = Watched.GetValue(app, _ => new Watcher());
+            state.Shown = shown;
             Device.StartTimer(TimeSpan.FromMilliseconds(50), () =>
             {
-                var page = Current(app);
-                if (page != null && page != last)
+                // An app that another has replaced is no longer on screen: its pages get no more events.
+                if (Application.Current != app)
                 {
-                    last?.SendDisappearing();
-                    last = page;
-                    // The renderer enables each page it shows, up to the root: queued alerts then go out.
-                    for (Element e = page; e != null; e = e.Parent)
-                        if (e is VisualElement v) PlatformEnabled.SetValue(v, true);
-                    // It animates each pop: the page leaves its navigation stack on a later turn of the main loop.
-                    for (Element e = page; e != null; e = e.Parent)
-                        if (e is NavigationPage n && Animated.Add(n))
-                            ((INavigationPageController)n).PopRequested += (sender, pop) => pop.Task = Task.Delay(10).ContinueWith(_ => true);
-                    shown?.Invoke(page);
-                    page.SendAppearing();
+                    state.Last?.SendDisappearing();
+                    return false;
                 }
+                Current(app);
                 return true;
             });
         }
