@@ -240,7 +240,7 @@ namespace RalleLia.Tests
             try
             {
                 var (_, page) = await OpenFromMenuAsync<WebHelpView>();
-                await AppFixture.Until(() => ((WebHelpViewModel)page.BindingContext).BrowserSource != null);
+                await AppFixture.Until(() => ((WebHelpViewModel)page.BindingContext).BrowserSource != null && page.FindByName<WebView>("Browser").Source is UrlWebViewSource);
                 Assert.Equal(address, ((UrlWebViewSource)page.FindByName<WebView>("Browser").Source).Url);
             }
             finally { System.Globalization.CultureInfo.DefaultThreadCurrentUICulture = ui; }
