@@ -256,11 +256,7 @@ namespace RalleLia.Tests
         /// <summary>Taps the menu item that opens the page type and returns the page shown.</summary>
         async Task<Page> OpenFromMenuAsync(App app, Type target)
         {
-            await f.Main(() =>
-            {
-                var menu = (MenuView)app.MainPage;
-                ((MenuViewFlyout)menu.Flyout).MenuList.SelectedItem = Vm<LeftMenuViewModel>(menu).MenuItems.First(i => i.TargetType == target);
-            });
+            await f.TapMenuAsync(app, target);
             await AppFixture.Until(() => Stubs.Platform.Screen.Current(app).GetType() == target);
             return await Screen(app);
         }

@@ -98,6 +98,22 @@ namespace RalleLia.Tests
             return (id, email, "secret2");
         }
 
+        /// <summary>Taps the menu item that opens the page type, as the flyout does.</summary>
+        public Task TapMenuAsync(App app, Type target) => Main(() =>
+        {
+            var menu = (RalleLia.Views.MenuView)app.MainPage;
+            ((RalleLia.Views.MenuViewFlyout)menu.Flyout).MenuList.SelectedItem =
+                ((RalleLia.ViewModels.LeftMenuViewModel)menu.BindingContext).MenuItems.First(i => i.TargetType == target);
+        });
+
+        /// <summary>The page of the type once it is on screen (a carousel page shows one of its children).</summary>
+        public async Task<T> ShownAsync<T>(App app) where T : Page
+        {
+            Func<T> page = () => Screen.Current(app) is var p && p is T ? (T)p : p?.Parent as T;
+            await Until(() => page() != null);
+            return await Main(() => Task.FromResult(page()));
+        }
+
         public static Task<Page> ScreenOf(Application app) => PlatformStub.MainThread.InvokeAsync(() => Task.FromResult(Screen.Current(app)));
     }
 

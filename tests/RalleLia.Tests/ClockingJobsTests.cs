@@ -98,21 +98,10 @@ namespace RalleLia.Tests
             Assert.False(string.IsNullOrEmpty(start.PhotoURL));
         }
 
-        /// <summary>Taps the menu item that opens the page type, as the flyout does.</summary>
-        Task OpenMenuAsync(App app, Type target) => f.Main(() =>
-        {
-            var menu = (MenuView)app.MainPage;
-            var list = ((MenuViewFlyout)menu.Flyout).MenuList;
-            list.SelectedItem = ((LeftMenuViewModel)menu.BindingContext).MenuItems.First(i => i.TargetType == target);
-        });
+        Task OpenMenuAsync(App app, Type target) => f.TapMenuAsync(app, target);
 
         /// <summary>The page of the type once it is on screen (a carousel by its page shown).</summary>
-        async Task<T> ShownAsync<T>(App app) where T : Page
-        {
-            T shown = null;
-            await AppFixture.Until(() => (shown = Screen.Current(app) as T ?? Screen.Current(app)?.Parent as T) != null);
-            return shown;
-        }
+        Task<T> ShownAsync<T>(App app) where T : Page => f.ShownAsync<T>(app);
 
         /// <summary>The manager turns PIN mode on from the menu. Tests that use it leave it in a finally, so the next test starts out of it.</summary>
         async Task PinModeAsync(App app)

@@ -27,12 +27,7 @@ namespace RalleLia.Tests
         {
             var app = await f.StartAppAsync();
             await AppFixture.Until(() => app.MainPage is MenuView);
-            await f.Main(() =>
-            {
-                var menu = (MenuView)app.MainPage;
-                var list = ((MenuViewFlyout)menu.Flyout).MenuList;
-                list.SelectedItem = ((LeftMenuViewModel)menu.BindingContext).MenuItems.First(i => i.TargetType == typeof(T));
-            });
+            await f.TapMenuAsync(app, typeof(T));
             await AppFixture.Until(() => Screen.Current(app) is T);
             return (app, (T)await AppFixture.ScreenOf(app));
         }

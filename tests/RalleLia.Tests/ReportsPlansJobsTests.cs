@@ -59,19 +59,8 @@ namespace RalleLia.Tests
             await f.Main(() => SessionData.DownloadLicence());
         }
 
-        Task OpenMenuAsync(App app, Type target) => f.Main(() =>
-        {
-            var menu = (MenuView)app.MainPage;
-            ((MenuViewFlyout)menu.Flyout).MenuList.SelectedItem = ((LeftMenuViewModel)menu.BindingContext).MenuItems.First(i => i.TargetType == target);
-        });
-
-        /// <summary>The page of the type once it is on screen (a carousel page shows one of its children).</summary>
-        async Task<T> ShownAsync<T>(App app) where T : Xamarin.Forms.Page
-        {
-            Func<T> page = () => Screen.Current(app) is var p && p is T ? (T)p : p?.Parent as T;
-            await AppFixture.Until(() => page() != null);
-            return await f.Main(() => Task.FromResult(page()));
-        }
+        Task OpenMenuAsync(App app, Type target) => f.TapMenuAsync(app, target);
+        Task<T> ShownAsync<T>(App app) where T : Xamarin.Forms.Page => f.ShownAsync<T>(app);
 
         async Task<ReportsViewModel> ReportsAsync(App app)
         {

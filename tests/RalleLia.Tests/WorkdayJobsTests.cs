@@ -44,11 +44,7 @@ namespace RalleLia.Tests
         async Task OpenMenuAsync(App app, Type target)
         {
             await Until(() => app.MainPage is MenuView);
-            await f.Main(() =>
-            {
-                var menu = (MenuView)app.MainPage;
-                ((MenuViewFlyout)menu.Flyout).MenuList.SelectedItem = ((LeftMenuViewModel)menu.BindingContext).MenuItems.First(i => i.TargetType == target);
-            });
+            await f.TapMenuAsync(app, target);
         }
 
         /// <summary>The view model of the page of the type once the page is on screen.</summary>
