@@ -344,6 +344,7 @@ namespace RalleLia.ViewModels
                         try
                         {
                             await myCustomersBL.DeleteAsync(myCustomer.Id);
+                            await LoadMyCustomers();
                         }
                         catch (RentariaException ex)
                         {

@@ -116,6 +116,9 @@ namespace RalleLia.ViewModels
             {
                 if (!firstAppearing)
                 {
+                    // Back from MyFirstProjectView: the customers it registered are loaded now
+                    if (PickerCustomersItemsSource == null || PickerCustomersItemsSource.Count == 0)
+                        PickerCustomersItemsSource = new ObservableCollection<GetAllDTO>(_myCustomers = await this.customersBL.GetAllAsync());
                     await LoadProjects();
                     return;
                 }                   

@@ -228,6 +228,12 @@ namespace RalleLia.Tests
             await f.Main(() => app.OnAppLinkReceived(link));
             await AppFixture.Until(() => Stubs.Platform.Screen.Current(app) is SetNewPasswordView);
             var set = Vm<SetNewPasswordViewModel>(await Screen(app));
+            // The legal-conditions link opens NavigationWebView on its address; its close button comes back.
+            await f.Main(() => set.LegalConditionsCommand.Execute(null));
+            var web = await f.ShownAsync<NavigationWebView>(app);
+            Assert.Equal("https://www.company.example/tratamiento-de-datos-personales-2/", ((UrlWebViewSource)web.FindByName<WebView>("Browser").Source).Url);
+            await f.Main(() => ((AbsoluteLayout)web.Content).Children.OfType<StackLayout>().SelectMany(s => s.Children).OfType<ImageButton>().Single().SendClicked());
+            await f.ShownAsync<SetNewPasswordView>(app);
             await f.Main(() =>
             {
                 set.NewPassword = set.ConfirmPassword = "newpass";

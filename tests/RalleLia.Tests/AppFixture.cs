@@ -4,6 +4,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.Extensions.DependencyInjection;
+using RalleLia.Helpers;
 using Stubs.Platform;
 using Xamarin.Forms;
 using Xunit;
@@ -98,13 +99,43 @@ namespace RalleLia.Tests
             return (id, email, "secret2");
         }
 
-        /// <summary>Taps the menu item that opens the page type, as the flyout does.</summary>
-        public Task TapMenuAsync(App app, Type target) => Main(() =>
+        /// <summary>Test only: the company's licence in the stand-in API turned premium, as a paid plan would leave it.</summary>
+        public async Task PremiumAsync(string seller = "GOOGLE_PLAY")
         {
-            var menu = (RalleLia.Views.MenuView)app.MainPage;
-            ((RalleLia.Views.MenuViewFlyout)menu.Flyout).MenuList.SelectedItem =
-                ((RalleLia.ViewModels.LeftMenuViewModel)menu.BindingContext).MenuItems.First(i => i.TargetType == target);
-        });
+            var store = Api.Services.GetRequiredService<ApiServer.Store>();
+            lock (store)
+            {
+                var licence = store.Find("licences", SessionData.LoggedUser.CustomerId, "CustomerId");
+                licence["ProductPlan"] = "CHRONOS_PREMIUM";
+                licence["SellerSource"] = seller;
+                licence["LicenceInterval"] = "Month";
+            }
+            await Main(() => SessionData.DownloadLicence());
+        }
+
+        /// <summary>Taps the menu item that opens the page type, as the flyout does, once the menu is up.</summary>
+        public async Task TapMenuAsync(App app, Type target)
+        {
+            await Until(() => app.MainPage is RalleLia.Views.MenuView);
+            await Main(() =>
+            {
+                var menu = (RalleLia.Views.MenuView)app.MainPage;
+                ((RalleLia.Views.MenuViewFlyout)menu.Flyout).MenuList.SelectedItem =
+                    ((RalleLia.ViewModels.LeftMenuViewModel)menu.BindingContext).MenuItems.First(i => i.TargetType == target);
+            });
+        }
+
+        /// <summary>
+        /// Taps the menu's company entry, then its option, once the view model has filled every
+        /// option (it fills them on a worker thread after handing the list on).
+        /// </summary>
+        public async Task EnterpriseOptionAsync(App app, RalleLia.Models.Enums.EEnterpriseOption option)
+        {
+            await TapMenuAsync(app, typeof(RalleLia.Views.EnterpriseView));
+            var enterprise = (RalleLia.ViewModels.EnterpriseViewModel)(await ShownAsync<RalleLia.Views.EnterpriseView>(app)).BindingContext;
+            await Until(() => enterprise.Items?.Count == Enum.GetValues(typeof(RalleLia.Models.Enums.EEnterpriseOption)).Length);
+            await Main(() => enterprise.SelectedItem = enterprise.Items.Single(i => i.EnterpriseOption == option));
+        }
 
         /// <summary>The page of the type once it is on screen (a carousel page shows one of its children).</summary>
         public async Task<T> ShownAsync<T>(App app) where T : Page

@@ -38,7 +38,7 @@ namespace RalleLia.Tests
         async Task<(App App, TimeRecordPanelViewModel Panel)> PanelAsync()
         {
             var app = await f.StartAppAsync();
-            var panel = (TimeRecordPanelViewModel)(await ShownAsync<TimeRecordPanelView>(app)).BindingContext;
+            var panel = (TimeRecordPanelViewModel)(await f.ShownAsync<TimeRecordPanelView>(app)).BindingContext;
             await AppFixture.Until(() => panel.LabelLastStatusText != null && panel.CanExecute);
             return (app, panel);
         }
@@ -98,16 +98,11 @@ namespace RalleLia.Tests
             Assert.False(string.IsNullOrEmpty(start.PhotoURL));
         }
 
-        Task OpenMenuAsync(App app, Type target) => f.TapMenuAsync(app, target);
-
-        /// <summary>The page of the type once it is on screen (a carousel by its page shown).</summary>
-        Task<T> ShownAsync<T>(App app) where T : Page => f.ShownAsync<T>(app);
-
         /// <summary>The manager turns PIN mode on from the menu. Tests that use it leave it in a finally, so the next test starts out of it.</summary>
         async Task PinModeAsync(App app)
         {
-            await OpenMenuAsync(app, typeof(PinPageCarouselView));
-            var carousel = (PinPageCarouselViewModel)(await ShownAsync<PinPageCarouselView>(app)).BindingContext;
+            await f.TapMenuAsync(app, typeof(PinPageCarouselView));
+            var carousel = (PinPageCarouselViewModel)(await f.ShownAsync<PinPageCarouselView>(app)).BindingContext;
             await f.Main(() => carousel.ActivateModePinCommand.Execute(null));
             Assert.True(SessionData.InPinMode);
         }
@@ -116,7 +111,7 @@ namespace RalleLia.Tests
 
         async Task EnterPinAsync(App app, string pin)
         {
-            var vm = (PinViewModel)(await ShownAsync<PinView>(app)).BindingContext;
+            var vm = (PinViewModel)(await f.ShownAsync<PinView>(app)).BindingContext;
             await f.Main(() => { foreach (var digit in pin) vm.NumberCommand.Execute(digit.ToString()); vm.OkCommand.Execute(null); });
         }
 
@@ -126,40 +121,35 @@ namespace RalleLia.Tests
             var manager = await f.NewCompanyAsync();
             var employee = await f.AddUserAsync(ERole.Employee, "246810");
             var app = await f.StartAppAsync();
-            await ShownAsync<ManagerDashboardView>(app);
+            await f.ShownAsync<ManagerDashboardView>(app);
             await PinModeAsync(app);
             try
             {
                 await EnterPinAsync(app, "246810");
-                var clock = (PinClockInViewModel)(await ShownAsync<PinClockInView>(app)).BindingContext;
+                var clock = (PinClockInViewModel)(await f.ShownAsync<PinClockInView>(app)).BindingContext;
                 await AppFixture.Until(() => clock.BtnStartWorkdayIsVisible && clock.CanExecute);
                 Assert.Equal("User Employee", clock.HeaderTitleText);
                 await f.Main(() => clock.StartWorkdayCommand.Execute(null));
 
                 await EnterPinAsync(app, "246810");
-                clock = (PinClockInViewModel)(await ShownAsync<PinClockInView>(app)).BindingContext;
+                clock = (PinClockInViewModel)(await f.ShownAsync<PinClockInView>(app)).BindingContext;
                 await AppFixture.Until(() => clock.BtnPauseWorkdayIsVisible && clock.LabelTimeInStatusIsVisible && clock.CanExecute);
                 await f.Main(() => clock.PauseWorkdayCommand.Execute(null));
-                var pause = (PauseOptionsViewModel)(await ShownAsync<PauseOptionsView>(app)).BindingContext;
+                var pause = (PauseOptionsViewModel)(await f.ShownAsync<PauseOptionsView>(app)).BindingContext;
                 await f.Main(() => pause.PauseReasonCommand.Execute(EPauseReason.Doctor));
 
                 await EnterPinAsync(app, "246810");
-                clock = (PinClockInViewModel)(await ShownAsync<PinClockInView>(app)).BindingContext;
+                clock = (PinClockInViewModel)(await f.ShownAsync<PinClockInView>(app)).BindingContext;
                 await AppFixture.Until(() => clock.BtnResumeWorkdayIsVisible && clock.CanExecute);
                 Assert.Equal(EWorkDayStatus.Paused.ToFriendlyString(), clock.LabelLastStatusText);
                 await f.Main(() => clock.ReturnCommand.Execute(null));
 
-                UserDialogs.Shown.Clear();
-                await EnterPinAsync(app, "135791");
-                await AppFixture.Until(() => UserDialogs.Shown.Contains($"[alert] {AppResources.Alert_Warning}: {AppResources.PinPage_WrongUnlockCode}"));
-                Assert.IsType<PinView>(Screen.Current(app));
-
-                var pinView = (PinViewModel)(await ShownAsync<PinView>(app)).BindingContext;
+                var pinView = (PinViewModel)(await f.ShownAsync<PinView>(app)).BindingContext;
                 await f.Main(() => pinView.EndPinModeCommand.Execute(null));
-                var unlock = (PinUnlockPinModeViewModel)(await ShownAsync<PinUnlockPinModeView>(app)).BindingContext;
+                var unlock = (PinUnlockPinModeViewModel)(await f.ShownAsync<PinUnlockPinModeView>(app)).BindingContext;
                 await AppFixture.Until(() => unlock.EntryEmailText == manager.Email);
                 await f.Main(() => { unlock.EntryPasswordText = manager.Password; unlock.LoginCommand.Execute(null); });
-                await ShownAsync<ManagerDashboardView>(app);
+                await f.ShownAsync<ManagerDashboardView>(app);
                 Assert.False(SessionData.InPinMode);
 
                 var records = await f.Main(() => Startup.ServiceProvider.GetService<TimeRecordsBL>().GetTimeRecordByUserAsync(employee.Id, DateTime.Today.AddDays(-1), DateTime.Now.AddMinutes(1)));
@@ -186,13 +176,13 @@ namespace RalleLia.Tests
             var day = DateTime.Today.AddDays(-1);
             ProposeAssisted(employee.Id, (day.AddHours(8), 0), (day.AddHours(16), 3));
             var app = await f.StartAppAsync();
-            await ShownAsync<ManagerDashboardView>(app);
+            await f.ShownAsync<ManagerDashboardView>(app);
             await PinModeAsync(app);
             try
             {
                 await EnterPinAsync(app, "975311");
 
-                var confirm = (AssistedTimeRecordConfirmationViewModel)(await ShownAsync<AssistedTimeRecordConfirmationView>(app)).BindingContext;
+                var confirm = (AssistedTimeRecordConfirmationViewModel)(await f.ShownAsync<AssistedTimeRecordConfirmationView>(app)).BindingContext;
                 await AppFixture.Until(() => confirm.StackButtonsIsVisible && confirm.CanExecute && confirm.HeaderTitle == "User Employee");
                 Assert.Equal(day.AddHours(8).ToString("t"), confirm.LblTimeText);
                 Assert.True(confirm.BtnDidntWorkIsVisible);
@@ -200,13 +190,13 @@ namespace RalleLia.Tests
                 await AppFixture.Until(() => confirm.LblTimeText == day.AddHours(16).ToString("t") && confirm.CanExecute);
 
                 await f.Main(() => confirm.ChangeCommand.Execute(null));
-                var dialog = await ShownAsync<RalleLia.Components.DateTimePickerDialog>(app);
+                var dialog = await f.ShownAsync<RalleLia.Components.DateTimePickerDialog>(app);
                 await f.Main(() =>
                 {
                     Descendants(dialog).OfType<TimePicker>().Single().Time = new TimeSpan(17, 30, 0);
                     Descendants(dialog).OfType<RalleLia.Components.ChronosButtonOk>().Single().SendClicked();
                 });
-                await ShownAsync<PinClockInView>(app);
+                await f.ShownAsync<PinClockInView>(app);
 
                 var records = await f.Main(() => Startup.ServiceProvider.GetService<TimeRecordsBL>().GetTimeRecordByUserAsync(employee.Id, day, DateTime.Now));
                 Assert.Equal(new[] { day.AddHours(8), day.AddHours(17.5) }, records.OrderBy(r => r.LocalTime).Select(r => r.LocalTime));
@@ -231,7 +221,7 @@ namespace RalleLia.Tests
             });
             Assert.True(await f.SignInAsync(manager.Email, manager.Password));
             var app = await f.StartAppAsync();
-            var dashboard = await ShownAsync<ManagerDashboardView>(app);
+            var dashboard = await f.ShownAsync<ManagerDashboardView>(app);
             var vm = (ManagerDashboardViewModel)dashboard.BindingContext;
             await AppFixture.Until(() => vm.EmployeesPausedText == "1" && !vm.IsPanelBusy);
             Assert.Equal("1", vm.EmployeesNotWorkingText);
@@ -241,11 +231,14 @@ namespace RalleLia.Tests
             Assert.Equal(new[] { ETimeRecordType.PauseWorkday, ETimeRecordType.StartWorkday }, vm.TimeRecordListItems.Select(r => r.Type));
             Assert.All(vm.TimeRecordListItems, r => Assert.Equal("User Employee", r.UserName));
 
-            await f.Main(() => dashboard.Navigation.PushAsync(new EmployeeViewView(employee.Id)));
-            var employeeView = (EmployeeViewViewModel)(await ShownAsync<EmployeeViewView>(app)).BindingContext;
+            await f.TapMenuAsync(app, typeof(EmployeesZoneView));
+            var zone = (EmployeesZoneViewModel)(await f.ShownAsync<EmployeesZoneView>(app)).BindingContext;
+            await AppFixture.Until(() => zone.CanExecute && zone.Items.Any(u => u.Id == employee.Id));
+            await f.Main(() => zone.UserSelected = zone.Items.First(u => u.Id == employee.Id));
+            var employeeView = (EmployeeViewViewModel)(await f.ShownAsync<EmployeeViewView>(app)).BindingContext;
             await AppFixture.Until(() => employeeView.NameText == "User Employee");
             await f.Main(() => employeeView.TimeLineCommand.Execute(null));
-            var activity = (EmployeeLastActivityViewModel)(await ShownAsync<EmployeeLastActivityView>(app)).BindingContext;
+            var activity = (EmployeeLastActivityViewModel)(await f.ShownAsync<EmployeeLastActivityView>(app)).BindingContext;
             await AppFixture.Until(() => activity.ScrollTimeLineIsVisible && activity.CanExecute);
             Assert.Equal("User Employee", activity.LblNameText);
             Assert.Equal(EWorkDayStatus.Paused, activity.ProfilePhotoStatus);
@@ -295,23 +288,24 @@ namespace RalleLia.Tests
             await f.NewCompanyAsync();
             var employee = await f.AddUserAsync(ERole.Employee, "864200");
             var app = await f.StartAppAsync();
-            await ShownAsync<ManagerDashboardView>(app);
+            await f.ShownAsync<ManagerDashboardView>(app);
             await PinModeAsync(app);
             try
             {
-                var pin = (PinViewModel)(await ShownAsync<PinView>(app)).BindingContext;
+                var pin = (PinViewModel)(await f.ShownAsync<PinView>(app)).BindingContext;
                 for (int i = 0; i < 11; i++)
                 {
                     await EnterPinAsync(app, "111111");
                     await AppFixture.Until(() => pin.CanExecute && pin.EntryNumbersText == "");
                 }
+                Assert.Contains($"[alert] {AppResources.Alert_Warning}: {AppResources.PinPage_WrongUnlockCode}", UserDialogs.Shown);
                 UserDialogs.Shown.Clear();
                 await EnterPinAsync(app, "864200");
                 await AppFixture.Until(() => UserDialogs.Shown.Contains($"[alert] {AppResources.Alert_Informative}: {AppResources.PinPage_DeviceUnlockDisabled}") && pin.CanExecute);
                 Assert.IsType<PinView>(Screen.Current(app));
 
                 await f.Main(() => pin.EndPinModeCommand.Execute(null));
-                var unlock = (PinUnlockPinModeViewModel)(await ShownAsync<PinUnlockPinModeView>(app)).BindingContext;
+                var unlock = (PinUnlockPinModeViewModel)(await f.ShownAsync<PinUnlockPinModeView>(app)).BindingContext;
                 await AppFixture.Until(() => unlock.EntryEmailText != null);
                 UserDialogs.Shown.Clear();
                 await f.Main(() => { unlock.EntryEmailText = employee.Email; unlock.EntryPasswordText = employee.Password; unlock.LoginCommand.Execute(null); });
@@ -338,21 +332,19 @@ namespace RalleLia.Tests
             await AppFixture.Until(() => panel.PauseWorkdayIsVisible && panel.CanExecute);
             Assert.False(panel.ProjectIsVisible);
 
-            var store = f.Api.Services.GetRequiredService<ApiServer.Store>();
-            lock (store) store.Find("licences", SessionData.LoggedUser.CustomerId, "CustomerId")["ProductPlan"] = "CHRONOS_PREMIUM";
-            await f.Main(() => SessionData.DownloadLicence());
+            await f.PremiumAsync();
             (app, panel) = await PanelAsync();
             Assert.True(panel.ProjectIsVisible);
             await f.Main(() => panel.ProjectsCommand.Execute(null));
-            var customers = (MyCustomersSelectViewModel)(await ShownAsync<MyCustomersSelectView>(app)).BindingContext;
+            var customers = (MyCustomersSelectViewModel)(await f.ShownAsync<MyCustomersSelectView>(app)).BindingContext;
             await AppFixture.Until(() => customers.Customers?.Count == 1 && customers.CanExecute);
             await f.Main(() => customers.TapCommand.Execute(customers.Customers[0]));
-            var projects = (SelectProjectViewModel)(await ShownAsync<SelectProjectView>(app)).BindingContext;
+            var projects = (SelectProjectViewModel)(await f.ShownAsync<SelectProjectView>(app)).BindingContext;
             await AppFixture.Until(() => projects.Projects?.Count == 1);
             await f.Main(() => projects.SelectedProject = projects.Projects[0]);
-            var task = (SelectPredefinedTaskViewModel)(await ShownAsync<SelectPredefinedTaskView>(app)).BindingContext;
+            var task = (SelectPredefinedTaskViewModel)(await f.ShownAsync<SelectPredefinedTaskView>(app)).BindingContext;
             await f.Main(() => task.SelectTaskCommand.Execute(ETaskType.Travel));
-            await ShownAsync<TimeRecordPanelView>(app);
+            await f.ShownAsync<TimeRecordPanelView>(app);
             await AppFixture.Until(() => panel.LabelCustomerStatusText == "Acme" && panel.LabelProjectStatusText.StartsWith("Roof - "));
         }
     }

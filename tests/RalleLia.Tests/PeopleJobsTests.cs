@@ -26,7 +26,6 @@ namespace RalleLia.Tests
         async Task<(App App, T View)> OpenFromMenuAsync<T>() where T : Page
         {
             var app = await f.StartAppAsync();
-            await AppFixture.Until(() => app.MainPage is MenuView);
             await f.TapMenuAsync(app, typeof(T));
             await AppFixture.Until(() => Screen.Current(app) is T);
             return (app, (T)await AppFixture.ScreenOf(app));
@@ -36,6 +35,9 @@ namespace RalleLia.Tests
 
         /// <summary>The last page pushed on the menu's detail (a carousel page shows one of its children).</summary>
         static bool Pushed<T>(App app) => ((MenuView)app.MainPage).Detail.Navigation.NavigationStack.Last() is T;
+
+        static Task<System.Collections.Generic.List<RalleLia.Models.GetAllDTO>> Stored() =>
+            PlatformStub.MainThread.InvokeAsync(() => Startup.ServiceProvider.GetService<MyCustomersBL>().GetAllAsync());
 
         /// <summary>A new company whose manager has validated the e-mail from the mailed link.</summary>
         async Task<string> ValidatedManagerAsync()
@@ -143,6 +145,32 @@ namespace RalleLia.Tests
         }
 
         [Fact]
+        public async Task My_calendars_filter_picks_one_employee_in_MultiSelectEmployeesView()
+        {
+            await f.NewCompanyAsync();
+            var picked = await f.AddUserAsync(ERole.Employee);
+            await f.AddUserAsync(ERole.Employee);
+            await f.PremiumAsync();
+            var app = await f.StartAppAsync();
+            await f.TapMenuAsync(app, typeof(MyCalendarView));
+            var calendarView = await f.ShownAsync<MyCalendarView>(app);
+            var calendar = (MyCalendarTimeRecordsViewModel)(await f.ShownAsync<MyCalendar_TimeRecordsView>(app)).BindingContext;
+            await AppFixture.Until(() => calendar.Items?.Count == 3 && calendar.CanExecute);
+
+            // The toolbar's search button, then in the list: unselect all, tap the employee, accept.
+            await f.Main(() => calendarView.ToolbarItems.Single().Command.Execute(null));
+            var pick = (MultiSelectEmployeesViewModel)(await f.ShownAsync<MultiSelectEmployeesView>(app)).BindingContext;
+            Assert.Equal(3, pick.Items.Count(i => i.IsSelected));
+            await f.Main(() => pick.SelectAllCommand.Execute(false));
+            await AppFixture.Until(() => pick.CanExecute);
+            await f.Main(() => { pick.SelectedItem = pick.Items.Single(i => i.UserId == picked.Id); pick.AcceptCommand.Execute(null); });
+
+            await f.ShownAsync<MyCalendar_TimeRecordsView>(app);
+            await AppFixture.Until(() => calendar.Items?.Count == 1 && calendar.CanExecute);
+            Assert.Equal(picked.Id, calendar.Items[0].UserId);
+        }
+
+        [Fact]
         public async Task With_every_seat_taken_adding_an_employee_leads_to_the_free_plans_licences()
         {
             await ValidatedManagerAsync();
@@ -161,12 +189,150 @@ namespace RalleLia.Tests
         public async Task Customers_and_projects_are_refused_on_the_free_plan(EEnterpriseOption option)
         {
             await f.NewCompanyAsync();
-            var (app, view) = await OpenFromMenuAsync<EnterpriseView>();
-            var enterprise = (EnterpriseViewModel)view.BindingContext;
-            await AppFixture.Until(() => enterprise.Items != null);
-            await f.Main(() => enterprise.SelectedItem = enterprise.Items.Single(i => i.EnterpriseOption == option));
+            var app = await f.StartAppAsync();
+            await f.EnterpriseOptionAsync(app, option);
             await AppFixture.Until(() => Screen.Current(app) is PremiumWarningDialogView);
             Assert.True(Pushed<EnterpriseView>(app));
+        }
+
+        [Fact]
+        public async Task On_the_paid_plan_the_manager_adds_lists_edits_and_deletes_customers()
+        {
+            // The billing stand-in answers unpaid: the test alone turns the company's licence premium, to reach the paid branch.
+            await f.NewCompanyAsync();
+            await f.PremiumAsync();
+            var app = await f.StartAppAsync();
+            await f.EnterpriseOptionAsync(app, EEnterpriseOption.Customers);
+
+            // With no customer yet the list leads the manager on to the first customer and project; back from there, the list's add button.
+            await f.ShownAsync<MyFirstProjectView>(app);
+            await f.Main(() => ((MenuView)app.MainPage).Detail.Navigation.PopAsync());
+            var list = (MyCustomersSelectViewModel)(await f.ShownAsync<MyCustomersSelectView>(app)).BindingContext;
+            await AppFixture.Until(() => list.CanExecute && Screen.Current(app) is MyCustomersSelectView);
+            await f.Main(() => list.AddCustomerCommand.Execute(null));
+            var add = (MyCustomersViewModel)(await f.ShownAsync<MyCustomersView>(app)).BindingContext;
+            await f.Main(() => { add.NameText = "Acme"; add.SaveCommand.Execute(null); });
+            await AppFixture.Until(() => Screen.Current(app) is MyCustomersSelectView && list.CanExecute && list.Customers?.Count == 1);
+            Assert.Equal("Acme", list.Customers[0].Name);
+            Assert.True(list.MyCustomersListIsVisible);
+
+            await f.Main(() => list.EditCommand.Execute(list.Customers[0]));
+            var edit = (MyCustomersViewModel)(await f.ShownAsync<MyCustomersView>(app)).BindingContext;
+            await AppFixture.Until(() => edit.NameText == "Acme" && edit.CanExecute);
+            await f.Main(() => { edit.NameText = "Acme Roofing"; edit.SaveCommand.Execute(null); });
+            await AppFixture.Until(() => Screen.Current(app) is MyCustomersSelectView && list.CanExecute && list.Customers?.SingleOrDefault()?.Name == "Acme Roofing");
+            Assert.Equal("Acme Roofing", (await Stored()).Single().Name);
+
+            await f.Main(() => list.DeleteCommand.Execute(list.Customers[0]));
+            await AppFixture.Until(() => list.CanExecute && list.Customers?.Count == 0);
+            Assert.Empty(await Stored());
+        }
+
+        [Fact]
+        public async Task A_customer_without_a_name_or_with_projects_is_refused()
+        {
+            await f.NewCompanyAsync();
+            await f.PremiumAsync();
+            await f.Main(async () =>
+            {
+                await Startup.ServiceProvider.GetService<MyCustomersBL>().AddAsync("Acme");
+                var customer = (await Startup.ServiceProvider.GetService<MyCustomersBL>().GetAllAsync()).Single();
+                await Startup.ServiceProvider.GetService<MyProjectsBL>().AddAsync(new RalleLia.Models.AddMyProjectDTO { Name = "Roof", MyCustomerId = customer.Id });
+            });
+            var app = await f.StartAppAsync();
+            await f.EnterpriseOptionAsync(app, EEnterpriseOption.Customers);
+            var list = (MyCustomersSelectViewModel)(await f.ShownAsync<MyCustomersSelectView>(app)).BindingContext;
+            await AppFixture.Until(() => list.CanExecute && list.Customers?.Count == 1);
+            UserDialogs.Shown.Clear();
+            await f.Main(() => list.DeleteCommand.Execute(list.Customers[0]));
+            await AppFixture.Until(() => list.CanExecute && UserDialogs.Shown.Contains($"[alert] {AppResources.Alert_Warning}: {AppResources.MyCustomersPage_IsNotEmpty}"));
+
+            await f.Main(() => list.AddCustomerCommand.Execute(null));
+            var add = (MyCustomersViewModel)(await f.ShownAsync<MyCustomersView>(app)).BindingContext;
+            await f.Main(() => { add.NameText = ""; add.SaveCommand.Execute(null); });
+            await AppFixture.Until(() => add.CanExecute && UserDialogs.Shown.Contains($"[alert] {AppResources.Alert_Warning}: {AppResources.MyCustomersPage_EnterCustomerName}"));
+            Assert.IsType<MyCustomersView>(await AppFixture.ScreenOf(app));
+            Assert.Equal("Acme", (await Stored()).Single().Name);
+        }
+
+        [Fact]
+        public async Task A_premium_manager_creates_the_first_project_then_adds_and_renames_projects_from_the_list()
+        {
+            // The billing stand-in answers unpaid: the test alone turns the company's licence premium, to reach the paid branch.
+            await f.NewCompanyAsync();
+            await f.PremiumAsync();
+            var app = await f.StartAppAsync();
+            await f.EnterpriseOptionAsync(app, EEnterpriseOption.Projects);
+
+            var first = (MyFirstProjectViewModel)(await f.ShownAsync<MyFirstProjectView>(app)).BindingContext;
+            await f.Main(() => { first.EntryCustomerNameText = "Acme"; first.EntryProjectNameText = "Roof"; first.SaveCommand.Execute(null); });
+            var list = (ProjectsListViewModel)(await f.ShownAsync<ProjectsListView>(app)).BindingContext;
+            await AppFixture.Until(() => list.CanExecute && list.PickerCustomersItemsSource?.Count == 1);
+            await f.Main(() => list.PickerCustomersSelectedItem = list.PickerCustomersItemsSource[0]);
+            await AppFixture.Until(() => list.CanExecute && list.StackProjectsAvailableIsVisible && list.ProjectsListItemsSource?.Single().Name == "Roof");
+
+            await f.Main(() => list.AddProjectCommand.Execute(null));
+            var add = (ProjectTemplateViewModel)(await f.ShownAsync<ProjectTemplateView>(app)).BindingContext;
+            await AppFixture.Until(() => add.SelectedCustomer?.Name == "Acme" && add.BtnSaveAndContinueIsVisible);
+            await f.Main(() => { add.NameText = "Walls"; add.SaveCommand.Execute(null); });
+            await f.ShownAsync<ProjectsListView>(app);
+            await AppFixture.Until(() => list.CanExecute && list.ProjectsListItemsSource?.Count == 2);
+
+            await f.Main(() => list.TapCommand.Execute(list.ProjectsListItemsSource.Single(p => p.Name == "Roof")));
+            var edit = (ProjectTemplateViewModel)(await f.ShownAsync<ProjectTemplateView>(app)).BindingContext;
+            await AppFixture.Until(() => edit.NameText == "Roof" && !edit.StackCustomerIsVisible);
+            await f.Main(() => { edit.NameText = "New roof"; edit.SaveCommand.Execute(null); });
+            await f.ShownAsync<ProjectsListView>(app);
+            await AppFixture.Until(() => list.CanExecute && list.ProjectsListItemsSource.Any(p => p.Name == "New roof"));
+
+            var customer = list.PickerCustomersItemsSource[0].Id;
+            var saved = await f.Main(() => Startup.ServiceProvider.GetService<MyProjectsBL>().GetByMyCustomerAsync(customer));
+            Assert.Equal(new[] { "New roof", "Walls" }, saved.Select(p => p.Name).OrderBy(n => n));
+        }
+
+        [Fact]
+        public async Task At_work_an_employee_changes_the_task_of_the_default_project_then_leaves_the_project()
+        {
+            // The billing stand-in answers unpaid: the test alone turns the company's licence premium, to reach the paid branch.
+            await f.NewCompanyAsync();
+            var employee = await f.AddUserAsync(ERole.Employee);
+            await f.Main(async () =>
+            {
+                await Startup.ServiceProvider.GetService<MyCustomersBL>().AddAsync("Acme");
+                var customer = (await Startup.ServiceProvider.GetService<MyCustomersBL>().GetAllAsync()).Single();
+                await Startup.ServiceProvider.GetService<MyProjectsBL>().AddAsync(new AddMyProjectDTO { Name = "Roof", MyCustomerId = customer.Id });
+            });
+            Assert.True(await f.SignInAsync(employee.Email, employee.Password));
+            await f.PremiumAsync();
+            var projects = Startup.ServiceProvider.GetService<MyProjectsBL>();
+            await f.Main(async () =>
+            {
+                Assert.True(await Startup.ServiceProvider.GetService<TimeRecordsBL>().RegisterStartWorkdayAsync(SessionData.LoggedUser));
+                var customer = (await Startup.ServiceProvider.GetService<MyCustomersBL>().GetAllAsync()).Single();
+                var roof = (await projects.GetByMyCustomerAsync(customer.Id)).Single();
+                await projects.StartWorkingInProjectAsync(new StartWorkingInProjectDTO { ProjectId = roof.Id, TaskType = ETaskType.Travel });
+            });
+            var app = await f.StartAppAsync();
+            var panel = (TimeRecordPanelViewModel)(await f.ShownAsync<TimeRecordPanelView>(app)).BindingContext;
+            await AppFixture.Until(() => panel.ProjectIsVisible && panel.LabelProjectStatusText == "Roof - " + ETaskTypeTypeExtension.ToFriendlyString(ETaskType.Travel) && panel.CanExecute);
+
+            await f.Main(() => panel.ProjectsCommand.Execute(null));
+            var options = (ProjectsInitialOptionsViewModel)(await f.ShownAsync<ProjectsInitialOptionsView>(app)).BindingContext;
+            await AppFixture.Until(() => options.Items?.Count == 4);
+            await f.Main(() => options.SelectedItem = options.Items.Single(i => i.Type == EOptionType.ChangeTask));
+            var task = (SelectPredefinedTaskViewModel)(await f.ShownAsync<SelectPredefinedTaskView>(app)).BindingContext;
+            await AppFixture.Until(() => task.StackProjectIsVisible && task.CustomerText == "Acme" && task.ProjectText == "Roof" && task.CanExecute);
+            await f.Main(() => task.SelectTaskCommand.Execute(ETaskType.Meeting));
+            await f.ShownAsync<TimeRecordPanelView>(app);
+            await AppFixture.Until(() => panel.LabelProjectStatusText == "Roof - " + ETaskTypeTypeExtension.ToFriendlyString(ETaskType.Meeting) && panel.CanExecute);
+
+            await f.Main(() => panel.ProjectsCommand.Execute(null));
+            options = (ProjectsInitialOptionsViewModel)(await f.ShownAsync<ProjectsInitialOptionsView>(app)).BindingContext;
+            await AppFixture.Until(() => options.Items?.Count == 4);
+            await f.Main(() => options.SelectedItem = options.Items.Single(i => i.Type == EOptionType.NoProjectAssigned));
+            await f.ShownAsync<TimeRecordPanelView>(app);
+            await AppFixture.Until(() => panel.LabelCustomerStatusText == AppResources.TimeRecordPanel_NoProjectAssigned && panel.CanExecute);
+            Assert.Null(await f.Main(() => projects.GetUserDefaultProjectAsync()));
         }
 
         [Fact]

@@ -35,10 +35,21 @@ namespace RalleLia.Tests
             await AppFixture.Until(() => app.MainPage is MenuView m && m.Detail != null);
         }
 
-        /// <summary>Pushes the view as the menu that reaches it does and waits until it is on screen.</summary>
-        async Task<TModel> OpenAsync<TModel>(Page view, Func<TModel, bool> loaded = null) where TModel : BaseViewModel
+        /// <summary>
+        /// Test only: the company's licence turned premium, as a paid plan leaves it; then the menu
+        /// entry (Procedures or Enterprise) and its option tapped, until the option's screen is up.
+        /// </summary>
+        async Task<TModel> OpenAsync<TModel>(Enum option, Func<TModel, bool> loaded = null) where TModel : BaseViewModel
         {
-            await f.Main(() => ((MenuView)app.MainPage).Detail.Navigation.PushAsync(view));
+            await f.PremiumAsync();
+            if (option is EProceduresOption)
+            {
+                await f.TapMenuAsync(app, typeof(ProceduresView));
+                var menu = await OnScreenAsync<ProceduresViewModel>(m => m.Items?.Any(i => i.ProceduresOption.Equals(option)) == true);
+                await f.Main(() => menu.SelectedItem = menu.Items.First(i => i.ProceduresOption.Equals(option)));
+            }
+            else
+                await f.EnterpriseOptionAsync(app, (EEnterpriseOption)option);
             return await OnScreenAsync(loaded);
         }
 
@@ -60,12 +71,16 @@ namespace RalleLia.Tests
             return employee;
         }
 
-        /// <summary>Taps the days of the month the calendar on screen shows.</summary>
-        Task TapDays(params int[] days) => f.Main(() =>
+        /// <summary>Taps the days of the month the calendar on screen shows, once it is drawn.</summary>
+        async Task TapDays(params int[] days)
         {
-            var calendar = Screen.Current(app).FindByName<StackLayout>("CalendarContainer").Children.OfType<ChronosCalendar>().Single();
-            foreach (var day in days) ((IButtonController)calendar.Children.OfType<Button>().Single(b => b.StyleId == day.ToString())).SendClicked();
-        });
+            Func<ChronosCalendar> calendar = () => Screen.Current(app).FindByName<StackLayout>("CalendarContainer").Children.OfType<ChronosCalendar>().SingleOrDefault();
+            await AppFixture.Until(() => calendar() != null);
+            await f.Main(() =>
+            {
+                foreach (var day in days) ((IButtonController)calendar().Children.OfType<Button>().Single(b => b.StyleId == day.ToString())).SendClicked();
+            });
+        }
 
         /// <summary>Taps a row of the named list on screen, as the renderer selects it.</summary>
         Task Select(string list, object item) => f.Main(() => Screen.Current(app).FindByName<ListView>(list).SelectedItem = item);
@@ -84,7 +99,7 @@ namespace RalleLia.Tests
             await f.NewCompanyAsync();
             var employee = await f.AddUserAsync(ERole.Employee);
             await StartAsync();
-            var list = await OpenAsync<HolidaysPoliciesListViewModel>(new HolidaysPoliciesListView(), m => m.CanExecute && m.StackNoHolidaysPolicyIsVisible);
+            var list = await OpenAsync<HolidaysPoliciesListViewModel>(EEnterpriseOption.HolidaysPolicies, m => m.CanExecute && m.StackNoHolidaysPolicyIsVisible);
 
             await Tap(list.AddCommand);
             var policy = await OnScreenAsync<HolidaysPoliciesViewModel>(m => m.CanExecute && m.PickerHolidaysTypeItemsSource != null);
@@ -123,7 +138,7 @@ namespace RalleLia.Tests
             var employee = await EmployeeWithPolicyAsync(22);
             Assert.True(await f.SignInAsync(employee.Email, employee.Password));
             await StartAsync();
-            var list = await OpenAsync<HolidaysRequestListViewModel>(new HolidaysRequestListView(), m => m.CanExecute && m.StackNoHolidaysRequestIsVisible);
+            var list = await OpenAsync<HolidaysRequestListViewModel>(EProceduresOption.MyHolidays, m => m.CanExecute && m.StackNoHolidaysRequestIsVisible);
 
             await Tap(list.AddCommand);
             var request = await OnScreenAsync<HolidaysRequestViewModel>(m => m.CanExecute && m.PickerYearHolidaysSelectedItem > 0);
@@ -147,7 +162,7 @@ namespace RalleLia.Tests
             await f.Main(() => Get<HolidaysRequestBL>().AddHolidaysRequestAsync(new UpdateHolidaysRequestDTO { RequestedUserId = employee.Id, Year = DateTime.Today.Year, DaysRequested = new List<string> { day } }));
             Assert.True(await f.SignInAsync(manager.Email, manager.Password));
             await StartAsync();
-            var approvals = await OpenAsync<HolidaysApprovalsListViewModel>(new HolidaysApprovalsListView(), m => m.CanExecute && m.HolidaysApprovalsListItemsSource?.Count == 1);
+            var approvals = await OpenAsync<HolidaysApprovalsListViewModel>(EProceduresOption.ApproveDenyHolidays, m => m.CanExecute && m.HolidaysApprovalsListItemsSource?.Count == 1);
 
             int n = Dialogs();
             await Tap(approvals.TapCommand, approvals.HolidaysApprovalsListItemsSource[0]);
@@ -159,7 +174,7 @@ namespace RalleLia.Tests
 
             Assert.True(await f.SignInAsync(employee.Email, employee.Password));
             await StartAsync();
-            var list = await OpenAsync<HolidaysRequestListViewModel>(new HolidaysRequestListView(), m => m.CanExecute && m.HolidaysRequestsListItemsSource?.Count == 1);
+            var list = await OpenAsync<HolidaysRequestListViewModel>(EProceduresOption.MyHolidays, m => m.CanExecute && m.HolidaysRequestsListItemsSource?.Count == 1);
             var shown = list.HolidaysRequestsListItemsSource.Single();
             Assert.Equal(EHolidaysRequestStatus.RequestApproved, shown.RequestStatusId);
             Assert.Equal("Enjoy", shown.Notes.Last().Note);
@@ -171,7 +186,7 @@ namespace RalleLia.Tests
             await f.NewCompanyAsync();
             var employee = await f.AddUserAsync(ERole.Employee);
             await StartAsync();
-            var list = await OpenAsync<WorkLeavesListViewModel>(new WorkLeavesListView(), m => m.CanExecute && m.WorkLeavesListItemsSource?.Count == 0);
+            var list = await OpenAsync<WorkLeavesListViewModel>(EEnterpriseOption.WorkLeaves, m => m.CanExecute && m.WorkLeavesListItemsSource?.Count == 0);
 
             await Tap(list.AddCommand);
             var leave = await OnScreenAsync<WorkLeavesViewModel>(m => m.CanExecute && m.WorkleavesUsers?.Count == 2);
@@ -207,7 +222,7 @@ namespace RalleLia.Tests
             });
             Assert.True(await f.SignInAsync(employee.Email, employee.Password));
             await StartAsync();
-            var list = await OpenAsync<WorkLeavesRequestListViewModel>(new WorkLeavesRequestListView(), m => m.CanExecute && m.StackNoWorkLeavesRequestIsVisible);
+            var list = await OpenAsync<WorkLeavesRequestListViewModel>(EProceduresOption.MyWorkLeaves, m => m.CanExecute && m.StackNoWorkLeavesRequestIsVisible);
 
             await Tap(list.AddCommand);
             var request = await OnScreenAsync<WorkLeavesRequestViewModel>(m => m.CanExecute && m.PickerWorkLeavesTypeItemsSource?.Count == 1);
@@ -224,7 +239,7 @@ namespace RalleLia.Tests
 
             Assert.True(await f.SignInAsync(manager.Email, manager.Password));
             await StartAsync();
-            var manage = await OpenAsync<WorkLeavesRequestManageListViewModel>(new WorkLeavesRequestManageListView(), m => m.CanExecute && m.WorkLeavesRequestsListItemsSource?.Count == 1);
+            var manage = await OpenAsync<WorkLeavesRequestManageListViewModel>(EProceduresOption.ManageWorkLeaves, m => m.CanExecute && m.WorkLeavesRequestsListItemsSource?.Count == 1);
             await Tap(manage.TapCommand, manage.WorkLeavesRequestsListItemsSource[0]);
             var decision = await OnScreenAsync<WorkLeavesRequestManageViewModel>(m => m.CanExecute && m.WorkLeavesRequestNotesListItemsSource?.Count == 1);
             await Tap(decision.ApproveCommand);
@@ -244,7 +259,7 @@ namespace RalleLia.Tests
             await f.NewCompanyAsync();
             var employee = await f.AddUserAsync(ERole.Employee);
             await StartAsync();
-            var list = await OpenAsync<WorkCalendarListViewModel>(new WorkCalendarListView(), m => m.CanExecute && m.StackNoWorkCalendarsIsVisible);
+            var list = await OpenAsync<WorkCalendarListViewModel>(EEnterpriseOption.WorkCalendars, m => m.CanExecute && m.StackNoWorkCalendarsIsVisible);
 
             await Tap(list.AddCommand);
             var calendar = await OnScreenAsync<WorkCalendarViewModel>(m => m.CanExecute && m.PickerYearSelectedItem != null);
@@ -274,7 +289,7 @@ namespace RalleLia.Tests
             await f.NewCompanyAsync();
             var employee = await f.AddUserAsync(ERole.Employee);
             await StartAsync();
-            var schedules = await OpenAsync<UserSchedulesViewModel>(new UserSchedulesView(), m => m.CanExecute && m.StackNoSchedulesIsVisible);
+            var schedules = await OpenAsync<UserSchedulesViewModel>(EEnterpriseOption.Schedules, m => m.CanExecute && m.StackNoSchedulesIsVisible);
 
             await Tap(schedules.AddScheduleCommand);
             var type = await OnScreenAsync<SelectScheduleTypeViewModel>(m => m.CanExecute);
@@ -313,11 +328,7 @@ namespace RalleLia.Tests
         {
             await f.NewCompanyAsync();
             await StartAsync();
-            await f.Main(() =>
-            {
-                var menu = ((MenuViewFlyout)((MenuView)app.MainPage).Flyout).MenuList;
-                menu.SelectedItem = ((IEnumerable<LeftMenuItem>)menu.ItemsSource).First(i => i.TargetType == typeof(ProceduresView));
-            });
+            await f.TapMenuAsync(app, typeof(ProceduresView));
             var procedures = await OnScreenAsync<ProceduresViewModel>(m => m.Items?.Count > 0);
             Assert.All(procedures.Items.Where(i => i.ProceduresOption != EProceduresOption.ApprovedWorkdays), i => Assert.Equal("premiumstar_20.png", i.PremiumStar));
 
@@ -330,7 +341,7 @@ namespace RalleLia.Tests
         {
             var employee = await EmployeeWithPolicyAsync(22);
             await StartAsync();
-            var list = await OpenAsync<HolidaysRequestListViewModel>(new HolidaysRequestListView(), m => m.CanExecute && m.StackNoHolidaysRequestIsVisible);
+            var list = await OpenAsync<HolidaysRequestListViewModel>(EProceduresOption.MyHolidays, m => m.CanExecute && m.StackNoHolidaysRequestIsVisible);
             int n = Dialogs();
             await Tap(list.AddCommand);
             await Warned(n, AppResources.HolidaysRequestListPage_NoHolidaysPolicyMessage);
@@ -338,7 +349,7 @@ namespace RalleLia.Tests
 
             Assert.True(await f.SignInAsync(employee.Email, employee.Password));
             await StartAsync();
-            list = await OpenAsync<HolidaysRequestListViewModel>(new HolidaysRequestListView(), m => m.CanExecute && m.StackNoHolidaysRequestIsVisible);
+            list = await OpenAsync<HolidaysRequestListViewModel>(EProceduresOption.MyHolidays, m => m.CanExecute && m.StackNoHolidaysRequestIsVisible);
             await Tap(list.AddCommand);
             var request = await OnScreenAsync<HolidaysRequestViewModel>(m => m.CanExecute && m.PickerYearHolidaysSelectedItem > 0);
             n = Dialogs();
@@ -362,7 +373,7 @@ namespace RalleLia.Tests
             await f.NewCompanyAsync();
             var employee = await f.AddUserAsync(ERole.Employee);
             await StartAsync();
-            var list = await OpenAsync<WorkLeavesListViewModel>(new WorkLeavesListView(), m => m.CanExecute && m.WorkLeavesListItemsSource?.Count == 0);
+            var list = await OpenAsync<WorkLeavesListViewModel>(EEnterpriseOption.WorkLeaves, m => m.CanExecute && m.WorkLeavesListItemsSource?.Count == 0);
             await Tap(list.AddCommand);
             var leave = await OnScreenAsync<WorkLeavesViewModel>(m => m.CanExecute && m.WorkleavesUsers?.Count == 2);
             int n = Dialogs();
@@ -373,14 +384,12 @@ namespace RalleLia.Tests
             await Warned(n, AppResources.WorkLeavesEditPage_UsersError);
             Assert.Empty(await f.Main(() => Get<WorkLeavesBL>().WorkLeaveGetByCustomerAsync()));
 
-            await f.Main(() => { leave.SelectedWorkleavesUsers = new ObservableCollection<object>(leave.WorkleavesUsers.Where(u => u.Id == employee.Id)); });
-            await Tap(leave.SaveCommand);
-            await OnScreenAsync<WorkLeavesListViewModel>(m => m.CanExecute && m.WorkLeavesListItemsSource?.Count == 1);
+            await f.Main(() => Get<WorkLeavesBL>().InsertWorkLeaveAsync(new WorkLeave { Name = "Dentist", IsPerHours = true, DefaultTimeInSeconds = 7200, Enabled = true, RequesterUsersId = new List<long> { employee.Id } }));
             Assert.True(await f.SignInAsync(employee.Email, employee.Password));
             var type = (await f.Main(() => Get<WorkLeavesBL>().WorkLeaveGetByUser(employee.Id))).Single();
             await f.Main(() => Get<WorkLeavesRequestBL>().WorkLeaveRequestUpdate(new WorkLeaveRequest { Name = "First", UserId = employee.Id, WorkLeaveId = type.Id, FromUtcDate = DateTime.Now, ToUtcDate = DateTime.Now.AddHours(3) }));
             await StartAsync();
-            var requests = await OpenAsync<WorkLeavesRequestListViewModel>(new WorkLeavesRequestListView(), m => m.CanExecute && m.WorkLeavesRequestsListItemsSource?.Count == 1);
+            var requests = await OpenAsync<WorkLeavesRequestListViewModel>(EProceduresOption.MyWorkLeaves, m => m.CanExecute && m.WorkLeavesRequestsListItemsSource?.Count == 1);
             await Tap(requests.AddCommand);
             var request = await OnScreenAsync<WorkLeavesRequestViewModel>(m => m.CanExecute && m.PickerWorkLeavesTypeItemsSource?.Count == 1);
             await f.Main(() => { request.PickerWorkLeavesTypeSelectedItem = request.PickerWorkLeavesTypeItemsSource[0]; request.EntryNameText = "Second"; });

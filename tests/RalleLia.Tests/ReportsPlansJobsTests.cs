@@ -39,33 +39,16 @@ namespace RalleLia.Tests
                 Assert.True(await records.RegisterStartWorkdayAsync(user, DateTime.Today.AddHours(1), null));
                 Assert.True(await records.RegisterEndWorkdayAsync(user, DateTime.Today.AddHours(3.5), null));
             });
-            if (premium) await PremiumAsync();
+            if (premium) await f.PremiumAsync();
             var app = await f.StartAppAsync();
-            await ShownAsync<ManagerDashboardView>(app);
+            await f.ShownAsync<ManagerDashboardView>(app);
             return (app, manager.Email);
         }
 
-        /// <summary>Test only: the company's licence in the stand-in API turned premium, as a paid plan would leave it.</summary>
-        async Task PremiumAsync(string seller = "GOOGLE_PLAY")
-        {
-            var store = f.Api.Services.GetRequiredService<ApiServer.Store>();
-            lock (store)
-            {
-                var licence = store.Find("licences", SessionData.LoggedUser.CustomerId, "CustomerId");
-                licence["ProductPlan"] = "CHRONOS_PREMIUM";
-                licence["SellerSource"] = seller;
-                licence["LicenceInterval"] = "Month";
-            }
-            await f.Main(() => SessionData.DownloadLicence());
-        }
-
-        Task OpenMenuAsync(App app, Type target) => f.TapMenuAsync(app, target);
-        Task<T> ShownAsync<T>(App app) where T : Xamarin.Forms.Page => f.ShownAsync<T>(app);
-
         async Task<ReportsViewModel> ReportsAsync(App app)
         {
-            await OpenMenuAsync(app, typeof(ReportsView));
-            var reports = (ReportsViewModel)(await ShownAsync<ReportsView>(app)).BindingContext;
+            await f.TapMenuAsync(app, typeof(ReportsView));
+            var reports = (ReportsViewModel)(await f.ShownAsync<ReportsView>(app)).BindingContext;
             await AppFixture.Until(() => reports.ReportsListItemsSource?.Count == 8 && reports.CanExecute);
             return reports;
         }
@@ -79,14 +62,14 @@ namespace RalleLia.Tests
             var (app, manager) = await CompanyWithWorkdayAsync();
             var reports = await ReportsAsync(app);
             await Choose(reports, EReportTypes.EWorkDaysByEmployee);
-            var parameters = (WorkDayByEmployeeParametersViewModel)(await ShownAsync<WorkDayByEmployeeParametersView>(app)).BindingContext;
+            var parameters = (WorkDayByEmployeeParametersViewModel)(await f.ShownAsync<WorkDayByEmployeeParametersView>(app)).BindingContext;
             await AppFixture.Until(() => parameters.PickerUsersItemsSource?.Count == 2 && parameters.CanExecute);
             await f.Main(() =>
             {
                 parameters.PickerUsersSelectedIndex = parameters.PickerUsersItemsSource.IndexOf(parameters.PickerUsersItemsSource.Single(n => n.Contains("Employee")));
                 parameters.GenerateReportCommand.Execute(null);
             });
-            await ShownAsync<ReportGeneratedView>(app);
+            await f.ShownAsync<ReportGeneratedView>(app);
             var mail = f.Outbox.Mails.Last(m => m.To == manager);
             Assert.Equal("Workdays by employee", mail.Subject);
             Assert.Contains("User Employee: 1 workdays, 02:30:00 worked", mail.Body);
@@ -123,7 +106,7 @@ namespace RalleLia.Tests
             {
                 await AppFixture.Until(() => !string.IsNullOrEmpty(parameters.EntryUsersText) && parameters.CanExecute);
                 await f.Main(() => { parameters.UsersFocusedCommand.Execute(null); });
-                var select = (ReportsSelectUsersViewModel)(await ShownAsync<ReportsSelectUsersView>(app)).BindingContext;
+                var select = (ReportsSelectUsersViewModel)(await f.ShownAsync<ReportsSelectUsersView>(app)).BindingContext;
                 await AppFixture.Until(() => select.UsersListItemsSource?.Count == 2 && select.CanExecute);
                 await f.Main(() => select.UsersListSelectedItem = select.UsersListItemsSource.Single(u => u.Name == "Manager"));
                 await AppFixture.Until(() => select.CanExecute);
@@ -131,7 +114,7 @@ namespace RalleLia.Tests
                 await AppFixture.Until(() => Screen.Current(app)?.GetType() == view && parameters.EntryUsersText == "User Employee" && parameters.CanExecute);
             }
             await f.Main(() => { parameters.GenerateReportCommand.Execute(null); });
-            await ShownAsync<ReportGeneratedView>(app);
+            await f.ShownAsync<ReportGeneratedView>(app);
             var mail = f.Outbox.Mails.Last(m => m.To == manager);
             Assert.Equal(subject, mail.Subject);
             Assert.Contains("User Employee: 1 workdays, 02:30:00 worked", mail.Body);
@@ -145,16 +128,16 @@ namespace RalleLia.Tests
             int mails = f.Outbox.Mails.Count;
             var reports = await ReportsAsync(app);
             await Choose(reports, EReportTypes.EWorkDaysByEmployee);
-            var byEmployee = (WorkDayByEmployeeParametersViewModel)(await ShownAsync<WorkDayByEmployeeParametersView>(app)).BindingContext;
+            var byEmployee = (WorkDayByEmployeeParametersViewModel)(await f.ShownAsync<WorkDayByEmployeeParametersView>(app)).BindingContext;
             await AppFixture.Until(() => byEmployee.PickerUsersItemsSource?.Count == 2 && byEmployee.CanExecute);
             await f.Main(() => { byEmployee.PickerUsersSelectedIndex = -1; byEmployee.GenerateReportCommand.Execute(null); });
             await AppFixture.Until(() => byEmployee.LabelEmptyUserIsVisible && byEmployee.CanExecute);
 
-            await PremiumAsync();
+            await f.PremiumAsync();
             await f.Main(() => byEmployee.Navigation.PopAsync());
             reports = await ReportsAsync(app);
             await Choose(reports, EReportTypes.EWorkInProject);
-            var inProject = (WorkInProjectParametersViewModel)(await ShownAsync<WorkInProjectParametersView>(app)).BindingContext;
+            var inProject = (WorkInProjectParametersViewModel)(await f.ShownAsync<WorkInProjectParametersView>(app)).BindingContext;
             await AppFixture.Until(() => inProject.PickerCustomerItemsSource != null && inProject.CanExecute);
             await f.Main(() => inProject.GenerateReportCommand.Execute(null));
             await AppFixture.Until(() => inProject.LabelEmptyProjectIsVisible && inProject.CanExecute);
@@ -168,23 +151,23 @@ namespace RalleLia.Tests
             var (app, _) = await CompanyWithWorkdayAsync();
             var reports = await ReportsAsync(app);
             await Choose(reports, EReportTypes.EWorkSummary);
-            var warning = (PremiumWarningDialogViewModel)(await ShownAsync<PremiumWarningDialogView>(app)).BindingContext;
+            var warning = (PremiumWarningDialogViewModel)(await f.ShownAsync<PremiumWarningDialogView>(app)).BindingContext;
             await AppFixture.Until(() => warning.GoToPremiumIsVisible && warning.CanExecute);
             await f.Main(() => warning.GoToPremiumCommand.Execute(null));
-            var info = (PremiumInfoViewModel)(await ShownAsync<PremiumInfoView>(app)).BindingContext;
+            var info = (PremiumInfoViewModel)(await f.ShownAsync<PremiumInfoView>(app)).BindingContext;
             await AppFixture.Until(() => info.CanExecute);
             await f.Main(() => info.OkCommand.Execute(null));
-            var plan = (SelectPlanViewModel)(await ShownAsync<SelectPlanView>(app)).BindingContext;
+            var plan = (SelectPlanViewModel)(await f.ShownAsync<SelectPlanView>(app)).BindingContext;
             await AppFixture.Until(() => plan.CanExecute && plan.LblPriceText == "10€");
             await f.Main(() => plan.YearCommand.Execute(null));
             await AppFixture.Until(() => plan.CanExecute && plan.LblPriceText == "100€");
             await f.Main(() => plan.ContinueCommand.Execute(null));
-            var resume = (ResumeViewModel)(await ShownAsync<ResumeView>(app)).BindingContext;
+            var resume = (ResumeViewModel)(await f.ShownAsync<ResumeView>(app)).BindingContext;
             await AppFixture.Until(() => resume.CanExecute && resume.LblUsersText == "5" && resume.LblTotalText == "100€");
             await f.Main(() => resume.PurchaseCommand.Execute(null));
             await AppFixture.Until(() => resume.LblErrorLegalConditionsIsVisible && resume.CanExecute);
             await f.Main(() => { resume.SwitchLegalConditionsIsToggled = true; resume.PurchaseCommand.Execute(null); });
-            await ShownAsync<FreeAccountView>(app);
+            await f.ShownAsync<FreeAccountView>(app);
             var licence = await f.Main(() => Startup.ServiceProvider.GetService<LicencesBL>().GetLicenceAsync());
             Assert.Equal(EProductPlans.CHRONOS_FREE, licence.ProductPlan);
         }
@@ -195,12 +178,9 @@ namespace RalleLia.Tests
         public async Task Premium_manager_changes_the_plan_but_nothing_is_bought_or_dropped(string seller, string price)
         {
             var (app, _) = await CompanyWithWorkdayAsync();
-            await PremiumAsync(seller);
-            await OpenMenuAsync(app, typeof(EnterpriseView));
-            var enterprise = (EnterpriseViewModel)(await ShownAsync<EnterpriseView>(app)).BindingContext;
-            await AppFixture.Until(() => enterprise.Items?.Count > 0);
-            await f.Main(() => enterprise.SelectedItem = enterprise.Items.Single(i => i.EnterpriseOption == EEnterpriseOption.Licences));
-            var account = (PremiumAccountViewModel)(await ShownAsync<PremiumAccountView>(app)).BindingContext;
+            await f.PremiumAsync(seller);
+            await f.EnterpriseOptionAsync(app, EEnterpriseOption.Licences);
+            var account = (PremiumAccountViewModel)(await f.ShownAsync<PremiumAccountView>(app)).BindingContext;
             await AppFixture.Until(() => account.CanExecute && account.LblNumberUsersTotalText == "5");
             await f.Main(() => account.ChangePlanCommand.Execute(null));
             await AppFixture.Until(() => Screen.Current(app) is UpdatePlanView || Screen.Current(app) is UpdatePlanExternalView);
@@ -208,7 +188,7 @@ namespace RalleLia.Tests
             Assert.Equal(seller == "GOOGLE_PLAY", plan is UpdatePlanViewModel);
             await AppFixture.Until(() => plan.CanExecute && plan.LblPriceText == "10€");
             await f.Main(() => { plan.ConvertToFreeCommand.Execute(null); });
-            var reason = (PremiumReturnToFreeReasonViewModel)(await ShownAsync<PremiumReturnToFreeReasonView>(app)).BindingContext;
+            var reason = (PremiumReturnToFreeReasonViewModel)(await f.ShownAsync<PremiumReturnToFreeReasonView>(app)).BindingContext;
             await AppFixture.Until(() => reason.CanExecute && reason.PickerReasonItemsSource?.Count == 5);
             await f.Main(() => reason.ContinueCommand.Execute(null));
             await AppFixture.Until(() => reason.CanExecute);
@@ -222,10 +202,10 @@ namespace RalleLia.Tests
             await f.Main(() => { plan.ContinueCommand.Execute(null); });
             if (plan is UpdatePlanViewModel)
             {
-                var resume = (ResumeViewModel)(await ShownAsync<ResumeView>(app)).BindingContext;
+                var resume = (ResumeViewModel)(await f.ShownAsync<ResumeView>(app)).BindingContext;
                 await AppFixture.Until(() => resume.CanExecute && resume.LblUsersText == "10");
                 await f.Main(() => { resume.SwitchLegalConditionsIsToggled = true; resume.PurchaseCommand.Execute(null); });
-                await ShownAsync<PremiumAccountView>(app);
+                await f.ShownAsync<PremiumAccountView>(app);
             }
             else
             {
@@ -242,7 +222,7 @@ namespace RalleLia.Tests
             int mails = f.Outbox.Mails.Count;
             var reports = await ReportsAsync(app);
             await Choose(reports, EReportTypes.EWorkDaysByEmployee);
-            var page = await ShownAsync<WorkDayByEmployeeParametersView>(app);
+            var page = await f.ShownAsync<WorkDayByEmployeeParametersView>(app);
             var parameters = (WorkDayByEmployeeParametersViewModel)page.BindingContext;
             await AppFixture.Until(() => parameters.PickerUsersItemsSource?.Count == 2 && parameters.CanExecute);
             await f.Main(() =>
@@ -252,7 +232,7 @@ namespace RalleLia.Tests
                 ((Xamarin.Forms.TapGestureRecognizer)previousMonth.GestureRecognizers[0]).SendTapped(previousMonth);
                 parameters.GenerateReportCommand.Execute(null);
             });
-            await ShownAsync<PremiumInfoView>(app);
+            await f.ShownAsync<PremiumInfoView>(app);
             Assert.StartsWith("[confirm]", UserDialogs.Shown.Last());
             Assert.Equal(mails, f.Outbox.Mails.Count);
         }
@@ -279,20 +259,17 @@ namespace RalleLia.Tests
             Plugin.InAppBilling.CrossInAppBilling.Current = new PaidStore();
             try
             {
-                await OpenMenuAsync(app, typeof(EnterpriseView));
-                var enterprise = (EnterpriseViewModel)(await ShownAsync<EnterpriseView>(app)).BindingContext;
-                await AppFixture.Until(() => enterprise.Items?.Count > 0);
-                await f.Main(() => enterprise.SelectedItem = enterprise.Items.Single(i => i.EnterpriseOption == EEnterpriseOption.Licences));
-                var free = (ViewModels.Subscriptions.FreeAccountViewModel)(await ShownAsync<FreeAccountView>(app)).BindingContext;
+                await f.EnterpriseOptionAsync(app, EEnterpriseOption.Licences);
+                var free = (ViewModels.Subscriptions.FreeAccountViewModel)(await f.ShownAsync<FreeAccountView>(app)).BindingContext;
                 await AppFixture.Until(() => free.CanExecute);
                 await f.Main(() => free.DiscoverPremiumCommand.Execute(null));
-                var info = (PremiumInfoViewModel)(await ShownAsync<PremiumInfoView>(app)).BindingContext;
+                var info = (PremiumInfoViewModel)(await f.ShownAsync<PremiumInfoView>(app)).BindingContext;
                 await AppFixture.Until(() => info.CanExecute);
                 await f.Main(() => info.OkCommand.Execute(null));
-                var plan = (SelectPlanViewModel)(await ShownAsync<SelectPlanView>(app)).BindingContext;
+                var plan = (SelectPlanViewModel)(await f.ShownAsync<SelectPlanView>(app)).BindingContext;
                 await AppFixture.Until(() => plan.CanExecute && plan.LblPriceText == "10€");
                 await f.Main(() => plan.ContinueCommand.Execute(null));
-                var resume = (ResumeViewModel)(await ShownAsync<ResumeView>(app)).BindingContext;
+                var resume = (ResumeViewModel)(await f.ShownAsync<ResumeView>(app)).BindingContext;
                 await AppFixture.Until(() => resume.CanExecute && resume.LblTotalText == "10€");
                 var menu = app.MainPage;
                 int shown = UserDialogs.Shown.Count;

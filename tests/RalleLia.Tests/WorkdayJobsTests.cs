@@ -40,13 +40,6 @@ namespace RalleLia.Tests
             Assert.True(await Records.RegisterEndWorkdayAsync(me, DateTime.Now.AddMinutes(-5), null));
         });
 
-        /// <summary>Taps the menu item that opens the page type, as the flyout does.</summary>
-        async Task OpenMenuAsync(App app, Type target)
-        {
-            await Until(() => app.MainPage is MenuView);
-            await f.TapMenuAsync(app, target);
-        }
-
         /// <summary>The view model of the page of the type once the page is on screen.</summary>
         static async Task<T> ShownAsync<T>(App app) where T : BaseViewModel => (T)(await ShownPageAsync<T>(app)).BindingContext;
 
@@ -105,7 +98,7 @@ namespace RalleLia.Tests
                 Assert.True(await Records.RegisterResumeWorkdayAsync(me, DateTime.Now.AddMinutes(-20), null));
             });
             var app = await f.StartAppAsync();
-            await OpenMenuAsync(app, typeof(FilterTimeRecordView));
+            await f.TapMenuAsync(app, typeof(FilterTimeRecordView));
             var filter = await ShownAsync<FilterTimeRecordViewModel>(app);
             await Until(() => filter.PickerUsersItemsSource?.Count > 0 && filter.CanExecute);
             await f.Main(() => { filter.PickerUsersSelectedIndex = 0; filter.SaveFilterCommand.Execute(null); });
@@ -134,7 +127,7 @@ namespace RalleLia.Tests
             Assert.Equal(paused.Date + moved, (await f.Main(() => Records.GetByTimeRecordId(pause.Id))).LocalTime);
 
             // The clocking panel's more-info page sums the open workday: the pause now lasts 15 minutes.
-            await OpenMenuAsync(app, typeof(TimeRecordPanelView));
+            await f.TapMenuAsync(app, typeof(TimeRecordPanelView));
             var panel = await ShownAsync<TimeRecordPanelViewModel>(app);
             await Until(() => panel.PanelMoreInfoIsVisible && panel.CanExecute);
             await Tap(panel.MoreInfoCommand);
@@ -150,7 +143,7 @@ namespace RalleLia.Tests
             await f.NewCompanyAsync();
             await ClockWorkdaysAsync();
             var app = await f.StartAppAsync();
-            await OpenMenuAsync(app, typeof(TimeRecordsValidateView));
+            await f.TapMenuAsync(app, typeof(TimeRecordsValidateView));
             var page = (TimeRecordsValidateView)await ShownPageAsync<TimeRecordsValidateViewModel>(app);
             var validate = (TimeRecordsValidateViewModel)page.BindingContext;
             await Until(() => validate.TimeRecordListItemsSource?.Count == 10 && validate.CanExecute);
@@ -188,12 +181,12 @@ namespace RalleLia.Tests
             await f.NewCompanyAsync();
             await ClockWorkdaysAsync();
             var app = await f.StartAppAsync();
-            await OpenMenuAsync(app, typeof(MyCalendarView));
+            await f.TapMenuAsync(app, typeof(MyCalendarView));
             await Until(() => Screen.Current(app) is PremiumWarningDialogView);
 
-            await PremiumAsync();
+            await f.PremiumAsync();
             app = await f.StartAppAsync();
-            await OpenMenuAsync(app, typeof(MyCalendarView));
+            await f.TapMenuAsync(app, typeof(MyCalendarView));
             var calendar = await ShownAsync<MyCalendarTimeRecordsViewModel>(app);
             await Until(() => calendar.Items?.Count == 1 && calendar.Items[0].TimeRecords != null && calendar.CanExecute);
 
@@ -210,14 +203,6 @@ namespace RalleLia.Tests
                 await Until(() => calendar.FilterDateTXT == ((EMonths)month.Month).ToFriendlyString() + " - " + month.Year && calendar.CanExecute);
                 Assert.Equal(await WorkedIn(month), Worked());
             }
-        }
-
-        /// <summary>Test only: the company's licence in the stand-in API turned premium, as a paid plan leaves it.</summary>
-        async Task PremiumAsync()
-        {
-            var store = f.Api.Services.GetRequiredService<ApiServer.Store>();
-            lock (store) store.Find("licences", SessionData.LoggedUser.CustomerId, "CustomerId")["ProductPlan"] = "CHRONOS_PREMIUM";
-            await f.Main(() => SessionData.DownloadLicence());
         }
 
         /// <summary>Waits until WorkdayEditView has loaded the workday: its last step shows the projects or the premium note.</summary>
@@ -256,7 +241,7 @@ namespace RalleLia.Tests
             Assert.True(edit.PremiumInfoIsVisible);
             Assert.False(edit.AddWorkButtonIsVisible);
 
-            await PremiumAsync();
+            await f.PremiumAsync();
             (app, list) = await WorkdayListAsync();
             edit = await EditAsync(app, list, day);
             Assert.True(edit.AddWorkButtonIsVisible);
@@ -279,7 +264,7 @@ namespace RalleLia.Tests
             Assert.Equal(7200, interval.DurationInSeconds);
 
             // My calendar's projects tab, three days back: the two hours in Roof.
-            await OpenMenuAsync(app, typeof(MyCalendarView));
+            await f.TapMenuAsync(app, typeof(MyCalendarView));
             await ShownAsync<MyCalendarTimeRecordsViewModel>(app);
             var projects = await TabAsync<MyCalendarProjectsViewModel>(app, 1);
             await Until(() => projects.Items?.Count == 1 && projects.CanExecute);
@@ -303,13 +288,13 @@ namespace RalleLia.Tests
             var policy = new HolidaysPolicy { Name = "Standard", TotalDaysPerYear = 22, MaxMonthValid = 12, MaxDayValid = 31, Approvers = new List<long> { SessionData.LoggedUser.Id } };
             policy.AssignedUsers = new List<long> { employee.Id };
             await f.Main(() => Get<HolidaysBL>().AddPolicyAsync(policy));
-            await PremiumAsync();
+            await f.PremiumAsync();
             Assert.True(await f.SignInAsync(employee.Email, employee.Password));
             var day = DateTime.Today.AddDays(1);
             await f.Main(() => Get<HolidaysRequestBL>().AddHolidaysRequestAsync(new UpdateHolidaysRequestDTO { RequestedUserId = employee.Id, Year = day.Year, DaysRequested = new List<string> { day.ToString("yyyyMMddHHmmss") } }));
 
             var app = await f.StartAppAsync();
-            await OpenMenuAsync(app, typeof(MyCalendarView));
+            await f.TapMenuAsync(app, typeof(MyCalendarView));
             await ShownAsync<MyCalendarTimeRecordsViewModel>(app);
             var holidays = await TabAsync<MyCalendarHolidaysViewModel>(app, 2);
             await Until(() => holidays.Items?.Count == 1 && holidays.CanExecute);
@@ -351,7 +336,7 @@ namespace RalleLia.Tests
 
             Assert.True(await f.SignInAsync(manager.Email, manager.Password));
             app = await f.StartAppAsync();
-            await OpenMenuAsync(app, typeof(ProceduresView));
+            await f.TapMenuAsync(app, typeof(ProceduresView));
             var procedures = await ShownAsync<ProceduresViewModel>(app);
             await Until(() => procedures.Items?.Any(i => i.ProceduresOption == EProceduresOption.ApprovedWorkdays) == true);
             await f.Main(() => procedures.SelectedItem = procedures.Items.First(i => i.ProceduresOption == EProceduresOption.ApprovedWorkdays));
@@ -374,7 +359,7 @@ namespace RalleLia.Tests
         async Task<(App App, WorkdayListViewModel List)> WorkdayListAsync()
         {
             var app = await f.StartAppAsync();
-            await OpenMenuAsync(app, typeof(WorkdayListView));
+            await f.TapMenuAsync(app, typeof(WorkdayListView));
             var list = await ShownAsync<WorkdayListViewModel>(app);
             await Until(() => list.Workdays?.Count > 0 && list.CanExecute);
             return (app, list);

@@ -463,7 +463,7 @@ namespace ApiServer
                 r.S.AddOwned("projects", dto, r.MyCustomer);
                 return null;
             };
-            m["PUT MyProjects/"] = r => { r.S.UpdateOwned("projects", r.Json, r.MyCustomer, 30304); return null; };
+            m["PUT MyProjects/"] = r => { r.S.UpdateOwned("projects", r.Json, r.MyCustomer, 30304, "MyCustomerId"); return null; };
             m["DELETE MyProjects/Delete"] = r => { Owned(r, "projects", r.QL("myProjectId")); return r.S.Remove("projects", r.QL("myProjectId")); };
             m["GET MyProjects/GetUserDefaultProject"] = r => DefaultProject(r.S, r.Me);
             m["GET MyProjects/GetUserDefaultProjectForSupplantedUser"] = r => DefaultProject(r.S, CompanyUser(r, r.QL("supplantedUserId")));
