@@ -153,6 +153,11 @@ namespace RalleLia.Tests
         {
             var (app, page) = await ChooseRoleAsync("Manager");
             var register = Vm<RegisterViewModel>(page);
+            await f.Main(() => register.ViewLegalConditionsCommand.Execute(null));
+            var doc = Vm<LegalConditionsDocViewModel>(await f.ShownAsync<LegalConditionsDocView>(app));
+            await AppFixture.Until(() => doc.BrowserSource?.Url?.Contains("/legal/GeneralConditions?version=") == true && doc.CanExecute);
+            await f.Main(() => page.Navigation.PopAsync());
+            await f.ShownAsync<RegisterView>(app);
             var email = $"new{Guid.NewGuid():N}@example.com";
             await f.Main(() =>
             {

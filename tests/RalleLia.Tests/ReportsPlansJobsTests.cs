@@ -81,6 +81,7 @@ namespace RalleLia.Tests
         [InlineData(EReportTypes.EExtraHoursPerUser, typeof(WorkingAndExtraHoursPerUserView), "Working and extra hours per user")]
         [InlineData(EReportTypes.EWorkAnyProjectUser, typeof(WorkInAnyProjectByUserParametersView), "Work in any project by user")]
         [InlineData(EReportTypes.EWorkInProject, typeof(WorkInProjectParametersView), "Work in project")]
+        [InlineData(EReportTypes.EWorkMonthUserProject, typeof(WorkingMonthAndEmployeeByProjectView), "Work of employees in projects per month")]
         public async Task Premium_reports_take_the_chosen_users_and_report_their_workdays(EReportTypes type, Type view, string subject)
         {
             var (app, manager) = await CompanyWithWorkdayAsync(premium: true);
@@ -113,6 +114,8 @@ namespace RalleLia.Tests
                 await f.Main(() => select.AddSelectedUsersCommand.Execute(null));
                 await AppFixture.Until(() => Screen.Current(app)?.GetType() == view && parameters.EntryUsersText == "User Employee" && parameters.CanExecute);
             }
+            if (type == EReportTypes.EWorkMonthUserProject) // the user picks this month
+                await f.Main(() => { ((Xamarin.Forms.Picker)Screen.Current(app).FindByName("PickerMonth")).SelectedIndex = DateTime.Today.Month - 1; });
             await f.Main(() => { parameters.GenerateReportCommand.Execute(null); });
             await f.ShownAsync<ReportGeneratedView>(app);
             var mail = f.Outbox.Mails.Last(m => m.To == manager);
@@ -215,6 +218,34 @@ namespace RalleLia.Tests
             var licence = await f.Main(() => Startup.ServiceProvider.GetService<LicencesBL>().GetLicenceAsync());
             Assert.Equal((EProductPlans.CHRONOS_PREMIUM, 5), (licence.ProductPlan, licence.NumberLicences));
         }
+
+        [Theory]
+        [InlineData("GOOGLE_PLAY", EProductPlans.CHRONOS_PREMIUM)]
+        [InlineData("ZOHO_SUBSCRIPTIONS", EProductPlans.CHRONOS_FREE)]
+        public async Task Premium_manager_returns_to_free_giving_a_reason_where_the_seller_allows(string seller, EProductPlans after)
+        {
+            await f.NewCompanyAsync();
+            await f.PremiumAsync(seller);
+            var app = await f.StartAppAsync();
+            await f.EnterpriseOptionAsync(app, EEnterpriseOption.Licences);
+            var account = (PremiumAccountViewModel)(await f.ShownAsync<PremiumAccountView>(app)).BindingContext;
+            await AppFixture.Until(() => account.CanExecute && account.LblNumberUsersTotalText == "5");
+            await f.Main(() => account.ChangePlanCommand.Execute(null));
+            await AppFixture.Until(() => Screen.Current(app) is UpdatePlanView || Screen.Current(app) is UpdatePlanExternalView);
+            dynamic plan = (await AppFixture.ScreenOf(app)).BindingContext;
+            await AppFixture.Until(() => plan.CanExecute && plan.LblPriceText == "10€");
+            await f.Main(() => { plan.ConvertToFreeCommand.Execute(null); });
+            var view = await f.ShownAsync<PremiumReturnToFreeReasonView>(app);
+            var reason = (PremiumReturnToFreeReasonViewModel)view.BindingContext;
+            await AppFixture.Until(() => reason.CanExecute && reason.PickerReasonItemsSource?.Count == 5);
+            int opened = Xamarin.Essentials.Launcher.Opened.Count;
+            await f.Main(() => { ((Xamarin.Forms.Picker)view.FindByName("PickerReason")).SelectedIndex = 3; reason.ContinueCommand.Execute(null); });
+            await f.ShownAsync<EnterpriseView>(app);
+            Assert.Equal(seller == "GOOGLE_PLAY", Xamarin.Essentials.Launcher.Opened.Skip(opened).Any(u => u.Host == "play.google.com"));
+            var licence = await f.Main(() => Startup.ServiceProvider.GetService<LicencesBL>().GetLicenceAsync());
+            Assert.Equal(after, licence.ProductPlan);
+        }
+
         [Fact]
         public async Task Free_manager_asking_for_more_than_the_last_month_is_offered_premium()
         {
