@@ -14,7 +14,7 @@ namespace RalleLia
     /// <summary>
     /// Builds the dependency injection container of the app and holds its settings, read from
     /// the embedded appsettings.json; environment variables prefixed RALLELIA_ override them
-    /// (the host and the tests point the URLs at another loopback port that way).
+    /// (the tests point the URLs at the port of their in-process stand-in API that way).
     /// </summary>
     public static class Startup
     {

@@ -1,5 +1,5 @@
 /*
- * Vista de la cámara. La imagen la da el renderer de cada plataforma al capturar; sin renderer la
+ * Stand-in de dispositivo: vista de la cámara. La imagen la da el renderer de cada plataforma al capturar; sin renderer la
  * da la cámara del dispositivo (MediaPicker). Una Image vacía la página la trata como error de cámara.
  */
 using Xamarin.Forms;

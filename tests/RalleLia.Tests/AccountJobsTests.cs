@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Text.Json.Nodes;
 using System.Threading.Tasks;
 using Acr.UserDialogs;
 using Microsoft.Extensions.DependencyInjection;
@@ -399,6 +400,40 @@ namespace RalleLia.Tests
             await f.Main(() => app.OnAppLinkReceived(link));
             await AppFixture.Until(() => PlatformStub.Alerts.Count == 1);
             Assert.Equal($"{AppResources.Alert_Informative}: {AppResources.App_LoginBefore}", PlatformStub.Alerts.Single());
+        }
+
+        [Fact]
+        public async Task A7_on_the_premium_plan_links_open_their_pages_or_say_there_is_nothing_to_open()
+        {
+            var manager = await f.NewCompanyAsync();
+            await f.PremiumAsync();
+            var app = await StartSignedInAsync();
+            var link = new Dictionary<string, string> { ["controller"] = "Holidays", ["view"] = "HolidaysRequesting", ["token"] = "", ["email"] = "", ["id"] = "0", ["url"] = "" };
+            await f.Main(() => app.OnAppLinkReceived(link));
+            await AppFixture.Until(() => Detail(app) is HolidaysRequestListView);
+
+            var approve = new Dictionary<string, string>(link) { ["view"] = "ApproveRejectHolidays" };
+            var assisted = new Dictionary<string, string>(link) { ["controller"] = "TimeRecordsAssistance", ["view"] = "AssistedSigningPending" };
+            foreach (var (route, message) in new[] { (approve, AppResources.App_UserIsNotApprover), (assisted, AppResources.App_NoAssistedPending) })
+            {
+                PlatformStub.Alerts.Clear();
+                await f.Main(() => app.OnAppLinkReceived(route));
+                await AppFixture.Until(() => PlatformStub.Alerts.Count == 1);
+                Assert.Equal($"{AppResources.Alert_Informative}: {message}", PlatformStub.Alerts.Single());
+            }
+
+            var policy = new RalleLia.Models.HolidaysPolicy { Name = "Standard", TotalDaysPerYear = 22, MaxMonthValid = 12, MaxDayValid = 31, Approvers = new List<long> { SessionData.LoggedUser.Id }, AssignedUsers = new List<long>() };
+            await f.Main(() => Startup.ServiceProvider.GetService<HolidaysBL>().AddPolicyAsync(policy));
+            await f.Main(() => app.OnAppLinkReceived(approve));
+            await AppFixture.Until(() => Detail(app) is HolidaysApprovalsListView);
+
+            var store = f.Api.Services.GetRequiredService<ApiServer.Store>();
+            var record = new JsonObject { ["LocalTime"] = DateTime.Today.AddDays(-1).AddHours(8).ToString("yyyy-MM-ddTHH:mm:ss"), ["OperationToExecute"] = 0 };
+            lock (store) ApiServer.TimeRecordRoutes.ProposeAssisted(store, new JsonObject { ["UserId"] = SessionData.LoggedUser.Id, ["Records"] = new JsonArray(record) });
+            Assert.True(await f.SignInAsync(manager.Email, manager.Password));
+            var mailed = f.Outbox.Mails.Last(m => m.To == manager.Email).Link.ToDictionary(p => p.Key, p => p.Value);
+            await f.Main(() => app.OnAppLinkReceived(mailed));
+            await AppFixture.Until(() => Detail(app) is AssistedTimeRecordConfirmationView);
         }
 
         [Fact]

@@ -164,7 +164,7 @@ namespace RalleLia.Tests
         {
             var store = f.Api.Services.GetRequiredService<ApiServer.Store>();
             var list = new JsonArray(records.Select(r => (JsonNode)new JsonObject
-            { ["LocalTime"] = r.Local.ToString("yyyy-MM-ddTHH:mm:ss"), ["OperationToExecute"] = r.Operation }).ToArray());
+            { ["LocalTime"] = r.Local.ToString("yyyy-MM-ddTHH:mm:ss"), ["OperationToExecute"] = r.Operation, ["PauseReason"] = r.Operation == 1 ? (int)EPauseReason.Lunch : null }).ToArray());
             lock (store) ApiServer.TimeRecordRoutes.ProposeAssisted(store, new JsonObject { ["UserId"] = userId, ["Records"] = list });
         }
 
@@ -200,6 +200,37 @@ namespace RalleLia.Tests
 
                 var records = await f.Main(() => Startup.ServiceProvider.GetService<TimeRecordsBL>().GetTimeRecordByUserAsync(employee.Id, day, DateTime.Now));
                 Assert.Equal(new[] { day.AddHours(8), day.AddHours(17.5) }, records.OrderBy(r => r.LocalTime).Select(r => r.LocalTime));
+            }
+            finally { await LeavePinMode(); }
+        }
+
+        [Fact]
+        public async Task Assisted_workday_not_worked_and_pause_not_taken_are_dropped()
+        {
+            await f.NewCompanyAsync();
+            var employee = await f.AddUserAsync(ERole.Employee, "864213");
+            var (first, second) = (DateTime.Today.AddDays(-2), DateTime.Today.AddDays(-1));
+            ProposeAssisted(employee.Id, (first.AddHours(8), 0), (first.AddHours(16), 3));
+            ProposeAssisted(employee.Id, (second.AddHours(8), 0), (second.AddHours(12), 1), (second.AddHours(13), 2), (second.AddHours(16), 3));
+            var app = await f.StartAppAsync();
+            await f.ShownAsync<ManagerDashboardView>(app);
+            await PinModeAsync(app);
+            try
+            {
+                await EnterPinAsync(app, "864213");
+                var confirm = (AssistedTimeRecordConfirmationViewModel)(await f.ShownAsync<AssistedTimeRecordConfirmationView>(app)).BindingContext;
+                await AppFixture.Until(() => confirm.StackButtonsIsVisible && confirm.CanExecute && confirm.LblDateText == first.ToString("D"));
+                await f.Main(() => confirm.DidntWorkCommand.Execute(null));
+                await AppFixture.Until(() => confirm.LblDateText == second.ToString("D") && confirm.CanExecute);
+                await f.Main(() => confirm.OkCommand.Execute(null));
+                await AppFixture.Until(() => confirm.BtnDidntPauseIsVisible && confirm.CanExecute);
+                await f.Main(() => confirm.DidntPauseCommand.Execute(null));
+                await AppFixture.Until(() => confirm.LblTimeText == second.AddHours(16).ToString("t") && confirm.CanExecute);
+                await f.Main(() => confirm.OkCommand.Execute(null));
+                await f.ShownAsync<PinClockInView>(app);
+
+                var records = await f.Main(() => Startup.ServiceProvider.GetService<TimeRecordsBL>().GetTimeRecordByUserAsync(employee.Id, first, DateTime.Now));
+                Assert.Equal(new[] { second.AddHours(8), second.AddHours(16) }, records.OrderBy(r => r.LocalTime).Select(r => r.LocalTime));
             }
             finally { await LeavePinMode(); }
         }

@@ -360,7 +360,7 @@ namespace RalleLia.Tests
             await AppFixture.Until(() => profile.CanExecute);
 
             Assert.True(await f.SignInAsync(email, password));
-            var (_, again) = await OpenFromMenuAsync<ProfileView>();
+            var (app2, again) = await OpenFromMenuAsync<ProfileView>();
             var reloaded = (ProfileViewModel)again.BindingContext;
             await AppFixture.Until(() => reloaded.PickerTimeZones?.Count > 0 && reloaded.EntryNameText == "Marta Vidal");
             Assert.Equal(tokyo, reloaded.PickerTimeZones[reloaded.PickerTimeZonesIndex]);
@@ -368,6 +368,18 @@ namespace RalleLia.Tests
             Assert.Contains("/api/Users/Photo", SessionData.LoggedUser.Replicated.PhotoInfo.UrlHiResPhoto);
             var store = f.Api.Services.GetRequiredService<ApiServer.Store>();
             lock (store) Assert.Equal("FRENCH", ApiServer.Store.Str(store.Find("users", SessionData.LoggedUser.Id), "Language"));
+
+            // "Set a new password" mails the link whose page sets it.
+            var sent = $"[alert] {AppResources.Alert_Informative}: {AppResources.Profile_EmailSent}";
+            int before = Said(sent);
+            await f.Main(() => reloaded.SetNewPasswordCommand.Execute(null));
+            await AppFixture.Until(() => Said(sent) == before + 1);
+            var link = f.Outbox.Mails.Last(m => m.To == email).Link.ToDictionary(p => p.Key, p => p.Value);
+            await f.Main(() => app2.OnAppLinkReceived(link));
+            var set = (SetNewPasswordViewModel)(await f.ShownAsync<SetNewPasswordView>(app2)).BindingContext;
+            await f.Main(() => { set.NewPassword = set.ConfirmPassword = "secret9"; set.IsLegalConditionsChecked = true; set.SetPasswordCommand.Execute(null); });
+            await AppFixture.Until(() => app2.MainPage is LoginView);
+            Assert.True(await f.SignInAsync(email, "secret9"));
         }
 
         [Fact]

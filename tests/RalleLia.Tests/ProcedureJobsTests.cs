@@ -71,6 +71,20 @@ namespace RalleLia.Tests
             return employee;
         }
 
+        /// <summary>A new company whose employee may ask for the work leave "Dentist", approved by the manager; the manager stays signed in.</summary>
+        async Task<((string Email, string Password, long Id) Manager, (long Id, string Email, string Password) Employee)> EmployeeWithLeaveTypeAsync()
+        {
+            await f.NewCompanyAsync();
+            var manager = (SessionData.Email, SessionData.Password, SessionData.LoggedUser.Id);
+            var employee = await f.AddUserAsync(ERole.Employee);
+            await f.Main(async () =>
+            {
+                await Get<WorkLeavesBL>().InsertWorkLeaveAsync(new WorkLeave { Name = "Dentist", IsPerHours = true, DefaultTimeInSeconds = 7200, Enabled = true, RequesterUsersId = new List<long> { employee.Id } });
+                await Get<WorkLeavesBL>().WorkLeaveAssignApproversToUserAsync(new WorkLeaveAssignApproversToUserDTO { WorkLeaveUserId = employee.Id, ApproverIds = new List<long> { manager.Id } });
+            });
+            return (manager, employee);
+        }
+
         /// <summary>Taps the days of the month the calendar on screen shows, once it is drawn.</summary>
         async Task TapDays(params int[] days)
         {
@@ -152,8 +166,10 @@ namespace RalleLia.Tests
             Assert.Equal("Family trip", shown.Notes.Single().Note);
         }
 
-        [Fact]
-        public async Task Approver_approves_a_holidays_request_with_a_note_and_the_employee_sees_it()
+        [Theory]
+        [InlineData(true)]
+        [InlineData(false)]
+        public async Task Approver_approves_or_rejects_a_holidays_request_with_a_note_and_the_employee_sees_it(bool approve)
         {
             var employee = await EmployeeWithPolicyAsync(22);
             var manager = (SessionData.Email, SessionData.Password);
@@ -168,7 +184,7 @@ namespace RalleLia.Tests
             await Tap(approvals.TapCommand, approvals.HolidaysApprovalsListItemsSource[0]);
             var approval = await OnScreenAsync<HolidaysApprovalsViewModel>(m => m.CanExecute && m.LabelRequesterText == "User Employee");
             await f.Main(() => { approval.EditorNoteToUserText = "Enjoy"; });
-            await Tap(approval.ApprovalCommand);
+            await Tap(approve ? approval.ApprovalCommand : approval.RejectCommand);
             await OnScreenAsync<HolidaysApprovalsListViewModel>(m => m.CanExecute && m.StackNoHolidaysApprovalsIsVisible);
             Assert.Equal(n, Dialogs());
 
@@ -176,7 +192,7 @@ namespace RalleLia.Tests
             await StartAsync();
             var list = await OpenAsync<HolidaysRequestListViewModel>(EProceduresOption.MyHolidays, m => m.CanExecute && m.HolidaysRequestsListItemsSource?.Count == 1);
             var shown = list.HolidaysRequestsListItemsSource.Single();
-            Assert.Equal(EHolidaysRequestStatus.RequestApproved, shown.RequestStatusId);
+            Assert.Equal((approve ? EHolidaysRequestStatus.RequestApproved : EHolidaysRequestStatus.RequestDenied, approve ? 21 : 22), (shown.RequestStatusId, shown.DaysLeft));
             Assert.Equal("Enjoy", shown.Notes.Last().Note);
         }
 
@@ -209,17 +225,12 @@ namespace RalleLia.Tests
             Assert.Equal(("Doctor", 2 * 3600 + 30 * 60L, true), (saved.Name, saved.DefaultTimeInSeconds, saved.Enabled));
         }
 
-        [Fact]
-        public async Task Employee_requests_a_work_leave_and_the_approver_approves_it_with_a_note()
+        [Theory]
+        [InlineData(true)]
+        [InlineData(false)]
+        public async Task Employee_requests_a_work_leave_and_the_approver_approves_or_denies_it_with_a_note(bool approve)
         {
-            await f.NewCompanyAsync();
-            var manager = (SessionData.Email, SessionData.Password, SessionData.LoggedUser.Id);
-            var employee = await f.AddUserAsync(ERole.Employee);
-            await f.Main(async () =>
-            {
-                await Get<WorkLeavesBL>().InsertWorkLeaveAsync(new WorkLeave { Name = "Dentist", IsPerHours = true, DefaultTimeInSeconds = 7200, Enabled = true, RequesterUsersId = new List<long> { employee.Id } });
-                await Get<WorkLeavesBL>().WorkLeaveAssignApproversToUserAsync(new WorkLeaveAssignApproversToUserDTO { WorkLeaveUserId = employee.Id, ApproverIds = new List<long> { manager.Id } });
-            });
+            var (manager, employee) = await EmployeeWithLeaveTypeAsync();
             Assert.True(await f.SignInAsync(employee.Email, employee.Password));
             await StartAsync();
             var list = await OpenAsync<WorkLeavesRequestListViewModel>(EProceduresOption.MyWorkLeaves, m => m.CanExecute && m.StackNoWorkLeavesRequestIsVisible);
@@ -242,15 +253,53 @@ namespace RalleLia.Tests
             var manage = await OpenAsync<WorkLeavesRequestManageListViewModel>(EProceduresOption.ManageWorkLeaves, m => m.CanExecute && m.WorkLeavesRequestsListItemsSource?.Count == 1);
             await Tap(manage.TapCommand, manage.WorkLeavesRequestsListItemsSource[0]);
             var decision = await OnScreenAsync<WorkLeavesRequestManageViewModel>(m => m.CanExecute && m.WorkLeavesRequestNotesListItemsSource?.Count == 1);
-            await Tap(decision.ApproveCommand);
+            await Tap(approve ? decision.ApproveCommand : decision.DenyCommand);
             await AppFixture.Until(() => decision.StackEntryNoteIsVisible);
             await f.Main(() => { decision.EntryNoteText = "Get well"; });
             await Tap(decision.AcceptCommand);
             await OnScreenAsync<WorkLeavesRequestManageListViewModel>(m => m.CanExecute);
 
+            var status = approve ? EWorkLeaveRequestStatus.Approved : EWorkLeaveRequestStatus.Denied;
             var saved = await f.Main(() => Get<WorkLeavesRequestBL>().GetWorkLeaveRequestAsync(list.WorkLeavesRequestsListItemsSource[0].Id));
-            Assert.Equal((EWorkLeaveRequestStatus.Approved, "Check-up"), (saved.Status, saved.Name));
+            Assert.Equal((status, "Check-up"), (saved.Status, saved.Name));
             Assert.Equal(new[] { "Back at noon", "Get well" }, saved.Notes.OrderBy(n => n.NoteDateTime).Select(n => n.Note));
+
+            Assert.True(await f.SignInAsync(employee.Email, employee.Password));
+            await StartAsync();
+            await OpenAsync<WorkLeavesRequestListViewModel>(EProceduresOption.MyWorkLeaves, m => m.CanExecute && m.WorkLeavesRequestsListItemsSource?.SingleOrDefault()?.Status == status);
+        }
+
+        [Fact]
+        public async Task Manager_deletes_a_work_leave_request_only_once_the_employee_marked_it_deleted()
+        {
+            var (manager, employee) = await EmployeeWithLeaveTypeAsync();
+            Assert.True(await f.SignInAsync(employee.Email, employee.Password));
+            var type = (await f.Main(() => Get<WorkLeavesBL>().WorkLeaveGetByUser(employee.Id))).Single();
+            await f.Main(() => Get<WorkLeavesRequestBL>().WorkLeaveRequestUpdate(new WorkLeaveRequest { Name = "Check-up", UserId = employee.Id, WorkLeaveId = type.Id, FromUtcDate = DateTime.Now, ToUtcDate = DateTime.Now.AddHours(2) }));
+
+            Assert.True(await f.SignInAsync(manager.Email, manager.Password));
+            await StartAsync();
+            var manage = await OpenAsync<WorkLeavesRequestManageListViewModel>(EProceduresOption.ManageWorkLeaves, m => m.CanExecute && m.WorkLeavesRequestsListItemsSource?.Count == 1);
+            int n = Dialogs();
+            await Tap(manage.DeleteCommand, manage.WorkLeavesRequestsListItemsSource[0]);
+            await Warned(n, AppResources.WorkLeavesRequestListPage_ToDeleteStatusShouldBeDeleted);
+
+            Assert.True(await f.SignInAsync(employee.Email, employee.Password));
+            await StartAsync();
+            var list = await OpenAsync<WorkLeavesRequestListViewModel>(EProceduresOption.MyWorkLeaves, m => m.CanExecute && m.WorkLeavesRequestsListItemsSource?.Count == 1);
+            await Tap(list.DeleteCommand, list.WorkLeavesRequestsListItemsSource[0]);
+            await f.Main(() => { list.EntryNoteText = "Not needed"; });
+            await Tap(list.AcceptNoteCommand);
+            await AppFixture.Until(() => list.CanExecute && list.StackNoWorkLeavesRequestIsVisible);
+
+            Assert.True(await f.SignInAsync(manager.Email, manager.Password));
+            await StartAsync();
+            manage = await OpenAsync<WorkLeavesRequestManageListViewModel>(EProceduresOption.ManageWorkLeaves, m => m.CanExecute && m.PickerStatusItemsSource != null);
+            await f.Main(() => { manage.PickerStatusSelectedItem = manage.PickerStatusItemsSource.Single(s => s.Value == (int)EWorkLeaveRequestStatus.WorkLeaveRequestDeleted); });
+            await AppFixture.Until(() => manage.CanExecute && manage.WorkLeavesRequestsListItemsSource?.SingleOrDefault()?.Status == EWorkLeaveRequestStatus.WorkLeaveRequestDeleted);
+            await Tap(manage.DeleteCommand, manage.WorkLeavesRequestsListItemsSource[0]);
+            await AppFixture.Until(() => manage.CanExecute && manage.StackNoWorkLeavesRequestIsVisible);
+            Assert.Empty(await f.Main(() => Get<WorkLeavesRequestBL>().GetWorkLeaveRequestGetByDatesUsersAsync(new List<long> { employee.Id }, DateTime.Today.AddYears(-1), DateTime.Today.AddYears(1), new List<int>())));
         }
 
         [Fact]

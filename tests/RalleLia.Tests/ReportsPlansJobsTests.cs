@@ -175,6 +175,23 @@ namespace RalleLia.Tests
             Assert.Equal(EProductPlans.CHRONOS_FREE, licence.ProductPlan);
         }
 
+        /// <summary>The premium manager opens the licences, changes the plan and asks to return to free: the plan's view model and the reason screen.</summary>
+        async Task<(dynamic Plan, PremiumReturnToFreeReasonView Reason)> ReturnToFreeAsync(App app)
+        {
+            await f.EnterpriseOptionAsync(app, EEnterpriseOption.Licences);
+            var account = (PremiumAccountViewModel)(await f.ShownAsync<PremiumAccountView>(app)).BindingContext;
+            await AppFixture.Until(() => account.CanExecute && account.LblNumberUsersTotalText == "5");
+            await f.Main(() => account.ChangePlanCommand.Execute(null));
+            await AppFixture.Until(() => Screen.Current(app) is UpdatePlanView || Screen.Current(app) is UpdatePlanExternalView);
+            dynamic plan = (await AppFixture.ScreenOf(app)).BindingContext;
+            await AppFixture.Until(() => plan.CanExecute && plan.LblPriceText == "10€");
+            await f.Main(() => { plan.ConvertToFreeCommand.Execute(null); });
+            var view = await f.ShownAsync<PremiumReturnToFreeReasonView>(app);
+            var reason = (PremiumReturnToFreeReasonViewModel)view.BindingContext;
+            await AppFixture.Until(() => reason.CanExecute && reason.PickerReasonItemsSource?.Count == 5);
+            return (plan, view);
+        }
+
         [Theory]
         [InlineData("GOOGLE_PLAY", "20€")]
         [InlineData("ZOHO_SUBSCRIPTIONS", "12€")]
@@ -182,17 +199,9 @@ namespace RalleLia.Tests
         {
             var (app, _) = await CompanyWithWorkdayAsync();
             await f.PremiumAsync(seller);
-            await f.EnterpriseOptionAsync(app, EEnterpriseOption.Licences);
-            var account = (PremiumAccountViewModel)(await f.ShownAsync<PremiumAccountView>(app)).BindingContext;
-            await AppFixture.Until(() => account.CanExecute && account.LblNumberUsersTotalText == "5");
-            await f.Main(() => account.ChangePlanCommand.Execute(null));
-            await AppFixture.Until(() => Screen.Current(app) is UpdatePlanView || Screen.Current(app) is UpdatePlanExternalView);
-            dynamic plan = (await AppFixture.ScreenOf(app)).BindingContext;
+            var (plan, view) = await ReturnToFreeAsync(app);
             Assert.Equal(seller == "GOOGLE_PLAY", plan is UpdatePlanViewModel);
-            await AppFixture.Until(() => plan.CanExecute && plan.LblPriceText == "10€");
-            await f.Main(() => { plan.ConvertToFreeCommand.Execute(null); });
-            var reason = (PremiumReturnToFreeReasonViewModel)(await f.ShownAsync<PremiumReturnToFreeReasonView>(app)).BindingContext;
-            await AppFixture.Until(() => reason.CanExecute && reason.PickerReasonItemsSource?.Count == 5);
+            var reason = (PremiumReturnToFreeReasonViewModel)view.BindingContext;
             await f.Main(() => reason.ContinueCommand.Execute(null));
             await AppFixture.Until(() => reason.CanExecute);
             Assert.IsType<PremiumReturnToFreeReasonView>(await AppFixture.ScreenOf(app));
@@ -227,17 +236,8 @@ namespace RalleLia.Tests
             await f.NewCompanyAsync();
             await f.PremiumAsync(seller);
             var app = await f.StartAppAsync();
-            await f.EnterpriseOptionAsync(app, EEnterpriseOption.Licences);
-            var account = (PremiumAccountViewModel)(await f.ShownAsync<PremiumAccountView>(app)).BindingContext;
-            await AppFixture.Until(() => account.CanExecute && account.LblNumberUsersTotalText == "5");
-            await f.Main(() => account.ChangePlanCommand.Execute(null));
-            await AppFixture.Until(() => Screen.Current(app) is UpdatePlanView || Screen.Current(app) is UpdatePlanExternalView);
-            dynamic plan = (await AppFixture.ScreenOf(app)).BindingContext;
-            await AppFixture.Until(() => plan.CanExecute && plan.LblPriceText == "10€");
-            await f.Main(() => { plan.ConvertToFreeCommand.Execute(null); });
-            var view = await f.ShownAsync<PremiumReturnToFreeReasonView>(app);
+            var (_, view) = await ReturnToFreeAsync(app);
             var reason = (PremiumReturnToFreeReasonViewModel)view.BindingContext;
-            await AppFixture.Until(() => reason.CanExecute && reason.PickerReasonItemsSource?.Count == 5);
             int opened = Xamarin.Essentials.Launcher.Opened.Count;
             await f.Main(() => { ((Xamarin.Forms.Picker)view.FindByName("PickerReason")).SelectedIndex = 3; reason.ContinueCommand.Execute(null); });
             await f.ShownAsync<EnterpriseView>(app);

@@ -9,7 +9,7 @@ namespace ApiServer
 {
     public static class ProcedureRoutes
     {
-        const int Requested = 0, Approved = 1, Denied = 2;
+        const int Requested = 0, Approved = 1, Denied = 2, Deleted = 3;
 
         // Holiday policies
         static JsonObject Policy(Req r, long id) =>
@@ -125,7 +125,8 @@ namespace ApiServer
             if (r.S.Table("workLeaveRequests").Any(o => Long(o, "UserId") == userId && Long(o, "Id") != Long(w, "Id") && Long(o, "Status") <= Approved
                     && ParseDate(Str(o, "FromDate")) < to && ParseDate(Str(o, "ToDate")) > from))
                 throw new ApiError(35104, "The work leave request overlaps others");
-            if (Long(w, "Status") != Long(dto, "Status") && Long(w, "Id") != 0 && !IsManager(r.Me) && !Longs(r.S.Find("users", userId), "WorkLeaveApproverIds").Contains(r.MyId))
+            if (Long(w, "Status") != Long(dto, "Status") && Long(w, "Id") != 0 && !IsManager(r.Me) && !Longs(r.S.Find("users", userId), "WorkLeaveApproverIds").Contains(r.MyId)
+                    && !(Long(dto, "Status") == Deleted && userId == r.MyId))
                 throw new ApiError(30306, "The user is not a valid approver");
             w["Name"] = Str(dto, "Name"); w["Description"] = Str(dto, "Description"); w["UserId"] = userId; w["UserName"] = Str(r.S.Find("users", userId), "Name");
             w["WorkLeaveId"] = Long(leave, "Id"); w["FromDate"] = Compact(from); w["ToDate"] = Compact(to);

@@ -511,7 +511,7 @@ namespace ApiServer
             m["GET AssistedTimeRecords/GetAssistedTimeRecordsGeneratedForUserFirstWorkday"] = r => Array(FirstWorkday(Assisted(r, r.QL("requestedUserId"))));
             m["POST AssistedTimeRecords/ConfirmAssistedTimeRecordWithOriginalDate"] = r => ConfirmAssisted(r, null);
             m["POST AssistedTimeRecords/ConfirmAssistedTimeRecordWithModifiedDate"] = r => ConfirmAssisted(r, Date(r.Json, "NewLocalDateInString"));
-            m["DELETE AssistedTimeRecords/DeleteAssistedTimeRecordsInWorkday"] = r => { r.S.Table("assisted").RemoveAll(a => Str(a, "WorkdayId") == r.Q("workdayId") && Long(a, "UserId") == r.MyId); return null; };
+            m["DELETE AssistedTimeRecords/DeleteAssistedTimeRecordsInWorkday"] = r => { r.S.Table("assisted").RemoveAll(a => Str(a, "WorkdayId") == r.Q("workdayId") && Long(r.S.Find("users", Long(a, "UserId")), "CustomerId") == r.MyCustomer); return null; };
             m["DELETE AssistedTimeRecords/DeletePauseAndResume"] = r =>
             {
                 var pause = r.S.Find("assisted", r.QL("pauseAssistedTimeRecordId")) ?? throw new ApiError(30303, "The assisted time record does not exist");
