@@ -15,6 +15,8 @@ using Stubs.Platform;
 using Xamarin.Forms;
 using Xunit;
 
+using static RalleLia.Tests.AppFixture;
+
 namespace RalleLia.Tests
 {
     [Collection("App")]
@@ -178,8 +180,6 @@ namespace RalleLia.Tests
             Assert.Equal(email, SessionData.LoggedUser.Email);
             Assert.Equal(ERole.Manager, SessionData.LoggedUser.Role);
         }
-
-        static IEnumerable<Element> Descendants(Element e) => new[] { e }.Concat(e.LogicalChildren.SelectMany(Descendants));
 
         [Fact]
         public async Task A2_an_employee_is_shown_the_sign_up_instructions()

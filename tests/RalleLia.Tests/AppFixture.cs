@@ -63,6 +63,14 @@ namespace RalleLia.Tests
             }
         }
 
+        public static T Get<T>() => Startup.ServiceProvider.GetService<T>();
+
+        /// <summary>Runs the command on the main thread, as a tap on what binds it does.</summary>
+        public static Task Tap(Command command, object parameter = null) => PlatformStub.MainThread.InvokeAsync(() => command.Execute(parameter));
+
+        /// <summary>The element and every element under it.</summary>
+        public static System.Collections.Generic.IEnumerable<Element> Descendants(Element e) => new[] { e }.Concat(e.LogicalChildren.SelectMany(Descendants));
+
         /// <summary>A new company whose manager is signed in, registered through the app's own BL.</summary>
         public async Task<(string Email, string Password)> NewCompanyAsync()
         {

@@ -15,6 +15,8 @@ using Stubs.Platform;
 using Xamarin.Forms;
 using Xunit;
 
+using static RalleLia.Tests.AppFixture;
+
 namespace RalleLia.Tests
 {
     [Collection("App")]
@@ -234,9 +236,6 @@ namespace RalleLia.Tests
             }
             finally { await LeavePinMode(); }
         }
-
-        static IEnumerable<Element> Descendants(Element e) =>
-            ((IElementController)e).LogicalChildren.SelectMany(c => new[] { c }.Concat(Descendants(c)));
 
         [Fact]
         public async Task Manager_dashboard_lists_the_latest_activity_and_one_employees()

@@ -18,6 +18,8 @@ using Stubs.Platform;
 using Xamarin.Forms;
 using Xunit;
 
+using static RalleLia.Tests.AppFixture;
+
 namespace RalleLia.Tests
 {
     [Collection("App")]
@@ -59,8 +61,6 @@ namespace RalleLia.Tests
             return (TModel)(await AppFixture.ScreenOf(app)).BindingContext;
         }
 
-        static T Get<T>() => Startup.ServiceProvider.GetService<T>();
-
         /// <summary>A new company whose employee has a holidays policy that the manager approves; the manager stays signed in.</summary>
         async Task<(long Id, string Email, string Password)> EmployeeWithPolicyAsync(int daysPerYear)
         {
@@ -99,13 +99,10 @@ namespace RalleLia.Tests
         /// <summary>Taps a row of the named list on screen, as the renderer selects it.</summary>
         Task Select(string list, object item) => f.Main(() => Screen.Current(app).FindByName<ListView>(list).SelectedItem = item);
 
-        static Task Tap(Command command, object parameter = null) => PlatformStub.MainThread.InvokeAsync(() => command.Execute(parameter));
-
         static int Dialogs() { lock (UserDialogs.Shown) return UserDialogs.Shown.Count; }
 
         /// <summary>Waits until, after the first n dialogs, the user is warned with the message.</summary>
         static Task Warned(int n, string message) => AppFixture.Until(() => { lock (UserDialogs.Shown) return UserDialogs.Shown.Skip(n).Contains($"[alert] {AppResources.Alert_Warning}: {message}"); });
-
 
         [Fact]
         public async Task Manager_creates_a_holidays_policy_and_assigns_it()

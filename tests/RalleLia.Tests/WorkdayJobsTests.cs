@@ -14,6 +14,8 @@ using Stubs.Platform;
 using Xamarin.Forms;
 using Xunit;
 
+using static RalleLia.Tests.AppFixture;
+
 namespace RalleLia.Tests
 {
     [Collection("App")]
@@ -22,7 +24,6 @@ namespace RalleLia.Tests
         readonly AppFixture f;
         public WorkdayJobsTests(AppFixture f) { this.f = f; }
 
-        static T Get<T>() => Startup.ServiceProvider.GetService<T>();
         static TimeRecordsBL Records => Get<TimeRecordsBL>();
 
         /// <summary>Clocks the signed-in user's workdays through the app's BL: 3 and 2 days ago with a lunch pause, and a short one today.</summary>
@@ -50,10 +51,8 @@ namespace RalleLia.Tests
             return shown;
         }
 
-        static Task Until(Func<bool> condition) => AppFixture.Until(condition);
         static bool Showing(App app, object viewModel) => Screen.Current(app).BindingContext == viewModel;
         static TimeRecordWorkDay WorkdayOn(WorkdayListViewModel list, DateTime day) => list.Workdays.SelectMany(g => g).Single(w => w.StartLocalDate.Date == day);
-        Task Tap(Command command, object parameter = null) => f.Main(() => command.Execute(parameter));
 
         static bool Told(string message)
         {
