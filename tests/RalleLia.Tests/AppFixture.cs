@@ -153,6 +153,13 @@ namespace RalleLia.Tests
             return await Main(() => Task.FromResult(page()));
         }
 
+        /// <summary>The view model of the page on screen once it is of the type and, if given, loaded.</summary>
+        public static async Task<TModel> OnScreenAsync<TModel>(App app, Func<TModel, bool> loaded = null) where TModel : RalleLia.ViewModels.BaseViewModel
+        {
+            await Until(() => Screen.Current(app)?.BindingContext is TModel m && (loaded == null || loaded(m)));
+            return (TModel)(await ScreenOf(app)).BindingContext;
+        }
+
         public static Task<Page> ScreenOf(Application app) => PlatformStub.MainThread.InvokeAsync(() => Task.FromResult(Screen.Current(app)));
     }
 

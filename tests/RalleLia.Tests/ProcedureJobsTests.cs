@@ -47,19 +47,14 @@ namespace RalleLia.Tests
             if (option is EProceduresOption)
             {
                 await f.TapMenuAsync(app, typeof(ProceduresView));
-                var menu = await OnScreenAsync<ProceduresViewModel>(m => m.Items?.Any(i => i.ProceduresOption.Equals(option)) == true);
+                var menu = await OnScreenAsync<ProceduresViewModel>(app, m => m.Items?.Any(i => i.ProceduresOption.Equals(option)) == true);
                 await f.Main(() => menu.SelectedItem = menu.Items.First(i => i.ProceduresOption.Equals(option)));
             }
             else
                 await f.EnterpriseOptionAsync(app, (EEnterpriseOption)option);
-            return await OnScreenAsync(loaded);
+            return await OnScreenAsync(app, loaded);
         }
 
-        async Task<TModel> OnScreenAsync<TModel>(Func<TModel, bool> loaded = null) where TModel : BaseViewModel
-        {
-            await AppFixture.Until(() => Screen.Current(app)?.BindingContext is TModel m && (loaded == null || loaded(m)));
-            return (TModel)(await AppFixture.ScreenOf(app)).BindingContext;
-        }
 
         /// <summary>A new company whose employee has a holidays policy that the manager approves; the manager stays signed in.</summary>
         async Task<(long Id, string Email, string Password)> EmployeeWithPolicyAsync(int daysPerYear)
@@ -113,7 +108,7 @@ namespace RalleLia.Tests
             var list = await OpenAsync<HolidaysPoliciesListViewModel>(EEnterpriseOption.HolidaysPolicies, m => m.CanExecute && m.StackNoHolidaysPolicyIsVisible);
 
             await Tap(list.AddCommand);
-            var policy = await OnScreenAsync<HolidaysPoliciesViewModel>(m => m.CanExecute && m.PickerHolidaysTypeItemsSource != null);
+            var policy = await OnScreenAsync<HolidaysPoliciesViewModel>(app, m => m.CanExecute && m.PickerHolidaysTypeItemsSource != null);
             await f.Main(() =>
             {
                 policy.EntryNameText = "Standard";
@@ -125,19 +120,19 @@ namespace RalleLia.Tests
             });
 
             await Tap(policy.ApproversCommand);
-            var approvers = await OnScreenAsync<HolidaysPoliciesSelectUsersViewModel>(m => m.CanExecute && m.UsersListItemsSource != null);
+            var approvers = await OnScreenAsync<HolidaysPoliciesSelectUsersViewModel>(app, m => m.CanExecute && m.UsersListItemsSource != null);
             await Select("UsersList", approvers.UsersListItemsSource.Single(u => u.Id == SessionData.LoggedUser.Id));
             await Tap(approvers.SaveCommand);
-            await OnScreenAsync<HolidaysPoliciesViewModel>(m => m.CanExecute && m.EntryApproversText == "Manager");
+            await OnScreenAsync<HolidaysPoliciesViewModel>(app, m => m.CanExecute && m.EntryApproversText == "Manager");
 
             await Tap(policy.AssignedUsersCommand);
-            var users = await OnScreenAsync<HolidaysPoliciesSelectUsersViewModel>(m => m.CanExecute && m.UsersListItemsSource != null);
+            var users = await OnScreenAsync<HolidaysPoliciesSelectUsersViewModel>(app, m => m.CanExecute && m.UsersListItemsSource != null);
             await Select("UsersList", users.UsersListItemsSource.Single(u => u.Id == employee.Id));
             await Tap(users.SaveCommand);
-            await OnScreenAsync<HolidaysPoliciesViewModel>(m => m.CanExecute && m.EntryAssignedUsersText == "User Employee");
+            await OnScreenAsync<HolidaysPoliciesViewModel>(app, m => m.CanExecute && m.EntryAssignedUsersText == "User Employee");
 
             await Tap(policy.SaveCommand);
-            list = await OnScreenAsync<HolidaysPoliciesListViewModel>(m => m.CanExecute && m.HolidaysPoliciesListItemsSource?.Count == 1);
+            list = await OnScreenAsync<HolidaysPoliciesListViewModel>(app, m => m.CanExecute && m.HolidaysPoliciesListItemsSource?.Count == 1);
             var saved = await f.Main(() => Get<HolidaysBL>().GetPolicyByUserAsync(employee.Id));
             Assert.Equal(("Standard", 22, 1, 31), (saved.Name, saved.TotalDaysPerYear, saved.MaxMonthValid, saved.MaxDayValid));
             Assert.Equal(new[] { SessionData.LoggedUser.Id }, saved.Approvers);
@@ -152,12 +147,12 @@ namespace RalleLia.Tests
             var list = await OpenAsync<HolidaysRequestListViewModel>(EProceduresOption.MyHolidays, m => m.CanExecute && m.StackNoHolidaysRequestIsVisible);
 
             await Tap(list.AddCommand);
-            var request = await OnScreenAsync<HolidaysRequestViewModel>(m => m.CanExecute && m.PickerYearHolidaysSelectedItem > 0);
+            var request = await OnScreenAsync<HolidaysRequestViewModel>(app, m => m.CanExecute && m.PickerYearHolidaysSelectedItem > 0);
             await TapDays(5, 6);
             await f.Main(() => { request.EditorNoteToApproversText = "Family trip"; });
             await Tap(request.SaveCommand);
 
-            list = await OnScreenAsync<HolidaysRequestListViewModel>(m => m.CanExecute && m.HolidaysRequestsListItemsSource?.Count == 1);
+            list = await OnScreenAsync<HolidaysRequestListViewModel>(app, m => m.CanExecute && m.HolidaysRequestsListItemsSource?.Count == 1);
             var shown = list.HolidaysRequestsListItemsSource.Single();
             Assert.Equal((EHolidaysRequestStatus.Request, 2, 20), (shown.RequestStatusId, shown.DaysRequested, shown.DaysLeft));
             Assert.Equal("Family trip", shown.Notes.Single().Note);
@@ -179,10 +174,10 @@ namespace RalleLia.Tests
 
             int n = Dialogs();
             await Tap(approvals.TapCommand, approvals.HolidaysApprovalsListItemsSource[0]);
-            var approval = await OnScreenAsync<HolidaysApprovalsViewModel>(m => m.CanExecute && m.LabelRequesterText == "User Employee");
+            var approval = await OnScreenAsync<HolidaysApprovalsViewModel>(app, m => m.CanExecute && m.LabelRequesterText == "User Employee");
             await f.Main(() => { approval.EditorNoteToUserText = "Enjoy"; });
             await Tap(approve ? approval.ApprovalCommand : approval.RejectCommand);
-            await OnScreenAsync<HolidaysApprovalsListViewModel>(m => m.CanExecute && m.StackNoHolidaysApprovalsIsVisible);
+            await OnScreenAsync<HolidaysApprovalsListViewModel>(app, m => m.CanExecute && m.StackNoHolidaysApprovalsIsVisible);
             Assert.Equal(n, Dialogs());
 
             Assert.True(await f.SignInAsync(employee.Email, employee.Password));
@@ -202,7 +197,7 @@ namespace RalleLia.Tests
             var list = await OpenAsync<WorkLeavesListViewModel>(EEnterpriseOption.WorkLeaves, m => m.CanExecute && m.WorkLeavesListItemsSource?.Count == 0);
 
             await Tap(list.AddCommand);
-            var leave = await OnScreenAsync<WorkLeavesViewModel>(m => m.CanExecute && m.WorkleavesUsers?.Count == 2);
+            var leave = await OnScreenAsync<WorkLeavesViewModel>(app, m => m.CanExecute && m.WorkleavesUsers?.Count == 2);
             await f.Main(() =>
             {
                 leave.NameEntry = "Medical visit";
@@ -211,13 +206,13 @@ namespace RalleLia.Tests
                 leave.SelectedWorkleavesUsers = new ObservableCollection<object>(leave.WorkleavesUsers.Where(u => u.Id == employee.Id));
             });
             await Tap(leave.SaveCommand);
-            list = await OnScreenAsync<WorkLeavesListViewModel>(m => m.CanExecute && m.WorkLeavesListItemsSource?.Count == 1);
+            list = await OnScreenAsync<WorkLeavesListViewModel>(app, m => m.CanExecute && m.WorkLeavesListItemsSource?.Count == 1);
 
             await Tap(list.TapCommand, list.WorkLeavesListItemsSource[0]);
-            leave = await OnScreenAsync<WorkLeavesViewModel>(m => m.CanExecute && m.NameEntry == "Medical visit");
+            leave = await OnScreenAsync<WorkLeavesViewModel>(app, m => m.CanExecute && m.NameEntry == "Medical visit");
             await f.Main(() => { leave.NameEntry = "Doctor"; });
             await Tap(leave.SaveCommand);
-            await OnScreenAsync<WorkLeavesListViewModel>(m => m.CanExecute && m.WorkLeavesListItemsSource?.SingleOrDefault()?.Name == "Doctor");
+            await OnScreenAsync<WorkLeavesListViewModel>(app, m => m.CanExecute && m.WorkLeavesListItemsSource?.SingleOrDefault()?.Name == "Doctor");
             var saved = (await f.Main(() => Get<WorkLeavesBL>().WorkLeaveGetByUser(employee.Id))).Single();
             Assert.Equal(("Doctor", 2 * 3600 + 30 * 60L, true), (saved.Name, saved.DefaultTimeInSeconds, saved.Enabled));
         }
@@ -233,7 +228,7 @@ namespace RalleLia.Tests
             var list = await OpenAsync<WorkLeavesRequestListViewModel>(EProceduresOption.MyWorkLeaves, m => m.CanExecute && m.StackNoWorkLeavesRequestIsVisible);
 
             await Tap(list.AddCommand);
-            var request = await OnScreenAsync<WorkLeavesRequestViewModel>(m => m.CanExecute && m.PickerWorkLeavesTypeItemsSource?.Count == 1);
+            var request = await OnScreenAsync<WorkLeavesRequestViewModel>(app, m => m.CanExecute && m.PickerWorkLeavesTypeItemsSource?.Count == 1);
             await f.Main(() =>
             {
                 request.PickerWorkLeavesTypeSelectedItem = request.PickerWorkLeavesTypeItemsSource[0];
@@ -243,18 +238,18 @@ namespace RalleLia.Tests
             await AppFixture.Until(() => request.StackEntryNoteIsVisible);
             await f.Main(() => { request.EntryNoteText = "Back at noon"; });
             await Tap(request.AcceptCommand);
-            list = await OnScreenAsync<WorkLeavesRequestListViewModel>(m => m.CanExecute && m.WorkLeavesRequestsListItemsSource?.Count == 1);
+            list = await OnScreenAsync<WorkLeavesRequestListViewModel>(app, m => m.CanExecute && m.WorkLeavesRequestsListItemsSource?.Count == 1);
 
             Assert.True(await f.SignInAsync(manager.Email, manager.Password));
             await StartAsync();
             var manage = await OpenAsync<WorkLeavesRequestManageListViewModel>(EProceduresOption.ManageWorkLeaves, m => m.CanExecute && m.WorkLeavesRequestsListItemsSource?.Count == 1);
             await Tap(manage.TapCommand, manage.WorkLeavesRequestsListItemsSource[0]);
-            var decision = await OnScreenAsync<WorkLeavesRequestManageViewModel>(m => m.CanExecute && m.WorkLeavesRequestNotesListItemsSource?.Count == 1);
+            var decision = await OnScreenAsync<WorkLeavesRequestManageViewModel>(app, m => m.CanExecute && m.WorkLeavesRequestNotesListItemsSource?.Count == 1);
             await Tap(approve ? decision.ApproveCommand : decision.DenyCommand);
             await AppFixture.Until(() => decision.StackEntryNoteIsVisible);
             await f.Main(() => { decision.EntryNoteText = "Get well"; });
             await Tap(decision.AcceptCommand);
-            await OnScreenAsync<WorkLeavesRequestManageListViewModel>(m => m.CanExecute);
+            await OnScreenAsync<WorkLeavesRequestManageListViewModel>(app, m => m.CanExecute);
 
             var status = approve ? EWorkLeaveRequestStatus.Approved : EWorkLeaveRequestStatus.Denied;
             var saved = await f.Main(() => Get<WorkLeavesRequestBL>().GetWorkLeaveRequestAsync(list.WorkLeavesRequestsListItemsSource[0].Id));
@@ -308,7 +303,7 @@ namespace RalleLia.Tests
             var list = await OpenAsync<WorkCalendarListViewModel>(EEnterpriseOption.WorkCalendars, m => m.CanExecute && m.StackNoWorkCalendarsIsVisible);
 
             await Tap(list.AddCommand);
-            var calendar = await OnScreenAsync<WorkCalendarViewModel>(m => m.CanExecute && m.PickerYearSelectedItem != null);
+            var calendar = await OnScreenAsync<WorkCalendarViewModel>(app, m => m.CanExecute && m.PickerYearSelectedItem != null);
             await f.Main(() =>
             {
                 calendar.EntryNameText = "Local holidays";
@@ -316,12 +311,12 @@ namespace RalleLia.Tests
             });
             await TapDays(8);
             await Tap(calendar.AssignedUsersCommand);
-            var users = await OnScreenAsync<WorkCalendarSelectUsersViewModel>(m => m.CanExecute && m.UsersListItemsSource != null);
+            var users = await OnScreenAsync<WorkCalendarSelectUsersViewModel>(app, m => m.CanExecute && m.UsersListItemsSource != null);
             await Select("UsersList", users.UsersListItemsSource.Single(u => u.Id == employee.Id));
             await Tap(users.SaveCommand);
-            await OnScreenAsync<WorkCalendarViewModel>(m => m.CanExecute && m.EntryAssignedUsersText == "User Employee");
+            await OnScreenAsync<WorkCalendarViewModel>(app, m => m.CanExecute && m.EntryAssignedUsersText == "User Employee");
             await Tap(calendar.SaveCommand);
-            await OnScreenAsync<WorkCalendarListViewModel>(m => m.CanExecute && m.WorkCalendarsListItemsSource?.Count == 1);
+            await OnScreenAsync<WorkCalendarListViewModel>(app, m => m.CanExecute && m.WorkCalendarsListItemsSource?.Count == 1);
 
             var saved = await f.Main(() => Get<WorkCalendarsBL>().GetWorkCalendarAssignedToUserAsync(employee.Id));
             Assert.Equal(("Local holidays", DateTime.Today.Year), (saved.Name, saved.Year));
@@ -338,16 +333,16 @@ namespace RalleLia.Tests
             var schedules = await OpenAsync<UserSchedulesViewModel>(EEnterpriseOption.Schedules, m => m.CanExecute && m.StackNoSchedulesIsVisible);
 
             await Tap(schedules.AddScheduleCommand);
-            var type = await OnScreenAsync<SelectScheduleTypeViewModel>(m => m.CanExecute);
+            var type = await OnScreenAsync<SelectScheduleTypeViewModel>(app, m => m.CanExecute);
             await Tap(type.CalendarScheduleCommand);
-            var annual = await OnScreenAsync<CalendarScheduleTemplateViewModel>(m => m.CanExecute);
+            var annual = await OnScreenAsync<CalendarScheduleTemplateViewModel>(app, m => m.CanExecute);
             await Tap(annual.ReturnCommand);
-            await OnScreenAsync<UserSchedulesViewModel>(m => m.CanExecute);
+            await OnScreenAsync<UserSchedulesViewModel>(app, m => m.CanExecute);
 
             await Tap(schedules.AddScheduleCommand);
-            type = await OnScreenAsync<SelectScheduleTypeViewModel>(m => m.CanExecute);
+            type = await OnScreenAsync<SelectScheduleTypeViewModel>(app, m => m.CanExecute);
             await Tap(type.FixScheduleCommand);
-            var template = await OnScreenAsync<UserScheduleTemplateViewModel>(m => m.CanExecute && m.PickerHoursSundayItemsSource != null);
+            var template = await OnScreenAsync<UserScheduleTemplateViewModel>(app, m => m.CanExecute && m.PickerHoursSundayItemsSource != null);
             await f.Main(() =>
             {
                 template.ScheduleNameEntryText = "Office";
@@ -355,13 +350,13 @@ namespace RalleLia.Tests
                 template.PickerHoursSaturdaySelectedIndex = template.PickerHoursSundaySelectedIndex = 0;
             });
             await Tap(template.SaveCommand);
-            await OnScreenAsync<UserSchedulesViewModel>(m => m.CanExecute && m.SchedulesItems?.Count == 1);
+            await OnScreenAsync<UserSchedulesViewModel>(app, m => m.CanExecute && m.SchedulesItems?.Count == 1);
 
             await Tap(schedules.AssignScheduleCommand, schedules.SchedulesItems[0]);
-            var assign = await OnScreenAsync<AssignUserScheduleViewModel>(m => m.CanExecute && m.UsersListItemsSource?.Count == 2);
+            var assign = await OnScreenAsync<AssignUserScheduleViewModel>(app, m => m.CanExecute && m.UsersListItemsSource?.Count == 2);
             await f.Main(() => { assign.UsersListItemsSource.Single(u => u.UserId == employee.Id).Selected = true; });
             await Tap(assign.SaveCommand);
-            await OnScreenAsync<UserSchedulesViewModel>(m => m.CanExecute);
+            await OnScreenAsync<UserSchedulesViewModel>(app, m => m.CanExecute);
 
             var assigned = await f.Main(() => Get<UsersSchedulesBL>().GetScheduleTemplateAssignedToUserAsync(employee.Id));
             var saved = await f.Main(() => Get<UsersSchedulesBL>().GetVariableScheduleTemplateAsync(schedules.SchedulesItems[0].Id));
@@ -375,7 +370,7 @@ namespace RalleLia.Tests
             await f.NewCompanyAsync();
             await StartAsync();
             await f.TapMenuAsync(app, typeof(ProceduresView));
-            var procedures = await OnScreenAsync<ProceduresViewModel>(m => m.Items?.Count > 0);
+            var procedures = await OnScreenAsync<ProceduresViewModel>(app, m => m.Items?.Count > 0);
             Assert.All(procedures.Items.Where(i => i.ProceduresOption != EProceduresOption.ApprovedWorkdays), i => Assert.Equal("premiumstar_20.png", i.PremiumStar));
 
             await f.Main(() => procedures.SelectedItem = procedures.Items.First(i => i.ProceduresOption == EProceduresOption.MyHolidays));
@@ -397,7 +392,7 @@ namespace RalleLia.Tests
             await StartAsync();
             list = await OpenAsync<HolidaysRequestListViewModel>(EProceduresOption.MyHolidays, m => m.CanExecute && m.StackNoHolidaysRequestIsVisible);
             await Tap(list.AddCommand);
-            var request = await OnScreenAsync<HolidaysRequestViewModel>(m => m.CanExecute && m.PickerYearHolidaysSelectedItem > 0);
+            var request = await OnScreenAsync<HolidaysRequestViewModel>(app, m => m.CanExecute && m.PickerYearHolidaysSelectedItem > 0);
             n = Dialogs();
             await Tap(request.SaveCommand);
             await Warned(n, AppResources.HolidaysRequestPage_DaysNotSelected);
@@ -421,7 +416,7 @@ namespace RalleLia.Tests
             await StartAsync();
             var list = await OpenAsync<WorkLeavesListViewModel>(EEnterpriseOption.WorkLeaves, m => m.CanExecute && m.WorkLeavesListItemsSource?.Count == 0);
             await Tap(list.AddCommand);
-            var leave = await OnScreenAsync<WorkLeavesViewModel>(m => m.CanExecute && m.WorkleavesUsers?.Count == 2);
+            var leave = await OnScreenAsync<WorkLeavesViewModel>(app, m => m.CanExecute && m.WorkleavesUsers?.Count == 2);
             int n = Dialogs();
             await Tap(leave.SaveCommand);
             await Warned(n, AppResources.WorkLeavesEditPage_NameError);
@@ -437,7 +432,7 @@ namespace RalleLia.Tests
             await StartAsync();
             var requests = await OpenAsync<WorkLeavesRequestListViewModel>(EProceduresOption.MyWorkLeaves, m => m.CanExecute && m.WorkLeavesRequestsListItemsSource?.Count == 1);
             await Tap(requests.AddCommand);
-            var request = await OnScreenAsync<WorkLeavesRequestViewModel>(m => m.CanExecute && m.PickerWorkLeavesTypeItemsSource?.Count == 1);
+            var request = await OnScreenAsync<WorkLeavesRequestViewModel>(app, m => m.CanExecute && m.PickerWorkLeavesTypeItemsSource?.Count == 1);
             await f.Main(() => { request.PickerWorkLeavesTypeSelectedItem = request.PickerWorkLeavesTypeItemsSource[0]; request.EntryNameText = "Second"; });
             await Tap(request.SaveCommand);
             await Tap(request.AcceptCommand);

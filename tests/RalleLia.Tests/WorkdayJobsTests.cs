@@ -41,16 +41,6 @@ namespace RalleLia.Tests
             Assert.True(await Records.RegisterEndWorkdayAsync(me, DateTime.Now.AddMinutes(-5), null));
         });
 
-        /// <summary>The view model of the page of the type once the page is on screen.</summary>
-        static async Task<T> ShownAsync<T>(App app) where T : BaseViewModel => (T)(await ShownPageAsync<T>(app)).BindingContext;
-
-        static async Task<Page> ShownPageAsync<T>(App app) where T : BaseViewModel
-        {
-            Page shown = null;
-            await Until(() => (shown = Screen.Current(app))?.BindingContext is T);
-            return shown;
-        }
-
         static bool Showing(App app, object viewModel) => Screen.Current(app).BindingContext == viewModel;
         static TimeRecordWorkDay WorkdayOn(WorkdayListViewModel list, DateTime day) => list.Workdays.SelectMany(g => g).Single(w => w.StartLocalDate.Date == day);
 
@@ -66,7 +56,7 @@ namespace RalleLia.Tests
             await ClockWorkdaysAsync();
             var (app, list) = await WorkdayListAsync();
             await Tap(list.AddCommand);
-            var edit = await ShownAsync<WorkdayEditViewModel>(app);
+            var edit = await OnScreenAsync<WorkdayEditViewModel>(app);
             await LoadedAsync(edit);
             var day = DateTime.Today.AddDays(-1);
             await f.Main(() => { edit.PickerStartDateDate = day; edit.PickerStartTimeTime = TimeSpan.FromHours(16); edit.PickerEndTimeTime = TimeSpan.FromHours(8); });
@@ -75,7 +65,7 @@ namespace RalleLia.Tests
 
             await f.Main(() => { edit.PickerStartTimeTime = TimeSpan.FromHours(8); edit.PickerEndTimeTime = TimeSpan.FromHours(16); });
             await Tap(edit.AddPauseCommand);
-            var pause = await ShownAsync<WorkdayEditPausesViewModel>(app);
+            var pause = await OnScreenAsync<WorkdayEditPausesViewModel>(app);
             await Until(() => pause.PickerPauseReasonItems != null && pause.CanExecute);
             await f.Main(() => { pause.PickerStartTimeTime = TimeSpan.FromHours(17); pause.PickerEndDateDate = day; pause.PickerEndTimeTime = TimeSpan.FromHours(18); pause.PickerPauseReasonSelectedIndex = 1; });
             await Tap(pause.SaveCommand);
@@ -98,26 +88,26 @@ namespace RalleLia.Tests
             });
             var app = await f.StartAppAsync();
             await f.TapMenuAsync(app, typeof(FilterTimeRecordView));
-            var filter = await ShownAsync<FilterTimeRecordViewModel>(app);
+            var filter = await OnScreenAsync<FilterTimeRecordViewModel>(app);
             await Until(() => filter.PickerUsersItemsSource?.Count > 0 && filter.CanExecute);
             await f.Main(() => { filter.PickerUsersSelectedIndex = 0; filter.SaveFilterCommand.Execute(null); });
-            var list = await ShownAsync<TimeRecordListDetailViewModel>(app);
+            var list = await OnScreenAsync<TimeRecordListDetailViewModel>(app);
             await Until(() => list.CanExecute);
             await Tap(list.TableTapCommand);
             await Until(() => list.TimeRecordList?.Count == 3 && list.CanExecute);
 
             await f.Main(() => list.SelectedTimeRecord = list.TimeRecordList.Single(r => r.Type == ETimeRecordType.PauseWorkday));
-            var detail = await ShownAsync<TimeRecordDetailViewModel>(app);
+            var detail = await OnScreenAsync<TimeRecordDetailViewModel>(app);
             await Until(() => detail.CanExecute);
             await Tap(detail.ViewHistoryCommand);
-            var history = await ShownAsync<TimeRecordHistoryInfoViewModel>(app);
+            var history = await OnScreenAsync<TimeRecordHistoryInfoViewModel>(app);
             await Until(() => history.HistoryInfoListItemsSource?.Count == 1 && history.CanExecute);
             await f.Main(() => Screen.Current(app).Navigation.PopAsync());
 
             // The workday is open: the record is moved in TimeRecordEditView.
             await Until(() => Showing(app, detail) && detail.CanExecute);
             await Tap(detail.EditCommand);
-            var edit = await ShownAsync<TimeRecordEditViewModel>(app);
+            var edit = await OnScreenAsync<TimeRecordEditViewModel>(app);
             await Until(() => edit.CanExecute && edit.PickerTimeTime != default);
             var moved = new TimeSpan(paused.AddMinutes(-5).Hour, paused.AddMinutes(-5).Minute, 0);
             await f.Main(() => { edit.PickerTimeTime = moved; edit.SaveTimeRecordCommand.Execute(null); });
@@ -127,10 +117,10 @@ namespace RalleLia.Tests
 
             // The clocking panel's more-info page sums the open workday: the pause now lasts 15 minutes.
             await f.TapMenuAsync(app, typeof(TimeRecordPanelView));
-            var panel = await ShownAsync<TimeRecordPanelViewModel>(app);
+            var panel = await OnScreenAsync<TimeRecordPanelViewModel>(app);
             await Until(() => panel.PanelMoreInfoIsVisible && panel.CanExecute);
             await Tap(panel.MoreInfoCommand);
-            var info = await ShownAsync<TimeRecordMoreInfoViewModel>(app);
+            var info = await OnScreenAsync<TimeRecordMoreInfoViewModel>(app);
             await Until(() => info.RegisteredWorkPausedText != null && info.CanExecute);
             Assert.StartsWith("0h 15m", info.RegisteredWorkPausedText);
             Assert.Equal(EWorkDayStatus.Working.ToFriendlyString(), info.LastStatusText);
@@ -143,7 +133,8 @@ namespace RalleLia.Tests
             await ClockWorkdaysAsync();
             var app = await f.StartAppAsync();
             await f.TapMenuAsync(app, typeof(TimeRecordsValidateView));
-            var page = (TimeRecordsValidateView)await ShownPageAsync<TimeRecordsValidateViewModel>(app);
+            await OnScreenAsync<TimeRecordsValidateViewModel>(app);
+            var page = (TimeRecordsValidateView)await ScreenOf(app);
             var validate = (TimeRecordsValidateViewModel)page.BindingContext;
             await Until(() => validate.TimeRecordListItemsSource?.Count == 10 && validate.CanExecute);
             var kept = validate.TimeRecordListItemsSource[0];
@@ -186,7 +177,7 @@ namespace RalleLia.Tests
             await f.PremiumAsync();
             app = await f.StartAppAsync();
             await f.TapMenuAsync(app, typeof(MyCalendarView));
-            var calendar = await ShownAsync<MyCalendarTimeRecordsViewModel>(app);
+            var calendar = await OnScreenAsync<MyCalendarTimeRecordsViewModel>(app);
             await Until(() => calendar.Items?.Count == 1 && calendar.Items[0].TimeRecords != null && calendar.CanExecute);
 
             long Worked() => calendar.Items[0].TimeRecords.Sum(r => r.WorkedInSeconds);
@@ -211,7 +202,7 @@ namespace RalleLia.Tests
         async Task<WorkdayEditViewModel> EditAsync(App app, WorkdayListViewModel list, DateTime day)
         {
             await Tap(list.EditCommand, WorkdayOn(list, day));
-            var edit = await ShownAsync<WorkdayEditViewModel>(app);
+            var edit = await OnScreenAsync<WorkdayEditViewModel>(app);
             await LoadedAsync(edit);
             return edit;
         }
@@ -220,7 +211,7 @@ namespace RalleLia.Tests
         async Task<T> TabAsync<T>(App app, int tab) where T : BaseViewModel
         {
             await f.Main(() => { var tabs = (TabbedPage)((NavigationPage)((MenuView)app.MainPage).Detail).CurrentPage; tabs.CurrentPage = tabs.Children[tab]; });
-            return await ShownAsync<T>(app);
+            return await OnScreenAsync<T>(app);
         }
 
         [Fact]
@@ -245,7 +236,7 @@ namespace RalleLia.Tests
             edit = await EditAsync(app, list, day);
             Assert.True(edit.AddWorkButtonIsVisible);
             await Tap(edit.AddWorkCommand);
-            var work = await ShownAsync<WorkdayEditProjectsViewModel>(app);
+            var work = await OnScreenAsync<WorkdayEditProjectsViewModel>(app);
             await Until(() => work.PickerCustomerItemsSource?.Count == 1 && work.CanExecute);
             await f.Main(() => { work.PickerCustomerSelectedIndex = 0; work.PickerCustomerSelectedItem = work.PickerCustomerItemsSource[0]; });
             await Until(() => work.PickerProjectItemsSource?.Count == 1 && work.CanExecute);
@@ -264,7 +255,7 @@ namespace RalleLia.Tests
 
             // My calendar's projects tab, three days back: the two hours in Roof.
             await f.TapMenuAsync(app, typeof(MyCalendarView));
-            await ShownAsync<MyCalendarTimeRecordsViewModel>(app);
+            await OnScreenAsync<MyCalendarTimeRecordsViewModel>(app);
             var projects = await TabAsync<MyCalendarProjectsViewModel>(app, 1);
             await Until(() => projects.Items?.Count == 1 && projects.CanExecute);
             for (int i = 0; i < 3; i++)
@@ -294,7 +285,7 @@ namespace RalleLia.Tests
 
             var app = await f.StartAppAsync();
             await f.TapMenuAsync(app, typeof(MyCalendarView));
-            await ShownAsync<MyCalendarTimeRecordsViewModel>(app);
+            await OnScreenAsync<MyCalendarTimeRecordsViewModel>(app);
             var holidays = await TabAsync<MyCalendarHolidaysViewModel>(app, 2);
             await Until(() => holidays.Items?.Count == 1 && holidays.CanExecute);
             await Tap(holidays.SelectFilterCommand, MyCalendarHolidaysViewModel.TypeFilterEnum.month);
@@ -336,16 +327,17 @@ namespace RalleLia.Tests
             Assert.True(await f.SignInAsync(manager.Email, manager.Password));
             app = await f.StartAppAsync();
             await f.TapMenuAsync(app, typeof(ProceduresView));
-            var procedures = await ShownAsync<ProceduresViewModel>(app);
+            var procedures = await OnScreenAsync<ProceduresViewModel>(app);
             await Until(() => procedures.Items?.Any(i => i.ProceduresOption == EProceduresOption.ApprovedWorkdays) == true);
             await f.Main(() => procedures.SelectedItem = procedures.Items.First(i => i.ProceduresOption == EProceduresOption.ApprovedWorkdays));
-            var requests = await ShownAsync<WorkdaysPendingRequestListViewModel>(app);
+            var requests = await OnScreenAsync<WorkdaysPendingRequestListViewModel>(app);
             // The first request is approved with the toolbar's accept, the other rejected with its cancel.
             foreach (var (pending, answer) in new[] { (2, "toolbar_accept"), (1, "toolbar_cancel") })
             {
                 await Until(() => requests.WorkdaysPendingRequestListItemsSource?.Count == pending && requests.CanExecute);
                 await Tap(requests.TapCommand, requests.WorkdaysPendingRequestListItemsSource.OrderBy(r => r.id).First());
-                var page = (WorkdayPendingRequestView)await ShownPageAsync<WorkdayPendingRequestViewModel>(app);
+                await OnScreenAsync<WorkdayPendingRequestViewModel>(app);
+                var page = (WorkdayPendingRequestView)await ScreenOf(app);
                 await Until(() => ((WorkdayPendingRequestViewModel)page.BindingContext).CanExecute);
                 await f.Main(() => page.ToolbarItems.Single(t => ((FileImageSource)t.IconImageSource).File == answer).Command.Execute(null));
                 await Until(() => Showing(app, requests));
@@ -359,7 +351,7 @@ namespace RalleLia.Tests
         {
             var app = await f.StartAppAsync();
             await f.TapMenuAsync(app, typeof(WorkdayListView));
-            var list = await ShownAsync<WorkdayListViewModel>(app);
+            var list = await OnScreenAsync<WorkdayListViewModel>(app);
             await Until(() => list.Workdays?.Count > 0 && list.CanExecute);
             return (app, list);
         }
@@ -378,11 +370,11 @@ namespace RalleLia.Tests
             // Add yesterday's workday with a pause.
             var yesterday = DateTime.Today.AddDays(-1);
             await Tap(list.AddCommand);
-            var edit = await ShownAsync<WorkdayEditViewModel>(app);
+            var edit = await OnScreenAsync<WorkdayEditViewModel>(app);
             await LoadedAsync(edit);
             await f.Main(() => { edit.PickerStartDateDate = yesterday; edit.PickerStartTimeTime = TimeSpan.FromHours(8); edit.PickerEndTimeTime = TimeSpan.FromHours(16); });
             await Tap(edit.AddPauseCommand);
-            var pause = await ShownAsync<WorkdayEditPausesViewModel>(app);
+            var pause = await OnScreenAsync<WorkdayEditPausesViewModel>(app);
             await Until(() => pause.PickerPauseReasonItems != null && pause.CanExecute);
             await f.Main(() => { pause.PickerStartTimeTime = TimeSpan.FromHours(10); pause.PickerEndDateDate = yesterday; pause.PickerEndTimeTime = new TimeSpan(10, 15, 0); pause.PickerPauseReasonSelectedIndex = 0; });
             await Tap(pause.SaveCommand);
@@ -402,7 +394,7 @@ namespace RalleLia.Tests
 
             // Filter: the manager's workdays of today.
             await Tap(list.FilterCommand);
-            var filter = await ShownAsync<FilterWorkdaysViewModel>(app);
+            var filter = await OnScreenAsync<FilterWorkdaysViewModel>(app);
             await Until(() => filter.Users?.Count > 1 && filter.CanExecute);
             await f.Main(() => filter.SelectedIndexUsers = 1);
             await Tap(filter.SaveFilterCommand);
