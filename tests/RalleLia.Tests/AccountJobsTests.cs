@@ -37,8 +37,6 @@ namespace RalleLia.Tests
             return page;
         }
 
-        static Task<Page> Screen(App app) => AppFixture.ScreenOf(app);
-
         /// <summary>A signed-out start: the welcome carousel, whose last slide is the login screen.</summary>
         async Task<(App App, LoginViewModel Login)> StartSignedOutAsync()
         {
@@ -48,7 +46,7 @@ namespace RalleLia.Tests
             await AppFixture.Until(() => app.MainPage is WelcomeCarouselView);
             var carousel = (WelcomeCarouselView)app.MainPage;
             await f.Main(() => carousel.CurrentPage = carousel.Children.Last());
-            return (app, Vm<LoginViewModel>(await Screen(app)));
+            return (app, Vm<LoginViewModel>(await ScreenOf(app)));
         }
 
         /// <summary>Signs the manager's legal conditions through the app's BL, as the sign screen does.</summary>
@@ -70,7 +68,7 @@ namespace RalleLia.Tests
         public async Task A1_first_launch_signed_out_shows_welcome_carousel_ending_in_login()
         {
             var (app, _) = await StartSignedOutAsync();
-            Assert.IsType<LoginView>(await Screen(app));
+            Assert.IsType<LoginView>(await ScreenOf(app));
         }
 
         [Theory]
@@ -124,11 +122,11 @@ namespace RalleLia.Tests
             var (app, login) = await StartSignedOutAsync();
             await f.Main(() => login.RegisterFreeCommand.Execute(null));
             await AppFixture.Until(() => Vm<SelectCompanyOrEmployeeViewModel>(Stubs.Platform.Screen.Current(app))?.RolesItems?.Count == 2);
-            var select = Vm<SelectCompanyOrEmployeeViewModel>(await Screen(app));
+            var select = Vm<SelectCompanyOrEmployeeViewModel>(await ScreenOf(app));
             await f.Main(() => select.SelectedRole = select.RolesItems.First(r => r.RolId == role));
             await AppFixture.Until(() => Stubs.Platform.Screen.Current(app) is not SelectCompanyOrEmployeeView);
             await Task.Delay(200); // its Appearing resets the error labels
-            return (app, await Screen(app));
+            return (app, await ScreenOf(app));
         }
 
         [Fact]
@@ -214,7 +212,7 @@ namespace RalleLia.Tests
             await LogInAsync(login, manager.Email, "   ");
             await AppFixture.Until(() => login.PasswordErrorIsVisible);
             Assert.Equal(AppResources.Login_PasswordError, login.PasswordErrorText);
-            Assert.IsType<LoginView>(await Screen(app));
+            Assert.IsType<LoginView>(await ScreenOf(app));
         }
 
         [Fact]
@@ -225,7 +223,7 @@ namespace RalleLia.Tests
             var (app, login) = await StartSignedOutAsync();
             await f.Main(() => login.ForgotPasswordCommand.Execute(null));
             await AppFixture.Until(() => Stubs.Platform.Screen.Current(app) is RecoverPasswordView);
-            var recover = Vm<RecoverPasswordViewModel>(await Screen(app));
+            var recover = Vm<RecoverPasswordViewModel>(await ScreenOf(app));
             await f.Main(() => { recover.EmailText = manager.Email; recover.RecoverPasswordCommand.Execute(null); });
             await AppFixture.Until(() => recover.ExplanationIsVisible);
             Assert.Equal(AppResources.RecoverPassword_Instructions, recover.ExplanationText);
@@ -233,7 +231,7 @@ namespace RalleLia.Tests
             var link = f.Outbox.Mails.Last(m => m.To == manager.Email).Link.ToDictionary(p => p.Key, p => p.Value);
             await f.Main(() => app.OnAppLinkReceived(link));
             await AppFixture.Until(() => Stubs.Platform.Screen.Current(app) is SetNewPasswordView);
-            var set = Vm<SetNewPasswordViewModel>(await Screen(app));
+            var set = Vm<SetNewPasswordViewModel>(await ScreenOf(app));
             // The legal-conditions link opens NavigationWebView on its address; its close button comes back.
             await f.Main(() => set.LegalConditionsCommand.Execute(null));
             var web = await f.ShownAsync<NavigationWebView>(app);
@@ -270,7 +268,7 @@ namespace RalleLia.Tests
         {
             await f.TapMenuAsync(app, target);
             await AppFixture.Until(() => Stubs.Platform.Screen.Current(app).GetType() == target);
-            return await Screen(app);
+            return await ScreenOf(app);
         }
 
         /// <summary>A signed-in start, once the refresh it runs in the background has ended (it signs in again).</summary>
@@ -293,7 +291,7 @@ namespace RalleLia.Tests
             var zone = await OpenFromMenuAsync(app, typeof(EmployeesZoneView));
             await f.Main(() => Vm<EmployeesZoneViewModel>(zone).AddEmployeeCommand.Execute(null));
             await AppFixture.Until(() => Stubs.Platform.Screen.Current(app) is EmailNotValidatedView);
-            var notValidated = Vm<EmailNotValidatedViewModel>(await Screen(app));
+            var notValidated = Vm<EmailNotValidatedViewModel>(await ScreenOf(app));
 
             int mails = f.Outbox.Mails.Count(m => m.To == manager.Email);
             await f.Main(() => notValidated.ResendEmailCommand.Execute(null));
@@ -316,7 +314,7 @@ namespace RalleLia.Tests
             var profile = await OpenFromMenuAsync(app, typeof(ProfileView));
             await f.Main(() => Vm<ProfileViewModel>(profile).ChangeEmailCommand.Execute(null));
             await AppFixture.Until(() => Stubs.Platform.Screen.Current(app) is ChangeEmailView);
-            var change = Vm<ChangeEmailViewModel>(await Screen(app));
+            var change = Vm<ChangeEmailViewModel>(await ScreenOf(app));
             await f.Main(() => change.SendCodeCommand.Execute(null));
             await AppFixture.Until(() => change.StackStep2IsVisible);
             var newEmail = $"moved{Guid.NewGuid():N}@example.com";
@@ -352,11 +350,11 @@ namespace RalleLia.Tests
             var (app, login) = await StartSignedOutAsync();
             await LogInAsync(login, manager.Email, manager.Password);
             await AppFixture.Until(() => Stubs.Platform.Screen.Current(app) is SignNewLegalConditionsView);
-            var sign = Vm<SignNewLegalConditionsViewModel>(await Screen(app));
+            var sign = Vm<SignNewLegalConditionsViewModel>(await ScreenOf(app));
 
             await f.Main(() => sign.ViewLegalConditionsCommand.Execute(null));
             await AppFixture.Until(() => (Stubs.Platform.Screen.Current(app)?.BindingContext as LegalConditionsViewModel)?.Source is UrlWebViewSource);
-            var read = Vm<LegalConditionsViewModel>(await Screen(app));
+            var read = Vm<LegalConditionsViewModel>(await ScreenOf(app));
             Assert.Contains("/legal/GeneralConditions", ((UrlWebViewSource)read.Source).Url);
             await f.Main(() => app.MainPage.Navigation.PopAsync());
 

@@ -31,8 +31,6 @@ namespace RalleLia.Tests
             return (app, (T)await AppFixture.ScreenOf(app));
         }
 
-        static Task<Page> Top(App app) => AppFixture.ScreenOf(app);
-
         /// <summary>The last page pushed on the menu's detail (a carousel page shows one of its children).</summary>
         static bool Pushed<T>(App app) => ((MenuView)app.MainPage).Detail.Navigation.NavigationStack.Last() is T;
 
@@ -58,7 +56,7 @@ namespace RalleLia.Tests
 
             await f.Main(() => list.AddEmployeeCommand.Execute(null));
             await AppFixture.Until(() => Screen.Current(app) is EmployeeTemplateView);
-            var template = (EmployeeTemplateViewModel)(await Top(app)).BindingContext;
+            var template = (EmployeeTemplateViewModel)(await AppFixture.ScreenOf(app)).BindingContext;
             await AppFixture.Until(() => template.Roles != null && template.CanExecute);
             var email = $"ann{Guid.NewGuid():N}@example.com";
             await f.Main(() =>
@@ -72,20 +70,20 @@ namespace RalleLia.Tests
 
             await f.Main(() => list.UserSelected = list.Items.Single(i => i.Email == email));
             await AppFixture.Until(() => Screen.Current(app) is EmployeeViewView);
-            var view = (EmployeeViewViewModel)(await Top(app)).BindingContext;
+            var view = (EmployeeViewViewModel)(await AppFixture.ScreenOf(app)).BindingContext;
             await AppFixture.Until(() => view.NameText == "Ann");
             Assert.Equal(email, view.EmailText);
 
             await f.Main(() => view.EditEmployeeCommand.Execute(null));
             await AppFixture.Until(() => Screen.Current(app) is EmployeeTemplateView);
-            var edit = (EmployeeTemplateViewModel)(await Top(app)).BindingContext;
+            var edit = (EmployeeTemplateViewModel)(await AppFixture.ScreenOf(app)).BindingContext;
             await AppFixture.Until(() => edit.EntryUserNameText == "Ann" && edit.CanExecute);
             await f.Main(() => { edit.EntryUserNameText = "Ann Smith"; edit.SaveEmployeeCommand.Execute(null); });
             await AppFixture.Until(() => Screen.Current(app) is EmployeeViewView && view.NameText == "Ann Smith");
 
             await f.Main(() => view.EditEmployeeCommand.Execute(null));
             await AppFixture.Until(() => Screen.Current(app) is EmployeeTemplateView);
-            var delete = (EmployeeTemplateViewModel)(await Top(app)).BindingContext;
+            var delete = (EmployeeTemplateViewModel)(await AppFixture.ScreenOf(app)).BindingContext;
             await AppFixture.Until(() => delete.EntryUserNameText == "Ann Smith" && delete.CanExecute);
             await f.Main(() => delete.DeleteEmployeeCommand.Execute(null));
             await AppFixture.Until(() => Screen.Current(app) is EmployeesZoneView && list.CanExecute && !list.Items.Any(i => i.Email == email));
@@ -98,7 +96,7 @@ namespace RalleLia.Tests
             await AppFixture.Until(() => list.CanExecute && list.Items.Count > 0);
             await f.Main(() => list.AddEmployeeCommand.Execute(null));
             await AppFixture.Until(() => Screen.Current(app) is EmployeeTemplateView);
-            var template = (EmployeeTemplateViewModel)(await Top(app)).BindingContext;
+            var template = (EmployeeTemplateViewModel)(await AppFixture.ScreenOf(app)).BindingContext;
             await AppFixture.Until(() => template.Roles != null && template.CanExecute);
             return (app, template);
         }
@@ -118,7 +116,7 @@ namespace RalleLia.Tests
             int before = Said(warning);
             await f.Main(() => { template.EntryEmailText = manager; template.SaveEmployeeCommand.Execute(null); });
             await AppFixture.Until(() => Said(warning) == before + 1 && template.CanExecute);
-            Assert.IsType<EmployeeTemplateView>(await Top(app));
+            Assert.IsType<EmployeeTemplateView>(await AppFixture.ScreenOf(app));
             Assert.Single(await f.Main(() => Startup.ServiceProvider.GetService<UsersBL>().GetAllAsync()));
         }
 
@@ -132,7 +130,7 @@ namespace RalleLia.Tests
             Assert.True(template.SelectEmployeesBtnIsVisible);
             await f.Main(() => template.SelectEmployeesCommand.Execute(null));
             await AppFixture.Until(() => Screen.Current(app) is EmployeeSelectionView);
-            var selection = (EmployeeSelectionViewModel)(await Top(app)).BindingContext;
+            var selection = (EmployeeSelectionViewModel)(await AppFixture.ScreenOf(app)).BindingContext;
             await AppFixture.Until(() => selection.Employees?.Count == 2);
             await f.Main(() => { selection.Employees.Single(e => e.Id == employee.Id).IsSelected = true; selection.SelectEmployeesCommand.Execute(null); });
             await AppFixture.Until(() => Screen.Current(app) is EmployeeTemplateView && template.CanExecute);
@@ -441,7 +439,7 @@ namespace RalleLia.Tests
             await AppFixture.Until(() => menu.NotificationsIsVisible && menu.NotificationsNumberText == "2");
             await f.Main(() => menu.InAppNotificationsCommand.Execute(null));
             await AppFixture.Until(() => Screen.Current(app) is InAppNotificationsView);
-            var list = (InAppNotificationsViewModel)(await Top(app)).BindingContext;
+            var list = (InAppNotificationsViewModel)(await AppFixture.ScreenOf(app)).BindingContext;
             await AppFixture.Until(() => list.InAppNotificationsListItemsSource?.Count == 2 && list.CanExecute);
             Assert.All(list.InAppNotificationsListItemsSource, n => Assert.Contains("User Employee", n.Message));
 
