@@ -93,11 +93,11 @@ namespace RalleLia.Components
             }
         }
 
-        private Color GetColor()
+        internal static Color GetColor(EWorkDayStatus? status)
         {
-            if (_status.HasValue)
+            if (status.HasValue)
             {
-                switch (_status)
+                switch (status)
                 {
                     case EWorkDayStatus.NotWorking:
                         return RentariaColors.StatusNotWorking;
@@ -121,7 +121,7 @@ namespace RalleLia.Components
             Device.BeginInvokeOnMainThread(() =>
             {
                 BorderWidth = 2;
-                BorderColor = GetColor();
+                BorderColor = GetColor(_status);
                 ImageSource = _photo;
                 AvatarShape = AvatarShape.Circle;
                 ContentType = ContentType.Image;

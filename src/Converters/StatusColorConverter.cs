@@ -1,5 +1,5 @@
 using RalleLia.Models.Enums;
-using RalleLia.Styles;
+using RalleLia.Components;
 using System;
 using Xamarin.Forms;
 
@@ -12,20 +12,7 @@ namespace RalleLia.Converters
     {
         public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
-            switch (value as EWorkDayStatus?)
-            {
-                case EWorkDayStatus.NotWorking:
-                    return RentariaColors.StatusNotWorking;
-
-                case EWorkDayStatus.Paused:
-                    return RentariaColors.StatusPaused;
-
-                case EWorkDayStatus.Working:
-                    return RentariaColors.StatusWorking;
-
-                default:
-                    return Color.White;
-            }
+            return StatusPhoto2.GetColor(value as EWorkDayStatus?);
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
