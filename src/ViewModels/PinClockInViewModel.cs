@@ -255,18 +255,7 @@ namespace RalleLia.ViewModels
             BtnEndWorkdayIsVisible = User.WorkdayStatus == EWorkDayStatus.Working;
             ProjectIsVisible = SessionData.Licence?.ProductPlan == EProductPlans.CHRONOS_PREMIUM && User.WorkdayStatus == EWorkDayStatus.Working;
 
-            if (userStatus.DefaultProject == null)
-            {
-                LabelCustomerStatusText = AppResources.TimeRecordPanel_NoProjectAssigned;
-                LabelProjectStatusText = "";
-            }
-            else
-            {
-                LabelCustomerStatusText = userStatus.DefaultProject.CustomerName ?? "";
-                LabelProjectStatusText = userStatus.DefaultProject.ProjectName + " - " + ETaskTypeTypeExtension.ToFriendlyString(userStatus.DefaultProject.TaskType);
-                if (userStatus.DefaultProject.TaskType == ETaskType.Other && !string.IsNullOrEmpty(userStatus.DefaultProject.TaskDescription))
-                    LabelProjectStatusText += " (" + userStatus.DefaultProject.TaskDescription + ")";
-            }
+            (LabelCustomerStatusText, LabelProjectStatusText) = TimeRecordPanelViewModel.ProjectStatusTexts(userStatus.DefaultProject);
 
             LabelLastStatusText = User.WorkdayStatus.ToFriendlyString();
 

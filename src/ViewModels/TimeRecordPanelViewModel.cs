@@ -548,20 +548,7 @@ namespace RalleLia.ViewModels
                     {
                         ProjectIsVisible = userStatus.User.WorkdayStatus == EWorkDayStatus.Working;
 
-                        if (userStatus.DefaultProject == null)
-                        {
-                            LabelCustomerStatusText = AppResources.TimeRecordPanel_NoProjectAssigned;
-                            LabelProjectStatusText = "";
-                        }
-                        else
-                        {
-                            LabelCustomerStatusText = userStatus.DefaultProject.CustomerName ?? "";
-                            LabelProjectStatusText = userStatus.DefaultProject.ProjectName + " - " + ETaskTypeTypeExtension.ToFriendlyString(userStatus.DefaultProject.TaskType);
-                            if (userStatus.DefaultProject.TaskType == ETaskType.Other && !string.IsNullOrEmpty(userStatus.DefaultProject.TaskDescription))
-                            {
-                                LabelProjectStatusText += " (" + userStatus.DefaultProject.TaskDescription + ")";
-                            }
-                        }
+                        (LabelCustomerStatusText, LabelProjectStatusText) = ProjectStatusTexts(userStatus.DefaultProject);
                     }
                 }
             }
@@ -573,6 +560,20 @@ namespace RalleLia.ViewModels
             {
                 throw ex;
             }
+        }
+
+        /// <summary>The customer and project lines the panel shows for the user's default project.</summary>
+        internal static (string Customer, string Project) ProjectStatusTexts(UserDefaultProject project)
+        {
+            if (project == null)
+                return (AppResources.TimeRecordPanel_NoProjectAssigned, "");
+
+            string text = project.ProjectName + " - " + ETaskTypeTypeExtension.ToFriendlyString(project.TaskType);
+            if (project.TaskType == ETaskType.Other && !string.IsNullOrEmpty(project.TaskDescription))
+            {
+                text += " (" + project.TaskDescription + ")";
+            }
+            return (project.CustomerName ?? "", text);
         }
 
         private async Task ExecuteStartWorkdayCommand()
