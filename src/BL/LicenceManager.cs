@@ -17,6 +17,7 @@ namespace RalleLia.BL
 
         private readonly PaymentsBL paymentsBL;
         private int minimumLicences = PACKAGE_SIZE;
+        private double? unitPriceMonth, unitPriceYear;
 
         public int NumberLicences { get; private set; } = PACKAGE_SIZE;
         public string MonthPrice { get; private set; } = "";
@@ -63,10 +64,11 @@ namespace RalleLia.BL
         private async Task SetPackageAsync(int numberLicences)
         {
             NumberLicences = numberLicences;
-            double unitPriceMonth = await paymentsBL.GetPlanPriceAsync(EProductPlans.CHRONOS_PREMIUM, ELicenceInterval.Month);
-            double unitPriceYear = await paymentsBL.GetPlanPriceAsync(EProductPlans.CHRONOS_PREMIUM, ELicenceInterval.Year);
-            MonthPrice = unitPriceMonth == 0 ? "" : (NumberLicences * unitPriceMonth).ToString() + "€";
-            YearPrice = unitPriceYear == 0 ? "" : (NumberLicences * unitPriceYear).ToString() + "€";
+            // The plan's unit prices are asked for once; each package only multiplies them.
+            unitPriceMonth ??= await paymentsBL.GetPlanPriceAsync(EProductPlans.CHRONOS_PREMIUM, ELicenceInterval.Month);
+            unitPriceYear ??= await paymentsBL.GetPlanPriceAsync(EProductPlans.CHRONOS_PREMIUM, ELicenceInterval.Year);
+            MonthPrice = unitPriceMonth == 0 ? "" : (NumberLicences * unitPriceMonth.Value).ToString() + "€";
+            YearPrice = unitPriceYear == 0 ? "" : (NumberLicences * unitPriceYear.Value).ToString() + "€";
         }
     }
 }
