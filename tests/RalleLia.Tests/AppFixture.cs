@@ -121,6 +121,15 @@ namespace RalleLia.Tests
             await Main(() => SessionData.DownloadLicence());
         }
 
+        /// <summary>The signed-in manager's company gets customer Acme with the named project, through the app's BL; the customer's id.</summary>
+        public Task<long> CustomerWithProjectAsync(string project) => Main(async () =>
+        {
+            await Get<RalleLia.BL.MyCustomersBL>().AddAsync("Acme");
+            long customer = (await Get<RalleLia.BL.MyCustomersBL>().GetAllAsync()).Single().Id;
+            await Get<RalleLia.BL.MyProjectsBL>().AddAsync(new RalleLia.Models.AddMyProjectDTO { Name = project, MyCustomerId = customer });
+            return customer;
+        });
+
         /// <summary>Taps the menu item that opens the page type, as the flyout does, once the menu is up.</summary>
         public async Task TapMenuAsync(App app, Type target)
         {

@@ -351,12 +351,7 @@ namespace RalleLia.Tests
         {
             // The billing stand-in answers unpaid: the test alone turns the company's licence premium, to reach the paid branch.
             await f.NewCompanyAsync();
-            await f.Main(async () =>
-            {
-                await Startup.ServiceProvider.GetService<MyCustomersBL>().AddAsync("Acme");
-                var customer = (await Startup.ServiceProvider.GetService<MyCustomersBL>().GetAllAsync()).Single();
-                await Startup.ServiceProvider.GetService<MyProjectsBL>().AddAsync(new RalleLia.Models.AddMyProjectDTO { Name = "Roof", MyCustomerId = customer.Id });
-            });
+            await f.CustomerWithProjectAsync("Roof");
             var (app, panel) = await EmployeePanelAsync(newCompany: false);
             await f.Main(() => panel.StartWorkdayCommand.Execute(null));
             await AppFixture.Until(() => panel.PauseWorkdayIsVisible && panel.CanExecute);

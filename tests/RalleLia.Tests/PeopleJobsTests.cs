@@ -231,12 +231,7 @@ namespace RalleLia.Tests
         {
             await f.NewCompanyAsync();
             await f.PremiumAsync();
-            await f.Main(async () =>
-            {
-                await Startup.ServiceProvider.GetService<MyCustomersBL>().AddAsync("Acme");
-                var customer = (await Startup.ServiceProvider.GetService<MyCustomersBL>().GetAllAsync()).Single();
-                await Startup.ServiceProvider.GetService<MyProjectsBL>().AddAsync(new RalleLia.Models.AddMyProjectDTO { Name = "Roof", MyCustomerId = customer.Id });
-            });
+            await f.CustomerWithProjectAsync("Roof");
             var app = await f.StartAppAsync();
             await f.EnterpriseOptionAsync(app, EEnterpriseOption.Customers);
             var list = (MyCustomersSelectViewModel)(await f.ShownAsync<MyCustomersSelectView>(app)).BindingContext;
@@ -294,12 +289,7 @@ namespace RalleLia.Tests
             // The billing stand-in answers unpaid: the test alone turns the company's licence premium, to reach the paid branch.
             await f.NewCompanyAsync();
             var employee = await f.AddUserAsync(ERole.Employee);
-            await f.Main(async () =>
-            {
-                await Startup.ServiceProvider.GetService<MyCustomersBL>().AddAsync("Acme");
-                var customer = (await Startup.ServiceProvider.GetService<MyCustomersBL>().GetAllAsync()).Single();
-                await Startup.ServiceProvider.GetService<MyProjectsBL>().AddAsync(new AddMyProjectDTO { Name = "Roof", MyCustomerId = customer.Id });
-            });
+            await f.CustomerWithProjectAsync("Roof");
             Assert.True(await f.SignInAsync(employee.Email, employee.Password));
             await f.PremiumAsync();
             var projects = Startup.ServiceProvider.GetService<MyProjectsBL>();

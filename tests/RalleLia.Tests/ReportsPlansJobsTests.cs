@@ -26,15 +26,12 @@ namespace RalleLia.Tests
         {
             var manager = await f.NewCompanyAsync();
             var employee = await f.AddUserAsync(ERole.Employee);
+            long customer = await f.CustomerWithProjectAsync("Build");
             await f.Main(async () =>
             {
                 var records = Startup.ServiceProvider.GetService<TimeRecordsBL>();
                 var user = (await Startup.ServiceProvider.GetService<UsersBL>().GetAllAsync()).Single(u => u.Id == employee.Id);
-                var customers = Startup.ServiceProvider.GetService<MyCustomersBL>();
                 var projects = Startup.ServiceProvider.GetService<MyProjectsBL>();
-                await customers.AddAsync("Acme");
-                long customer = (await customers.GetAllAsync()).Single().Id;
-                await projects.AddAsync(new AddMyProjectDTO { Name = "Build", MyCustomerId = customer });
                 await projects.StartWorkingInProjectForSupplantedUserAsync(new StartWorkingInProjectForSupplantedUserDTO { SupplantedUserId = user.Id, ProjectId = (await projects.GetByMyCustomerAsync(customer)).Single().Id });
                 Assert.True(await records.RegisterStartWorkdayAsync(user, DateTime.Today.AddHours(1), null));
                 Assert.True(await records.RegisterEndWorkdayAsync(user, DateTime.Today.AddHours(3.5), null));

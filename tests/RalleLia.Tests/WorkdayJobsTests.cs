@@ -218,12 +218,7 @@ namespace RalleLia.Tests
         public async Task Project_work_of_a_workday_is_premium_and_shows_in_my_calendar()
         {
             await f.NewCompanyAsync();
-            await f.Main(async () =>
-            {
-                await Get<MyCustomersBL>().AddAsync("Acme");
-                var customer = (await Get<MyCustomersBL>().GetAllAsync()).Single();
-                await Get<MyProjectsBL>().AddAsync(new AddMyProjectDTO { Name = "Roof", MyCustomerId = customer.Id });
-            });
+            await f.CustomerWithProjectAsync("Roof");
             await ClockWorkdaysAsync();
             var day = DateTime.Today.AddDays(-3);
             var (app, list) = await WorkdayListAsync();
