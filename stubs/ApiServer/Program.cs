@@ -48,7 +48,6 @@ namespace ApiServer
             var builder = WebApplication.CreateBuilder(args);
             builder.Logging.SetMinimumLevel(LogLevel.Warning);
             var store = new Store();
-            if (int.TryParse(builder.Configuration["FreeLicences"], out var free)) store.FreeLicences = free;
             foreach (var (key, value) in builder.Configuration.GetSection("PlanPrices").AsEnumerable(true))
                 if (double.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out var price)) store.PlanPrices[key] = price;
             builder.Services.AddSingleton(store);

@@ -352,7 +352,7 @@ namespace RalleLia.Tests
             var reloaded = (ProfileViewModel)again.BindingContext;
             await AppFixture.Until(() => reloaded.PickerTimeZones?.Count > 0 && reloaded.EntryNameText == "Marta Vidal");
             Assert.Equal(tokyo, reloaded.PickerTimeZones[reloaded.PickerTimeZonesIndex]);
-            Assert.Equal("Asia/Tokyo", SessionData.LoggedUser.Replicated.TimeZoneId);
+            Assert.Equal("Tokyo Standard Time", SessionData.LoggedUser.Replicated.TimeZoneId);
             Assert.Contains("/api/Users/Photo", SessionData.LoggedUser.Replicated.PhotoInfo.UrlHiResPhoto);
             var store = f.Api.Services.GetRequiredService<ApiServer.Store>();
             lock (store) Assert.Equal("FRENCH", ApiServer.Store.Str(store.Find("users", SessionData.LoggedUser.Id), "Language"));
@@ -368,6 +368,23 @@ namespace RalleLia.Tests
             await f.Main(() => { set.NewPassword = set.ConfirmPassword = "secret9"; set.IsLegalConditionsChecked = true; set.SetPasswordCommand.Execute(null); });
             await AppFixture.Until(() => app2.MainPage is LoginView);
             Assert.True(await f.SignInAsync(email, "secret9"));
+        }
+
+        [Fact]
+        public async Task Profile_keeps_the_users_time_zone_when_only_the_name_changes()
+        {
+            await f.NewCompanyAsync();
+            var (_, page) = await OpenFromMenuAsync<ProfileView>();
+            var profile = (ProfileViewModel)page.BindingContext;
+            await AppFixture.Until(() => profile.PickerTimeZones?.Count > 0 && profile.EntryNameText == "Manager" && profile.CanExecute);
+            await f.Main(() => { profile.EntryNameText = "Marta Vidal"; profile.SaveProfileCommand.Execute(null); });
+            await AppFixture.Until(() => profile.CanExecute);
+            var store = f.Api.Services.GetRequiredService<ApiServer.Store>();
+            lock (store)
+            {
+                var user = store.Find("users", SessionData.LoggedUser.Id);
+                Assert.Equal(("Marta Vidal", "Romance Standard Time"), (ApiServer.Store.Str(user, "Name"), ApiServer.Store.Str((System.Text.Json.Nodes.JsonObject)user["Replicated"], "TimeZoneId")));
+            }
         }
 
         [Fact]

@@ -191,6 +191,7 @@ namespace ApiServer
             m["GET Provisioning/ConvertPremiumLicencesToFreeLicences"] = r =>
             {
                 RequireManager(r);
+                if (Str(Licence(r), "ProductPlan") != "CHRONOS_FREE") Licence(r)["HasBeenPremium"] = true;
                 Licence(r)["ProductPlan"] = "CHRONOS_FREE";
                 Licence(r)["ReturnToFreeReason"] = r.Q("reason");
                 return true;
@@ -253,7 +254,9 @@ namespace ApiServer
 
             m["GET Customers/"] = r => r.S.Find("customers", r.MyCustomer);
             m["GET Values/{id}"] = r => r.Id;
-            m["GET TimeZones/"] = r => new JsonObject(TimeZoneInfo.GetSystemTimeZones().Select(t => KeyValuePair.Create(t.Id, (JsonNode)JsonValue.Create(t.DisplayName))));
+            // Listed under the Windows ids that the app stores (DateUtils.GetTimeZoneId), not the host's IANA ids.
+            m["GET TimeZones/"] = r => new JsonObject(TimeZoneInfo.GetSystemTimeZones().Select(t => TimeZoneInfo.TryConvertIanaIdToWindowsId(t.Id, out var id) ? id : null)
+                .Where(id => id != null).Distinct().Select(id => KeyValuePair.Create(id, (JsonNode)JsonValue.Create(TimeZoneInfo.FindSystemTimeZoneById(id).DisplayName))));
 
             // Licences and payments: the licence stays as registered; nothing here makes it paid.
             m["GET Licences/GetLicences"] = r =>
@@ -264,7 +267,8 @@ namespace ApiServer
                 licence["FreeLicences"] = Math.Max(0, Long(licence, "NumberLicences") - inUse);
                 return licence;
             };
-            m["GET Licences/HasItBeenPremium"] = r => Str(Licence(r), "ProductPlan") != "CHRONOS_FREE";
+            // From the licence's history: premium now, or premium before it returned to free.
+            m["GET Licences/HasItBeenPremium"] = r => Str(Licence(r), "ProductPlan") != "CHRONOS_FREE" || Bool(Licence(r), "HasBeenPremium");
             m["GET Licences/HasItBeenPremiumAndroid"] = m["GET Licences/HasItBeenPremium"];
             m["GET Licences/HasItBeenPremiumIOS"] = m["GET Licences/HasItBeenPremium"];
             m["GET Payment/GetScheduledChanges"] = r => null;
