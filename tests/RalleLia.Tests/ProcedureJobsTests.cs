@@ -80,6 +80,16 @@ namespace RalleLia.Tests
             return (manager, employee);
         }
 
+        /// <summary>As EmployeeWithLeaveTypeAsync, and the employee, signed in, has asked for the leave "Check-up" now.</summary>
+        async Task<((string Email, string Password, long Id) Manager, (long Id, string Email, string Password) Employee)> EmployeeWithLeaveRequestAsync()
+        {
+            var (manager, employee) = await EmployeeWithLeaveTypeAsync();
+            Assert.True(await f.SignInAsync(employee.Email, employee.Password));
+            var type = (await f.Main(() => Get<WorkLeavesBL>().WorkLeaveGetByUser(employee.Id))).Single();
+            await f.Main(() => Get<WorkLeavesRequestBL>().WorkLeaveRequestUpdate(new WorkLeaveRequest { Name = "Check-up", UserId = employee.Id, WorkLeaveId = type.Id, FromUtcDate = DateTime.Now, ToUtcDate = DateTime.Now.AddHours(2) }));
+            return (manager, employee);
+        }
+
         /// <summary>Taps the days of the month the calendar on screen shows, once it is drawn.</summary>
         async Task TapDays(params int[] days)
         {
@@ -264,10 +274,7 @@ namespace RalleLia.Tests
         [Fact]
         public async Task Manager_deletes_a_work_leave_request_only_once_the_employee_marked_it_deleted()
         {
-            var (manager, employee) = await EmployeeWithLeaveTypeAsync();
-            Assert.True(await f.SignInAsync(employee.Email, employee.Password));
-            var type = (await f.Main(() => Get<WorkLeavesBL>().WorkLeaveGetByUser(employee.Id))).Single();
-            await f.Main(() => Get<WorkLeavesRequestBL>().WorkLeaveRequestUpdate(new WorkLeaveRequest { Name = "Check-up", UserId = employee.Id, WorkLeaveId = type.Id, FromUtcDate = DateTime.Now, ToUtcDate = DateTime.Now.AddHours(2) }));
+            var (manager, employee) = await EmployeeWithLeaveRequestAsync();
 
             Assert.True(await f.SignInAsync(manager.Email, manager.Password));
             await StartAsync();
@@ -292,6 +299,21 @@ namespace RalleLia.Tests
             await Tap(manage.DeleteCommand, manage.WorkLeavesRequestsListItemsSource[0]);
             await AppFixture.Until(() => manage.CanExecute && manage.StackNoWorkLeavesRequestIsVisible);
             Assert.Empty(await f.Main(() => Get<WorkLeavesRequestBL>().GetWorkLeaveRequestGetByDatesUsersAsync(new List<long> { employee.Id }, DateTime.Today.AddYears(-1), DateTime.Today.AddYears(1), new List<int>())));
+        }
+
+        [Fact]
+        public async Task Employee_edits_a_work_leave_request_from_the_list_and_it_is_saved()
+        {
+            await EmployeeWithLeaveRequestAsync();
+            await StartAsync();
+            var list = await OpenAsync<WorkLeavesRequestListViewModel>(EProceduresOption.MyWorkLeaves, m => m.CanExecute && m.WorkLeavesRequestsListItemsSource?.Count == 1);
+            await Tap(list.TapCommand, list.WorkLeavesRequestsListItemsSource[0]);
+            var request = await OnScreenAsync<WorkLeavesRequestViewModel>(app, m => m.CanExecute && m.EntryNameText == "Check-up");
+            await f.Main(() => { request.EntryNameText = "Blood test"; });
+            await Tap(request.SaveCommand);
+            await AppFixture.Until(() => request.StackEntryNoteIsVisible);
+            await Tap(request.AcceptCommand);
+            await OnScreenAsync<WorkLeavesRequestListViewModel>(app, m => m.CanExecute && m.WorkLeavesRequestsListItemsSource?.SingleOrDefault()?.Name == "Blood test");
         }
 
         [Fact]

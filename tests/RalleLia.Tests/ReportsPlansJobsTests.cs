@@ -71,17 +71,9 @@ namespace RalleLia.Tests
             Assert.Equal("Workdays by employee", mail.Subject);
             Assert.Contains("User Employee: 1 workdays, 02:30:00 worked", mail.Body);
         }
-        [Theory]
-        [InlineData(EReportTypes.EWorkDaysMultipleEmployees, typeof(WorkDayMultipleEmployeesParametersView), "Workdays of multiple employees")]
-        [InlineData(EReportTypes.EWorkSummary, typeof(WorkSummaryParametersView), "Work summary")]
-        [InlineData(EReportTypes.EExtraHoursSummary, typeof(WorkingAndExtraHoursSummaryView), "Working and extra hours summary")]
-        [InlineData(EReportTypes.EExtraHoursPerUser, typeof(WorkingAndExtraHoursPerUserView), "Working and extra hours per user")]
-        [InlineData(EReportTypes.EWorkAnyProjectUser, typeof(WorkInAnyProjectByUserParametersView), "Work in any project by user")]
-        [InlineData(EReportTypes.EWorkInProject, typeof(WorkInProjectParametersView), "Work in project")]
-        [InlineData(EReportTypes.EWorkMonthUserProject, typeof(WorkingMonthAndEmployeeByProjectView), "Work of employees in projects per month")]
-        public async Task Premium_reports_take_the_chosen_users_and_report_their_workdays(EReportTypes type, Type view, string subject)
+        /// <summary>The premium manager chooses the report, picks the employee (or the project) and this month, and generates it; the mail it sends.</summary>
+        async Task<ApiServer.Mail> GenerateAsync(App app, EReportTypes type, Type view)
         {
-            var (app, manager) = await CompanyWithWorkdayAsync(premium: true);
             var reports = await ReportsAsync(app);
             await Choose(reports, type);
             await AppFixture.Until(() => Screen.Current(app)?.GetType() == view);
@@ -115,12 +107,43 @@ namespace RalleLia.Tests
                 await f.Main(() => { ((Xamarin.Forms.Picker)Screen.Current(app).FindByName("PickerMonth")).SelectedIndex = DateTime.Today.Month - 1; });
             await f.Main(() => { parameters.GenerateReportCommand.Execute(null); });
             await f.ShownAsync<ReportGeneratedView>(app);
-            var mail = f.Outbox.Mails.Last(m => m.To == manager);
-            Assert.Equal(subject, mail.Subject);
-            Assert.Contains("User Employee: 1 workdays, 02:30:00 worked", mail.Body);
-            Assert.DoesNotContain("Manager:", mail.Body);
-            Assert.Contains("Acme / Build", mail.Body);
+            return f.Outbox.Mails.Last(m => m.To == SessionData.Email);
         }
+
+        [Theory]
+        [InlineData(EReportTypes.EWorkDaysMultipleEmployees, typeof(WorkDayMultipleEmployeesParametersView), "Workdays of multiple employees", Worked, "Acme / Build")]
+        [InlineData(EReportTypes.EWorkSummary, typeof(WorkSummaryParametersView), "Work summary", Worked, "Acme / Build")]
+        [InlineData(EReportTypes.EExtraHoursSummary, typeof(WorkingAndExtraHoursSummaryView), "Working and extra hours summary", "User Employee: worked 02:30:00, expected 00:00:00, difference 02:30:00")]
+        [InlineData(EReportTypes.EExtraHoursPerUser, typeof(WorkingAndExtraHoursPerUserView), "Working and extra hours per user", "User Employee: worked 02:30:00, expected 00:00:00, difference 02:30:00")]
+        [InlineData(EReportTypes.EWorkAnyProjectUser, typeof(WorkInAnyProjectByUserParametersView), "Work in any project by user", Worked, "Acme / Build")]
+        [InlineData(EReportTypes.EWorkInProject, typeof(WorkInProjectParametersView), "Work in project", Worked, "Acme / Build")]
+        [InlineData(EReportTypes.EWorkMonthUserProject, typeof(WorkingMonthAndEmployeeByProjectView), "Work of employees in projects per month", "User Employee, Acme / Build: 02:30:00")]
+        public async Task Premium_reports_take_the_chosen_users_and_report_what_their_names_ask(EReportTypes type, Type view, string subject, params string[] lines)
+        {
+            var (app, _) = await CompanyWithWorkdayAsync(premium: true);
+            var mail = await GenerateAsync(app, type, view);
+            Assert.Equal(subject, mail.Subject);
+            foreach (var line in lines) Assert.Contains(line, mail.Body);
+            Assert.DoesNotContain("Manager", mail.Body);
+        }
+
+        const string Worked = "User Employee: 1 workdays, 02:30:00 worked";
+
+        [Fact]
+        public async Task Extra_hours_report_gives_the_difference_against_the_employees_schedule()
+        {
+            var (app, _) = await CompanyWithWorkdayAsync(premium: true);
+            await f.Main(async () =>
+            {
+                var schedules = Startup.ServiceProvider.GetService<UsersSchedulesBL>();
+                await schedules.AddVariableScheduleTemplateAsync("Office", 480, 480, 480, 480, 480, 480, 480);
+                long employee = (await Startup.ServiceProvider.GetService<UsersBL>().GetAllAsync()).Single(u => u.Name == "User Employee").Id;
+                await schedules.AssignUserToScheduleAsync(employee, (await schedules.GetAllByCustomer()).Single().Id);
+            });
+            var mail = await GenerateAsync(app, EReportTypes.EExtraHoursPerUser, typeof(WorkingAndExtraHoursPerUserView));
+            Assert.Contains($"  {DateTime.Today:yyyy-MM-dd}: worked 02:30:00, expected 08:00:00, difference -05:30:00", mail.Body);
+        }
+
         [Fact]
         public async Task A_report_without_its_employee_or_project_is_refused()
         {

@@ -121,7 +121,8 @@ namespace ApiServer
             var leave = Leave(r, Long(dto, "WorkLeaveId"));
             if (!Bool(leave, "Enabled")) throw new ApiError(35101, "The work leave is disabled");
             DateTime from = Date(dto, "FromUtcDate").Value, to = Date(dto, "ToUtcDate").Value;
-            long userId = Long(CompanyUser(r, Long(dto, "UserId")), "Id");
+            // An edited request keeps its user: the app sends none on edit.
+            long userId = Long(CompanyUser(r, Long(w["UserId"] == null ? dto : w, "UserId")), "Id");
             if (r.S.Table("workLeaveRequests").Any(o => Long(o, "UserId") == userId && Long(o, "Id") != Long(w, "Id") && Long(o, "Status") <= Approved
                     && ParseDate(Str(o, "FromDate")) < to && ParseDate(Str(o, "ToDate")) > from))
                 throw new ApiError(35104, "The work leave request overlaps others");
@@ -173,6 +174,10 @@ namespace ApiServer
             var calendarDay = (CalendarOf(s, userId, day.Year)?["CalendarDays"] as JsonArray)?.Select(n => (JsonObject)n).FirstOrDefault(d => Long(d, "DayOfYear") == day.DayOfYear);
             return calendarDay != null ? (int)Long(calendarDay, "TypeOfDay") : template != null && MinutesOn(template, day) == 0 ? 1 : 3;
         }
+
+        /// <summary>The minutes the user's schedule expects on the day: none on a day off, a holiday or without a schedule.</summary>
+        public static int ExpectedMinutes(Store s, long userId, DateTime day) =>
+            ScheduleOf(s, userId) is { } template && DayType(s, userId, template, day) == 3 ? MinutesOn(template, day) : 0;
 
         static JsonObject CurrentWorkday(Req r, long userId)
         {
@@ -407,8 +412,7 @@ namespace ApiServer
                 var details = new JsonArray();
                 for (var day = r.QD("fromDate").Date; day <= r.QD("toDate").Date; day = day.AddDays(1))
                 {
-                    int type = DayType(r.S, userId, template, day);
-                    details.Add(new JsonObject { ["DayType"] = type, ["ExpectedWorkingMinutes"] = type == 3 && template != null ? MinutesOn(template, day) : 0, ["ExpectedPausedMinutes"] = 0 });
+                    details.Add(new JsonObject { ["DayType"] = DayType(r.S, userId, template, day), ["ExpectedWorkingMinutes"] = ExpectedMinutes(r.S, userId, day), ["ExpectedPausedMinutes"] = 0 });
                 }
                 return new JsonObject { ["ScheduleTypeId"] = Long(template, "Type"), ["Details"] = details };
             };

@@ -299,19 +299,53 @@ namespace ApiServer
                     if (projectId == 0 || Str((JsonObject)i, "projectName") == Str(r.S.Find("projects", projectId), "Name"))
                         text.AppendLine($"  {Str((JsonObject)i, "myCustomerName")} / {Str((JsonObject)i, "projectName")}: {Str((JsonObject)i, "startDate")} {TimeSpan.FromSeconds(Long((JsonObject)i, "durationInSeconds"))}");
             }
+            return Mail(r, title, text);
+        }
+
+        static string Mail(Req r, string title, StringBuilder text)
+        {
             r.S.Outbox.Send(Str(r.Me, "Email"), title, text.ToString());
             return null;
+        }
+
+        static string Hours(TimeSpan worked, TimeSpan expected) => $"worked {worked}, expected {expected}, difference {worked - expected}";
+
+        /// <summary>Per user and day: the hours worked, the hours the user's schedule (UsersSchedules) expects and the difference.</summary>
+        static string ExtraHoursReport(Req r, string title)
+        {
+            var dto = r.Json;
+            DateTime from = Date(dto, "LocalStartDateInString").Value, to = Date(dto, "LocalEndDateInString").Value;
+            var text = new StringBuilder($"{title}, {from:d} - {to:d}\n");
+            foreach (var userId in Longs(dto, "UsersId").Select(u => Long(CompanyUser(r, u), "Id")))
+            {
+                var worked = Workdays(r.S, new[] { userId }, from, to).Select(w => WorkdayView(r.S, w))
+                    .GroupBy(w => Date(w, "StartLocalDate").Value.Date).ToDictionary(g => g.Key, g => TimeSpan.FromSeconds(g.Sum(w => Long(w, "WorkingDurationInSeconds"))));
+                var days = Enumerable.Range(0, (to.Date - from.Date).Days + 1).Select(d => from.Date.AddDays(d))
+                    .Select(day => (day, worked: worked.GetValueOrDefault(day), expected: TimeSpan.FromMinutes(ProcedureRoutes.ExpectedMinutes(r.S, userId, day))))
+                    .Where(d => d.worked + d.expected > TimeSpan.Zero).ToList();
+                text.AppendLine($"{Str(r.S.Find("users", userId), "Name")}: {Hours(TimeSpan.FromTicks(days.Sum(d => d.worked.Ticks)), TimeSpan.FromTicks(days.Sum(d => d.expected.Ticks)))}");
+                foreach (var d in days) text.AppendLine($"  {d.day:yyyy-MM-dd}: {Hours(d.worked, d.expected)}");
+            }
+            return Mail(r, title, text);
+        }
+
+        /// <summary>The month's hours per employee and project.</summary>
+        static string MonthByProjectReport(Req r, string title)
+        {
+            var dto = r.Json;
+            var month = new DateTime((int)Long(dto, "Year"), (int)Long(dto, "Month"), 1);
+            var text = new StringBuilder($"{title}, {month:yyyy-MM}\n");
+            foreach (var user in Longs(dto, "UsersId").Select(u => CompanyUser(r, u)))
+                foreach (var project in ((JsonArray)Summary(r.S, Long(user, "Id"), month, month.AddMonths(1).AddSeconds(-1))["intervals"]).Select(i => (JsonObject)i)
+                        .GroupBy(i => $"{Str(i, "myCustomerName")} / {Str(i, "projectName")}"))
+                    text.AppendLine($"{Str(user, "Name")}, {project.Key}: {TimeSpan.FromSeconds(project.Sum(i => Long(i, "durationInSeconds")))}");
+            return Mail(r, title, text);
         }
 
         static string ReportFromBody(Req r, string title)
         {
             var dto = r.Json;
             var users = Longs(dto, "UsersId") is { Count: > 0 } ids ? ids : new List<long> { Long(dto, "UserId") != 0 ? Long(dto, "UserId") : r.MyId };
-            if (dto["Month"] != null)
-            {
-                var month = new DateTime((int)Long(dto, "Year"), (int)Long(dto, "Month"), 1);
-                return Report(r, title, users, month, month.AddMonths(1).AddSeconds(-1));
-            }
             long projectId = Long(dto, "ProjectId");
             if (projectId != 0) users = r.S.Table("intervals").Where(i => Long(i, "ProjectId") == projectId).Select(i => Long(i, "UserId")).Distinct().ToList();
             return Report(r, title, users, Date(dto, "LocalStartDateInString").Value, Date(dto, "LocalEndDateInString").Value, projectId);
@@ -528,9 +562,9 @@ namespace ApiServer
             m["POST Reports/GenerateWorkSummaryInExcel"] = r => ReportFromBody(r, "Work summary");
             m["POST Reports/GenerateWorkDoneInAnyProjectByUserInExcel"] = r => ReportFromBody(r, "Work in any project by user");
             m["POST Reports/GenerateWorkDoneInProjectInExcel"] = r => ReportFromBody(r, "Work in project");
-            m["POST Reports/GenerateWorkingAndExtraHoursSummaryReportInExcel"] = r => ReportFromBody(r, "Working and extra hours summary");
-            m["POST Reports/GetWorkingAndExtraHoursSummaryPerUserWithWorkLeavesInExcel"] = r => ReportFromBody(r, "Working and extra hours per user");
-            m["POST Reports/GenerateWorkingByMultiEmployeesProjectsPerMonthInExcel"] = r => ReportFromBody(r, "Work of employees in projects per month");
+            m["POST Reports/GenerateWorkingAndExtraHoursSummaryReportInExcel"] = r => ExtraHoursReport(r, "Working and extra hours summary");
+            m["POST Reports/GetWorkingAndExtraHoursSummaryPerUserWithWorkLeavesInExcel"] = r => ExtraHoursReport(r, "Working and extra hours per user");
+            m["POST Reports/GenerateWorkingByMultiEmployeesProjectsPerMonthInExcel"] = r => MonthByProjectReport(r, "Work of employees in projects per month");
 
             m["GET Users/GetWithProjectAndAssistedData"] = r =>
             {
