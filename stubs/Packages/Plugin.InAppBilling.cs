@@ -42,7 +42,7 @@ namespace Plugin.InAppBilling
 
     public interface IInAppBillingVerifyPurchase
     {
-        Task<bool> VerifyPurchase(string signedData, string productId = null, string transactionId = null);
+        Task<bool> VerifyPurchase(string signedData, string signature, string productId = null, string transactionId = null);
     }
 
     public interface IInAppBilling

@@ -33,7 +33,7 @@ namespace RalleLia.Purchase
             return await _paymentsBL.ProcessApplePaymentAsync(receipt, _promotionalCode);
         }
 
-        public async Task<bool> VerifyPurchase(string signedData, string productId = null, string transactionId = null)
+        public async Task<bool> VerifyPurchase(string signedData, string signature, string productId = null, string transactionId = null)
         {
 
             bool bRes = false;
