@@ -226,7 +226,7 @@ namespace RalleLia.ViewModels
                 item.IsVisible = !item.IsVisible;
                 if (item.IsVisible)
                 {
-                    item.TimeRecords = await GetMyCalendarByWeek(item.UserId, selectedDateStart, selectedDateEnd);
+                    item.TimeRecords = await GetMyCalendarByWeekDay(item.UserId, selectedDateStart, selectedDateEnd);
                     item.Schedule = await GetScheduleByWeek(item.UserId, selectedDateStart, selectedDateEnd);
                     var holidays = await GetHolidays(item.UserId, selectedDateStart, selectedDateEnd);
                     item.HolidaysApproved = AppResources.MyCalendarTimerecordsPage_ApprovedHolidays + holidays.Item1;

@@ -166,7 +166,7 @@ namespace RalleLia.Tests
         }
 
         [Fact]
-        public async Task My_calendar_is_premium_and_sums_the_time_records_month_by_month()
+        public async Task My_calendar_is_premium_and_sums_the_time_records_day_by_day_of_the_week_and_month_by_month()
         {
             await f.NewCompanyAsync();
             await ClockWorkdaysAsync();
@@ -182,6 +182,13 @@ namespace RalleLia.Tests
 
             long Worked() => calendar.Items[0].TimeRecords.Sum(r => r.WorkedInSeconds);
             async Task<long> WorkedIn(DateTime month) => (await WorkdaysOnAsync(month, null, DateTime.DaysInMonth(month.Year, month.Month))).Sum(w => w.WorkingDurationInSeconds);
+            // The week of today: its seven days from Monday, each with what was worked on it.
+            var monday = DateTime.Today.AddDays(-(((int)DateTime.Today.DayOfWeek + 6) % 7));
+            await Tap(calendar.SelectFilterCommand, MyCalendarTimeRecordsViewModel.TypeFilterEnum.week);
+            await Until(() => calendar.FilterDateTXT == monday.ToString("d MMM yyyy") + " - " + monday.AddDays(6).ToString("d MMM yyyy") && calendar.CanExecute);
+            Assert.Equal(Enumerable.Range(0, 7).Select(d => monday.AddDays(d)), calendar.Items[0].TimeRecords.Select(r => r.Date));
+            for (int d = 0; d < 7; d++)
+                Assert.Equal((await WorkdaysOnAsync(monday.AddDays(d))).Sum(w => w.WorkingDurationInSeconds), calendar.Items[0].TimeRecords[d].WorkedInSeconds);
             var thisMonth = new DateTime(DateTime.Today.Year, DateTime.Today.Month, 1);
             await Tap(calendar.SelectFilterCommand, MyCalendarTimeRecordsViewModel.TypeFilterEnum.month);
             await Until(() => calendar.FilterDateTXT == ((EMonths)thisMonth.Month).ToFriendlyString() + " - " + thisMonth.Year && calendar.CanExecute);
