@@ -656,11 +656,12 @@ namespace RalleLia.ViewModels
                     this.StatusDescription = WorkLeavesRequest.RequestStatusDescription;
                     this.StatusColor = WorkLeavesRequest.RequestStatusColor;
                     this.EntryNameText = WorkLeavesRequest.Name;
+                    this.PickerWorkLeavesTypeSelectedItem = this.PickerWorkLeavesTypeItemsSource.FirstOrDefault(f => f.Id == WorkLeavesRequest.WorkLeaveId);
                     this._workleaveDateStart = WorkLeavesRequest.FromDateInDateTime;
                     this._workleaveDateEnd = WorkLeavesRequest.ToDateInDateTime;
                     this._workleaveTimeStart = WorkLeavesRequest.FromDateInDateTime.TimeOfDay;
                     this._workleaveTimeEnd = WorkLeavesRequest.ToDateInDateTime.TimeOfDay;
-                    this.PickerWorkLeavesTypeSelectedItem = this.PickerWorkLeavesTypeItemsSource.FirstOrDefault(f => f.Id == WorkLeavesRequest.WorkLeaveId);
+                    CalculateDateTime();
                     PickerWorkLeavesTypeIsEnabled = false;
                     StackWorkLeavesRequestNotesIsVisible = true;
                     WorkLeavesRequestNotesListItemsSource = WorkLeavesRequest.Notes.OrderByDescending(o => o.NoteDateTime).ToList();

@@ -262,6 +262,24 @@ namespace RalleLia.Tests
         }
 
         [Fact]
+        public async Task An_opened_work_leave_request_shows_its_own_dates()
+        {
+            var (_, employee) = await EmployeeWithLeaveTypeAsync();
+            Assert.True(await f.SignInAsync(employee.Email, employee.Password));
+            var type = (await f.Main(() => Get<WorkLeavesBL>().WorkLeaveGetByUser(employee.Id))).Single();
+            var day = DateTime.Today.AddDays(7);
+            await f.Main(() => Get<WorkLeavesRequestBL>().WorkLeaveRequestUpdate(new WorkLeaveRequest { Name = "Check-up", UserId = employee.Id, WorkLeaveId = type.Id, FromUtcDate = day.AddHours(10), ToUtcDate = day.AddHours(12) }));
+            await StartAsync();
+            var list = await OpenAsync<WorkLeavesRequestListViewModel>(EProceduresOption.MyWorkLeaves, m => m.CanExecute && m.WorkLeavesRequestsListItemsSource?.Count == 1);
+            var saved = list.WorkLeavesRequestsListItemsSource[0];
+            Assert.Equal(day, saved.FromDateInDateTime.Date);
+            await Tap(list.TapCommand, saved);
+            var request = await OnScreenAsync<WorkLeavesRequestViewModel>(app, m => m.CanExecute && m.PickerWorkLeavesTypeSelectedItem != null);
+            Assert.Equal(saved.FromDateInDateTime, request.WorkLeaveDateStart.Date + request.WorkLeaveTimeStart);
+            Assert.Equal(saved.ToDateInDateTime, request.WorkLeaveDateEnd.Date + request.WorkLeaveTimeEnd);
+        }
+
+        [Fact]
         public async Task Manager_deletes_a_work_leave_request_only_once_the_employee_marked_it_deleted()
         {
             var (manager, employee) = await EmployeeWithLeaveTypeAsync();
