@@ -138,6 +138,7 @@ namespace RalleLia.ViewModels
                         {
                             await provisioningBL.UpdateEmailAsync(CodeText, newEmailtrim);
                             SessionData.LoggedUser.Email = newEmailtrim;
+                            SessionData.Email = newEmailtrim;
                             
                             await messagingService.ShowWarningAsync(AppResources.ChangeEmail_ChangedSuccesfully);
                             await Navigation.PopAsync(); 

@@ -328,7 +328,8 @@ namespace RalleLia.Tests
             await AppFixture.Until(() => Stubs.Platform.Screen.Current(app) is ProfileView);
             Assert.Contains($"[alert] {AppResources.Alert_Warning}: {AppResources.ChangeEmail_ChangedSuccesfully}", UserDialogs.Shown);
             Assert.Contains(f.Outbox.Mails, m => m.To == newEmail && m.Link["view"] == "ValidateEmail");
-            Assert.True(await f.SignInAsync(newEmail, manager.Password));
+            // A new start signs in with the stored address, the new one, and shows the menu.
+            await StartSignedInAsync();
         }
 
         [Fact]
