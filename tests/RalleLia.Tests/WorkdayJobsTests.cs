@@ -237,7 +237,7 @@ namespace RalleLia.Tests
             await Until(() => work.PickerProjectItemsSource?.Count == 1 && work.CanExecute);
             await f.Main(() =>
             {
-                work.PickerProjectSelectedIndex = 0; work.PickerProjectSelectedItem = work.PickerProjectItemsSource[0]; work.PickerTaskSelectedIndex = 0;
+                work.PickerProjectSelectedIndex = 0; work.PickerProjectSelectedItem = work.PickerProjectItemsSource[0]; work.PickerTaskSelectedIndex = 2;
                 work.PickerStartTimeTime = TimeSpan.FromHours(13); work.PickerEndTimeTime = TimeSpan.FromHours(15);
             });
             await Tap(work.SaveCommand);
@@ -247,6 +247,7 @@ namespace RalleLia.Tests
             var workday = Assert.Single(await WorkdaysOnAsync(day));
             var interval = Assert.Single((await f.Main(() => Get<MyProjectsBL>().GetWorkIntervalsByWorkdayIdAsync(workday.Id))).workIntervals);
             Assert.Equal(7200, interval.DurationInSeconds);
+            Assert.Equal(ETaskType.Travel, interval.TaskType);
 
             // My calendar's projects tab, three days back: the two hours in Roof.
             await f.TapMenuAsync(app, typeof(MyCalendarView));
@@ -260,7 +261,7 @@ namespace RalleLia.Tests
             }
             await Until(() => projects.Items[0].Projects?.Count == 1);
             var roof = projects.Items[0].Projects[0];
-            Assert.Contains("Roof", roof.ProjectAndTask);
+            Assert.EndsWith("Roof, " + AppResources.MyCalendarProjectsPage_Task + AppResources.ETaskType_Travel, roof.ProjectAndTask);
             Assert.StartsWith("13:00 - 15:00", roof.TimeAndCustomer);
             Assert.EndsWith("Acme", roof.TimeAndCustomer);
         }
@@ -371,7 +372,7 @@ namespace RalleLia.Tests
             await Tap(edit.AddPauseCommand);
             var pause = await OnScreenAsync<WorkdayEditPausesViewModel>(app);
             await Until(() => pause.PickerPauseReasonItems != null && pause.CanExecute);
-            await f.Main(() => { pause.PickerStartTimeTime = TimeSpan.FromHours(10); pause.PickerEndDateDate = yesterday; pause.PickerEndTimeTime = new TimeSpan(10, 15, 0); pause.PickerPauseReasonSelectedIndex = 0; });
+            await f.Main(() => { pause.PickerStartTimeTime = TimeSpan.FromHours(10); pause.PickerEndDateDate = yesterday; pause.PickerEndTimeTime = new TimeSpan(10, 15, 0); pause.PickerPauseReasonSelectedIndex = 2; });
             await Tap(pause.SaveCommand);
             await Until(() => Showing(app, edit) && edit.PauseItems?.Count == 1 && edit.CanExecute);
             await Tap(edit.SaveCommand);
@@ -379,6 +380,8 @@ namespace RalleLia.Tests
             var added = Assert.Single(await WorkdaysOnAsync(yesterday));
             Assert.Equal(yesterday.AddHours(16), added.EndLocalDate);
             Assert.Equal(15 * 60, added.PauseDurationInSeconds);
+            var records = await f.Main(() => Records.GetTimeRecordByUserAsync(SessionData.LoggedUser.Id, yesterday, yesterday.AddDays(1)));
+            Assert.Equal(EPauseReason.Doctor, records.Single(r => r.Type == ETimeRecordType.PauseWorkday).PauseReason);
 
             // Edit the workday of three days ago: it ends an hour later.
             edit = await EditAsync(app, list, DateTime.Today.AddDays(-3));
