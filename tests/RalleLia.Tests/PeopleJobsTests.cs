@@ -121,7 +121,7 @@ namespace RalleLia.Tests
         }
 
         [Fact]
-        public async Task A_team_leader_picks_employees_but_the_free_plan_refuses_the_role()
+        public async Task A_team_leader_picks_employees_the_free_plan_refuses_the_role_and_the_premium_plan_stores_it()
         {
             await ValidatedManagerAsync();
             var employee = await f.AddUserAsync(ERole.Employee);
@@ -140,6 +140,18 @@ namespace RalleLia.Tests
             await AppFixture.Until(() => Pushed<PremiumInfoView>(app));
             Assert.Contains($"[confirm] {AppResources.Alert_Warning}: {AppResources.EmployeeTemplate_RoleTeamLeaderOnlyInPremium} -> {AppResources.Alert_Ok}", UserDialogs.Shown);
             Assert.Equal(2, (await f.Main(() => Startup.ServiceProvider.GetService<UsersBL>().GetAllAsync())).Count);
+
+            // On the premium plan the team leader is stored as such, and a second manager is added too.
+            await f.PremiumAsync();
+            await f.Main(() => ((MenuView)app.MainPage).Detail.Navigation.PopAsync());
+            await f.Main(() => template.SaveEmployeeCommand.Execute(null));
+            await AppFixture.Until(() => Screen.Current(app) is EmployeesZoneView);
+            Func<string, Task<ERole>> role = async name => (await f.Main(() => Startup.ServiceProvider.GetService<UsersBL>().GetAllAsync())).Single(u => u.Name == name).Role;
+            Assert.Equal(ERole.TeamLeader, await role("Lead"));
+            (app, template) = await AddEmployeeFormAsync();
+            await f.Main(() => { template.SelectedRole = AppResources.Manager; template.EntryUserNameText = "Boss"; template.EntryEmailText = $"boss{Guid.NewGuid():N}@example.com"; template.SaveEmployeeCommand.Execute(null); });
+            await AppFixture.Until(() => Screen.Current(app) is EmployeesZoneView);
+            Assert.Equal(ERole.Manager, await role("Boss"));
         }
 
         [Fact]
@@ -242,6 +254,7 @@ namespace RalleLia.Tests
 
             await f.Main(() => list.AddCustomerCommand.Execute(null));
             var add = (MyCustomersViewModel)(await f.ShownAsync<MyCustomersView>(app)).BindingContext;
+            // A project with no name is refused; the form stays.
             await f.Main(() => { add.NameText = ""; add.SaveCommand.Execute(null); });
             await AppFixture.Until(() => add.CanExecute && UserDialogs.Shown.Contains($"[alert] {AppResources.Alert_Warning}: {AppResources.MyCustomersPage_EnterCustomerName}"));
             Assert.IsType<MyCustomersView>(await AppFixture.ScreenOf(app));
@@ -267,6 +280,10 @@ namespace RalleLia.Tests
             await f.Main(() => list.AddProjectCommand.Execute(null));
             var add = (ProjectTemplateViewModel)(await f.ShownAsync<ProjectTemplateView>(app)).BindingContext;
             await AppFixture.Until(() => add.SelectedCustomer?.Name == "Acme" && add.BtnSaveAndContinueIsVisible);
+            // A project with no name is refused; the form stays.
+            await f.Main(() => { add.NameText = ""; add.SaveCommand.Execute(null); });
+            await AppFixture.Until(() => add.CanExecute && UserDialogs.Shown.Contains($"[alert] {AppResources.Alert_Warning}: {AppResources.MyProjectsPage_EnterProjectName}"));
+            Assert.IsType<ProjectTemplateView>(await AppFixture.ScreenOf(app));
             await f.Main(() => { add.NameText = "Walls"; add.SaveCommand.Execute(null); });
             await f.ShownAsync<ProjectsListView>(app);
             await AppFixture.Until(() => list.CanExecute && list.ProjectsListItemsSource?.Count == 2);
