@@ -123,9 +123,9 @@ namespace RalleLia.Tests
             {
                 policy.EntryNameText = "Standard";
                 policy.EntryTotalDaysPerYearText = "22";
-                policy.PickerHolidaysTypeSelectedIndex = (int)EHolidaysType.WorkingDay;
+                policy.PickerHolidaysTypeSelectedIndex = (int)EHolidaysType.CalendarDay;
                 policy.PickerHolidaysValidityDaySelectedIndex = 30;
-                policy.PickerHolidaysValidityMonthSelectedIndex = 0;
+                policy.PickerHolidaysValidityMonthSelectedIndex = 11;
                 policy.PickerHolidaysValidityYearSelectedIndex = 0;
             });
 
@@ -144,7 +144,7 @@ namespace RalleLia.Tests
             await Tap(policy.SaveCommand);
             list = await OnScreenAsync<HolidaysPoliciesListViewModel>(app, m => m.CanExecute && m.HolidaysPoliciesListItemsSource?.Count == 1);
             var saved = await f.Main(() => Get<HolidaysBL>().GetPolicyByUserAsync(employee.Id));
-            Assert.Equal(("Standard", 22, 1, 31), (saved.Name, saved.TotalDaysPerYear, saved.MaxMonthValid, saved.MaxDayValid));
+            Assert.Equal(("Standard", 22, 12, 31, (int)EHolidaysType.CalendarDay), (saved.Name, saved.TotalDaysPerYear, saved.MaxMonthValid, saved.MaxDayValid, saved.HolidaysTypeId));
             Assert.Equal(new[] { SessionData.LoggedUser.Id }, saved.Approvers);
         }
 

@@ -103,8 +103,8 @@ namespace RalleLia.Tests
                 await f.Main(() => select.AddSelectedUsersCommand.Execute(null));
                 await AppFixture.Until(() => Screen.Current(app)?.GetType() == view && parameters.EntryUsersText == "User Employee" && parameters.CanExecute);
             }
-            if (type == EReportTypes.EWorkMonthUserProject) // the user picks this month
-                await f.Main(() => { ((Xamarin.Forms.Picker)Screen.Current(app).FindByName("PickerMonth")).SelectedIndex = DateTime.Today.Month - 1; });
+            if (type == EReportTypes.EWorkMonthUserProject) // the month picker starts on this month, the one the workday is in
+                Assert.Equal(DateTime.Today.Month - 1, await f.Main(() => Task.FromResult(((Xamarin.Forms.Picker)Screen.Current(app).FindByName("PickerMonth")).SelectedIndex)));
             await f.Main(() => { parameters.GenerateReportCommand.Execute(null); });
             await f.ShownAsync<ReportGeneratedView>(app);
             return f.Outbox.Mails.Last(m => m.To == SessionData.Email);
