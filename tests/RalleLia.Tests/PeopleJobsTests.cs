@@ -254,7 +254,7 @@ namespace RalleLia.Tests
 
             await f.Main(() => list.AddCustomerCommand.Execute(null));
             var add = (MyCustomersViewModel)(await f.ShownAsync<MyCustomersView>(app)).BindingContext;
-            // A project with no name is refused; the form stays.
+            // A customer with no name is refused; the form stays.
             await f.Main(() => { add.NameText = ""; add.SaveCommand.Execute(null); });
             await AppFixture.Until(() => add.CanExecute && UserDialogs.Shown.Contains($"[alert] {AppResources.Alert_Warning}: {AppResources.MyCustomersPage_EnterCustomerName}"));
             Assert.IsType<MyCustomersView>(await AppFixture.ScreenOf(app));

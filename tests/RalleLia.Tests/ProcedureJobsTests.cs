@@ -80,13 +80,14 @@ namespace RalleLia.Tests
             return (manager, employee);
         }
 
-        /// <summary>As EmployeeWithLeaveTypeAsync, and the employee, signed in, has asked for the leave "Check-up" now.</summary>
-        async Task<((string Email, string Password, long Id) Manager, (long Id, string Email, string Password) Employee)> EmployeeWithLeaveRequestAsync()
+        /// <summary>As EmployeeWithLeaveTypeAsync, and the employee, signed in, has asked for the leave "Check-up", two hours from the start given (else now).</summary>
+        async Task<((string Email, string Password, long Id) Manager, (long Id, string Email, string Password) Employee)> EmployeeWithLeaveRequestAsync(DateTime? from = null)
         {
+            var start = from ?? DateTime.Now;
             var (manager, employee) = await EmployeeWithLeaveTypeAsync();
             Assert.True(await f.SignInAsync(employee.Email, employee.Password));
             var type = (await f.Main(() => Get<WorkLeavesBL>().WorkLeaveGetByUser(employee.Id))).Single();
-            await f.Main(() => Get<WorkLeavesRequestBL>().WorkLeaveRequestUpdate(new WorkLeaveRequest { Name = "Check-up", UserId = employee.Id, WorkLeaveId = type.Id, FromUtcDate = DateTime.Now, ToUtcDate = DateTime.Now.AddHours(2) }));
+            await f.Main(() => Get<WorkLeavesRequestBL>().WorkLeaveRequestUpdate(new WorkLeaveRequest { Name = "Check-up", UserId = employee.Id, WorkLeaveId = type.Id, FromUtcDate = start, ToUtcDate = start.AddHours(2) }));
             return (manager, employee);
         }
 
@@ -274,11 +275,8 @@ namespace RalleLia.Tests
         [Fact]
         public async Task An_opened_work_leave_request_shows_its_own_dates()
         {
-            var (_, employee) = await EmployeeWithLeaveTypeAsync();
-            Assert.True(await f.SignInAsync(employee.Email, employee.Password));
-            var type = (await f.Main(() => Get<WorkLeavesBL>().WorkLeaveGetByUser(employee.Id))).Single();
             var day = DateTime.Today.AddDays(7);
-            await f.Main(() => Get<WorkLeavesRequestBL>().WorkLeaveRequestUpdate(new WorkLeaveRequest { Name = "Check-up", UserId = employee.Id, WorkLeaveId = type.Id, FromUtcDate = day.AddHours(10), ToUtcDate = day.AddHours(12) }));
+            await EmployeeWithLeaveRequestAsync(day.AddHours(10));
             await StartAsync();
             var list = await OpenAsync<WorkLeavesRequestListViewModel>(EProceduresOption.MyWorkLeaves, m => m.CanExecute && m.WorkLeavesRequestsListItemsSource?.Count == 1);
             var saved = list.WorkLeavesRequestsListItemsSource[0];

@@ -316,14 +316,15 @@ namespace ApiServer
             var dto = r.Json;
             DateTime from = Date(dto, "LocalStartDateInString").Value, to = Date(dto, "LocalEndDateInString").Value;
             var text = new StringBuilder($"{title}, {from:d} - {to:d}\n");
-            foreach (var userId in Longs(dto, "UsersId").Select(u => Long(CompanyUser(r, u), "Id")))
+            foreach (var user in Longs(dto, "UsersId").Select(u => CompanyUser(r, u)))
             {
+                long userId = Long(user, "Id");
                 var worked = Workdays(r.S, new[] { userId }, from, to).Select(w => WorkdayView(r.S, w))
                     .GroupBy(w => Date(w, "StartLocalDate").Value.Date).ToDictionary(g => g.Key, g => TimeSpan.FromSeconds(g.Sum(w => Long(w, "WorkingDurationInSeconds"))));
                 var days = Enumerable.Range(0, (to.Date - from.Date).Days + 1).Select(d => from.Date.AddDays(d))
                     .Select(day => (day, worked: worked.GetValueOrDefault(day), expected: TimeSpan.FromMinutes(ProcedureRoutes.ExpectedMinutes(r.S, userId, day))))
                     .Where(d => d.worked + d.expected > TimeSpan.Zero).ToList();
-                text.AppendLine($"{Str(r.S.Find("users", userId), "Name")}: {Hours(TimeSpan.FromTicks(days.Sum(d => d.worked.Ticks)), TimeSpan.FromTicks(days.Sum(d => d.expected.Ticks)))}");
+                text.AppendLine($"{Str(user, "Name")}: {Hours(TimeSpan.FromTicks(days.Sum(d => d.worked.Ticks)), TimeSpan.FromTicks(days.Sum(d => d.expected.Ticks)))}");
                 foreach (var d in days) text.AppendLine($"  {d.day:yyyy-MM-dd}: {Hours(d.worked, d.expected)}");
             }
             return Mail(r, title, text);
