@@ -354,7 +354,7 @@ namespace RalleLia.ViewModels
 
                 if (user.Role == ERole.Employee)
                 {
-                    result = await legalConditionsBL.HasSignedLastVersionAsync(ELegalConditionType.UsersData);
+                    result = await legalConditionsBL.HasSignedLastVersionAsync(ELegalConditionType.PersonalData);
                 }
                 else if (user.Role == ERole.Manager)
                 {

@@ -371,6 +371,24 @@ namespace RalleLia.Tests
         }
 
         [Fact]
+        public async Task A6_an_employee_who_accepted_the_legal_conditions_goes_home_at_the_next_sign_in()
+        {
+            await f.NewCompanyAsync();
+            var employee = await f.AddUserAsync(ERole.Employee);
+            var (app, login) = await StartSignedOutAsync();
+            await LogInAsync(login, employee.Email, employee.Password);
+            await AppFixture.Until(() => Stubs.Platform.Screen.Current(app) is SignNewLegalConditionsView);
+            var sign = Vm<SignNewLegalConditionsViewModel>(await ScreenOf(app));
+            await f.Main(() => { sign.SwitchAcceptToggle = true; sign.ContinueCommand.Execute(null); });
+            await AppFixture.Until(() => app.MainPage is MenuView);
+
+            await OpenFromMenuAsync(app, typeof(LoginView));
+            await LogInAsync(Vm<LoginViewModel>(app.MainPage), employee.Email, employee.Password);
+            await AppFixture.Until(() => app.MainPage is MenuView || Stubs.Platform.Screen.Current(app) is SignNewLegalConditionsView);
+            Assert.IsType<TimeRecordPanelView>(Detail(app));
+        }
+
+        [Fact]
         public async Task A7_app_links_open_their_pages_and_refuse_with_the_codes_messages()
         {
             var manager = await f.NewCompanyAsync();
