@@ -313,8 +313,8 @@ namespace RalleLia
         private async Task<bool> HasPendingAssistanceTimeRecordsAsync()
         {
             // Returns false without a server call when the user lacks HasTimeRecordAssistance. Any
-            // exception, including one from a null LoggedUser, also yields false, so the caller
-            // shows the no-pending alert instead of an error.
+            // exception, including one from a null LoggedUser, is passed on to the caller, which
+            // shows it as an error instead of the no-pending alert.
             try
             {
                 var numberAssistedPending = 0;
@@ -329,13 +329,13 @@ namespace RalleLia
             }
             catch (Exception ex)
             {
-                return false;
+                throw;
             }
         }
 
         /// <summary>
         /// Returns true when the logged user is the approver of at least one holiday policy. A null
-        /// user or any failure gives false.
+        /// user gives false; any failure is passed on to the caller.
         /// </summary>
         private async Task<bool> IsUserApprover()
         {
@@ -354,7 +354,7 @@ namespace RalleLia
             }
             catch (Exception ex)
             {
-                return false;
+                throw;
             }
         }
 
