@@ -17,7 +17,7 @@ namespace RalleLia.BL
         /// <returns></returns>
         public static bool IsEmail(string email)
         {
-            return Regex.IsMatch(email, MatchEmailPattern) && !email.EndsWith(".");
+            return Regex.IsMatch(email, @"\A(?:" + MatchEmailPattern + @")\z", RegexOptions.IgnoreCase) && !email.EndsWith(".");
         }
     }
 }
