@@ -93,9 +93,13 @@ namespace RalleLia.BL
                         geoInformation.Source = ELocationSource.NotAuthorized;
                     }
 				}
-				catch (Exception)
+				catch (Exception ex)
 				{
-					geoInformation.Source = ELocationSource.NotAuthorized;
+					if (!geoInformation.Latitude.HasValue)
+					{
+						var geoEx = ex as GeolocationException;
+						geoInformation.Source = (geoEx != null && geoEx.Error == GeolocationError.Unauthorized) ? ELocationSource.NotAuthorized : ELocationSource.CannotDetect;
+					}
 				}
 			}else{
 				geoInformation.Source = ELocationSource.NotAuthorized;
