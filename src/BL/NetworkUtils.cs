@@ -15,8 +15,8 @@ namespace RalleLia.BL
             bool result = false;
             try
             {
-                HttpClient httpClient = new HttpClient { Timeout = new TimeSpan(0, 0, 5), BaseAddress = new Uri("https://www.google.com") };
-                HttpResponseMessage response = await httpClient.GetAsync("/");
+                using (HttpClient httpClient = new HttpClient { Timeout = new TimeSpan(0, 0, 5), BaseAddress = new Uri("https://www.google.com") })
+                using (HttpResponseMessage response = await httpClient.GetAsync("/"))
 
                 result = response.IsSuccessStatusCode;
             }catch{}
