@@ -242,9 +242,9 @@ namespace RalleLia.BL
 
 
                 // When the edited user is the one logged in, the cached session copy is patched to
-                // match. This runs whenever the store call returns, whatever result it gave, and
+                // match. This runs only when the store reports the update as applied, and
                 // it requires SessionData.LoggedUser to be set.
-                if (SessionData.LoggedUser.Id == userId)
+                if (result && SessionData.LoggedUser.Id == userId)
                 {
                     SessionData.LoggedUser.Role = role;
                     SessionData.LoggedUser.Name = userName;
