@@ -39,7 +39,7 @@ namespace RalleLia.BL
             }
             catch (Exception)
             {
-
+                throw;
             }
 
             return dictReverse;
