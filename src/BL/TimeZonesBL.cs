@@ -66,9 +66,8 @@ namespace RalleLia.BL
                     dictReverse = new Dictionary<string, string>();
                     foreach (KeyValuePair<string, string> kvp in dictTimeZones)
                     {
-                        // Add throws on a repeated description. That exception is swallowed by the
-                        // general catch below, so the method then returns only the entries added
-                        // before the duplicate.
+                        // Add throws on a repeated description. That exception is rethrown by the
+                        // general catch below.
                         dictReverse.Add(kvp.Value, kvp.Key);
                     }
                 }
@@ -79,10 +78,10 @@ namespace RalleLia.BL
             }
             catch (Exception e)
             {
+                throw e;
             }
 
-            // Null when the store returned null, or when a non-Rentaria exception occurred before
-            // the dictionary was created.
+            // Null when the store returned null.
             return dictReverse;
         }
     }
