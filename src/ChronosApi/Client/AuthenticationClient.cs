@@ -31,10 +31,13 @@ namespace RalleLia.ChronosApi.Client
                     Address = ClientConstants.URL_TOKEN
                 };
 
-                var client = new TokenClient(new HttpClient(), options);
+                using (var httpClient = new HttpClient())
+                {
+                    var client = new TokenClient(httpClient, options);
 
-                tokenResponseObject = await client.RequestPasswordTokenAsync(email, password, "shared-public");
-                success = !tokenResponseObject.IsError;
+                    tokenResponseObject = await client.RequestPasswordTokenAsync(email, password, "shared-public");
+                    success = !tokenResponseObject.IsError;
+                }
 
             }
             catch (HttpRequestException e)
@@ -81,15 +84,18 @@ namespace RalleLia.ChronosApi.Client
 
         public async Task<bool> ResendEmailValidationAsync(string email)
         {
-            HttpClient client = new HttpClient();
-            client.Timeout = new TimeSpan(0, 1, 0);
+            using (HttpClient client = new HttpClient())
+            {
+                client.Timeout = new TimeSpan(0, 1, 0);
 
-            string emailURL = System.Net.WebUtility.UrlEncode(email);
-            string URL = ClientConstants.URL_RESEND_VALIDATION_EMAIL + emailURL;
+                string emailURL = System.Net.WebUtility.UrlEncode(email);
+                string URL = ClientConstants.URL_RESEND_VALIDATION_EMAIL + emailURL;
 
-            var task = await client.GetAsync(URL);
-
-            return task.IsSuccessStatusCode;
+                using (var task = await client.GetAsync(URL))
+                {
+                    return task.IsSuccessStatusCode;
+                }
+            }
         }
     }
 }
