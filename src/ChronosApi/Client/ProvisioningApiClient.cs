@@ -55,6 +55,9 @@ namespace RalleLia.ChronosApi.Client
             }
 
             string userEmailEncoded = WebUtility.UrlEncode(userEmail);
+            userName = WebUtility.UrlEncode(userName);
+            timeZoneId = WebUtility.UrlEncode(timeZoneId);
+            socialSecurityNumber = WebUtility.UrlEncode(socialSecurityNumber);
             string data = await GetAsync("RegisterNewUserInCustomer" + "?userEmail=" + userEmailEncoded + "&userName=" + userName      
                 + "&role=" + role
                 + "&timeZoneId=" + timeZoneId
@@ -77,6 +80,9 @@ namespace RalleLia.ChronosApi.Client
                 }
             }
             string userEmailEncoded = WebUtility.UrlEncode(userEmail);
+            userName = WebUtility.UrlEncode(userName);
+            timeZoneId = WebUtility.UrlEncode(timeZoneId);
+            socialSecurityNumber = WebUtility.UrlEncode(socialSecurityNumber);
             string data = await GetAsync("UpdateUser" + "?userId=" + userId + "&role=" + role + "&userName=" + userName + "&userEmail=" + userEmailEncoded
                 + "&timeZoneId=" + timeZoneId
                 + "&language=" + language
