@@ -409,17 +409,18 @@ namespace RalleLia.ChronosApi.Mock
 
         public Task<bool> UpdateCompleteWorkdayAsync(UpdateTimeRecordsWorkdayDTO updatecompleteworkday)
         {
-            return UpdateCompleteWorkdayAsync(updatecompleteworkday);
+            return Task.FromResult(true);
         }
 
         public Task<bool> InsertUpdateCompleteWorkdayWithWorkintervalsAsync(UpdateTimeRecordsWorkdayWithWorkIntervalDTO updatetimerecordsworkdaywithworkinterval)
         {
-            return InsertUpdateCompleteWorkdayWithWorkintervalsAsync(updatetimerecordsworkdaywithworkinterval);
+            return Task.FromResult(true);
         }
 
         public async Task<UpdateTimeRecordsWorkdayDTO> GetUpdateCompleteWorkdayPendingRequestByWorkdayId(long workdayId)
         {
-            return await GetUpdateCompleteWorkdayPendingRequestByWorkdayId(workdayId);
+            await MockUtilities.SimulateLoad();
+            return null;
         }
 
         public async Task<UpdateTimeRecordsWorkdayDTO> GetUpdateCompleteWorkdayPendingRequest(long pendingRequestId)
@@ -429,32 +430,38 @@ namespace RalleLia.ChronosApi.Mock
 
         public async Task<UpdateTimeRecordsWorkdayDTO> GetAddCompleteWorkdayPendingRequest(long pendingRequestId)
         {
-            return await GetAddCompleteWorkdayPendingRequest(pendingRequestId);
+            await MockUtilities.SimulateLoad();
+            return null;
         }
 
         public async Task<int> GetNumberPendingRequestsByCustomerAsync()
         {
-            return await GetNumberPendingRequestsByCustomerAsync();
+            await MockUtilities.SimulateLoad();
+            return 0;
         }
 
          public async Task<List<TimeRecordPendingRequest>> GetPendingRequestsByCustomerAsync()
         {
-            return await GetPendingRequestsByCustomerAsync();
+            await MockUtilities.SimulateLoad();
+            return new List<TimeRecordPendingRequest>();
         }
 
         public async Task<DeleteWorkDayPendingRequest> GetDeleteWorkdayPendingRequestAsync(long pendingRequestId)
         {
-            return await GetDeleteWorkdayPendingRequestAsync(pendingRequestId);
+            await MockUtilities.SimulateLoad();
+            return null;
         }
 
         public async Task<bool> ApprovePendingRequestAsync(long pendingRequestId)
         {
-            return await ApprovePendingRequestAsync(pendingRequestId);
+            await MockUtilities.SimulateLoad();
+            return true;
         }
 
         public async Task<bool> RejectPendingRequestAsync(long pendingRequestId)
         {
-            return await RejectPendingRequestAsync(pendingRequestId);
+            await MockUtilities.SimulateLoad();
+            return true;
         }
     }
 }
