@@ -46,7 +46,7 @@ namespace RalleLia.Components
             {
                 bool isValid = args.NewTextValue.ToCharArray().All(x => Char.IsDigit(x)); //Make sure all characters are numbers
 
-                ((Entry)sender).Text = isValid ? args.NewTextValue : args.NewTextValue.Remove(args.NewTextValue.Length - 1);
+                ((Entry)sender).Text = isValid ? args.NewTextValue : new string(args.NewTextValue.Where(x => Char.IsDigit(x)).ToArray());
             }
         }
     }
