@@ -155,9 +155,9 @@ namespace RalleLia.Components
             stack.Children.Add(text);
             stack.Children.Add(separator);
             stack.Children.Add(layoutStart);
-            stack.Children.Add(separator);
+            stack.Children.Add(new StackLayout { BackgroundColor = RentariaColors.GraySeparator, HeightRequest = 2 });
             stack.Children.Add(layoutEnd);
-            stack.Children.Add(separator);
+            stack.Children.Add(new StackLayout { BackgroundColor = RentariaColors.GraySeparator, HeightRequest = 2 });
 
             return stack;
         }
