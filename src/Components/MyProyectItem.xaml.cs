@@ -120,9 +120,9 @@ namespace RalleLia.Components
             set { SetValue(DeleteCommandProperty, value); }
         }
 
-        public GetAllDTO DeleteCommandParameter
+        public GetByMyCustomerDTO DeleteCommandParameter
         {
-            get { return (GetAllDTO)GetValue(DeleteCommandParameterProperty); }
+            get { return (GetByMyCustomerDTO)GetValue(DeleteCommandParameterProperty); }
             set { SetValue(DeleteCommandParameterProperty, value); }
         }
 
@@ -132,9 +132,9 @@ namespace RalleLia.Components
             set { SetValue(EditCommandProperty, value); }
         }
 
-        public GetAllDTO EditCommandParameter
+        public GetByMyCustomerDTO EditCommandParameter
         {
-            get { return (GetAllDTO)GetValue(EditCommandParameterProperty); }
+            get { return (GetByMyCustomerDTO)GetValue(EditCommandParameterProperty); }
             set { SetValue(EditCommandParameterProperty, value); }
         }
 
@@ -144,9 +144,9 @@ namespace RalleLia.Components
             set { SetValue(TapCommandProperty, value); }
         }
 
-        public GetAllDTO TapCommandParameter
+        public GetByMyCustomerDTO TapCommandParameter
         {
-            get { return (GetAllDTO)GetValue(TapCommandParameterProperty); }
+            get { return (GetByMyCustomerDTO)GetValue(TapCommandParameterProperty); }
             set { SetValue(TapCommandParameterProperty, value); }
         }
 
