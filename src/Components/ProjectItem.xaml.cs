@@ -39,16 +39,16 @@ namespace RalleLia.Components {
     }
 
     /// <summary>
-    /// The callback assigns the string to the image's Source, and Xamarin.Forms converts it to an
-    /// image source, for example from a file name. The default empty string fires no callback, so
+    /// The callback assigns the value to the image's Source; Xamarin.Forms converts a string to an
+    /// image source, for example from a file name. The default null fires no callback, so
     /// the image starts blank.
     /// </summary>
     public static readonly BindableProperty ImageProjectTypeProperty =
-      BindableProperty.Create("ImageProjectType", typeof(string), typeof(ProjectItem), string.Empty,
+      BindableProperty.Create("ImageProjectType", typeof(ImageSource), typeof(ProjectItem), null,
         BindingMode.TwoWay, propertyChanged: ImageProjectTypePropertyChanged);
 
     public ImageSource ImageProjectType {
-      get => (string)GetValue(ImageProjectTypeProperty);
+      get => (ImageSource)GetValue(ImageProjectTypeProperty);
       set => SetValue(ImageProjectTypeProperty, value);
     }
 
@@ -195,7 +195,7 @@ namespace RalleLia.Components {
     private static void ImageProjectTypePropertyChanged(BindableObject bindable, object oldValue, object newValue) {
       var control = (ProjectItem)bindable;
       if (!(newValue is null)) {
-        control.ImgProjectType.Source = (string)newValue;
+        control.ImgProjectType.Source = (ImageSource)newValue;
       }
     }
 
