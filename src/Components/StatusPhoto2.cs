@@ -82,6 +82,10 @@ namespace RalleLia.Components
             {
                 control.Status = (EWorkDayStatus)newValue;
             }
+            else
+            {
+                control.Status = null;
+            }
         }
 
         private static void SizePropertyChanged(BindableObject bindable, object oldValue, object newValue)
