@@ -83,9 +83,9 @@ namespace RalleLia.Components
             set { SetValue(DeleteCommandProperty, value); }
         }
 
-        public HolidaysPolicy DeleteCommandParameter
+        public WorkCalendar DeleteCommandParameter
         {
-            get { return (HolidaysPolicy)GetValue(DeleteCommandParameterProperty); }
+            get { return (WorkCalendar)GetValue(DeleteCommandParameterProperty); }
             set { SetValue(DeleteCommandParameterProperty, value); }
         }
 
@@ -95,9 +95,9 @@ namespace RalleLia.Components
             set { SetValue(EditCommandProperty, value); }
         }
 
-        public HolidaysPolicy EditCommandParameter
+        public WorkCalendar EditCommandParameter
         {
-            get { return (HolidaysPolicy)GetValue(EditCommandParameterProperty); }
+            get { return (WorkCalendar)GetValue(EditCommandParameterProperty); }
             set { SetValue(EditCommandParameterProperty, value); }
         }
        
@@ -107,9 +107,9 @@ namespace RalleLia.Components
             set { SetValue(TapCommandProperty, value); }
         }
        
-        public HolidaysPolicy TapCommandParameter
+        public WorkCalendar TapCommandParameter
         {
-            get { return (HolidaysPolicy)GetValue(TapCommandParameterProperty); }
+            get { return (WorkCalendar)GetValue(TapCommandParameterProperty); }
             set { SetValue(TapCommandParameterProperty, value); }
         }
 
