@@ -396,6 +396,7 @@ namespace RalleLia.Components
             {
                 if (newValue != null)
                 {
+                    materialTabItem.SwipeEnableDisableCommand.IsVisible = true;
                     if ((bool)newValue)
                     {
                         materialTabItem.LblIsEnable.Text = AppResources.Yes;
@@ -421,8 +422,8 @@ namespace RalleLia.Components
                 else
                 {
                     // A null state only hides the enable/disable swipe item. LblIsEnable and the
-                    // action's colours keep whatever the last true or false value set, and this
-                    // branch never changes IsVisible back.
+                    // action's colours keep whatever the last true or false value set, and a
+                    // later true or false shows the item again.
                     materialTabItem.SwipeEnableDisableCommand.IsVisible = false;
                 }
             }
