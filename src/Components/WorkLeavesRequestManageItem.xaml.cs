@@ -752,13 +752,9 @@ namespace RalleLia.Components
             {
                 control.LblUserName.Text = (string)newValue;
                 // Equal text means the person filed the request for themselves, so the "requested
-                // by" caption and name are hidden. Neither name handler ever sets them visible
-                // again.
-                if (control.LblRequestUserName.Text == control.LblUserName.Text)
-                {
-                    control.LblRequestUserName.IsVisible = false;
-                    control.LblRequestUserNameTitle.IsVisible = false;
-                }
+                // by" caption and name are hidden. Different text shows them again.
+                control.LblRequestUserName.IsVisible = control.LblRequestUserName.Text != control.LblUserName.Text;
+                control.LblRequestUserNameTitle.IsVisible = control.LblRequestUserName.IsVisible;
             }
         }
         #endregion
@@ -774,11 +770,8 @@ namespace RalleLia.Components
             if (newValue != null)
             {
                 control.LblRequestUserName.Text = (string)newValue;
-                if (control.LblRequestUserName.Text == control.LblUserName.Text)
-                {
-                    control.LblRequestUserName.IsVisible = false;
-                    control.LblRequestUserNameTitle.IsVisible = false;
-                }
+                control.LblRequestUserName.IsVisible = control.LblRequestUserName.Text != control.LblUserName.Text;
+                control.LblRequestUserNameTitle.IsVisible = control.LblRequestUserName.IsVisible;
             }
         }
         #endregion
@@ -916,6 +909,7 @@ namespace RalleLia.Components
             // again.
             if (newValue != null)
             {
+                control.SwipeJustificationCommand.IsVisible = control.RequestStatus != EWorkLeaveRequestStatus.WorkLeaveRequestDeleted;
                 if ((bool)newValue)
                 {
                     // The Yes or No text goes into the card body, while the swipe item's icon,
