@@ -35,7 +35,7 @@ namespace RalleLia.Components
         /// is set, the status label keeps the colour it starts with.
         /// </summary>
         public static readonly BindableProperty RequestNoteStatusColorProperty = BindableProperty.Create("RequestNoteStatusColor", typeof(Color), typeof(WorkLeavesRequestNoteItem), Color.Black, BindingMode.OneWay, null, RequestNoteStatusColorPropertyChanged);
-        public string RequestNoteStatusColor { get { return (string)GetValue(RequestNoteStatusColorProperty); } set { SetValue(RequestNoteStatusColorProperty, value); } }
+        public string RequestNoteStatusColor { get { return ((Color)GetValue(RequestNoteStatusColorProperty)).ToHex(); } set { SetValue(RequestNoteStatusColorProperty, new ColorTypeConverter().ConvertFromInvariantString(value)); } }
 
         private static void RequestUserPhotoPropertyChanged(BindableObject bindable, object oldValue, object newValue)
         {
