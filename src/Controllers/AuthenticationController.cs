@@ -35,7 +35,7 @@ namespace RalleLia.Controllers
 		{
 			AuthenticateUserModel authenticateUserModel;
 
-			var client = new HttpClient()
+			using var client = new HttpClient()
 			{
 				BaseAddress = new Uri(_config.GetValue<string>("BaseRoute")),
 				Timeout = new TimeSpan(this.HttpClientTimeoutSeconds * TimeSpan.TicksPerSecond)
@@ -93,7 +93,7 @@ namespace RalleLia.Controllers
 		public async Task<AuthenticateUserModel> RegisterDeviceToken(RegisterDeviceTokenRequest request)
 		{
 			var route = $"authentication/registerdevicetoken";
-			var client = new HttpClient()
+			using var client = new HttpClient()
 			{
 				BaseAddress = new Uri(_config.GetValue<string>("BaseRoute")),
 				Timeout = new TimeSpan(this.HttpClientTimeoutSeconds * TimeSpan.TicksPerSecond)
@@ -120,7 +120,7 @@ namespace RalleLia.Controllers
 		public async Task<bool> LogOut(UnRegisterDeviceTokenRequest request)
 		{
 			string route = "authentication/logout";
-			var client = new HttpClient()
+			using var client = new HttpClient()
 			{
 				BaseAddress = new Uri(_config.GetValue<string>("BaseRoute")),
 				Timeout = new TimeSpan(this.HttpClientTimeoutSeconds * TimeSpan.TicksPerSecond)
@@ -145,7 +145,7 @@ namespace RalleLia.Controllers
 		/// <returns></returns>
 		public async System.Threading.Tasks.Task SendResetPasswordCode(string email)
 		{
-			var client = new HttpClient()
+			using var client = new HttpClient()
 			{
 				BaseAddress = new Uri(_config.GetValue<string>("BaseRoute")),
 				Timeout = new TimeSpan(this.HttpClientTimeoutSeconds * TimeSpan.TicksPerSecond)
@@ -170,7 +170,7 @@ namespace RalleLia.Controllers
 		/// <returns></returns>
 		public async System.Threading.Tasks.Task ResetPassword(ResetPasswordRequest request)
 		{
-			var client = new HttpClient()
+			using var client = new HttpClient()
 			{
 				BaseAddress = new Uri(_config.GetValue<string>("BaseRoute")),
 				Timeout = new TimeSpan(this.HttpClientTimeoutSeconds * TimeSpan.TicksPerSecond)
