@@ -76,7 +76,7 @@ namespace RalleLia.Controllers
 		/// <returns></returns>
 		protected async Task PostAndHandleErrorAsync(string route, object o, int timeoutOverride = default)
 		{
-			var client = new HttpClient()
+			using var client = new HttpClient()
 			{
 				BaseAddress = new Uri(_config.GetValue<string>("BaseRoute")),
 				Timeout = new TimeSpan(this.HttpClientTimeoutSeconds * TimeSpan.TicksPerSecond)
@@ -84,7 +84,7 @@ namespace RalleLia.Controllers
 
 			var accessToken = await Authentication.GetAccessTokenAsync();
 			client.SetBearerToken(accessToken);
-			var httpResponseMessage = await PostAsync(client, route, o, timeoutOverride);
+			using var httpResponseMessage = await PostAsync(client, route, o, timeoutOverride);
 
 			if (!httpResponseMessage.IsSuccessStatusCode)
 			{
@@ -128,7 +128,7 @@ namespace RalleLia.Controllers
 		/// <returns></returns>
 		protected async Task PutAndHandleErrorAsync(string route, object o, int timeoutOverride = default)
 		{
-			var client = new HttpClient()
+			using var client = new HttpClient()
 			{
 				BaseAddress = new Uri(_config.GetValue<string>("BaseRoute")),
 				Timeout = new TimeSpan(this.HttpClientTimeoutSeconds * TimeSpan.TicksPerSecond)
@@ -136,7 +136,7 @@ namespace RalleLia.Controllers
 
 			var accessToken = await Authentication.GetAccessTokenAsync();
 			client.SetBearerToken(accessToken);
-			var httpResponseMessage = await PutAsync(client, route, o, timeoutOverride);
+			using var httpResponseMessage = await PutAsync(client, route, o, timeoutOverride);
 
 			if (!httpResponseMessage.IsSuccessStatusCode)
 			{
@@ -162,7 +162,7 @@ namespace RalleLia.Controllers
 		/// <returns></returns>
 		protected async Task<string> GetAndErrorHandlingAsync(string route)
 		{
-			var client = new HttpClient()
+			using var client = new HttpClient()
 			{
 				BaseAddress = new Uri(_config.GetValue<string>("BaseRoute")),
 				Timeout = new TimeSpan(this.HttpClientTimeoutSeconds * TimeSpan.TicksPerSecond)
@@ -171,7 +171,7 @@ namespace RalleLia.Controllers
 			var accessToken = await Authentication.GetAccessTokenAsync();
 			client.SetBearerToken(accessToken);
 
-			var httpResponseMessage = await GetAsync(client, route);
+			using var httpResponseMessage = await GetAsync(client, route);
 
 			if (!httpResponseMessage.IsSuccessStatusCode)
 			{
@@ -182,7 +182,7 @@ namespace RalleLia.Controllers
 
 		protected async Task<bool> DeleteAndErrorHandlingAsync(string route)
 		{
-			var client = new HttpClient()
+			using var client = new HttpClient()
 			{
 				BaseAddress = new Uri(_config.GetValue<string>("BaseRoute")),
 				Timeout = new TimeSpan(this.HttpClientTimeoutSeconds * TimeSpan.TicksPerSecond)
@@ -191,7 +191,7 @@ namespace RalleLia.Controllers
 			var accessToken = await Authentication.GetAccessTokenAsync();
 			client.SetBearerToken(accessToken);
 
-			var httpResponseMessage = await client.DeleteAsync(route);
+			using var httpResponseMessage = await client.DeleteAsync(route);
 
 			if (!httpResponseMessage.IsSuccessStatusCode)
 			{
