@@ -33,23 +33,24 @@ namespace RalleLia.Controllers
 		public async Task<MathModel> GetMathModel(MathModel data)
 		{
 			var route = $"{this._baseRoute}/math/getmathmodel";
-			var client = new HttpClient()
+			using (var client = new HttpClient()
 			{
 				BaseAddress = new Uri(_config.GetValue<string>("BaseRoute")),
 				Timeout = new TimeSpan(this.HttpClientTimeoutSeconds * TimeSpan.TicksPerSecond)
-			};
-
-			var accessToken = await Authentication.GetAccessTokenAsync();
-			client.SetBearerToken(accessToken);
-			var retryPolicy = RetryPolicies.GetHttpClientTimeoutRetryPolicy();
-			var result = await retryPolicy.ExecuteAndCaptureAsync(() => base.PostAsync(client, route, data));
-
-			if (result.FinalException != null)
+			})
 			{
-				throw result.FinalException;
-			}
+				var accessToken = await Authentication.GetAccessTokenAsync();
+				client.SetBearerToken(accessToken);
+				var retryPolicy = RetryPolicies.GetHttpClientTimeoutRetryPolicy();
+				var result = await retryPolicy.ExecuteAndCaptureAsync(() => base.PostAsync(client, route, data));
 
-			return JsonConvert.DeserializeObject<MathModel>(MyPolicyExtensions.GetResult(result));
+				if (result.FinalException != null)
+				{
+					throw result.FinalException;
+				}
+
+				return JsonConvert.DeserializeObject<MathModel>(MyPolicyExtensions.GetResult(result));
+			}
 		}
 	}
 }
