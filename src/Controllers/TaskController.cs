@@ -34,6 +34,10 @@ namespace RalleLia.Controllers
 			var route = $"{this._baseRoute}/task/postmethod";
 			var retryPolicy = RetryPolicies.GetHttpClientTimeoutRetryPolicy();
 			var result = await retryPolicy.ExecuteAndCaptureAsync(() => base.PostAndHandleErrorAsync(route, task));
+			if (result.FinalException != null)
+			{
+				throw result.FinalException;
+			}
 		}
 	}
 }
