@@ -50,7 +50,7 @@ namespace RalleLia.Helpers
                 PingOptions options = new PingOptions();
                 int timeout = 120;
 
-                Ping pingSender = new Ping();
+                using (Ping pingSender = new Ping())
 
                 for (int i = 0; i < 4; i++)
                 {
