@@ -180,7 +180,7 @@ namespace RalleLia.Helpers
             }
             catch (Exception)
             {
-                return false;
+                throw;
             }
         }
         private static async Task<bool> IsUserApprover()
@@ -198,7 +198,7 @@ namespace RalleLia.Helpers
             }
             catch (Exception)
             {
-                return false;
+                throw;
             }
         }
     }
