@@ -10,7 +10,7 @@ namespace RalleLia.Helpers
 
         public static bool IsEmail(string email)
         {
-            return (Regex.IsMatch(email, MatchEmailPattern) && !email.EndsWith("."));
+            return (Regex.IsMatch(email, "^(?:" + MatchEmailPattern + @")\z", RegexOptions.IgnoreCase) && !email.EndsWith("."));
         }
     }
 }
