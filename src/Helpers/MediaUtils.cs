@@ -11,15 +11,15 @@ namespace RalleLia.Helpers
             byte[] imageData = null;
             if (photo != null)
             {
-                if (photo.OpenReadAsync() != null)
+                using (Stream stream = await photo.OpenReadAsync())
                 {
-                    using (MemoryStream memoryStream = new MemoryStream())
+                    if (stream != null)
                     {
-                        using (Stream stream = await photo.OpenReadAsync())
+                        using (MemoryStream memoryStream = new MemoryStream())
                         {
                             await stream.CopyToAsync(memoryStream);
+                            imageData = memoryStream.ToArray();
                         }
-                        imageData = memoryStream.ToArray();
                     }
                 }
             }
