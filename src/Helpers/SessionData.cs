@@ -293,7 +293,11 @@ namespace RalleLia.Helpers
         }
 
         public static async void Init() {
-            await GetData();
+            try {
+                await GetData();
+            } catch (Exception) {
+                // Keep the default values when the storage can't be read
+            }
         }
 
         public static async Task RefreshData() {
@@ -315,6 +319,7 @@ namespace RalleLia.Helpers
             try
             {
                 Task.Run(async () => {
+                    try {
                     EAuthResult authResult = await SessionData.CheckAuthenticationInBackground();
 
                     while (authResult == EAuthResult.NOTVERIFIED)
@@ -339,6 +344,9 @@ namespace RalleLia.Helpers
                         await Device.InvokeOnMainThreadAsync(() => {
                             Xamarin.Forms.Application.Current.MainPage = new LoginView();
                         });
+                    }
+                    } catch (Exception) {
+                        // Nothing to do
                     }
                 });
             }
@@ -603,7 +611,11 @@ namespace RalleLia.Helpers
         }
 
         public static async void WriteSecureData(String param, String value) {
-            await SecureStorage.SetAsync(param, value);
+            try {
+                await SecureStorage.SetAsync(param, value);
+            } catch (Exception) {
+                // Nothing to do
+            }
         }
 
         public static async void WriteData(String param, Object value) {
