@@ -61,7 +61,26 @@ namespace RalleLia.Pages
 
         private async Task LoadUsersAsync()
         {
-            _users = await _gv.GetUsersBL().GetAllAsync();
+            try
+            {
+                _users = await _gv.GetUsersBL().GetAllAsync();
+            }
+            catch (NoInternetConnectionException)
+            {
+                Device.BeginInvokeOnMainThread(() =>
+                {
+                    DisplayAlert(AppResources.Alert_Informative, AppResources.ExceptionInternetConnection, AppResources.Alert_Ok);
+                });
+                return;
+            }
+            catch (Exception ex)
+            {
+                Device.BeginInvokeOnMainThread(() =>
+                {
+                    DisplayAlert(AppResources.Alert_Warning, ex.Message, AppResources.Alert_Ok);
+                });
+                return;
+            }
             if (_users != null)
             {
                 Device.BeginInvokeOnMainThread(() =>
