@@ -20,8 +20,15 @@ namespace RalleLia.Pages
 
         async void Handle_SendCodeClicked(object sender, System.EventArgs e)
         {
-            await _gv.GetProvisioningBL().GenerateUserCodeForChangingEmailAsync();
-            StackStep2.IsVisible = true;
+            try
+            {
+                await _gv.GetProvisioningBL().GenerateUserCodeForChangingEmailAsync();
+                StackStep2.IsVisible = true;
+            }
+            catch
+            {
+                await DisplayAlert(AppResources.Alert_Warning, AppResources.ChangeEmail_ErrorChanging, AppResources.Alert_Ok);
+            }
         }
 
         async void Handle_UpdateEmailClicked(object sender, System.EventArgs e)
