@@ -99,6 +99,11 @@ namespace RalleLia.Pages.Components
             return Result;
         }
 
+        private static int ColumnOfDay(DayOfWeek day, DayOfWeek firstDayOfWeek)
+        {
+            return ((int)day - (int)firstDayOfWeek + 7) % 7 + 1;
+        }
+
         private void BuildGrid(int year, int month, DayOfWeek firstDayOfWeek, Dictionary<int, EWorkCalendarDayType> dayTypeList)
         {
             RowSpacing = 2;
@@ -144,17 +149,17 @@ namespace RalleLia.Pages.Components
 
             Children.Clear();
 
-            Children.Add(new ChronosLabel { Text = AppResources.DayAbb_Monday, VerticalOptions = LayoutOptions.Center, HorizontalOptions = LayoutOptions.Center }, 1, 0);
-            Children.Add(new ChronosLabel { Text = AppResources.DayAbb_Tuesday, VerticalOptions = LayoutOptions.Center, HorizontalOptions = LayoutOptions.Center }, 2, 0);
-            Children.Add(new ChronosLabel { Text = AppResources.DayAbb_Wednesday, VerticalOptions = LayoutOptions.Center, HorizontalOptions = LayoutOptions.Center }, 3, 0);
-            Children.Add(new ChronosLabel { Text = AppResources.DayAbb_Thursday, VerticalOptions = LayoutOptions.Center, HorizontalOptions = LayoutOptions.Center }, 4, 0);
-            Children.Add(new ChronosLabel { Text = AppResources.DayAbb_Friday, VerticalOptions = LayoutOptions.Center, HorizontalOptions = LayoutOptions.Center }, 5, 0);
-            Children.Add(new ChronosLabel { Text = AppResources.DayAbb_Saturday, VerticalOptions = LayoutOptions.Center, HorizontalOptions = LayoutOptions.Center }, 6, 0);
-            Children.Add(new ChronosLabel { Text = AppResources.DayAbb_Sunday, VerticalOptions = LayoutOptions.Center, HorizontalOptions = LayoutOptions.Center }, 7, 0);
+            Children.Add(new ChronosLabel { Text = AppResources.DayAbb_Monday, VerticalOptions = LayoutOptions.Center, HorizontalOptions = LayoutOptions.Center }, ColumnOfDay(DayOfWeek.Monday, firstDayOfWeek), 0);
+            Children.Add(new ChronosLabel { Text = AppResources.DayAbb_Tuesday, VerticalOptions = LayoutOptions.Center, HorizontalOptions = LayoutOptions.Center }, ColumnOfDay(DayOfWeek.Tuesday, firstDayOfWeek), 0);
+            Children.Add(new ChronosLabel { Text = AppResources.DayAbb_Wednesday, VerticalOptions = LayoutOptions.Center, HorizontalOptions = LayoutOptions.Center }, ColumnOfDay(DayOfWeek.Wednesday, firstDayOfWeek), 0);
+            Children.Add(new ChronosLabel { Text = AppResources.DayAbb_Thursday, VerticalOptions = LayoutOptions.Center, HorizontalOptions = LayoutOptions.Center }, ColumnOfDay(DayOfWeek.Thursday, firstDayOfWeek), 0);
+            Children.Add(new ChronosLabel { Text = AppResources.DayAbb_Friday, VerticalOptions = LayoutOptions.Center, HorizontalOptions = LayoutOptions.Center }, ColumnOfDay(DayOfWeek.Friday, firstDayOfWeek), 0);
+            Children.Add(new ChronosLabel { Text = AppResources.DayAbb_Saturday, VerticalOptions = LayoutOptions.Center, HorizontalOptions = LayoutOptions.Center }, ColumnOfDay(DayOfWeek.Saturday, firstDayOfWeek), 0);
+            Children.Add(new ChronosLabel { Text = AppResources.DayAbb_Sunday, VerticalOptions = LayoutOptions.Center, HorizontalOptions = LayoutOptions.Center }, ColumnOfDay(DayOfWeek.Sunday, firstDayOfWeek), 0);
 
             int daysInMonth = DateTime.DaysInMonth(year, month);
             DateTime start = new DateTime(year, month, 1);
-            int x = (int)start.DayOfWeek;
+            int x = ColumnOfDay(start.DayOfWeek, firstDayOfWeek);
             if (x == 0)
             {
                 x = 7;
