@@ -194,9 +194,9 @@ namespace RalleLia.Pages.Components
             stack.Children.Add(labelDateInterval);
             stack.Children.Add(stackBar1);
             stack.Children.Add(stackInterval1);
-            stack.Children.Add(stackBar1);
+            stack.Children.Add(new StackLayout() { BackgroundColor = RentariaColors.GraySeparator, HeightRequest = 2 });
             stack.Children.Add(stackInterval2);
-            stack.Children.Add(stackBar1);
+            stack.Children.Add(new StackLayout() { BackgroundColor = RentariaColors.GraySeparator, HeightRequest = 2 });
             return stack;
         }
 
