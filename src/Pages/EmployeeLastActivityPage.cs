@@ -45,9 +45,24 @@ namespace RalleLia.Pages
             _filterStartDate = new DateTime(now.Year, now.Month, now.Day, 0, 0, 0);
             now = DateTime.Now.AddDays(1);
             _filterEndDate = new DateTime(now.Year, now.Month, now.Day, 0, 0, 0);
+            StartLoadTimeRecords();
+        }
+
+        private void StartLoadTimeRecords()
+        {
             System.Threading.Tasks.Task.Run(async () =>
             {
-                await LoadTimeRecordsAsync();
+                try
+                {
+                    await LoadTimeRecordsAsync();
+                }
+                catch (Exception ex)
+                {
+                    Device.BeginInvokeOnMainThread(async () =>
+                    {
+                        await DisplayAlert(RalleLia.Resources.AppResources.Alert_Warning, ex.Message, RalleLia.Resources.AppResources.Alert_Ok);
+                    });
+                }
             });
         }
 
@@ -148,7 +163,7 @@ namespace RalleLia.Pages
             switch (_visualizationType)
             {
                 case EVisualizationType.TimeLine:
-                    LoadTimeRecords();
+                    StartLoadTimeRecords();
                     break;
                 case EVisualizationType.Table:
                     LoadTimeRecordsInList();
