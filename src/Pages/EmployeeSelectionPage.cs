@@ -46,7 +46,7 @@ namespace RalleLia.Pages
 
         private void SelectEmployees()
         {
-            foreach (UsersVM user in this.EmployeeList.ItemsSource)
+            foreach (UsersVM user in this.EmployeeList.ItemsSource ?? new List<UsersVM>())
             {
                 if (user.IsSelected)
                 {
@@ -73,15 +73,20 @@ namespace RalleLia.Pages
 
             Task.Run(async () =>
             {
-                await LoadEmployeesAsync();
-            });
-
-            Device.BeginInvokeOnMainThread(() =>
-            {
-                if (showIndicator)
+                try
                 {
-                    IndicatorPanel.IsVisible = false;
-                    indicator.IsRunning = false;
+                    await LoadEmployeesAsync();
+                }
+                finally
+                {
+                    Device.BeginInvokeOnMainThread(() =>
+                    {
+                        if (showIndicator)
+                        {
+                            IndicatorPanel.IsVisible = false;
+                            indicator.IsRunning = false;
+                        }
+                    });
                 }
             });
         }
