@@ -203,7 +203,17 @@ namespace RalleLia.Pages
         {
             Task.Run(async () =>
             {
-                await LoadUserAsync(userId);
+                try
+                {
+                    await LoadUserAsync(userId);
+                }
+                catch (Exception ex)
+                {
+                    Device.BeginInvokeOnMainThread(async () =>
+                    {
+                        await DisplayAlert(AppResources.Alert_Warning, ex.Message, AppResources.Alert_Ok);
+                    });
+                }
             });
         }
 
