@@ -57,7 +57,7 @@ namespace RalleLia.Pages
         private async System.Threading.Tasks.Task LoadUsersAsync()
         {
             _users = await _gv.GetUsersBL().GetAllAsync();
-            _users = _users.OrderBy(o => o.Disabled).ToList();
+            _users = _users?.OrderBy(o => o.Disabled).ToList();
             if (_users != null)
             {
                 Device.BeginInvokeOnMainThread(() =>
