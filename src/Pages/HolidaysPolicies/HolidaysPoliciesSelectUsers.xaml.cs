@@ -103,7 +103,17 @@ namespace RalleLia.Pages.HolidaysPolicies
 			Task.Run(async () =>
 			{
 
-				await LoadUsersAsync();
+				try
+				{
+					await LoadUsersAsync();
+				}
+				catch (Exception ex)
+				{
+					Device.BeginInvokeOnMainThread(() => {
+						UsersList.IsRefreshing = false;
+						DisplayAlert(Title, ex.Message, AppResources.Alert_Ok);
+					});
+				}
 
 				Device.BeginInvokeOnMainThread(() => {
 
