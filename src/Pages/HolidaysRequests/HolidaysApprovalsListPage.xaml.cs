@@ -68,10 +68,15 @@ namespace RalleLia.Pages.HolidaysRequests
                 {
                     await LoadHolidaysRequestsAsync();
                 }
+                catch (Exception ex)
+                {
+                    Device.BeginInvokeOnMainThread(async () => await DisplayAlert(AppResources.Alert_Warning, ex.Message, AppResources.Alert_Ok));
+                }
                 finally
                 {
                     Device.BeginInvokeOnMainThread(() =>
                     {
+                        HolidaysApprovalsList.IsRefreshing = false;
                         if (showIndicator)
                         {
                             IndicatorPanel.IsVisible = false;
@@ -90,7 +95,7 @@ namespace RalleLia.Pages.HolidaysRequests
                 .GetHolidaysRequestsByApproverAsync(_gv.LoggedUser.Id, _yearSelected);
 
 
-            if (_statusSelected.Value != 99)
+            if (_statusSelected.Value != 99 && _holidaysrequests != null)
                 _holidaysrequests = _holidaysrequests.Where(w=>(int)w.RequestStatusId == _statusSelected.Value).ToList();
 
             Device.BeginInvokeOnMainThread(() =>
@@ -99,6 +104,7 @@ namespace RalleLia.Pages.HolidaysRequests
                 {
                     StackNoHolidaysApprovals.IsVisible = true;
                     HolidaysApprovalsList.IsVisible = false;
+                    HolidaysApprovalsList.IsRefreshing = false;
                 }
                 else
                 {
