@@ -122,7 +122,7 @@ namespace RalleLia.Pages.HolidaysRequests
             }
         }
 
-        private void LoadWorkCalendar()
+        private async void LoadWorkCalendar()
         {
             Device.BeginInvokeOnMainThread(() =>
             {
@@ -130,16 +130,25 @@ namespace RalleLia.Pages.HolidaysRequests
                 indicator.IsRunning = true;
             });
 
-            Task.Run(async () =>
+            try
             {
-                await LoadWorkCalendarAsync();
-            });
-
-            Device.BeginInvokeOnMainThread(() =>
+                await Task.Run(async () =>
+                {
+                    await LoadWorkCalendarAsync();
+                });
+            }
+            catch (Exception ex)
             {
-                IndicatorPanel.IsVisible = false;
-                indicator.IsRunning = false;
-            });
+                await DisplayAlert(AppResources.Alert_Warning, ex.Message, AppResources.Alert_Ok);
+            }
+            finally
+            {
+                Device.BeginInvokeOnMainThread(() =>
+                {
+                    IndicatorPanel.IsVisible = false;
+                    indicator.IsRunning = false;
+                });
+            }
         }
 
         private async Task LoadWorkCalendarAsync()
@@ -150,7 +159,7 @@ namespace RalleLia.Pages.HolidaysRequests
             }
             else
             {
-                _workCalendar = await _gv.GetWorkCalendarsBL().GetWorkCalendarAssignedToUserAsync(_gv.LoggedUser.Id);
+                _workCalendar = await _gv.GetWorkCalendarsBL().GetWorkCalendarAssignedToUserAsync(_holidaysRequest.UserId);
 
                 if (_workCalendar != null)
                 {
