@@ -64,23 +64,26 @@ namespace RalleLia.Pages.HolidaysRequests
                 indicator.IsRunning = true;
             });
 
-            Task.Run(async () => await LoadHolidaysSummaryAsync());
-
+            Task.Run(async () => await LoadHolidaysSummaryAsync()).ContinueWith(t =>
             Device.BeginInvokeOnMainThread(() =>
             {
                 IndicatorPanel.IsVisible = false;
                 indicator.IsRunning = false;
-            });
+            }));
         }
 
         private async Task LoadHolidaysSummaryAsync()
         {
             _NoHolidaysPolicy = true;
 
-            _holidaysRequestSummary = await _gv.GetHolidaysRequestBL().GetHolidaysRequestSummaryByUserYear(_gv.LoggedUser.Id, _yearSelected);
+            int year = _yearSelected;
+            var summary = await _gv.GetHolidaysRequestBL().GetHolidaysRequestSummaryByUserYear(_gv.LoggedUser.Id, year);
 
             Device.BeginInvokeOnMainThread(() =>
             {
+                if (year != _yearSelected)
+                    return;
+                _holidaysRequestSummary = summary;
                 if (this._holidaysRequestSummary.HolidaysPolicyId < 1)
                 {
                     _NoHolidaysPolicy = true;
@@ -106,8 +109,7 @@ namespace RalleLia.Pages.HolidaysRequests
                 };
             });
 
-            Task.Run(async () => await LoadHolidaysRequestsAsync());
-
+            Task.Run(async () => await LoadHolidaysRequestsAsync()).ContinueWith(t =>
             Device.BeginInvokeOnMainThread(() =>
             {
                 if (showIndicator)
@@ -115,7 +117,7 @@ namespace RalleLia.Pages.HolidaysRequests
                     IndicatorPanel.IsVisible = false;
                     indicator.IsRunning = false;
                 }
-            });
+            }));
         }
 
 
@@ -137,6 +139,7 @@ namespace RalleLia.Pages.HolidaysRequests
                     HolidaysRequestsList.IsVisible = true;
                     HolidaysRequestsList.ItemsSource = _holidaysrequests;
                     HolidaysRequestsList.IsRefreshing = false;
+                    HolidaysRequestsList.ItemTapped -= HandleItemSelected;
                     HolidaysRequestsList.ItemTapped += HandleItemSelected;
                 }
             });
