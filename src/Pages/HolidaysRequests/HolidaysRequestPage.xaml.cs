@@ -5,6 +5,7 @@ using RalleLia.Exceptions;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading;
 using System.Threading.Tasks;
 using Xamarin.Forms;
 using RalleLia.Resources;
@@ -33,6 +34,7 @@ namespace RalleLia.Pages.HolidaysRequests
         private List<WorkCalendarDay> daysWorkCalendar;
         private List<WorkCalendarDay> holidaysRequestDays;
         private HolidaysPolicy _holidaysPolicy;
+        private readonly SemaphoreSlim _loadLock = new SemaphoreSlim(1, 1);
         public event EventHandler HolidaysRequestModifiedEvent;
 
 
@@ -151,13 +153,27 @@ namespace RalleLia.Pages.HolidaysRequests
 
             Task.Run(async () =>
             {
-                await LoadWorkCalendarAsync();
-            });
-
-            Device.BeginInvokeOnMainThread(() =>
-            {
-                IndicatorPanel.IsVisible = false;
-                indicator.IsRunning = false;
+                await _loadLock.WaitAsync();
+                try
+                {
+                    await LoadWorkCalendarAsync();
+                }
+                catch (Exception ex)
+                {
+                    Device.BeginInvokeOnMainThread(async () =>
+                    {
+                        await DisplayAlert(AppResources.Alert_Warning, ex.Message, AppResources.Alert_Ok);
+                    });
+                }
+                finally
+                {
+                    _loadLock.Release();
+                    Device.BeginInvokeOnMainThread(() =>
+                    {
+                        IndicatorPanel.IsVisible = false;
+                        indicator.IsRunning = false;
+                    });
+                }
             });
         }
 
@@ -227,7 +243,8 @@ namespace RalleLia.Pages.HolidaysRequests
                 Calendar = new ChronosCalendar(_yearCalendarSelected, _monthSelected, DayOfWeek.Monday, daysOfYear);
 
                 Calendar.TypeDay = EWorkCalendarDayType.UserHoliday;
-                Calendar.HolidaysType = _holidaysRequestSummary.HolidaysTypeID;
+                if (_holidaysRequestSummary != null)
+                    Calendar.HolidaysType = _holidaysRequestSummary.HolidaysTypeID;
                 Calendar.HolidaysLeft = _daysLeft;
                 Calendar.workCalendarDaysOrigin = daysWorkCalendar;
 
@@ -248,13 +265,27 @@ namespace RalleLia.Pages.HolidaysRequests
 
             Task.Run(async () =>
             {
-                await LoadHolidaysPolicyAsync();
-            });
-
-            Device.BeginInvokeOnMainThread(() =>
-            {
-                IndicatorPanel.IsVisible = false;
-                indicator.IsRunning = false;
+                await _loadLock.WaitAsync();
+                try
+                {
+                    await LoadHolidaysPolicyAsync();
+                }
+                catch (Exception ex)
+                {
+                    Device.BeginInvokeOnMainThread(async () =>
+                    {
+                        await DisplayAlert(AppResources.Alert_Warning, ex.Message, AppResources.Alert_Ok);
+                    });
+                }
+                finally
+                {
+                    _loadLock.Release();
+                    Device.BeginInvokeOnMainThread(() =>
+                    {
+                        IndicatorPanel.IsVisible = false;
+                        indicator.IsRunning = false;
+                    });
+                }
             });
         }
 
@@ -262,7 +293,7 @@ namespace RalleLia.Pages.HolidaysRequests
         {
             _holidaysPolicy = await _gv.GetHolidaysBL().GetPolicyByUserAsync(_gv.LoggedUser.Id);
 
-            if(_holidaysPolicy == null)
+            if(_holidaysPolicy == null && _workCalendar != null)
             {
                 daysOfYear = _workCalendar.CalendarDays;
             }
@@ -376,20 +407,33 @@ namespace RalleLia.Pages.HolidaysRequests
             Task.Run(async () =>
             {
 
-                await LoadHolidaysRequestsAsync();
+                try
+                {
+                    await LoadHolidaysRequestsAsync();
+                }
+                catch (Exception ex)
+                {
+                    Device.BeginInvokeOnMainThread(async () =>
+                    {
+                        await DisplayAlert(AppResources.Alert_Warning, ex.Message, AppResources.Alert_Ok);
+                    });
+                }
+                finally
+                {
+                    Device.BeginInvokeOnMainThread(() =>
+                    {
+                        if (showIndicator)
+                        {
+                            IndicatorPanel.IsVisible = false;
+                            indicator.IsRunning = false;
+                        }
+                    });
+                }
 
             });
 
            
 
-            Device.BeginInvokeOnMainThread(() =>
-            {
-                if (showIndicator)
-                {
-                    IndicatorPanel.IsVisible = false;
-                    indicator.IsRunning = false;
-                }
-            });
         }
 
         private async Task LoadHolidaysRequestsAsync()
@@ -545,6 +589,8 @@ namespace RalleLia.Pages.HolidaysRequests
                 updHolidaysRequestDto.DaysRequested = days;
 
 
+                updHolidaysRequestDto.Note = EditorNoteToApprovers.Text;
+
                 if (updHolidaysRequestDto.HolidaysRequestId == 0)
                 {
                     await _gv.GetHolidaysRequestBL().AddHolidaysRequestAsync(updHolidaysRequestDto);
@@ -557,6 +603,7 @@ namespace RalleLia.Pages.HolidaysRequests
                 _holidaysRequestSummary = await _gv.GetHolidaysRequestBL().GetHolidaysRequestSummaryByUserYear(_gv.LoggedUser.Id, _yearHolidaysSelected);
 
                 _holidaysRequest = null;
+                PickerYearCalendar.IsEnabled = true;
                 Initialize(true);
                 
                 _somethingSaved = true;
