@@ -18,7 +18,22 @@ namespace RalleLia.Pages
             InitializeComponent();
             Task.Run(async () =>
             {
-                await LoadLastVersionAsync();
+                try
+                {
+                    await LoadLastVersionAsync();
+                }
+                catch (Exception ex)
+                {
+                    Device.BeginInvokeOnMainThread(
+                    () =>
+                    {
+                        Browser.Source = new HtmlWebViewSource
+                        {
+                            Html = "<html><body><h4>" + System.Net.WebUtility.HtmlEncode(ex.Message) + "</h4></body></html>"
+                        };
+                        ShowConditions();
+                    });
+                }
             });
             Task.Run(async () =>
             {
