@@ -68,6 +68,7 @@ namespace RalleLia.Pages
         {
             bool continueLogin = true;
             LabelEmailError.IsVisible = false;
+            LabelPasswordError.IsVisible = false;
             string email = (EntryEmail.Text ?? "").Trim();
             string password = (EntryPassword.Text ?? "").Trim();
 
