@@ -58,7 +58,14 @@ namespace RalleLia.Pages.Manager
 
         private async void CheckNotificationsAsync()
         {
-            _numberUnreadDTOs = await _gv.GetInAppNotificationsBL().GetNumberUnreadAsync();
+            try
+            {
+                _numberUnreadDTOs = await _gv.GetInAppNotificationsBL().GetNumberUnreadAsync();
+            }
+            catch (Exception)
+            {
+                return;
+            }
             if (_numberUnreadDTOs > 0)
             {
                 Device.BeginInvokeOnMainThread(async () =>
