@@ -190,10 +190,8 @@ namespace RalleLia.Pages.Manager
             if (_gv != null && _gv.LoggedUser != null)
             {
                 LabelUsername.Text = _gv.LoggedUser.Name;
-                ProfilePhoto.Source = _gv.LoggedUser.Replicated.PhotoInfo.UrlMediumResPhoto;
-
-                _gv.ProfileImageChanged += Gv_ProfileImageChanged;
-                _gv.NameChanged += Gv_NameChanged;
+                if (_gv.LoggedUser.Replicated != null && _gv.LoggedUser.Replicated.PhotoInfo != null)
+                    ProfilePhoto.Source = _gv.LoggedUser.Replicated.PhotoInfo.UrlMediumResPhoto;
             }
         }
 
@@ -245,7 +243,21 @@ namespace RalleLia.Pages.Manager
         {
             base.OnAppearing();
 
+            _gv.ProfileImageChanged -= Gv_ProfileImageChanged;
+            _gv.ProfileImageChanged += Gv_ProfileImageChanged;
+            _gv.NameChanged -= Gv_NameChanged;
+            _gv.NameChanged += Gv_NameChanged;
+            ShowData();
+
             GlobalVariables.Instance.FirebaseAnalytics.LogScreenView("ManagerMenuPage", "manager");
+        }
+
+        protected override void OnDisappearing()
+        {
+            base.OnDisappearing();
+
+            _gv.ProfileImageChanged -= Gv_ProfileImageChanged;
+            _gv.NameChanged -= Gv_NameChanged;
         }
     }
 }
