@@ -16,6 +16,8 @@ namespace RalleLia.Pages.MyCustomers
 
         private long _myCustomerId;
 
+        private Task _loadCustomerTask;
+
         public event EventHandler MyCustomerModifiedEvent;
 
         // Indicates that a new customer has been created with save and continue
@@ -45,7 +47,11 @@ namespace RalleLia.Pages.MyCustomers
 
             // Send id to API and bring data
             this._myCustomerId = myCustomerId;
-            Task.Run(async () => { await LoadCustomerAsync(); });
+            _loadCustomerTask = Task.Run(async () => { await LoadCustomerAsync(); });
+            _loadCustomerTask.ContinueWith(t => Device.BeginInvokeOnMainThread(async () =>
+            {
+                await DisplayAlert(Resources.AppResources.Alert_Warning, t.Exception.GetBaseException().Message, Resources.AppResources.Alert_Ok);
+            }), TaskContinuationOptions.OnlyOnFaulted);
 
             ChangeSaveAndContinueElementsVisibility(isVisible: false);
             StackDelete.IsVisible = true;
@@ -119,6 +125,19 @@ namespace RalleLia.Pages.MyCustomers
         private async void HandleSave_Clicked(object sender, EventArgs e)
         {
             if (!CheckData()) { return; }
+
+            if (_loadCustomerTask != null)
+            {
+                try
+                {
+                    await _loadCustomerTask;
+                }
+                catch (Exception ex)
+                {
+                    await DisplayAlert(Resources.AppResources.Alert_Warning, ex.GetBaseException().Message, Resources.AppResources.Alert_Ok);
+                    return;
+                }
+            }
 
             // If they don't pass an id, we will try to create a new one
             if (this._myCustomer == null)
