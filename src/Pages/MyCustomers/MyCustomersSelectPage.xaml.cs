@@ -52,7 +52,7 @@ namespace RalleLia.Pages.MyCustomers
         /// <summary>
         /// Loads the list of customers
         /// </summary>
-        private void LoadMyCustomers(bool showIndicator)
+        private async void LoadMyCustomers(bool showIndicator)
         {
             // Show indicator
             Device.BeginInvokeOnMainThread(() =>
@@ -64,11 +64,19 @@ namespace RalleLia.Pages.MyCustomers
                 }
             });
 
-            Task.Run(async () => { await LoadMyCustomersAsync(); });
+            try
+            {
+                await Task.Run(async () => { await LoadMyCustomersAsync(); });
+            }
+            catch (Exception ex)
+            {
+                await DisplayAlert(RalleLia.Resources.AppResources.Alert_Warning, ex.Message, RalleLia.Resources.AppResources.Alert_Ok);
+            }
 
             // Hide indicator
             Device.BeginInvokeOnMainThread(() =>
             {
+                MyCustomersList.IsRefreshing = false;
                 if (showIndicator)
                 {
                     IndicatorPanel.IsVisible = false;
