@@ -175,7 +175,7 @@ namespace RalleLia.Pages.PinMode {
 
             if (_gv.Licence != null) {
                 if (_gv.Licence.ProductPlan == ChronosApi.Models.EProductPlans.CHRONOS_PREMIUM) {
-                    ChangeButtonStatus(StackProject, _gv.LoggedUser.WorkdayStatus == ChronosApi.Models.EWorkDayStatus.Working);
+                    ChangeButtonStatus(StackProject, _user.WorkdayStatus == ChronosApi.Models.EWorkDayStatus.Working);
                 }
                 else {
                     ChangeButtonStatus(StackProject, false);
@@ -255,7 +255,10 @@ namespace RalleLia.Pages.PinMode {
 
                 ReturnToPinPage();
             }
-            catch (Exception) {
+            catch (Exception ex) {
+                Indicator.IsRunning = false;
+                BtnResumeWorkday.IsEnabled = true;
+                await DisplayAlert(AppResources.Alert_Warning, ex.Message, AppResources.Ok);
             }
         }
 
@@ -281,7 +284,10 @@ namespace RalleLia.Pages.PinMode {
 
                 ReturnToPinPage();
             }
-            catch (Exception) {
+            catch (Exception ex) {
+                Indicator.IsRunning = false;
+                BtnEndWorkday.IsEnabled = true;
+                await DisplayAlert(AppResources.Alert_Warning, ex.Message, AppResources.Ok);
             }
         }
 
@@ -296,12 +302,18 @@ namespace RalleLia.Pages.PinMode {
         }
 
         async void PauseWorkday(byte[] photoData = null) {
-            await Navigation.PopAsync();
-            Indicator.IsRunning = true;
-            await _gv.GetTimeRecordBL().RegisterPauseWorkdayAsync(_user.Id, _pauseOptionsPage.Reason, _pauseOptionsPage.ExtraInformation, photoData);
+            try {
+                await Navigation.PopAsync();
+                Indicator.IsRunning = true;
+                await _gv.GetTimeRecordBL().RegisterPauseWorkdayAsync(_user.Id, _pauseOptionsPage.Reason, _pauseOptionsPage.ExtraInformation, photoData);
 
-            Indicator.IsRunning = false;
-            ReturnToPinPage();
+                Indicator.IsRunning = false;
+                ReturnToPinPage();
+            }
+            catch (Exception ex) {
+                Indicator.IsRunning = false;
+                await DisplayAlert(AppResources.Alert_Warning, ex.Message, AppResources.Ok);
+            }
         }
 
         async void HandleReasonSelected(object sender, EventArgs e) {
