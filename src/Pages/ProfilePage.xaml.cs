@@ -68,7 +68,7 @@ namespace RalleLia.Pages
                 PickerTimeZone.Items.Clear();
 
                 var current = _gv.LoggedUser.Replicated.TimeZoneId;
-                var selectedIndex = 0;
+                var selectedIndex = -1;
                 if (_timeZones != null)
                 {
                     foreach (var tz in _timeZones)
@@ -110,8 +110,9 @@ namespace RalleLia.Pages
             {
                 try
                 {
-                    var timeZoneStr = this.PickerTimeZone.Items[this.PickerTimeZone.SelectedIndex];
-                    var timeZone = _timeZones[timeZoneStr];
+                    var timeZone = this.PickerTimeZone.SelectedIndex >= 0
+                        ? _timeZones[this.PickerTimeZone.Items[this.PickerTimeZone.SelectedIndex]]
+                        : _gv.LoggedUser.Replicated.TimeZoneId;
 
                     await _gv.GetProvisioningBL().UpdateUserAsync(_gv.LoggedUser.Id, _gv.LoggedUser.Role, this.EntryName.Text, _gv.LoggedUser.Email,
                         timeZone, LanguageUtils.Detect(), _gv.LoggedUser.RequestLocationOnTimeRecord, _gv.LoggedUser.Pin, _gv.LoggedUser.RequestPhotoOnTimeRecord, _gv.LoggedUser.SocialSecurityNumber);
@@ -146,20 +147,30 @@ namespace RalleLia.Pages
 
                 using (var memoryStream = new MemoryStream())
                 {
-                    mediaFile.GetStreamWithImageRotatedForExternalStorage().CopyTo(memoryStream);
+                    using (var imageStream = mediaFile.GetStreamWithImageRotatedForExternalStorage())
+                    {
+                        imageStream.CopyTo(memoryStream);
+                    }
                     mediaFile.Dispose();
 
                     byte[] arr = memoryStream.ToArray();
 
                     var gv = GlobalVariables.Instance;
-                    await gv.GetUsersBL().UploadPhotoAsync(arr, $"profile_{_gv.LoggedUser.Id}.jpg");
-
-                    gv.LoggedUser = await gv.GetUsersBL().GetByIdAsync(gv.LoggedUser.Id, true);
-
-                    Device.BeginInvokeOnMainThread(() =>
+                    try
                     {
-                        UserPhoto.Source = new UriImageSource { Uri = new Uri(_gv.LoggedUser.Replicated.PhotoInfo.UrlHiResPhoto), CacheValidity = new System.TimeSpan(0,0,1) };
-                    });
+                        await gv.GetUsersBL().UploadPhotoAsync(arr, $"profile_{_gv.LoggedUser.Id}.jpg");
+
+                        gv.LoggedUser = await gv.GetUsersBL().GetByIdAsync(gv.LoggedUser.Id, true);
+
+                        Device.BeginInvokeOnMainThread(() =>
+                        {
+                            UserPhoto.Source = new UriImageSource { Uri = new Uri(_gv.LoggedUser.Replicated.PhotoInfo.UrlHiResPhoto), CacheValidity = new System.TimeSpan(0,0,1) };
+                        });
+                    }
+                    catch (Exception ex)
+                    {
+                        await DisplayAlert(AppResources.Alert_Warning, ex.Message, AppResources.Alert_Ok);
+                    }
                 }
 
                 Device.BeginInvokeOnMainThread(() =>
