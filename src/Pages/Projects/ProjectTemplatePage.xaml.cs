@@ -86,7 +86,7 @@ namespace RalleLia.Pages.Projects
                 }
             });
 
-            if (_myCustomerId >= 0)
+            if (_myCustomerId >= 0 && _customers != null)
             {
                 int index = _customers.FindIndex(x => x.Id == _myCustomerId);
                 if (index >= 0)
@@ -106,7 +106,7 @@ namespace RalleLia.Pages.Projects
                 isOk = false;
                 DisplayAlert(Resources.AppResources.Alert_Warning, Resources.AppResources.MyProjectsPage_EnterProjectName, Resources.AppResources.Alert_Ok);
             }
-            if (_myCustomerId <= 0 && PickerCustomer.SelectedIndex < 0)
+            if (_myProjectId == 0 && PickerCustomer.SelectedIndex < 0)
             {
                 DisplayAlert(Resources.AppResources.Alert_Warning, Resources.AppResources.MyProjectsPage_SelectCustomer, Resources.AppResources.Alert_Ok);
                 isOk = false;
