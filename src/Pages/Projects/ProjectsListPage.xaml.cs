@@ -121,8 +121,7 @@ namespace RalleLia.Pages.Projects
                     indicator.IsRunning = true;
                 }
             });
-            Task.Run(async () => await LoadProjectsAsync());
-
+            Task.Run(async () => await LoadProjectsAsync()).ContinueWith(t =>
             Xamarin.Forms.Device.BeginInvokeOnMainThread(() =>
             {
                 if (showIndicator)
@@ -130,7 +129,7 @@ namespace RalleLia.Pages.Projects
                     IndicatorPanel.IsVisible = false;
                     indicator.IsRunning = false;
                 }
-            });
+            }));
         }
         private GetAllDTO GetSelectedMyCustomer()
         {
