@@ -102,6 +102,7 @@ namespace RalleLia.Pages.Projects
                 {
                     Device.BeginInvokeOnMainThread(() =>
                     {
+                        ProjectsList.IsRefreshing = false;
                         MyFirstProjectPage page = new MyFirstProjectPage();
                         page.MyFirstProjectCreatedEvent += MyFirstProjectPage_MyFirstProjectCreatedEvent;
                         Navigation.PushAsync(page);
