@@ -29,7 +29,17 @@ namespace RalleLia.Pages.ReportsPages
 
             Task.Run(async () =>
             {
-                await LoadUsersAsync();
+                try
+                {
+                    await LoadUsersAsync();
+                }
+                catch (Exception ex)
+                {
+                    Device.BeginInvokeOnMainThread(async () =>
+                    {
+                        await DisplayAlert(Resources.AppResources.Alert_Warning, ex.Message, Resources.AppResources.Alert_Ok);
+                    });
+                }
             });
 
             CreateDateFilter();
@@ -79,13 +89,23 @@ namespace RalleLia.Pages.ReportsPages
                 }
             }
             
-            await _gv.GetReportsBL().GenerateWorkingAndExtraHoursSummaryPerUserInExcel(selectedUsersId, fromDate, toDate);
-
-            Device.BeginInvokeOnMainThread(() =>
+            try
             {
-                Navigation.PushAsync(new ReportGeneratedPage());
-            });
-            this.Indicator.IsVisible = false;
+                await _gv.GetReportsBL().GenerateWorkingAndExtraHoursSummaryPerUserInExcel(selectedUsersId, fromDate, toDate);
+
+                Device.BeginInvokeOnMainThread(() =>
+                {
+                    Navigation.PushAsync(new ReportGeneratedPage());
+                });
+            }
+            catch (Exception ex)
+            {
+                await DisplayAlert(Resources.AppResources.Alert_Warning, ex.Message, Resources.AppResources.Alert_Ok);
+            }
+            finally
+            {
+                this.Indicator.IsVisible = false;
+            }
         }
 
         private void HandleUsersFocused(object sender, FocusEventArgs e)
