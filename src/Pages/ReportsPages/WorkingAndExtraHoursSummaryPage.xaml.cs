@@ -29,7 +29,17 @@ namespace RalleLia.Pages.ReportsPages
 
             Task.Run(async () =>
             {
-                await LoadUsersAsync();
+                try
+                {
+                    await LoadUsersAsync();
+                }
+                catch (Exception ex)
+                {
+                    Device.BeginInvokeOnMainThread(async () =>
+                    {
+                        await DisplayAlert(Resources.AppResources.Alert_Warning, ex.Message, Resources.AppResources.Alert_Ok);
+                    });
+                }
             });
 
             CreateDateFilter();
@@ -65,6 +75,8 @@ namespace RalleLia.Pages.ReportsPages
         {
             this.Indicator.IsVisible = true;
 
+            try
+            {
             var dates = _dateFilter.GetDates();
             var fromDate = dates.Item1;
             var toDate = dates.Item2;
@@ -85,7 +97,15 @@ namespace RalleLia.Pages.ReportsPages
             {
                 Navigation.PushAsync(new ReportGeneratedPage());
             });
-            this.Indicator.IsVisible = false;
+            }
+            catch (Exception ex)
+            {
+                await DisplayAlert(Resources.AppResources.Alert_Warning, ex.Message, Resources.AppResources.Alert_Ok);
+            }
+            finally
+            {
+                this.Indicator.IsVisible = false;
+            }
         }
 
         private void HandleUsersFocused(object sender, FocusEventArgs e)
