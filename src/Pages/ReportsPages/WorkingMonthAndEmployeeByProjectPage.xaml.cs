@@ -28,7 +28,14 @@ namespace RalleLia.Pages.ReportsPages
 
             Task.Run(async () =>
             {
-                await LoadUsersAsync();
+                try
+                {
+                    await LoadUsersAsync();
+                }
+                catch (Exception ex)
+                {
+                    Device.BeginInvokeOnMainThread(async () => await DisplayAlert(Resources.AppResources.Alert_Warning, ex.Message, Resources.AppResources.Alert_Ok));
+                }
             });
 
             LoadMonths();
@@ -88,6 +95,8 @@ namespace RalleLia.Pages.ReportsPages
         private async void GenerateReport()
         {
             this.Indicator.IsVisible = true;
+            try
+            {
             //Valida usuarios
             var selectedUsersId = new List<long>();
             if (_selectedusers != null)
@@ -121,7 +130,15 @@ namespace RalleLia.Pages.ReportsPages
                     Navigation.PushAsync(new ReportGeneratedPage());
                 });
             }
-            this.Indicator.IsVisible = false;
+            }
+            catch (Exception ex)
+            {
+                await DisplayAlert(Resources.AppResources.Alert_Warning, ex.Message, Resources.AppResources.Alert_Ok);
+            }
+            finally
+            {
+                this.Indicator.IsVisible = false;
+            }
         }
 
         private void HandleUsersFocused(object sender, FocusEventArgs e)
