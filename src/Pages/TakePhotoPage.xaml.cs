@@ -62,8 +62,16 @@ namespace RalleLia.Pages
 				{ 
 				}
 			}
-            catch (System.Exception)
+            catch (System.Exception ex)
             {
+				try
+				{
+					await DisplayAlert(Resources.AppResources.Alert_Warning, ex.Message, Resources.AppResources.Alert_Ok);
+					await Navigation.PopAsync();
+				}
+				catch
+				{
+				}
             }
 
         }
