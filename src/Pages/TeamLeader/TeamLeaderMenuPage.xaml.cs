@@ -67,8 +67,11 @@ namespace RalleLia.Pages.TeamLeader
             {
                 LabelUsername.Text = _gv.LoggedUser.Name;
 
-                ProfilePhoto.Source = _gv.LoggedUser.Replicated.PhotoInfo.UrlMediumResPhoto;
+                if (_gv.LoggedUser.Replicated != null && _gv.LoggedUser.Replicated.PhotoInfo != null)
+                    ProfilePhoto.Source = _gv.LoggedUser.Replicated.PhotoInfo.UrlMediumResPhoto;
 
+                _gv.ProfileImageChanged -= Gv_ProfileImageChanged;
+                _gv.NameChanged -= Gv_NameChanged;
                 _gv.ProfileImageChanged += Gv_ProfileImageChanged;
                 _gv.NameChanged += Gv_NameChanged;
             }
@@ -105,6 +108,15 @@ namespace RalleLia.Pages.TeamLeader
         {
             base.OnAppearing();
             BL.GlobalVariables.Instance.FirebaseAnalytics.LogScreenView("TeamLeaderMenuPage", "teamleader");
+            if (_gv != null && _gv.LoggedUser != null)
+                ShowData();
+        }
+
+        protected override void OnDisappearing()
+        {
+            base.OnDisappearing();
+            _gv.ProfileImageChanged -= Gv_ProfileImageChanged;
+            _gv.NameChanged -= Gv_NameChanged;
         }
     }
 }
