@@ -229,6 +229,10 @@ namespace RalleLia.Pages
             {               
                 Device.BeginInvokeOnMainThread(() =>
                 {
+                    if (_visualizationType != EVisualizationType.TimeLine)
+                    {
+                        return;
+                    }
                     TimeRecordTimeLineViewer timeLineViewer = new TimeRecordTimeLineViewer(timeLine);
 
                     if (timeLineViewer != null)
@@ -260,6 +264,10 @@ namespace RalleLia.Pages
             {
                 Device.BeginInvokeOnMainThread(() =>
                 {
+                    if (_visualizationType != EVisualizationType.Table)
+                    {
+                        return;
+                    }
                     TimeRecordList.ItemTapped -= HandleItemSelected;
                     TimeRecordList.ItemsSource = list;
                     ScrollTimeLine.IsVisible = false;
