@@ -111,15 +111,15 @@ namespace RalleLia.Pages
 
             // Lookup currentday/user measures
             GetSummaryCurrentWorkdayDTO dtoCurrentWorkday = await this._gv.GetUserSchedulesBL()
-                .GetSummaryCurrentUserWorkday(_startWorkTime.Value.Year, _startWorkTime.Value.DayOfYear);
+                .GetSummaryCurrentUserWorkday((_startWorkTime ?? DateTime.Now).Year, (_startWorkTime ?? DateTime.Now).DayOfYear);
 
             // Verify if user has no working day from its custom calendar
             bool todayHasNoWorkingCalendar = false;
             WorkCalendar wc = await this._gv.GetWorkCalendarsBL()
-                .GetWorkCalendarAssignedToUserPerYearAsync(this._gv.LoggedUser.Id, _startWorkTime.Value.Year);
+                .GetWorkCalendarAssignedToUserPerYearAsync(this._gv.LoggedUser.Id, (_startWorkTime ?? DateTime.Now).Year);
             if (wc != null)
             {
-                WorkCalendarDay wcd = wc.CalendarDays.FirstOrDefault(f => f.DayOfYear == _startWorkTime.Value.DayOfYear);
+                WorkCalendarDay wcd = wc.CalendarDays.FirstOrDefault(f => f.DayOfYear == (_startWorkTime ?? DateTime.Now).DayOfYear);
                 if (wcd != null)
                 {
                     if (wcd.TypeOfDay != 3)
@@ -256,6 +256,7 @@ namespace RalleLia.Pages
 
             this.ai.IsRunning = false;
             this.aiLayout.IsVisible = false;
+            this.MainData.IsRefreshing = false;
         }
 
         async void Handle_BackClicked(object sender, EventArgs e)
@@ -273,7 +274,6 @@ namespace RalleLia.Pages
         {
             this.MainData.IsRefreshing = true;
             LoadInformation();
-            this.MainData.IsRefreshing = false;
         }
 
         private async void Handle_PremiumInfo(System.Object sender, System.EventArgs e)
