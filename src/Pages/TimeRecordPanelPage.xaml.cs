@@ -36,6 +36,7 @@ namespace RalleLia.Pages
         //sincrona y puede darse el caso que un OnAppearing ocurra cuando el endTimer se haya puesto a true y antes de terminar el task. Esta
         // variable luego se utiliza para que el StartRefreshData no ejecute el task de nuevo si ya se está ejecutando
         private bool _timerRunning;
+        private readonly object _timerLock = new object();
 
         private TimeSpan totalTimeInPause;
         private GlobalVariables _gv;
@@ -80,6 +81,9 @@ namespace RalleLia.Pages
             {
                 await LoadProjectInformationAsync();
             });
+
+            await CalculatedPauseTime();
+            ShowStatus();
         }
 
         private async Task LoadProjectInformationAsync()
@@ -168,6 +172,7 @@ namespace RalleLia.Pages
             TimeSpan timerTime = TimeSpan.FromSeconds(SECONDS_REFRESH);
             _endTimer = false;
 
+            lock (_timerLock)
             if (!_timerRunning)
             {
                 _timerRunning = true;
@@ -345,6 +350,12 @@ namespace RalleLia.Pages
                                    AppResources.TimeRecordPanel_NewWorkdayOverlapsWithaRequestedHolidayException,
                                    AppResources.Ok);
             }
+            catch (NoInternetConnectionException)
+            {
+                await DisplayAlert(AppResources.Alert_Informative,
+                                   AppResources.ExceptionInternetConnection,
+                                   AppResources.Alert_Ok);
+            }
             finally
             {
                 Indicator.IsRunning = false;
@@ -461,12 +472,24 @@ namespace RalleLia.Pages
             BtnResumeWorkday.IsEnabled = false;
 
             Indicator.IsRunning = true;
-            await _gv.GetTimeRecordBL().RegisterResumeWorkdayAsync(photoData);
-            await CalculatedPauseTime();
-            InitializeScreen();
-            Indicator.IsRunning = false;
+            try
+            {
+                await _gv.GetTimeRecordBL().RegisterResumeWorkdayAsync(photoData);
+                await CalculatedPauseTime();
+                InitializeScreen();
+            }
+            catch (NoInternetConnectionException)
+            {
+                await DisplayAlert(AppResources.Alert_Informative,
+                                   AppResources.ExceptionInternetConnection,
+                                   AppResources.Alert_Ok);
+            }
+            finally
+            {
+                Indicator.IsRunning = false;
 
-            BtnResumeWorkday.IsEnabled = true;
+                BtnResumeWorkday.IsEnabled = true;
+            }
         }
 
         private async void Handle_ResumeWorkdayClicked(object sender, EventArgs e)
@@ -505,11 +528,23 @@ namespace RalleLia.Pages
             BtnEndWorkday.IsEnabled = false;
 
             Indicator.IsRunning = true;
-            await _gv.GetTimeRecordBL().RegisterEndWorkdayAsync(photoData);
-            InitializeScreen();
-            Indicator.IsRunning = false;
+            try
+            {
+                await _gv.GetTimeRecordBL().RegisterEndWorkdayAsync(photoData);
+                InitializeScreen();
+            }
+            catch (NoInternetConnectionException)
+            {
+                await DisplayAlert(AppResources.Alert_Informative,
+                                   AppResources.ExceptionInternetConnection,
+                                   AppResources.Alert_Ok);
+            }
+            finally
+            {
+                Indicator.IsRunning = false;
 
-            BtnEndWorkday.IsEnabled = true;
+                BtnEndWorkday.IsEnabled = true;
+            }
         }
 
         private async void Handle_EndWorkdayClicked(object sender, EventArgs e)
@@ -548,9 +583,21 @@ namespace RalleLia.Pages
             await Navigation.PopAsync();
 
             Indicator.IsRunning = true;
-            await _gv.GetTimeRecordBL().RegisterPauseWorkdayAsync(_pauseOptionsPage.Reason, _pauseOptionsPage.ExtraInformation, photoData);
-            InitializeScreen();
-            Indicator.IsRunning = false;
+            try
+            {
+                await _gv.GetTimeRecordBL().RegisterPauseWorkdayAsync(_pauseOptionsPage.Reason, _pauseOptionsPage.ExtraInformation, photoData);
+                InitializeScreen();
+            }
+            catch (NoInternetConnectionException)
+            {
+                await DisplayAlert(AppResources.Alert_Informative,
+                                   AppResources.ExceptionInternetConnection,
+                                   AppResources.Alert_Ok);
+            }
+            finally
+            {
+                Indicator.IsRunning = false;
+            }
         }
 
         private async void HandleReasonSelected(object sender, EventArgs e)
