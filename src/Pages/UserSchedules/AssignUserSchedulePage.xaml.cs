@@ -76,6 +76,11 @@ namespace RalleLia.Pages.UserSchedules
 
         private async void SaveAssignement()
         {
+            if (this._usersVM == null)
+            {
+                return;
+            }
+
             foreach (var avm in this._usersVM)
             {
                 if (!avm.Disabled)
