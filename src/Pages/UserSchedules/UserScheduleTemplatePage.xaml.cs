@@ -229,6 +229,9 @@ namespace RalleLia.Pages.UserSchedules
         /// <returns></returns>
         private async void SaveSchedule()
         {
+            //si los datos del horario todavía no se cargaron en los picker, no hay nada que guardar
+            if (PickerHoursMonday.SelectedItem == null) return;
+
             var name = "";
             if (ScheduleNameEntry.Text != null)
             {
