@@ -66,16 +66,14 @@ namespace RalleLia.Pages.UserSchedules
             Task.Run(async () =>
             {
                 await LoadSchedulesAsync();
-            });
-
-            Device.BeginInvokeOnMainThread(() =>
+            }).ContinueWith(t => Device.BeginInvokeOnMainThread(() =>
             {
                 if (showIndicator)
                 {
                     IndicatorPanel.IsVisible = false;
                     indicator.IsRunning = false;
                 }
-            });
+            }));
         }
 
         /// <summary>
@@ -106,6 +104,7 @@ namespace RalleLia.Pages.UserSchedules
                     ScheduleList.ItemsSource = schedules;
                     ScheduleList.IsRefreshing = false;
 
+                    ScheduleList.ItemTapped -= HandleItemSelected;
                     ScheduleList.ItemTapped += HandleItemSelected;
                 });
 
