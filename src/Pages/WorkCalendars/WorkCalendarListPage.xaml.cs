@@ -40,7 +40,7 @@ namespace RalleLia.Pages.WorkCalendars
 			ToolbarItems.Add(addButtonWorkCalendar);
 		}
 
-		private void LoadWorkCalendars(bool showIndicator)
+		private async void LoadWorkCalendars(bool showIndicator)
 		{
 			Device.BeginInvokeOnMainThread(() =>
 			{
@@ -51,10 +51,18 @@ namespace RalleLia.Pages.WorkCalendars
 				}
 			});
 
-			_ = Task.Run(async () => await LoadWorkCalendarsAsync());
+			try
+			{
+				await Task.Run(async () => await LoadWorkCalendarsAsync());
+			}
+			catch (Exception ex)
+			{
+				Device.BeginInvokeOnMainThread(() => DisplayAlert(Resources.AppResources.Alert_Warning, ex.Message, Resources.AppResources.Alert_Ok));
+			}
 
 			Device.BeginInvokeOnMainThread(() =>
 			{
+				WorkCalendarsList.IsRefreshing = false;
 				if (showIndicator)
 				{
 					IndicatorPanel.IsVisible = false;
