@@ -48,14 +48,21 @@ namespace RalleLia.Pages.WorkCalendars
             ChangeSaveAndContinueElementsVisibility(false);
         }
 
-        private void LoadWorkCalendar(long workCalendarId)
+        private async void LoadWorkCalendar(long workCalendarId)
         {
             Device.BeginInvokeOnMainThread(() =>
             {
                 IndicatorPanel.IsVisible = true;
                 indicator.IsRunning = true;
             });
-            _ = Task.Run(async () => { await LoadWorkCalendarAsync(workCalendarId); });
+            try
+            {
+                await LoadWorkCalendarAsync(workCalendarId);
+            }
+            catch (Exception ex)
+            {
+                await DisplayAlert(Resources.AppResources.Alert_Warning, ex.Message, Resources.AppResources.Alert_Ok);
+            }
             Device.BeginInvokeOnMainThread(() =>
             {
                 IndicatorPanel.IsVisible = false;
@@ -242,6 +249,8 @@ namespace RalleLia.Pages.WorkCalendars
             //Success, clear the form
             EntryName.Text = "";
             EntryAssignedUsers.Text = "";
+            _workCalendar = null;
+            _assignedUsersTemp = null;
             EntryName.Focus();
             _somethingSaved = true;
             await DisplayAlert(Resources.AppResources.Alert_Informative, Resources.AppResources.WorkCalendarPage_SaveSuccessfully, Resources.AppResources.Alert_Ok);
