@@ -125,7 +125,7 @@ namespace RalleLia.Pages.WorkCalendars
                 {
                     if (this._workCalendar == null || workcalendar.Id != this._workCalendar.Id)
                     {
-                        var employee = this._users.FirstOrDefault(f => f.Id == user);
+                        var employee = this._users?.FirstOrDefault(f => f.Id == user);
 
                         User usersassigned = employee;
 
@@ -165,7 +165,7 @@ namespace RalleLia.Pages.WorkCalendars
             return result;
         }
 
-        private void LoadUsers(Boolean showIndicator)
+        private async void LoadUsers(Boolean showIndicator)
         {
             Device.BeginInvokeOnMainThread(() => {
                 if (showIndicator)
@@ -175,7 +175,17 @@ namespace RalleLia.Pages.WorkCalendars
                 }
             });
 
-            Task.Run(async () => { await LoadUsersAsync(); });
+            try
+            {
+                await LoadUsersAsync();
+            }
+            catch (Exception ex)
+            {
+                Device.BeginInvokeOnMainThread(() => {
+                    this.UsersList.IsRefreshing = false;
+                    DisplayAlert(AppResources.Alert_Warning, ex.Message, AppResources.Alert_Ok);
+                });
+            }
 
             Device.BeginInvokeOnMainThread(() => {
                 if (showIndicator)
@@ -197,6 +207,7 @@ namespace RalleLia.Pages.WorkCalendars
                 {
                     this.StackNoUsers.IsVisible = true;
                     this.UsersList.IsVisible = false;
+                    this.UsersList.IsRefreshing = false;
                     return;
                 }
 
