@@ -162,16 +162,29 @@ namespace RalleLia.Pages
 
             Task.Run(async () =>
             {
-                await LoadWorkdaysAsync(isFilteringData);
-            });
-
-            // Hide 
-            Device.BeginInvokeOnMainThread(() => 
-            {
-                if (showIndicator)
+                try
                 {
-                    IndicatorPanel.IsVisible = false;
-                    indicator.IsRunning = false;
+                    await LoadWorkdaysAsync(isFilteringData);
+                }
+                catch (NoInternetConnectionException)
+                {
+                    Device.BeginInvokeOnMainThread(() =>
+                    {
+                        Application.Current.MainPage.DisplayAlert(AppResources.Alert_Informative,
+                        AppResources.ExceptionInternetConnection, AppResources.Alert_Ok);
+                    });
+                }
+                finally
+                {
+                    // Hide 
+                    Device.BeginInvokeOnMainThread(() => 
+                    {
+                        if (showIndicator)
+                        {
+                            IndicatorPanel.IsVisible = false;
+                            indicator.IsRunning = false;
+                        }
+                    });
                 }
             });
         }
