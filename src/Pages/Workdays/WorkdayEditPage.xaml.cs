@@ -243,12 +243,12 @@ namespace RalleLia.Pages.Workdays
             {
                 _PendingRequest = true;
                 _Exist = true;
-                workdayitem.startWorkday = DateTime.ParseExact(updatecompleteworkadyDTO.TimeRecordsList.Where(f => f.Type == ETimeRecordType.StartWorkday).First().LocalDateInString, "yyyyMMddHHmmss", null);
+                workdayitem.startWorkday = DateTime.ParseExact(updatecompleteworkadyDTO.TimeRecordsList.Where(f => f.Type == ETimeRecordType.StartWorkday).First().LocalDateInString, "yyyyMMddHHmmss", CultureInfo.InvariantCulture);
                 workdayitem.startWorkdayId = updatecompleteworkadyDTO.TimeRecordsList.Where(f => f.Type == ETimeRecordType.StartWorkday).First().Id;
                 workdayitem.startWorkdayKeepPosition = updatecompleteworkadyDTO.TimeRecordsList.Where(f => f.Type == ETimeRecordType.StartWorkday).First().KeepGeoLocalization;
                 workdayitem.startValidate = updatecompleteworkadyDTO.TimeRecordsList.Where(f => f.Type == ETimeRecordType.StartWorkday).First().Validated;
 
-                workdayitem.endWorkday = DateTime.ParseExact(updatecompleteworkadyDTO.TimeRecordsList.Where(f => f.Type == ETimeRecordType.EndWorkday).First().LocalDateInString, "yyyyMMddHHmmss", null);
+                workdayitem.endWorkday = DateTime.ParseExact(updatecompleteworkadyDTO.TimeRecordsList.Where(f => f.Type == ETimeRecordType.EndWorkday).First().LocalDateInString, "yyyyMMddHHmmss", CultureInfo.InvariantCulture);
                 workdayitem.endWorkdayId = updatecompleteworkadyDTO.TimeRecordsList.Where(f => f.Type == ETimeRecordType.EndWorkday).First().Id;
                 workdayitem.endWorkdayKeepPosition = updatecompleteworkadyDTO.TimeRecordsList.Where(f => f.Type == ETimeRecordType.EndWorkday).First().KeepGeoLocalization;
                 workdayitem.endValidate = updatecompleteworkadyDTO.TimeRecordsList.Where(f => f.Type == ETimeRecordType.EndWorkday).First().Validated;
@@ -553,7 +553,7 @@ namespace RalleLia.Pages.Workdays
                     InsertUpdateTimeRecordDTO start = new InsertUpdateTimeRecordDTO();
                     start.Id = workdayitem.startWorkdayId;
                     start.KeepGeoLocalization = workdayitem.startWorkdayKeepPosition;
-                    start.LocalDateInString = workdayitem.startWorkday.ToString("yyyyMMddHHmmss");
+                    start.LocalDateInString = workdayitem.startWorkday.ToString("yyyyMMddHHmmss", CultureInfo.InvariantCulture);
                     start.Type = ETimeRecordType.StartWorkday;
                     start.PauseDescription = "";
                     timerecords.Add(start);
@@ -563,7 +563,7 @@ namespace RalleLia.Pages.Workdays
                         InsertUpdateTimeRecordDTO pauseStart = new InsertUpdateTimeRecordDTO();
                         pauseStart.Id = p.TimerecordIdStart;
                         pauseStart.KeepGeoLocalization = p.PauseStartMaintainPosition;
-                        pauseStart.LocalDateInString = p.DateStart.ToString("yyyyMMddHHmmss");
+                        pauseStart.LocalDateInString = p.DateStart.ToString("yyyyMMddHHmmss", CultureInfo.InvariantCulture);
                         pauseStart.PauseDescription = p.PauseExtraInformation;                        
                         pauseStart.PauseReason = p.PauseReason.Value;
                         pauseStart.Type = ETimeRecordType.PauseWorkday;
@@ -572,7 +572,7 @@ namespace RalleLia.Pages.Workdays
                         InsertUpdateTimeRecordDTO pauseEnd = new InsertUpdateTimeRecordDTO();
                         pauseEnd.Id = p.TimerecordIdEnd;
                         pauseEnd.KeepGeoLocalization = p.PauseEndMaintainPosition;
-                        pauseEnd.LocalDateInString = p.DateEnd.ToString("yyyyMMddHHmmss");
+                        pauseEnd.LocalDateInString = p.DateEnd.ToString("yyyyMMddHHmmss", CultureInfo.InvariantCulture);
                         pauseEnd.PauseDescription = "";
                         pauseEnd.Type = ETimeRecordType.ResumeWorkday;
                         timerecords.Add(pauseEnd);
@@ -581,7 +581,7 @@ namespace RalleLia.Pages.Workdays
                     InsertUpdateTimeRecordDTO end = new InsertUpdateTimeRecordDTO();
                     end.Id = workdayitem.endWorkdayId;
                     end.KeepGeoLocalization = workdayitem.endWorkdayKeepPosition;
-                    end.LocalDateInString = workdayitem.endWorkday.ToString("yyyyMMddHHmmss");
+                    end.LocalDateInString = workdayitem.endWorkday.ToString("yyyyMMddHHmmss", CultureInfo.InvariantCulture);
                     end.Type = ETimeRecordType.EndWorkday;
                     end.PauseDescription = "";
                     timerecords.Add(end);
@@ -593,8 +593,8 @@ namespace RalleLia.Pages.Workdays
                     {
                         WorkInterval_shortDTO w = new WorkInterval_shortDTO();
                         w.ProjectId = p.projectId;
-                        w.StartDateInString = p.startDate.ToString("yyyyMMddHHmmss");
-                        w.EndDateInString = p.endDate.ToString("yyyyMMddHHmmss");
+                        w.StartDateInString = p.startDate.ToString("yyyyMMddHHmmss", CultureInfo.InvariantCulture);
+                        w.EndDateInString = p.endDate.ToString("yyyyMMddHHmmss", CultureInfo.InvariantCulture);
                         w.TaskType = p.taskType.Value;
                         w.TaskDescription = p.taskDescription;
                         w.MyCustomerId = p.myCustomerId;
@@ -1002,13 +1002,23 @@ namespace RalleLia.Pages.Workdays
             {
                 if (await DisplayAlert(AppResources.Alert_Warning, AppResources.WorkdayEditPage_DeleteConfirmation, AppResources.Alert_Ok, AppResources.Alert_Cancel))
                 {
-                    this.Waiting(true);
-                    await _gv.GetTimeRecordBL().DeleteWorkdayAsync(this._workdayId);
+                    try
+                    {
+                        this.Waiting(true);
+                        await _gv.GetTimeRecordBL().DeleteWorkdayAsync(this._workdayId);
 
-                    if(OnDeleteEvent != null)
-                        OnDeleteEvent(this, null);
-
-                    this.Waiting(false);
+                        if(OnDeleteEvent != null)
+                            OnDeleteEvent(this, null);
+                    }
+                    catch (Exception)
+                    {
+                        await DisplayAlert(AppResources.Alert_Warning, AppResources.ErrorException, AppResources.Alert_Ok);
+                        return;
+                    }
+                    finally
+                    {
+                        this.Waiting(false);
+                    }
                     await Navigation.PopAsync();
                 }
             }
@@ -1016,13 +1026,23 @@ namespace RalleLia.Pages.Workdays
             {
                 if (await DisplayAlert(AppResources.Alert_Warning, AppResources.WorkdayEditPage_DeleteConfirmationWithProjects, AppResources.Alert_Ok, AppResources.Alert_Cancel))
                 {
-                    this.Waiting(true);
-                    await _gv.GetTimeRecordBL().DeleteWorkdayAsync(this._workdayId);
+                    try
+                    {
+                        this.Waiting(true);
+                        await _gv.GetTimeRecordBL().DeleteWorkdayAsync(this._workdayId);
 
-                    if (OnDeleteEvent != null)
-                        OnDeleteEvent(this, null);
-
-                    this.Waiting(false);
+                        if (OnDeleteEvent != null)
+                            OnDeleteEvent(this, null);
+                    }
+                    catch (Exception)
+                    {
+                        await DisplayAlert(AppResources.Alert_Warning, AppResources.ErrorException, AppResources.Alert_Ok);
+                        return;
+                    }
+                    finally
+                    {
+                        this.Waiting(false);
+                    }
                     await Navigation.PopAsync();
                 }
             }
