@@ -109,7 +109,8 @@ namespace RalleLia.Pages.Workdays
 				TitleAction.Text = RalleLia.Resources.AppResources.WorkdayEditPausesPage_EditAction;
 
 				PickerPauseReason.SelectedIndexChanged += PickerPauseReason_SelectedIndexChanged;
-				PickerPauseReason.SelectedItem = pauseItem.PauseReason.Value.ToFriendlyString();
+				if (pauseItem.PauseReason.HasValue)
+					PickerPauseReason.SelectedItem = pauseItem.PauseReason.Value.ToFriendlyString();
 				EntryDescription.Text = pauseItem.PauseExtraInformation;
 
 			}
