@@ -113,18 +113,16 @@ namespace RalleLia.Pages.Workdays
             }
         }
 
-        void PickerCustomer_SelectedIndexChanged(object sender, EventArgs e)
+        async void PickerCustomer_SelectedIndexChanged(object sender, EventArgs e)
         {
             try
             {
                 Waiting(true);
-                var itemCustomer = (GetAllDTO)PickerCustomer.SelectedItem;
-                _projectitem.myCustomerId = itemCustomer.Id;
-                LoadProjects();
+                await LoadProjects();
             }
             catch (Exception ex)
             {
-                DisplayAlert(AppResources.Alert_Warning, AppResources.ErrorException, AppResources.Alert_Ok);
+                await DisplayAlert(AppResources.Alert_Warning, AppResources.ErrorException, AppResources.Alert_Ok);
             }
             finally
             {
@@ -171,7 +169,11 @@ namespace RalleLia.Pages.Workdays
         {
             try
             {
-                projects = await _gv.GetMyProjectsBL().GetByMyCustomerAsync(_projectitem.myCustomerId);
+                var customerId = _projectitem.myCustomerId;
+                var selectedCustomer = PickerCustomer.SelectedItem as GetAllDTO;
+                if (selectedCustomer != null)
+                    customerId = selectedCustomer.Id;
+                projects = await _gv.GetMyProjectsBL().GetByMyCustomerAsync(customerId);
                 PickerProject.ItemsSource = projects;
             }
             catch (Exception ex)
