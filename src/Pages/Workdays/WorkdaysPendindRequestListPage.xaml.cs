@@ -40,14 +40,27 @@ namespace RalleLia.Pages.Workdays
 				}
 			});
 
-			_ = Task.Run(async () => await LoadWorkdaysPendingRequestsAsync());
-
-			Device.BeginInvokeOnMainThread(() =>
+			_ = Task.Run(async () =>
 			{
-				if (showIndicator)
+				try
 				{
-					IndicatorPanel.IsVisible = false;
-					indicator.IsRunning = false;
+					await LoadWorkdaysPendingRequestsAsync();
+				}
+				catch (Exception ex)
+				{
+					Device.BeginInvokeOnMainThread(async () => await DisplayAlert(Resources.AppResources.Alert_Warning, ex.Message, Resources.AppResources.Alert_Ok));
+				}
+				finally
+				{
+					Device.BeginInvokeOnMainThread(() =>
+					{
+						WorkdaysPendingRequestList.IsRefreshing = false;
+						if (showIndicator)
+						{
+							IndicatorPanel.IsVisible = false;
+							indicator.IsRunning = false;
+						}
+					});
 				}
 			});
 		}
@@ -60,6 +73,7 @@ namespace RalleLia.Pages.Workdays
 
 			Device.BeginInvokeOnMainThread(() =>
 			{
+				WorkdaysPendingRequestList.IsRefreshing = false;
 				if (_WorkdaysPendingRequests == null || _WorkdaysPendingRequests.Count == 0)
 				{
 					StackNoWorkdaysPendingRequest.IsVisible = true;
@@ -71,7 +85,6 @@ namespace RalleLia.Pages.Workdays
 					WorkdaysPendingRequestList.IsVisible = true;
 
 					WorkdaysPendingRequestList.ItemsSource = _WorkdaysPendingRequests;
-					WorkdaysPendingRequestList.IsRefreshing = false;
 					WorkdaysPendingRequestList.ItemTapped += HandleItemSelected;
 				}
 			});
