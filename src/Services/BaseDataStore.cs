@@ -203,10 +203,11 @@ namespace RalleLia.Services
                             client.DefaultRequestHeaders.Add("Authorization", $"Bearer {SessionData.AccessToken}");
                         }
 
-                        client.DefaultRequestHeaders.Add("Accept", "multipart/form-data");
                         MultipartFormDataContent multipartContent = new MultipartFormDataContent();
                         multipartContent.Add(new ByteArrayContent(file), "file", fileName);
-                        HttpResponseMessage response = await client.PostAsync(url, multipartContent);
+                        HttpRequestMessage request = new HttpRequestMessage(HttpMethod.Post, url) { Content = multipartContent };
+                        request.Headers.Add("Accept", "multipart/form-data");
+                        HttpResponseMessage response = await client.SendAsync(request);
 
                         if (response.StatusCode == System.Net.HttpStatusCode.Unauthorized)
                         {
@@ -638,6 +639,10 @@ namespace RalleLia.Services
                         default:
                             throw new Exception(returnError.Message);
                     }
+                }
+                else
+                {
+                    throw new Exception();
                 }
             }
             catch (Exception e)
