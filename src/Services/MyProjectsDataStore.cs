@@ -4,6 +4,7 @@ using RalleLia.Models;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Net.Http;
 using System.Threading.Tasks;
 
@@ -99,8 +100,8 @@ namespace RalleLia.Services
         {
             try
             {
-                string startDateInString = startLocalDate.ToString(DATE_FORMAT);
-                string endDateInString = endLocalDate.ToString(DATE_FORMAT);
+                string startDateInString = startLocalDate.ToString(DATE_FORMAT, CultureInfo.InvariantCulture);
+                string endDateInString = endLocalDate.ToString(DATE_FORMAT, CultureInfo.InvariantCulture);
 
                 string res = await GetAsync("GetWorkIntervalSummaryInAnyProjectByUser?userId=" + userId + "&startLocalDateInString=" + startDateInString + "&endLocalDateInString=" + endDateInString, true);
 
@@ -124,8 +125,8 @@ namespace RalleLia.Services
         {
             try
             {
-                string startDateInString = startLocalDate.ToString(DATE_FORMAT);
-                string endDateInString = endLocalDate.ToString(DATE_FORMAT);
+                string startDateInString = startLocalDate.ToString(DATE_FORMAT, CultureInfo.InvariantCulture);
+                string endDateInString = endLocalDate.ToString(DATE_FORMAT, CultureInfo.InvariantCulture);
 
                 string res = await GetAsync("GetWorkIntervalSummaryInAnyProjectByUserStartDateBetween?userId=" + userId + "&fromStartLocalDateInString=" + startDateInString + "&toStartLocalDateInString=" + endDateInString, true);
 
