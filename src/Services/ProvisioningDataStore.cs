@@ -103,7 +103,7 @@ namespace RalleLia.Services
 
                 string str = WebUtility.UrlEncode(userEmail);
                 string name = WebUtility.UrlEncode(userName);
-                string res = await GetAsync("RegisterNewUserInCustomer?userEmail=" + str + "&userName=" + name + "&role=" + role + "&timeZoneId=" + timeZoneId + "&language=" + language + "&requestLocationOnTimeRecord=" + requestLocationOnTimeRecord + "&pin=" + pin + "&requestPhotoOnTimeRecord=" + requestPhotoOnTimeRecord + "&socialSecurityNumber=" + socialSecurityNumber, true);
+                string res = await GetAsync("RegisterNewUserInCustomer?userEmail=" + str + "&userName=" + name + "&role=" + role + "&timeZoneId=" + WebUtility.UrlEncode(timeZoneId) + "&language=" + language + "&requestLocationOnTimeRecord=" + requestLocationOnTimeRecord + "&pin=" + WebUtility.UrlEncode(pin) + "&requestPhotoOnTimeRecord=" + requestPhotoOnTimeRecord + "&socialSecurityNumber=" + WebUtility.UrlEncode(socialSecurityNumber), true);
                 return Convert.ToInt64(res);
             }
             catch (RentariaException ex) { throw ex; }
@@ -122,7 +122,7 @@ namespace RalleLia.Services
                 string str = WebUtility.UrlEncode(userEmail);
                 string name = WebUtility.UrlEncode(userName);
 
-                string res = await GetAsync("UpdateUser?userId=" + userId + "&role=" + role + "&userName=" + name + "&userEmail=" + str + "&timeZoneId=" + timeZoneId + "&language=" + language + "&requestLocationOnTimeRecord=" + requestLocationOnTimeRecord + "&pin=" + pin + "&requestPhotoOnTimeRecord=" + requestPhotoOnTimeRecord + "&socialSecurityNumber=" + socialSecurityNumber, true);
+                string res = await GetAsync("UpdateUser?userId=" + userId + "&role=" + role + "&userName=" + name + "&userEmail=" + str + "&timeZoneId=" + WebUtility.UrlEncode(timeZoneId) + "&language=" + language + "&requestLocationOnTimeRecord=" + requestLocationOnTimeRecord + "&pin=" + WebUtility.UrlEncode(pin) + "&requestPhotoOnTimeRecord=" + requestPhotoOnTimeRecord + "&socialSecurityNumber=" + WebUtility.UrlEncode(socialSecurityNumber), true);
                 return res.ToUpper() == "TRUE";
             }
             catch (RentariaException ex) { throw ex; }
