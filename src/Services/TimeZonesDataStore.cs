@@ -34,6 +34,7 @@ namespace RalleLia.Services
                     }
                     catch(Exception)
                     {
+                        throw;
                     }
                 }
                 else
