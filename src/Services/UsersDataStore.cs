@@ -278,7 +278,7 @@ namespace RalleLia.Services
         {
             try
             {
-                string content = await GetAsync("GetByPin?pin=" + pin);
+                string content = await GetAsync("GetByPin?pin=" + WebUtility.UrlEncode(pin));
                 User user = null;
                 if (!String.IsNullOrEmpty(content))
                 {
