@@ -138,6 +138,10 @@ namespace RalleLia.ViewModels
                 {
                     users = users.OrderBy(o => o.Disabled).ToList();
                 }
+                else
+                {
+                    users = new List<User>();
+                }
 
                 List<long> usersAssigned = await usersSchedulesBL.GetUsersAssignedToScheduleAsync(ScheduleId);
                 if(usersAssigned == null)
