@@ -402,7 +402,18 @@ namespace RalleLia.ViewModels
             }
             finally
             {
-                await NextTimeRecordAsync();
+                try
+                {
+                    await NextTimeRecordAsync();
+                }
+                catch (RentariaException bex)
+                {
+                    await messagingService.ShowMessageAsync(bex);
+                }
+                catch (Exception ex)
+                {
+                    await messagingService.ShowWarningAsync(ex);
+                }
 
                 EndAnimation?.Invoke("DIDNTWORK");
 
@@ -440,7 +451,18 @@ namespace RalleLia.ViewModels
             }
             finally
             {
-                await NextTimeRecordAsync();
+                try
+                {
+                    await NextTimeRecordAsync();
+                }
+                catch (RentariaException bex)
+                {
+                    await messagingService.ShowMessageAsync(bex);
+                }
+                catch (Exception ex)
+                {
+                    await messagingService.ShowWarningAsync(ex);
+                }
 
                 EndAnimation?.Invoke("DIDNTPAUSE");
 
@@ -563,6 +585,8 @@ namespace RalleLia.ViewModels
                     assistedTimeRecord = AssistedTimeRecords[0];
 
                     await assistedTimeRecordsBL.ConfirmAssistedTimeRecordWithModifiedDateAsync(assistedTimeRecord.Id, _dialog.DateTimeSelected);
+
+                    AssistedTimeRecords.Remove(assistedTimeRecord);
                 }
             }
             catch (RentariaException bex)
@@ -575,8 +599,18 @@ namespace RalleLia.ViewModels
             }
             finally
             {
-                AssistedTimeRecords.Remove(assistedTimeRecord);
-                await NextTimeRecordAsync();
+                try
+                {
+                    await NextTimeRecordAsync();
+                }
+                catch (RentariaException bex)
+                {
+                    await messagingService.ShowMessageAsync(bex);
+                }
+                catch (Exception ex)
+                {
+                    await messagingService.ShowWarningAsync(ex);
+                }
             }
 
             EndAnimation?.Invoke("CHANGE");
