@@ -116,6 +116,7 @@ namespace RalleLia.ViewModels.Calendar
         #region Constructors
 
         private bool firstTime = true;
+        private Task initialLoadTask;
 
         public MyCalendarHolidaysViewModel()
         {
@@ -140,7 +141,7 @@ namespace RalleLia.ViewModels.Calendar
             selectedDateEnd = new DateTime(DateTime.Today.Year, DateTime.Today.Month, DateTime.Today.Day, 23, 59, 59);
             selectedDate = DateTime.Today;
             TypeFilter = TypeFilterEnum.day;
-            Task.Run(async () => await Change_Filter(TypeFilter));
+            initialLoadTask = Task.Run(async () => await Change_Filter(TypeFilter));
 
             MessagingCenter.Subscribe<MultiSelectUsersViewModel, List<MultiSelectUserItem>>(this, "SelectedUsers", ((sender, args) =>
             {
@@ -177,6 +178,7 @@ namespace RalleLia.ViewModels.Calendar
 
         private async Task ExecuteOnAppearingCommand()
         {
+            await initialLoadTask;
             if (usersCopy == null)
             {
                 await LoadUsers();
@@ -452,7 +454,7 @@ namespace RalleLia.ViewModels.Calendar
                     selectedDateEnd = new DateTime(selectedDate.Year, selectedDate.Month, DateTime.DaysInMonth(selectedDate.Year, selectedDate.Month), 23, 59, 59);
                     break;
                 case TypeFilterEnum.year:
-                    selectedDate = new DateTime(YearsToSelect.ElementAt(SelectedYear), 1, 1, 0, 0, 0);
+                    selectedDate = SelectedYear >= 0 ? new DateTime(YearsToSelect.ElementAt(SelectedYear), 1, 1, 0, 0, 0) : selectedDate;
                     selectedDateStart = new DateTime(selectedDate.Year, 1, 1, 0, 0, 0);
                     selectedDateEnd = new DateTime(selectedDate.Year, 12, 31, 23, 59, 59);
                     break;
@@ -618,7 +620,7 @@ namespace RalleLia.ViewModels.Calendar
                         var actd = Items.FirstOrDefault(f => f.UserId == item.UserId);
                         if (actd != null)
                         {
-                            if (item.IsVisible)
+                            if (item.IsVisible != actd.IsVisible)
                             {
                                 await ExecuteMoreInfoCommand(actd);
                             }
@@ -829,7 +831,7 @@ namespace RalleLia.ViewModels.Calendar
                                 {
                                     daysPrevYear = 0;
                                 }
-                                else if (DateTime.Today.Month > policy.MaxMonthValid & DateTime.Today.Day > policy.MaxDayValid)
+                                else if (DateTime.Today.Month > policy.MaxMonthValid | (DateTime.Today.Month == policy.MaxMonthValid & DateTime.Today.Day > policy.MaxDayValid))
                                 {
                                     daysPrevYear = 0;
                                 }
@@ -896,9 +898,9 @@ namespace RalleLia.ViewModels.Calendar
                                 DateTime.TryParse(day.dayHoliday, out act);
                                 if ((act - ant).Days > 1)
                                 {
-                                    if ((act - ini).Days == 0)
+                                    if ((ant - ini).Days == 0)
                                     {
-                                        holidaytype = ini.ToString("dd MMM yyyy");
+                                        holidaytype = AppResources.MyCalendarHolidaysPage_HolidaysApproved + ini.ToString("dd MMM yyyy");
                                     }
                                     else
                                     {
@@ -945,9 +947,9 @@ namespace RalleLia.ViewModels.Calendar
                                 DateTime.TryParse(day.dayHoliday, out act);
                                 if ((act - ant).Days > 1)
                                 {
-                                    if ((act - ini).Days == 0)
+                                    if ((ant - ini).Days == 0)
                                     {
-                                        holidaytype = ini.ToString("dd MMM yyyy");
+                                        holidaytype = AppResources.MyCalendarHolidaysPage_HolidaysRequested + ini.ToString("dd MMM yyyy");
                                     }
                                     else
                                     {
@@ -1006,7 +1008,7 @@ namespace RalleLia.ViewModels.Calendar
                                 {
                                     daysPrevYear = 0;
                                 }
-                                else if (DateTime.Today.Month > policy.MaxMonthValid & DateTime.Today.Day > policy.MaxDayValid)
+                                else if (DateTime.Today.Month > policy.MaxMonthValid | (DateTime.Today.Month == policy.MaxMonthValid & DateTime.Today.Day > policy.MaxDayValid))
                                 {
                                     daysPrevYear = 0;
                                 }
