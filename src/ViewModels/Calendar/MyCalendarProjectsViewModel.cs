@@ -9,6 +9,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
+using System.Threading;
 using System.Threading.Tasks;
 using Xamarin.Forms;
 using RalleLia.ChronosApi.Models.MyProjects;
@@ -171,6 +172,7 @@ namespace RalleLia.ViewModels.Calendar
         public Command OnAppearingCommand { get; set; }
         bool firstTime = true;
         TypeFilterEnum typefilterBackup;
+        readonly SemaphoreSlim loadDataLock = new SemaphoreSlim(1, 1);
         public MyCalendarProjectsViewModel()
         {
             _gv = GlobalVariables.Instance;
@@ -190,7 +192,7 @@ namespace RalleLia.ViewModels.Calendar
             selectedDate = System.DateTime.Today;
 
             TypeFilter = TypeFilterEnum.day;
-            Task.Run(async () => await Change_Filter(TypeFilter));
+            Device.BeginInvokeOnMainThread(async () => await Change_Filter(TypeFilter));
 
             MessagingCenter.Subscribe<MultiSelectUsersViewModel, List<MultiSelectUserItem>>(this, "SelectedUsers", (sender, args) =>
             {
@@ -202,12 +204,14 @@ namespace RalleLia.ViewModels.Calendar
                         if (!item.IsSelected)
                             users.Remove(u);
                 }
-                Task.Run(async () => await LoadData());
+                Device.BeginInvokeOnMainThread(async () => await LoadData());
             });
         }
 
         private async Task ExecuteOnAppearingCommand()
         {
+            try
+            {
             if (usersCopy == null)
             {
                 await LoadUsers();
@@ -224,6 +228,22 @@ namespace RalleLia.ViewModels.Calendar
                 });
             }
             MessagingCenter.Send<object, List<MultiSelectUserItem>>(this, "UsersList", multiusers);
+            }
+            catch (NoInternetConnectionException)
+            {
+                Device.BeginInvokeOnMainThread(() =>
+                {
+                    Application.Current.MainPage.DisplayAlert(AppResources.Alert_Informative, AppResources.ExceptionInternetConnection, AppResources.Alert_Ok);
+                });
+            }
+            catch (System.Exception)
+            {
+                //General exception
+                Device.BeginInvokeOnMainThread(() =>
+                {
+                    Application.Current.MainPage.DisplayAlert(AppResources.Alert_Informative, AppResources.ErrorException, AppResources.Alert_Ok);
+                });
+            }
         }
 
         async Task LoadUsers()
@@ -424,7 +444,8 @@ namespace RalleLia.ViewModels.Calendar
                     selectedDateEnd = new System.DateTime(selectedDate.Year, selectedDate.Month, System.DateTime.DaysInMonth(selectedDate.Year, selectedDate.Month), 23, 59, 59);
                     break;
                 case TypeFilterEnum.year:
-                    selectedDate = new DateTime(YearsToSelect.ElementAt(SelectedYear), 1, 1, 0, 0, 0);
+                    if (SelectedYear >= 0)
+                        selectedDate = new DateTime(YearsToSelect.ElementAt(SelectedYear), 1, 1, 0, 0, 0);
                     selectedDateStart = new System.DateTime(selectedDate.Year, 1, 1, 0, 0, 0);
                     selectedDateEnd = new System.DateTime(selectedDate.Year, 12, 31, 23, 59, 59);
                     break;
@@ -462,7 +483,7 @@ namespace RalleLia.ViewModels.Calendar
         async Task ExecuteCancelSelectCommand()
         {
             if (TypeFilter == TypeFilterEnum.custom)
-                TypeFilter = typefilterBackup;
+                await ExecuteSelectFilterCommand(typefilterBackup);
             SelectCustom = false;
         }
 
@@ -483,7 +504,7 @@ namespace RalleLia.ViewModels.Calendar
                         YearTextColor = Color.Gray;
                         CustomTextColor = Color.Gray;
                         FilterDateTXT = selectedDate.ToString("D");
-                        await Task.Run(async () => await LoadData());
+                        await LoadData();
                         break;
                     case TypeFilterEnum.week:
                         DayTextColor = Color.Gray;
@@ -492,7 +513,7 @@ namespace RalleLia.ViewModels.Calendar
                         YearTextColor = Color.Gray;
                         CustomTextColor = Color.Gray;
                         FilterDateTXT = GetWeekIntervalTXT();
-                        await Task.Run(async () => await LoadData());
+                        await LoadData();
                         break;
                     case TypeFilterEnum.month:
                         DayTextColor = Color.Gray;
@@ -501,7 +522,7 @@ namespace RalleLia.ViewModels.Calendar
                         YearTextColor = Color.Gray;
                         CustomTextColor = Color.Gray;
                         FilterDateTXT = GetMonthTXT();
-                        await Task.Run(async () => await LoadData());
+                        await LoadData();
                         break;
                     case TypeFilterEnum.year:
                         DayTextColor = Color.Gray;
@@ -510,7 +531,7 @@ namespace RalleLia.ViewModels.Calendar
                         YearTextColor = Color.White;
                         CustomTextColor = Color.Gray;
                         FilterDateTXT = selectedDate.Year.ToString();
-                        await Task.Run(async () => await LoadData());
+                        await LoadData();
                         break;
                     case TypeFilterEnum.custom:
                         DayTextColor = Color.Gray;
@@ -520,7 +541,7 @@ namespace RalleLia.ViewModels.Calendar
                         CustomTextColor = Color.White;
                         PrevTXTVisible = false;
                         NextTXTVisible = false;
-                        await Task.Run(async () => await LoadData());
+                        await LoadData();
                         break;
                     default:
                         break;
@@ -549,6 +570,7 @@ namespace RalleLia.ViewModels.Calendar
 
         async Task LoadData()
         {
+            await loadDataLock.WaitAsync();
             try
             {
                 IsWorking = true;
@@ -613,6 +635,7 @@ namespace RalleLia.ViewModels.Calendar
             finally
             {
                 IsWorking = false;
+                loadDataLock.Release();
             }
         }
 
