@@ -454,7 +454,7 @@ namespace RalleLia.ViewModels.Calendar
                     selectedDateEnd = new DateTime(selectedDate.Year, selectedDate.Month, DateTime.DaysInMonth(selectedDate.Year, selectedDate.Month), 23, 59, 59);
                     break;
                 case TypeFilterEnum.year:
-                    selectedDate = new DateTime(YearsToSelect.ElementAt(SelectedYear), 01, 01, 00, 00, 00);
+                    selectedDate = SelectedYear >= 0 ? new DateTime(YearsToSelect.ElementAt(SelectedYear), 01, 01, 00, 00, 00) : new DateTime(selectedDate.Year, 01, 01, 00, 00, 00);
                     selectedDateStart = new DateTime(selectedDate.Year, 01, 01, 00, 00, 00);
                     selectedDateEnd = new DateTime(selectedDate.Year, 12, 31, 23, 59, 59);
                     break;
@@ -472,12 +472,8 @@ namespace RalleLia.ViewModels.Calendar
         private async Task ExecuteAcceptSelectCommand()
         {
             SelectCustom = false;
-            selectedDate = fromDatePrev = FromDate;
-            toDatePrev = ToDate;
-            selectedDateStart = new DateTime(FromDate.Year, FromDate.Month, FromDate.Day, 00, 00, 00);
-            selectedDateEnd = new DateTime(ToDate.Year, ToDate.Month, ToDate.Day, 23, 59, 59);
 
-            if ((selectedDateEnd - selectedDateStart).Days > 365 & CustomDetail)
+            if ((ToDate.Date - FromDate.Date).Days > 365 & CustomDetail)
             {
                 Device.BeginInvokeOnMainThread(() =>
                 {
@@ -485,6 +481,11 @@ namespace RalleLia.ViewModels.Calendar
                 });
                 return;
             }
+
+            selectedDate = fromDatePrev = FromDate;
+            toDatePrev = ToDate;
+            selectedDateStart = new DateTime(FromDate.Year, FromDate.Month, FromDate.Day, 00, 00, 00);
+            selectedDateEnd = new DateTime(ToDate.Year, ToDate.Month, ToDate.Day, 23, 59, 59);
 
             FilterDateTXT = GetWeekIntervalTXT();
             await Change_Filter(TypeFilterEnum.custom);
@@ -567,8 +568,11 @@ namespace RalleLia.ViewModels.Calendar
             }
         }
 
+        private readonly System.Threading.SemaphoreSlim loadDataLock = new System.Threading.SemaphoreSlim(1, 1);
+
         private async Task LoadData()
         {
+            await loadDataLock.WaitAsync();
             try
             {
                 this.IsWorking = true;
@@ -629,6 +633,7 @@ namespace RalleLia.ViewModels.Calendar
             finally
             {
                 this.IsWorking = false;
+                loadDataLock.Release();
             }
         }
 
@@ -862,7 +867,7 @@ namespace RalleLia.ViewModels.Calendar
             List<TimeRecordWorkDay> timeRecordWorkDay = await _gv.GetTimeRecordBL().GetTimeRecordWorkDayByUserStartDateBetweenAsync(userid, dateStart, dateEnd);
             if (timeRecordWorkDay != null && timeRecordWorkDay.Count > 0)
             {
-                DateTime firstWorkday = timeRecordWorkDay[0].StartDate;
+                DateTime firstWorkday = timeRecordWorkDay.Min(m => m.StartLocalDate);
                 foreach (var twd in timeRecordWorkDay.OrderBy(o => o.StartLocalDate).ToList())
                 {
                     List<TimeRecordExtended> timeRecordsInWorkDay = await _gv.GetTimeRecordBL().GetByWorkDayAsync(twd.Id);
@@ -905,6 +910,7 @@ namespace RalleLia.ViewModels.Calendar
         private async Task<List<ScheduleDTO>> GetScheduleByDay(long userid, int dayofyear, int year)
         {
             var isNoWorkingDay = false;
+            workCalendarDay = "";
 
             WorkCalendar workCalendar = await _gv.GetWorkCalendarsBL().GetWorkCalendarAssignedToUserPerYearAsync(userid, year);
             if (workCalendar != null)
@@ -2158,7 +2164,7 @@ namespace RalleLia.ViewModels.Calendar
                 {
                     var day = dateStart.AddDays(i);
                     var dayOfYear = day.DayOfYear;
-                    var scheduleFound = schedule.Details.FirstOrDefault(f => f.DayOfYear == dayOfYear);
+                    var scheduleFound = schedule.Details.FirstOrDefault(f => f.DayOfYear == dayOfYear && f.Year == day.Year);
                     if (scheduleFound != null)
                     {
                         if (HolidaysDays.Where(w => w == scheduleFound.DayOfYear).Count() > 0)
@@ -2281,7 +2287,7 @@ namespace RalleLia.ViewModels.Calendar
         }
         private long GetSummaryScheduleToWorkByCustom(List<ScheduleDTO> schedule)
         {
-            if (schedule.Count > 0)
+            if (schedule.Any(a => a.Time != AppResources.MyCalendarTimerecordsPage_NoScheduleAssigned))
             {
                 long seconds = 0;
                 foreach (var item in schedule)
