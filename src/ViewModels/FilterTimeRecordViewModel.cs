@@ -297,7 +297,7 @@ namespace RalleLia.ViewModels
                         }
                     }
 
-                    PickerUsersSelectedIndex = 1;
+                    PickerUsersSelectedIndex = users.Count > 0 ? 0 : -1;
 
                 }
 
