@@ -80,7 +80,7 @@ namespace RalleLia.ViewModels
 
             OnAppearingCommand = new Command(async () => await ExecuteOnAppearingCommand(), () => CanExecute);
             OnDisappearingCommand = new Command(() => ExecuteOnDisappearingCommand());
-            SaveFilterCommand = new Command(async () => await ExecuteSaveFilterCommand());
+            SaveFilterCommand = new Command(async () => await ExecuteSaveFilterCommand(), () => CanExecute);
 
             if (SessionData.LoggedUser.Role == Models.Enums.ERole.Employee)
             {
