@@ -239,6 +239,10 @@ namespace RalleLia.ViewModels
             {
                 this.CanExecute = false;
 
+                MessagingCenter.Unsubscribe<HolidaysApprovalsViewModel>(
+                    this,
+                    "HolidaysApprovals_UpdateHolidaysRequest");
+
                 MessagingCenter.Subscribe<HolidaysApprovalsViewModel>(
                     this,
                     "HolidaysApprovals_UpdateHolidaysRequest",
