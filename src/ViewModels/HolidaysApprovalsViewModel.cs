@@ -165,7 +165,7 @@ namespace RalleLia.ViewModels
             set
             {
                 SetProperty(ref pickerMonthSelectedIndex, value);
-                if (value > 0)
+                if (value >= 0)
                 {
                     ChangeMonth();
                 }
@@ -429,7 +429,7 @@ namespace RalleLia.ViewModels
                 }
                 else
                 {
-                    workCalendar = await workCalendarsBL.GetWorkCalendarAssignedToUserAsync(SessionData.LoggedUser.Id);
+                    workCalendar = await workCalendarsBL.GetWorkCalendarAssignedToUserAsync(HolidaysRequest.UserId);
 
                     if (workCalendar != null)
                         daysOfYear = workCalendar.CalendarDays;
@@ -507,11 +507,11 @@ namespace RalleLia.ViewModels
                 holidaysPolicy = await holidaysBL.GetPolicyByUserAsync(HolidaysRequest.UserId);
 
                 if (holidaysPolicy == null)
-                    daysOfYear = workCalendar.CalendarDays;
+                    daysOfYear = workCalendar?.CalendarDays ?? daysOfYear;
             }
             catch (RentariaException)
             {
-                daysOfYear = workCalendar.CalendarDays;
+                daysOfYear = workCalendar?.CalendarDays ?? daysOfYear;
             }
             catch (Exception ex) { throw ex; }
         }
