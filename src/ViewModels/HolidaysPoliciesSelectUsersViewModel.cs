@@ -169,8 +169,10 @@ namespace RalleLia.ViewModels
             {
                 CanExecute = false;
 
-                MessagingCenter.Send<HolidaysPoliciesSelectUsersViewModel, List<Int64>>(this, "HolidaysPolicies_UpdateApprovers", SelectedUsers);
-                MessagingCenter.Send<HolidaysPoliciesSelectUsersViewModel, List<Int64>>(this, "HolidaysPolicies_UpdateAssignedUsers", SelectedUsers);
+                if (TitlePage == "Approver")
+                    MessagingCenter.Send<HolidaysPoliciesSelectUsersViewModel, List<Int64>>(this, "HolidaysPolicies_UpdateApprovers", SelectedUsers);
+                else
+                    MessagingCenter.Send<HolidaysPoliciesSelectUsersViewModel, List<Int64>>(this, "HolidaysPolicies_UpdateAssignedUsers", SelectedUsers);
 
                 await Navigation.PopAsync();
             }
