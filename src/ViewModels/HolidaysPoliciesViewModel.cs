@@ -335,6 +335,7 @@ namespace RalleLia.ViewModels
                     PickerHolidaysValidityYearSelectedIndex = -1;
                     EntryApproversText = "";
                     EntryAssignedUsersText = "";
+                    assignedUsersTemp = null;
 
                     NameFocus();
 
@@ -730,7 +731,7 @@ namespace RalleLia.ViewModels
                     throw new RentariaException(AppResources.HolidaysPoliciesPage_PickerHolidaysValidityYear, EMessageType.Warning);
                 }
 
-                if (EntryApproversText == "" || EntryApproversText == null)
+                if (EntryApproversText == "" || EntryApproversText == null || approversTemp == null || approversTemp.Count == 0)
                 {
                     throw new RentariaException(AppResources.HolidaysPoliciesPage_WithoutApprovers, EMessageType.Warning);
                 }
