@@ -215,8 +215,6 @@ namespace RalleLia.ViewModels
                         await holidaysRequestBL.DeleteHolidaysRequestAsync(holidaysRequest.HolidaysRequestId);
 
                         await LoadData();
-
-                        await Navigation.PopAsync();
                     }
                 }
             }
