@@ -300,6 +300,7 @@ namespace RalleLia.ViewModels
                         lista.Add(new DateTime(PickerYearCalendarSelectedItem, 1, 1).AddDays(item.DayOfYear - 1).ToString("yyyyMMddHHmmss"));
                     }
                     _holidaysReq.DaysRequested = lista;
+                    _holidaysReq.Note = EditorNoteToApproversText;
 
                     if (_holidaysReq.HolidaysRequestId == 0)
                         await holidaysRequestBL.AddHolidaysRequestAsync(_holidaysReq);
@@ -512,7 +513,7 @@ namespace RalleLia.ViewModels
             try
             {
                 holidaysPolicy = await holidaysBL.GetPolicyByUserAsync(SessionData.LoggedUser.Id);
-                if (holidaysPolicy == null)
+                if (holidaysPolicy == null && this.workCalendar != null)
                     this.daysOfYear = this.workCalendar.CalendarDays;
             }
             catch (RentariaException ex)
@@ -766,6 +767,8 @@ namespace RalleLia.ViewModels
                   daysLeft = this.HolidaysRequestSummary.DaysPerYear - this.HolidaysRequestSummary.DaysRequested;
                 }
                 LabelDaysLeftText = daysLeft.ToString() + " " + this.HolidaysRequestSummary?.HolidaysTypeID.ToFriendlyString();
+                if (Calendar != null)
+                    Calendar.HolidaysLeft = daysLeft;
             }
             catch (RentariaException ex)
             {
