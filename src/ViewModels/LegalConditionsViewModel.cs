@@ -58,7 +58,14 @@ namespace RalleLia.ViewModels
 
         private async Task LoadInit()
         {
-            await LoadLastVersionAsync();
+            try
+            {
+                await LoadLastVersionAsync();
+            }
+            catch (Exception ex)
+            {
+                await messagingService.ShowWarningAsync(ex);
+            }
             await CheckInBackgroundAsync();
         }
 
