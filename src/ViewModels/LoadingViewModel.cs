@@ -157,7 +157,7 @@ namespace RalleLia.ViewModels
             catch (Exception ex)
             {
                 await messagingService.ShowWarningAsync(ex);
-                Application.Current.MainPage = new MenuView();
+                Application.Current.MainPage = new LoginView();
             }
 
         }
