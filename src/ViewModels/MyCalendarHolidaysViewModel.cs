@@ -1076,7 +1076,7 @@ namespace RalleLia.ViewModels
                     {
                         ItemsDTO itemNewCopy = Items.FirstOrDefault(f => f.UserId == item.UserId);
 
-                        if ((itemNewCopy != null & item.IsVisible) == true)
+                        if (itemNewCopy != null && (itemNewCopy.IsMatches ? !item.IsVisible : item.IsVisible))
                         {
                             await MoreInfo(itemNewCopy);
                         }
@@ -1262,7 +1262,7 @@ namespace RalleLia.ViewModels
                             {
                                 daysprevYear = 0;
                             }
-                            else if((DateTime.Today.Month > holidaysPolicy.MaxMonthValid) & (DateTime.Today.Day > holidaysPolicy.MaxDayValid))
+                            else if((DateTime.Today.Month > holidaysPolicy.MaxMonthValid) | (DateTime.Today.Month == holidaysPolicy.MaxMonthValid & DateTime.Today.Day > holidaysPolicy.MaxDayValid))
                             {
                                 daysprevYear = 0;
                             }
@@ -1336,15 +1336,16 @@ namespace RalleLia.ViewModels
                                 //Se o total for maior que um não é um intervalo contigo
                                 if (dif.Days > 1)
                                 {
-                                    dif = lastDay - FromDate;
+                                    dif = TodDate - FromDate;
                                     if (dif.Days == 0)
                                     {
-                                        holidayType = FromDate.ToString("dd MMM yyyy");
+                                        holidayType = AppResources.MyCalendarHolidaysPage_HolidaysApproved + FromDate.ToString("dd MMM yyyy");
                                     }
                                     else
                                     {
                                         holidayType += TodDate.ToString("dd MMM yyyy");
                                     }
+                                    dates.RemoveAt(dates.Count - 1);
                                     item.Holidays.Add(new HolidaysDTO
                                     {
                                         UserId = item.UserId,
@@ -1354,7 +1355,7 @@ namespace RalleLia.ViewModels
                                         HolidayTypeColor = Color.DodgerBlue,
                                         HolidayRequestStatus = EHolidaysRequestStatus.RequestApproved
                                     });
-                                    dates = new List<DateTime>();
+                                    dates = new List<DateTime> { lastDay };
                                     FromDate = lastDay;
                                     TodDate = lastDay;
                                     holidayType = AppResources.MyCalendarHolidaysPage_HolidaysApproved + FromDate.ToString("dd MMM yyyy") + " - ";
@@ -1411,15 +1412,16 @@ namespace RalleLia.ViewModels
                                 //Se o total for maior que um não é um intervalo contigo
                                 if (dif.Days > 1)
                                 {
-                                    dif = lastDay - FromDate;
+                                    dif = TodDate - FromDate;
                                     if (dif.Days == 0)
                                     {
-                                        holidayType = FromDate.ToString("dd MMM yyyy");
+                                        holidayType = AppResources.MyCalendarHolidaysPage_HolidaysRequested + FromDate.ToString("dd MMM yyyy");
                                     }
                                     else
                                     {
                                         holidayType += TodDate.ToString("dd MMM yyyy");
                                     }
+                                    dates.RemoveAt(dates.Count - 1);
                                     item.Holidays.Add(new HolidaysDTO
                                     {
                                         MatchesVisible = false,
@@ -1429,7 +1431,7 @@ namespace RalleLia.ViewModels
                                         HolidayTypeColor = Color.Purple,
                                         HolidayRequestStatus = EHolidaysRequestStatus.Request
                                     });
-                                    dates = new List<DateTime>();
+                                    dates = new List<DateTime> { lastDay };
                                     FromDate = lastDay;
                                     TodDate = lastDay;
                                     holidayType = AppResources.MyCalendarHolidaysPage_HolidaysRequested + FromDate.ToString("dd MMM yyyy") + " - ";
@@ -1493,7 +1495,7 @@ namespace RalleLia.ViewModels
                             {
                                 daysprevYear = 0;
                             }
-                            else if ((DateTime.Today.Month > holidaysPolicy.MaxMonthValid) & (DateTime.Today.Day > holidaysPolicy.MaxDayValid))
+                            else if ((DateTime.Today.Month > holidaysPolicy.MaxMonthValid) | (DateTime.Today.Month == holidaysPolicy.MaxMonthValid & DateTime.Today.Day > holidaysPolicy.MaxDayValid))
                             {
                                 daysprevYear = 0;
                             }
