@@ -436,6 +436,10 @@ namespace RalleLia.ViewModels
                             break;
                         case TypeFilterEnum.year:
                             IsVisibleYEAR = true;
+                            if (!YearsToSelect.Contains(selectedDate.Year))
+                            {
+                                YearsToSelect = YearsToSelect.Concat(new[] { selectedDate.Year }).OrderBy(o => o).ToList();
+                            }
                             SelectedYear = YearsToSelect.FindIndex(f => f == selectedDate.Year);
                             break;
                         case TypeFilterEnum.custom:
@@ -745,7 +749,7 @@ namespace RalleLia.ViewModels
                 CanExecute = false;
                 if (TypeFilter == TypeFilterEnum.custom)
                 {
-                    TypeFilter = typefilterBackup;
+                    await ExecuteSelectFilterCommand(typefilterBackup);
                 }
                 SelectCustom = false;
             }
