@@ -22,9 +22,9 @@ namespace RalleLia.ViewModels
                 long summaryRemoveSeconds = 0L;
                 if (timeRecords != null && timeRecords.Count > 0 && timeRecords[0].Date != DateTime.MinValue)
                 {
-                    DateTime start = DateTime.MinValue;
                     foreach (var workdayid in timeRecords.GroupBy(g => g.WorkdayId).Select(s => s.Key).ToList())
                     {
+                        DateTime start = DateTime.MinValue;
                         foreach (var w in timeRecords.Where(w => w.WorkdayId == workdayid && (w.Type == ETimeRecordType.PauseWorkday || w.Type == ETimeRecordType.ResumeWorkday)).OrderBy(o => o.Date))
                         {
                             if (w.Type == ETimeRecordType.PauseWorkday)
