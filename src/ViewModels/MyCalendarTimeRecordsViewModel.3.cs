@@ -486,7 +486,7 @@ namespace RalleLia.ViewModels
             { return "0h"; }
             else
             {
-                if (seconds > 0 & seconds < 59)
+                if (seconds > 0 & seconds < 60)
                 { return seconds.ToString() + "s"; }
                 else
                 {
