@@ -209,7 +209,7 @@ namespace RalleLia.ViewModels
                                 {
                                     DateTime dayOfYear = new DateTime(scheduleFound.Year, 1, 1);
                                     DateTime day2 = dayOfYear.AddDays(scheduleFound.DayOfYear - 1);
-                                    detail.Add(new ScheduleDTO { TimeIcon = null, Type = null, Time = GetDHMS(scheduleFound.ExpectedWorkingMinutes * 60), Date = DateTime.MinValue, WorkedInSeconds = scheduleFound.ExpectedWorkingMinutes * 60, PausedInSeconds = scheduleFound.ExpectedPausedMinutes * 60, TimeColor = scheduleFound.ExpectedWorkingMinutes == 0 ? Color.Gray : (Color)Application.Current.Resources["LabelTextColor"] });
+                                    detail.Add(new ScheduleDTO { TimeIcon = null, Type = null, Time = GetDHMS(scheduleFound.ExpectedWorkingMinutes * 60), Date = day2, WorkedInSeconds = scheduleFound.ExpectedWorkingMinutes * 60, PausedInSeconds = scheduleFound.ExpectedPausedMinutes * 60, TimeColor = scheduleFound.ExpectedWorkingMinutes == 0 ? Color.Gray : (Color)Application.Current.Resources["LabelTextColor"] });
                                 }
                             }
                         }
