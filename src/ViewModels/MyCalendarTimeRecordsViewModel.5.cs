@@ -33,8 +33,8 @@ namespace RalleLia.ViewModels
                     {
                         foreach (var day in holidaysResult[0].daysState.Where(w => w.dayHolidayState == EHolidaysRequestStatus.RequestApproved).ToList())
                         {
-                            DateTime.TryParse(day.dayHoliday, out DateTime dayHoliday);
-                            dayOfYearsHolidays.Add(dayHoliday.DayOfYear);
+                            if (DateTime.TryParse(day.dayHoliday, out DateTime dayHoliday))
+                                dayOfYearsHolidays.Add(dayHoliday.DayOfYear);
                         }
                     }
 
@@ -130,8 +130,8 @@ namespace RalleLia.ViewModels
                     {
                         foreach (var day in holidaysResult[0].daysState.Where(w => w.dayHolidayState == EHolidaysRequestStatus.RequestApproved).ToList())
                         {
-                            DateTime.TryParse(day.dayHoliday, out DateTime dayHoliday);
-                            dayOfYearsHolidays.Add(dayHoliday.DayOfYear);
+                            if (DateTime.TryParse(day.dayHoliday, out DateTime dayHoliday))
+                                dayOfYearsHolidays.Add(dayHoliday.DayOfYear);
                         }
                     }
 
@@ -206,8 +206,8 @@ namespace RalleLia.ViewModels
                     {
                         foreach (var day in holidaysResult[0].daysState.Where(w => w.dayHolidayState == EHolidaysRequestStatus.RequestApproved).ToList())
                         {
-                            DateTime.TryParse(day.dayHoliday, out DateTime dayHoliday);
-                            dayOfYearsHolidays.Add(dayHoliday.DayOfYear);
+                            if (DateTime.TryParse(day.dayHoliday, out DateTime dayHoliday))
+                                dayOfYearsHolidays.Add(dayHoliday.DayOfYear);
                         }
                     }
 
