@@ -210,9 +210,10 @@ namespace RalleLia.ViewModels
                 var myRecords = await timeRecordsBL.GetTimeRecordWorkDayByUserStartDateBetweenAsync(userid, dateStart, dateEnd);
                 if (myRecords != null && myRecords.Count > 0)
                 {
-                    var dateCurr = myRecords[0].StartDate;
+                    var dateCurr = myRecords[0].StartLocalDate;
                     foreach (var record in myRecords.OrderBy(o => o.StartLocalDate).ToList())
                     {
+                        dateCurr = record.StartLocalDate;
                         var timerecords = await timeRecordsBL.GetByWorkDayAsync(record.Id);
                         foreach (var item in timerecords)
                         {
@@ -339,7 +340,7 @@ namespace RalleLia.ViewModels
                 {
                     foreach (var r in records)
                     {
-                        var daynumber = (int)r.StartDate.DayOfWeek;
+                        var daynumber = (int)r.StartLocalDate.DayOfWeek;
                         dailyWorked[daynumber] += r.WorkingDurationInSeconds;
                         dailyPaused[daynumber] += r.PauseDurationInSeconds;
                     }
