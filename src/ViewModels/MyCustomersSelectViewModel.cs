@@ -287,7 +287,7 @@ namespace RalleLia.ViewModels
                 CanExecute = false;
 
                 // Open Edit
-                EditCommand.Execute(myCustomer);
+                await ExecuteEditCommand(myCustomer);
             }
             catch (RentariaException ex)
             {
