@@ -48,6 +48,7 @@ namespace RalleLia.ViewModels
                 // This function MUST BE EXECUTED to warn Xamarin that the command must be re-evaluated otherwise the state will not be the right one
                 SaveCommand.ChangeCanExecute();
                 SaveAndContinueCommand.ChangeCanExecute();
+                DeleteCommand.ChangeCanExecute();
                 LoadCustumerCommand.ChangeCanExecute();
             }
         }
@@ -203,6 +204,9 @@ namespace RalleLia.ViewModels
         {
             try
             {
+                // Focus the name entry
+                NameFocus?.Invoke();
+
                 // Check if customerId has value
                 if (CustomerId == null)
                 {
