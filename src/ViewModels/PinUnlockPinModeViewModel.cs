@@ -124,6 +124,8 @@ namespace RalleLia.ViewModels
                 using (UserDialogs.Instance.Loading(AppResources.Loading))
                 {
                     bool fieldsOk = true;
+                    LabelEmailErrorIsVisible = false;
+                    LabelPasswordErrorIsVisible = false;
 
                     if (string.IsNullOrEmpty(EntryEmailText))
                     {
