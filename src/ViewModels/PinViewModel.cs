@@ -291,6 +291,7 @@ namespace RalleLia.ViewModels
             try
             {
                 MessagingCenter.Unsubscribe<AssistedTimeRecordConfirmationViewModel>(this, "PinViewModel_AssistedTimeRecordsProcessed");
+                MessagingCenter.Unsubscribe<AssistedTimeRecordConfirmationViewModel>(this, "PinViewModel_AssistedTimeRecordsReturnSelected");
 
                 using (UserDialogs.Instance.Loading(AppResources.Loading))
                 {
