@@ -350,7 +350,7 @@ namespace RalleLia.ViewModels
             {
                 using (UserDialogs.Instance.Loading(AppResources.Loading, null, null, true, null))
                 {
-                    await Task.Run(async () => await LoadInit());
+                    await LoadInit();
                 }
             }
             catch (RentariaException ex)
