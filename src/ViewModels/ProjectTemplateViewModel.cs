@@ -317,7 +317,7 @@ namespace RalleLia.ViewModels
                 }
                 else
                 {
-                    if(MyCustomerId <= 0 && SelectedCustomer == null)
+                    if((MyCustomerId <= 0 || MyProjectId == 0) && SelectedCustomer == null)
                     {
                         strError = Resources.AppResources.MyProjectsPage_SelectCustomer;
                     }
