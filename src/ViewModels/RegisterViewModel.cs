@@ -193,6 +193,10 @@ namespace RalleLia.ViewModels
                                 await messagingService.ShowWarningAsync(AppResources.Register_Error);
                             }
                         }
+                        else
+                        {
+                            await messagingService.ShowWarningAsync(AppResources.Register_Error);
+                        }
                     }
                 }
 
@@ -207,6 +211,7 @@ namespace RalleLia.ViewModels
             }
             finally
             {
+                IsBusy = false;
                 CanExecute = true;
             }
         }
