@@ -88,11 +88,11 @@ namespace RalleLia.ViewModels
             myProjectsBL = _myProjectsBL;
             myCustomersBL = _myCustomersBL;
             Title = Resources.AppResources.SelectPredefinedTaskPage_Title;
-            OnAppearingCommand = new Command(async () => await ExecuteOnAppearingCommand());
+            OnAppearingCommand = new Command(async () => await ExecuteOnAppearingCommand(), () => CanExecute);
             OnDisappearingCommand = new Command(() => ExecuteOnDisappearingCommand());
-            ExtraInfoCancelledCommand = new Command(async () => await ExecuteExtraInfoCancelledCommand());
-            ExtraInfoOkCommand = new Command(async () => await ExecuteExtraInfoOkCommand());
-            SelectTaskCommand = new Command<ETaskType>(async(ETaskType task) => await ExecuteSelectTaskCommandCommand(task));    
+            ExtraInfoCancelledCommand = new Command(async () => await ExecuteExtraInfoCancelledCommand(), () => CanExecute);
+            ExtraInfoOkCommand = new Command(async () => await ExecuteExtraInfoOkCommand(), () => CanExecute);
+            SelectTaskCommand = new Command<ETaskType>(async(ETaskType task) => await ExecuteSelectTaskCommandCommand(task), (ETaskType task) => CanExecute);    
         }
         #endregion
 
