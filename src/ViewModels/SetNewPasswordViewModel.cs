@@ -40,7 +40,7 @@ namespace RalleLia.ViewModels
         public Command LegalConditionsCommand { get; set; }
 
         private bool canExecute = true;
-        public bool CanExecute { get { return canExecute; } set { SetProperty(ref canExecute, value); OnAppearingCommand.ChangeCanExecute(); } }
+        public bool CanExecute { get { return canExecute; } set { SetProperty(ref canExecute, value); OnAppearingCommand.ChangeCanExecute(); SetPasswordCommand.ChangeCanExecute(); CancelCommand.ChangeCanExecute(); LegalConditionsCommand.ChangeCanExecute(); } }
 
         public Command OnAppearingCommand { get; }
         public Command OnDisappearingCommand { get; }
