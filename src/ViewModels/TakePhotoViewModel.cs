@@ -64,11 +64,21 @@ namespace RalleLia.ViewModels
                 if(!await UserDialogs.Instance.ConfirmAsync(AppResources.TakePhoto_PhotoOrGallery, AppResources.Alert_Warning, AppResources.TakePhoto_TakePhotoOption, AppResources.TakePhoto_PickFromgallery))
                     {
                     var result = await MediaPicker.PickPhotoAsync();
+                    if (result == null)
+                    {
+                        await Navigation.PopAsync();
+                        return;
+                    }
                     // loaded photo
                     Photo = _imageResizer.ResizeImage(await result.ToByteArrayAsync(), 800, 800);
                 } else
                 {
                     var result = await MediaPicker.CapturePhotoAsync();
+                    if (result == null)
+                    {
+                        await Navigation.PopAsync();
+                        return;
+                    }
                     // loaded photo
                     Photo = _imageResizer.ResizeImage(await result.ToByteArrayAsync(), 800, 800);
                 }
