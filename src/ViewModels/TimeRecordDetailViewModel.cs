@@ -357,6 +357,7 @@ namespace RalleLia.ViewModels
                             // If workday is finished
                             else
                             {
+                                MessagingCenter.Unsubscribe<WorkdayEditViewModel>(this, "TimeRecordDetail_UpdateRecord");
                                 MessagingCenter.Subscribe<WorkdayEditViewModel>(this, "TimeRecordDetail_UpdateRecord", async (obj) =>
                                 {
                                     await UpdateTimeRecord();
@@ -582,7 +583,8 @@ namespace RalleLia.ViewModels
                         break;
 
                     case EPhotoMap.Map:
-                        if(this.TimeRecord.GeoInformation != null && this.TimeRecord.GeoInformation.Latitude != null && this.TimeRecord.GeoInformation.Latitude != 0.0)
+                        if(this.TimeRecord.GeoInformation != null && this.TimeRecord.GeoInformation.Latitude != null && this.TimeRecord.GeoInformation.Latitude != 0.0
+                            && this.TimeRecord.GeoInformation.Longitude != null && this.TimeRecord.GeoInformation.Longitude != 0.0)
                         {
                             StackMapIsVisible = true;
                         }
