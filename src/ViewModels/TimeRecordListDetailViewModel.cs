@@ -371,11 +371,11 @@ namespace RalleLia.ViewModels
       }
       catch (RentariaException exb)
       {
-        await messagingService.ShowMessageAsync(exb);
+        throw exb;
       }
       catch (Exception ex)
       {
-        await messagingService.ShowWarningAsync(ex);
+        throw ex;
       }
     }
 
@@ -504,8 +504,10 @@ namespace RalleLia.ViewModels
       {
         AssistedTimeRecordConfirmationView assistedTimeRecordConfirmationView = new AssistedTimeRecordConfirmationView(await assistedTimeRecordsBL.GetAssistedTimeRecordsGeneratedFirstWorkdayAsync(), SessionData.LoggedUser.Id, false, true);
 
+        MessagingCenter.Unsubscribe<TimeRecordListDetailViewModel>(this, "TimeRecordListDetail_AssistedTimeRecordsReturnSelected");
         MessagingCenter.Subscribe<TimeRecordListDetailViewModel>(this, "TimeRecordListDetail_AssistedTimeRecordsReturnSelected", async obj =>
         {
+          MessagingCenter.Unsubscribe<TimeRecordListDetailViewModel>(this, "TimeRecordListDetail_AssistedTimeRecordsReturnSelected");
           await AssistedTimeRecordsReturnSelected();
         });
 
