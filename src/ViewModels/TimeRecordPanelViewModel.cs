@@ -1259,6 +1259,7 @@ namespace RalleLia.ViewModels
             }
             finally
             {
+                capturedImage = null;
                 PauseLayoutIsVisible = false;
                 MainLayoutIsVisible = true;
             }
@@ -1668,6 +1669,7 @@ namespace RalleLia.ViewModels
                     }
                     else
                     {
+                        MessagingCenter.Unsubscribe<WorkLeavesRequestViewModel>(this, "TimeRecordPanel_UpdateWorkLeavesRequest");
                         MessagingCenter.Subscribe<WorkLeavesRequestViewModel>(this, "TimeRecordPanel_UpdateWorkLeavesRequest", async (obj) => {
                             await UpdateHolidayWorkleave();
                         });
