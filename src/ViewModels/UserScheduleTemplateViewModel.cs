@@ -545,7 +545,7 @@ namespace RalleLia.ViewModels
             {
                 pickerItems = new ObservableCollection<string>();
 
-                for (int h = 0; h < 23; h++)
+                for (int h = 0; h < 24; h++)
                 {
                     pickerItems.Add($"{h}{HOUR_SUFFIX}");
                 }
