@@ -757,6 +757,7 @@ namespace RalleLia.ViewModels
 
         async Task ChangeMonth()
         {
+            bool previousCanExecute = CanExecute;
             try
             {
                 CanExecute = false;
@@ -780,7 +781,7 @@ namespace RalleLia.ViewModels
             }
             finally
             {
-                CanExecute = true;
+                CanExecute = previousCanExecute;
             }
         }
 
