@@ -31,6 +31,10 @@ namespace RalleLia.ViewModels
             {
                 SetProperty(ref canExecute, value);
                 OnAppearingCommand.ChangeCanExecute();
+                DeleteCommand.ChangeCanExecute();
+                EnableDisableCommand.ChangeCanExecute();
+                AddCommand.ChangeCanExecute();
+                TapCommand.ChangeCanExecute();
             }
         }
         public ObservableCollection<WorkLeave> WorkLeavesListItemsSource
@@ -140,7 +144,15 @@ namespace RalleLia.ViewModels
                     if (workLeave != null)
                     {                        
                         workLeave.Enabled = !workLeave.Enabled;
-                        await workLeavesBL.UpdateWorkLeaveAsync(workLeave);
+                        try
+                        {
+                            await workLeavesBL.UpdateWorkLeaveAsync(workLeave);
+                        }
+                        catch
+                        {
+                            workLeave.Enabled = !workLeave.Enabled;
+                            throw;
+                        }
                         await LoadWorkLeaves(false);
                     }
                 }
