@@ -240,7 +240,7 @@ namespace RalleLia.ViewModels
                         ToUtcDate = workLeavesRequestToDelete.ToDateInDateTime,
                         Note = EntryNoteText,
                         Status = EWorkLeaveRequestStatus.WorkLeaveRequestDeleted,
-                        JustificationSubmitted = !workLeavesRequestToDelete.JustificationSubmitted,
+                        JustificationSubmitted = workLeavesRequestToDelete.JustificationSubmitted,
                         NoteType = EWorkLeaveRequestNoteType.WorkLeaveNoteDeleted
                     };
 
