@@ -217,6 +217,7 @@ namespace RalleLia.ViewModels
         }
         private async Task ExecuteAddCommand()
         {
+            MessagingCenter.Unsubscribe<WorkLeavesRequestViewModel>(this, "WorkLeavesRequestList_UpdateWorkLeavesRequest");
             MessagingCenter.Subscribe<WorkLeavesRequestViewModel>(this, "WorkLeavesRequestList_UpdateWorkLeavesRequest", async (obj) =>
             {
                 await UpdateWorkLeavesRequest();
@@ -262,6 +263,7 @@ namespace RalleLia.ViewModels
             try
             {
                 CanExecute = false;
+                MessagingCenter.Unsubscribe<WorkLeavesRequestManageViewModel>(this, "WorkLeavesRequestManageList_UpdateWorkLeavesRequest");
                 MessagingCenter.Subscribe<WorkLeavesRequestManageViewModel>(this, "WorkLeavesRequestManageList_UpdateWorkLeavesRequest", async (obj) =>
                 {
                     await UpdateWorkLeavesRequest();
@@ -345,7 +347,7 @@ namespace RalleLia.ViewModels
                             ToUtcDate = this.workLeavesRequestToJustify.ToDateInDateTime,
                             Note = this.EntryNoteText,
                             Status = EWorkLeaveRequestStatus.WorkLeaveRequest,
-                            JustificationSubmitted = this.workLeavesRequestToJustify.JustificationSubmitted == false
+                            JustificationSubmitted = this.workLeavesRequestToJustify.JustificationSubmitted
                         };
                         objectToDB.NoteType = EWorkLeaveRequestNoteType.WorkLeaveNoteUnDeleted;
                     }
@@ -599,6 +601,7 @@ namespace RalleLia.ViewModels
             {
                 CanExecute = false;
                 MessagingCenter.Unsubscribe<WorkLeavesRequestViewModel>(this, "WorkLeavesRequestList_UpdateWorkLeavesRequest");
+                MessagingCenter.Unsubscribe<WorkLeavesRequestManageViewModel>(this, "WorkLeavesRequestManageList_UpdateWorkLeavesRequest");
                 using (UserDialogs.Instance.Loading(AppResources.Loading))
                 {
                     await LoadData();
