@@ -339,7 +339,7 @@ namespace RalleLia.ViewModels
                     {
                         WorkLeave = new WorkLeave();
                         WorkLeave.Enabled = true;
-                        WorkLeave.Created = DateTime.Now.ToString("yyyyMMddhhmmss");
+                        WorkLeave.Created = DateTime.Now.ToString("yyyyMMddHHmmss");
                         WorkLeave.CustomerId = SessionData.LoggedUser.CustomerId;
                     }
 
