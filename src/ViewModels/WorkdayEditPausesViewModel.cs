@@ -131,7 +131,7 @@ namespace RalleLia.ViewModels
         private string entryDescriptionText;
         public string EntryDescriptionText { get { return entryDescriptionText; } set { SetProperty(ref entryDescriptionText, value); } }
 
-        private bool entryDescriptionIsVisible;
+        private bool entryDescriptionIsVisible = true;
         public bool EntryDescriptionIsVisible { get { return entryDescriptionIsVisible; } set { SetProperty(ref entryDescriptionIsVisible, value); } }
 
         #endregion
@@ -180,7 +180,7 @@ namespace RalleLia.ViewModels
                     PauseItem.Image = PauseItem.PauseReason == null ? "" : PauseItem.PauseReason.Value.GetImageFile();
                     PauseItem.PauseStartMaintainPosition = this.SwitchMaintainPositionStartIsToggled;
                     PauseItem.PauseEndMaintainPosition = this.SwitchMaintainPositionEndIsToggled;
-                    if (EntryDescriptionIsVisible)
+                    if (StackOtherDescriptionIsVisible)
                     {
                         PauseItem.PauseExtraInformation = this.EntryDescriptionText;
                     }
