@@ -91,6 +91,8 @@ namespace RalleLia.ViewModels
             set
             {
                 SetProperty(ref pickerCustomerSelectedItem, value);
+                if (value == null)
+                    return;
                 ProjectItem.myCustomerId = value.Id;
                 if (ChangeCustomerCommand.CanExecute(null))
                     ChangeCustomerCommand.Execute(null);
@@ -393,6 +395,7 @@ namespace RalleLia.ViewModels
 
         private async void ChangeTask()
         {
+            bool previousCanExecute = CanExecute;
             try
             {
                 CanExecute = false;
@@ -417,7 +420,7 @@ namespace RalleLia.ViewModels
             }
             finally
             {
-                CanExecute = true;
+                CanExecute = previousCanExecute;
             }
         }
 
