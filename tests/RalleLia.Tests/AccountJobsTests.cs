@@ -197,6 +197,10 @@ namespace RalleLia.Tests
 
             await OpenFromMenuAsync(app, typeof(LoginView));
             Assert.Equal("", SessionData.Email);
+
+            // An address typed with capitals in its domain signs in as well.
+            await LogInAsync(Vm<LoginViewModel>(await ScreenOf(app)), manager.Email.Replace("@example.com", "@Example.COM"), manager.Password);
+            await AppFixture.Until(() => app.MainPage is MenuView);
         }
 
         [Fact]
