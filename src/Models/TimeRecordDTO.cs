@@ -1,4 +1,5 @@
 using RalleLia.Models.Enums;
+using System.Globalization;
 
 namespace RalleLia.Models
 {
@@ -27,8 +28,8 @@ namespace RalleLia.Models
                 WorkTimeIntervalId = timeRecord.WorkTimeIntervalId,
                 WorkDayId = timeRecord.WorkDayId,
                 UserName = timeRecord.UserName,
-                UtcTime = timeRecord.UtcTime.ToString("yyyyMMddHHmmss"),
-                LocalTime = timeRecord.LocalTime.ToString("yyyyMMddHHmmss"),
+                UtcTime = timeRecord.UtcTime.ToString("yyyyMMddHHmmss", CultureInfo.InvariantCulture),
+                LocalTime = timeRecord.LocalTime.ToString("yyyyMMddHHmmss", CultureInfo.InvariantCulture),
                 Type = timeRecord.Type,
                 PauseReason = timeRecord.PauseReason,
                 PauseExtraInformation = timeRecord.PauseExtraInformation,
