@@ -4,6 +4,7 @@ using RalleLia.Interfaces;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Threading.Tasks;
 using System.Net.Http;
 
@@ -92,7 +93,7 @@ namespace RalleLia.Services {
             try {
                 ConfirmAssistedTimeRecordWithModifiedDateDTO model = new ConfirmAssistedTimeRecordWithModifiedDateDTO {
                     Id = assistedTimeRecordId,
-                    NewLocalDateInString = newLocalDate.ToString("yyyyMMddHHmmss")
+                    NewLocalDateInString = newLocalDate.ToString("yyyyMMddHHmmss", CultureInfo.InvariantCulture)
                 };
                 string json = JsonConvert.SerializeObject(model);
                 await PostAsync("ConfirmAssistedTimeRecordWithModifiedDate", json, true);
