@@ -304,7 +304,7 @@ namespace RalleLia.Services
 
                 var commausers = string.Join(",", users);
 
-                var content = await GetAsync($"HolidaysRequestAndApprovedByUserIds?commausers={commausers}&fromDate={fromDate:yyyyMMddHHmmss}&toDate={toDate:yyyyMMddHHmmss}", true);
+                var content = await GetAsync(FormattableString.Invariant($"HolidaysRequestAndApprovedByUserIds?commausers={commausers}&fromDate={fromDate:yyyyMMddHHmmss}&toDate={toDate:yyyyMMddHHmmss}"), true);
 
                 if (string.IsNullOrEmpty(content))
                     return null;
