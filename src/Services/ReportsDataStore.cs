@@ -4,6 +4,7 @@ using RalleLia.Models;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Net.Http;
 using System.Threading.Tasks;
 
@@ -33,8 +34,8 @@ namespace RalleLia.Services
         {
             try
             {
-                string startDateInString = localStartDate.ToString("yyyyMMddHHmmss");
-                string endDateInString = localEndDate.ToString("yyyyMMddHHmmss");
+                string startDateInString = localStartDate.ToString("yyyyMMddHHmmss", CultureInfo.InvariantCulture);
+                string endDateInString = localEndDate.ToString("yyyyMMddHHmmss", CultureInfo.InvariantCulture);
 
                 await GetAsync("GenerateWorkdaysByEmployeeInDateIntervalInExcel?userId=" + userId + "&localStartDateInString=" + startDateInString + "&localEndDateInString=" + endDateInString, true);
 
@@ -47,8 +48,8 @@ namespace RalleLia.Services
         {
             try
             {
-                string startDateInString = localStartDate.ToString("yyyyMMddHHmmss");
-                string endDateInString = localEndDate.ToString("yyyyMMddHHmmss");
+                string startDateInString = localStartDate.ToString("yyyyMMddHHmmss", CultureInfo.InvariantCulture);
+                string endDateInString = localEndDate.ToString("yyyyMMddHHmmss", CultureInfo.InvariantCulture);
 
                 GenerateWorkdaysMultipleEmployeeDTO request = new GenerateWorkdaysMultipleEmployeeDTO { UsersId = usersId, LocalStartDateInString = startDateInString, LocalEndDateInString = endDateInString };
                 string json = JsonConvert.SerializeObject(request);
@@ -62,8 +63,8 @@ namespace RalleLia.Services
         {
             try
             {
-                string startDateInString = localStartDate.ToString("yyyyMMddHHmmss");
-                string endDateInString = localEndDate.ToString("yyyyMMddHHmmss");
+                string startDateInString = localStartDate.ToString("yyyyMMddHHmmss", CultureInfo.InvariantCulture);
+                string endDateInString = localEndDate.ToString("yyyyMMddHHmmss", CultureInfo.InvariantCulture);
 
                 GenerateWorkSummaryInExcelDTO dto = new GenerateWorkSummaryInExcelDTO { UsersID = usersId, LocalStartDateInString = startDateInString, LocalEndDateInString = endDateInString };
                 string json = JsonConvert.SerializeObject(dto);
@@ -78,8 +79,8 @@ namespace RalleLia.Services
         {
             try
             {
-                string startLocalDate = localStartDate.ToString("yyyyMMddHHmmss");
-                string endLocalDate = localEndDate.ToString("yyyyMMddHHmmss");
+                string startLocalDate = localStartDate.ToString("yyyyMMddHHmmss", CultureInfo.InvariantCulture);
+                string endLocalDate = localEndDate.ToString("yyyyMMddHHmmss", CultureInfo.InvariantCulture);
 
                 GenerateWorkDoneInAnyProjectByUserInExcelDTO dto = new GenerateWorkDoneInAnyProjectByUserInExcelDTO { UserId = userId, LocalStartDateInString = startLocalDate, LocalEndDateInString = endLocalDate };
                 string json = JsonConvert.SerializeObject(dto);
@@ -94,8 +95,8 @@ namespace RalleLia.Services
         {
             try
             {
-                string startLocalDate = localStartDate.ToString("yyyyMMddHHmmss");
-                string endLocalDate = localEndDate.ToString("yyyyMMddHHmmss");
+                string startLocalDate = localStartDate.ToString("yyyyMMddHHmmss", CultureInfo.InvariantCulture);
+                string endLocalDate = localEndDate.ToString("yyyyMMddHHmmss", CultureInfo.InvariantCulture);
 
                 GenerateWorkDoneInProjectInExcelDTO dto = new GenerateWorkDoneInProjectInExcelDTO { ProjectId = projectId, LocalStartDateInString = startLocalDate, LocalEndDateInString = endLocalDate };
                 string json = JsonConvert.SerializeObject(dto);
@@ -110,8 +111,8 @@ namespace RalleLia.Services
         {
             try
             {
-                string startDateInString = localStartDate.ToString("yyyyMMddHHmmss");
-                string endDateInString = localEndDate.ToString("yyyyMMddHHmmss");
+                string startDateInString = localStartDate.ToString("yyyyMMddHHmmss", CultureInfo.InvariantCulture);
+                string endDateInString = localEndDate.ToString("yyyyMMddHHmmss", CultureInfo.InvariantCulture);
 
                 GenerateWorkingAndExtraHoursSummaryReportInExcelDTO dto = new GenerateWorkingAndExtraHoursSummaryReportInExcelDTO { UsersID = usersId, LocalStartDateInString = startDateInString, LocalEndDateInString = endDateInString };
                 string json = JsonConvert.SerializeObject(dto);
@@ -126,8 +127,8 @@ namespace RalleLia.Services
         {
             try
             {
-                string startDateInString = localStartDate.ToString("yyyyMMddHHmmss");
-                string endDateInString = localEndDate.ToString("yyyyMMddHHmmss");
+                string startDateInString = localStartDate.ToString("yyyyMMddHHmmss", CultureInfo.InvariantCulture);
+                string endDateInString = localEndDate.ToString("yyyyMMddHHmmss", CultureInfo.InvariantCulture);
 
                 GenerateWorkingAndExtraHoursSummaryPerUserInExcelDTO dto = new GenerateWorkingAndExtraHoursSummaryPerUserInExcelDTO { UsersID = usersId, LocalStartDateInString = startDateInString, LocalEndDateInString = endDateInString };
                 string json = JsonConvert.SerializeObject(dto);
