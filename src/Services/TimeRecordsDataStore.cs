@@ -5,6 +5,7 @@ using RalleLia.Models.Enums;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Threading.Tasks;
 
 namespace RalleLia.Services
@@ -87,7 +88,7 @@ namespace RalleLia.Services
         {
             try
             {
-                string json = await GetAsync(String.Format("GetTimeRecordWorkDayByUserStartDateBetween?userId={0}&fromLocalStartDate={1}&toLocalStartDate={2}", userId, localStartDate.ToString("yyyyMMddHHmmss"), localEndDate.ToString("yyyyMMddHHmmss")));
+                string json = await GetAsync(String.Format("GetTimeRecordWorkDayByUserStartDateBetween?userId={0}&fromLocalStartDate={1}&toLocalStartDate={2}", userId, localStartDate.ToString("yyyyMMddHHmmss", CultureInfo.InvariantCulture), localEndDate.ToString("yyyyMMddHHmmss", CultureInfo.InvariantCulture)));
                 return JsonConvert.DeserializeObject<List<TimeRecordWorkDay>>(json);
             }
             catch (RentariaException bex) { throw bex; }
@@ -97,7 +98,7 @@ namespace RalleLia.Services
         {
             try
             {
-                string json = await GetAsync("GetTimeRecordWorkDayByCustomer?localStartDate=" + localStartDate.ToString("yyyyMMddHHmmss") + "&localEndDate=" + localEndDate.ToString("yyyyMMddHHmmss"));
+                string json = await GetAsync("GetTimeRecordWorkDayByCustomer?localStartDate=" + localStartDate.ToString("yyyyMMddHHmmss", CultureInfo.InvariantCulture) + "&localEndDate=" + localEndDate.ToString("yyyyMMddHHmmss", CultureInfo.InvariantCulture));
                 return JsonConvert.DeserializeObject<List<TimeRecordWorkDay>>(json);
             }
             catch (RentariaException bex) { throw bex; }
@@ -107,7 +108,7 @@ namespace RalleLia.Services
         {
             try
             {
-                string json = await GetAsync(String.Format("GetTimeRecordWorkDayByUser?userId={0}&localStartDate={1}&localEndDate={2}", userId, localStartDate.ToString("yyyyMMddHHmmss"), localEndDate.ToString("yyyyMMddHHmmss")));
+                string json = await GetAsync(String.Format("GetTimeRecordWorkDayByUser?userId={0}&localStartDate={1}&localEndDate={2}", userId, localStartDate.ToString("yyyyMMddHHmmss", CultureInfo.InvariantCulture), localEndDate.ToString("yyyyMMddHHmmss", CultureInfo.InvariantCulture)));
                 return JsonConvert.DeserializeObject<List<TimeRecordWorkDay>>(json);
             }
             catch (RentariaException bex) { throw bex; }
@@ -117,7 +118,7 @@ namespace RalleLia.Services
         {
             try
             {
-                string json = await GetAsync("GetTimeRecordWorkDayByAssignedUsers?localStartDate=" + localStartDate.ToString("yyyyMMddHHmmss") + "&localEndDate=" + localEndDate.ToString("yyyyMMddHHmmss"));
+                string json = await GetAsync("GetTimeRecordWorkDayByAssignedUsers?localStartDate=" + localStartDate.ToString("yyyyMMddHHmmss", CultureInfo.InvariantCulture) + "&localEndDate=" + localEndDate.ToString("yyyyMMddHHmmss", CultureInfo.InvariantCulture));
                 return JsonConvert.DeserializeObject<List<TimeRecordWorkDay>>(json);
             }
             catch (RentariaException bex) { throw bex; }
@@ -144,7 +145,7 @@ namespace RalleLia.Services
         {
             try
             {
-                string json = await GetAsync(String.Format("GetTimeRecordByUser?userId={0}&localStartDate={1}&localEndDate={2}", userId, localStartDate.ToString("yyyyMMddHHmmss"), localEndDate.ToString("yyyyMMddHHmmss")));
+                string json = await GetAsync(String.Format("GetTimeRecordByUser?userId={0}&localStartDate={1}&localEndDate={2}", userId, localStartDate.ToString("yyyyMMddHHmmss", CultureInfo.InvariantCulture), localEndDate.ToString("yyyyMMddHHmmss", CultureInfo.InvariantCulture)));
                 List<TimeRecord> historicallist = JsonConvert.DeserializeObject<List<TimeRecord>>(json);
                 List<TimeRecordExtended> currentList = new List<TimeRecordExtended>();
 
@@ -162,7 +163,7 @@ namespace RalleLia.Services
         {
             try
             {
-                string json = await GetAsync(String.Format("GetInTimeLineSerialized?userId={0}&localStartDate={1}&localEndDate={2}", userId, localStartDate.ToString("yyyyMMddHHmmss"), localEndDate.ToString("yyyyMMddHHmmss")));
+                string json = await GetAsync(String.Format("GetInTimeLineSerialized?userId={0}&localStartDate={1}&localEndDate={2}", userId, localStartDate.ToString("yyyyMMddHHmmss", CultureInfo.InvariantCulture), localEndDate.ToString("yyyyMMddHHmmss", CultureInfo.InvariantCulture)));
                 json = json.Replace("Rentaria.Chronos.TimeRecordRepository.Entities.TimeLine", "RalleLia.Models");
                 json = json.Replace(", Rentaria.Chronos.TimeRecordRepository.Entities", ", RalleLia");
                 TimeRecordTimeLine result = null;
@@ -290,7 +291,7 @@ namespace RalleLia.Services
             try
             {
 
-                string localdatetime = localDateTime.ToString("yyyyMMddHHmmss");
+                string localdatetime = localDateTime.ToString("yyyyMMddHHmmss", CultureInfo.InvariantCulture);
                 string content = JsonConvert.SerializeObject(new TimeRecordStatusDTO
                 {
                     UserId = userId,
@@ -308,7 +309,7 @@ namespace RalleLia.Services
         {
             try
             {
-                string localdatetime = localDateTime.ToString("yyyyMMddHHmmss");
+                string localdatetime = localDateTime.ToString("yyyyMMddHHmmss", CultureInfo.InvariantCulture);
                 string content = JsonConvert.SerializeObject(
                     new TimeRecordStatusDTO
                     {
@@ -327,7 +328,7 @@ namespace RalleLia.Services
         {
             try
             {
-                string localdatetime = localDateTime.ToString("yyyyMMddHHmmss");
+                string localdatetime = localDateTime.ToString("yyyyMMddHHmmss", CultureInfo.InvariantCulture);
                 string content = JsonConvert.SerializeObject(new PauseTimeRecordStatusDTO
                 {
                     UserId = userId,
@@ -347,7 +348,7 @@ namespace RalleLia.Services
         {
             try
             {
-                string localdatetime = localDateTime.ToString("yyyyMMddHHmmss");
+                string localdatetime = localDateTime.ToString("yyyyMMddHHmmss", CultureInfo.InvariantCulture);
                 string content = JsonConvert.SerializeObject(new TimeRecordStatusDTO
                 {
                     UserId = userId,
