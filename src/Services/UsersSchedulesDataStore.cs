@@ -4,6 +4,7 @@ using RalleLia.Models;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Net.Http;
 using System.Threading.Tasks;
 using Xamarin.Forms;
@@ -285,8 +286,8 @@ namespace RalleLia.Services
         {
             try
             {
-                string stringStartDate = startDate.ToString("yyyyMMddHHmmss");
-                string stringEndDate = endDate.ToString("yyyyMMddHHmmss");
+                string stringStartDate = startDate.ToString("yyyyMMddHHmmss", CultureInfo.InvariantCulture);
+                string stringEndDate = endDate.ToString("yyyyMMddHHmmss", CultureInfo.InvariantCulture);
                 string content = await GetAsync("/api/UsersSchedules/GetSummaryByUserInInterval?" +
                                                 $"userId={userId}&fromDate={stringStartDate}&toDate={stringEndDate}");
                 if (String.IsNullOrEmpty(content))
