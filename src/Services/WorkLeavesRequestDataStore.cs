@@ -76,8 +76,8 @@ namespace RalleLia.Services
                 string isPaidString = isPaid == null ? "" : isPaid.ToString();
 
                 string content = await GetAsync($"WorkLeaveRequestGetByDatesUsers?userIdsInString={userIdsInString}" +
-                      $"&fromLocalDate={fromDate:yyyyMMddHHmmss}" +
-                      $"&toLocalDate={toDate:yyyyMMddHHmmss}" +
+                      FormattableString.Invariant($"&fromLocalDate={fromDate:yyyyMMddHHmmss}") +
+                      FormattableString.Invariant($"&toLocalDate={toDate:yyyyMMddHHmmss}") +
                       $"&isJustificationSubmitted={isJustificationSubmittedString}" +
                       $"&statusListInString={statusListInString}" +
                       $"&isPaid={isPaidString}", true);
