@@ -12,6 +12,7 @@ using RalleLia.Views;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Threading.Tasks;
@@ -665,7 +666,7 @@ namespace RalleLia.ViewModels
                             {
                                 Id = workdayItem.startWorkdayId,
                                 KeepGeoLocalization = workdayItem.startWorkdayKeepPosition,
-                                LocalDateInString = workdayItem.startWorkday.ToString("yyyyMMddHHmmss"),
+                                LocalDateInString = workdayItem.startWorkday.ToString("yyyyMMddHHmmss", CultureInfo.InvariantCulture),
                                 Type = ETimeRecordType.StartWorkday,
                                 PauseDescription = ""
                             };
@@ -678,7 +679,7 @@ namespace RalleLia.ViewModels
                             {
                                 Id = item.TimerecordIdStart,
                                 KeepGeoLocalization = item.PauseStartMaintainPosition,
-                                LocalDateInString = item.DateStart.ToString("yyyyMMddHHmmss"),
+                                LocalDateInString = item.DateStart.ToString("yyyyMMddHHmmss", CultureInfo.InvariantCulture),
                                 PauseDescription = item.PauseExtraInformation,
                                 PauseReason = item.PauseReason.Value,
                                 Type = ETimeRecordType.PauseWorkday
@@ -690,7 +691,7 @@ namespace RalleLia.ViewModels
                             {
                                 Id = item.TimerecordIdEnd,
                                 KeepGeoLocalization = item.PauseEndMaintainPosition,
-                                LocalDateInString = item.DateEnd.ToString("yyyyMMddHHmmss"),
+                                LocalDateInString = item.DateEnd.ToString("yyyyMMddHHmmss", CultureInfo.InvariantCulture),
                                 PauseDescription = "",
                                 Type = ETimeRecordType.ResumeWorkday
                             };
@@ -703,7 +704,7 @@ namespace RalleLia.ViewModels
                             {
                                 Id = workdayItem.endWorkdayId,
                                 KeepGeoLocalization = workdayItem.endWorkdayKeepPosition,
-                                LocalDateInString = workdayItem.endWorkday.ToString("yyyyMMddHHmmss"),
+                                LocalDateInString = workdayItem.endWorkday.ToString("yyyyMMddHHmmss", CultureInfo.InvariantCulture),
                                 Type = ETimeRecordType.EndWorkday,
                                 PauseDescription = ""
                             };
@@ -717,8 +718,8 @@ namespace RalleLia.ViewModels
                             WorkInterval_shortDTO task = new WorkInterval_shortDTO
                             {
                                 ProjectId = item.projectId,
-                                StartDateInString = item.startDate.ToString("yyyyMMddHHmmss"),
-                                EndDateInString = item.endDate.ToString("yyyyMMddHHmmss"),
+                                StartDateInString = item.startDate.ToString("yyyyMMddHHmmss", CultureInfo.InvariantCulture),
+                                EndDateInString = item.endDate.ToString("yyyyMMddHHmmss", CultureInfo.InvariantCulture),
                                 TaskType = item.taskType.Value,
                                 TaskDescription = item.taskDescription,
                                 MyCustomerId = item.myCustomerId,
