@@ -191,6 +191,7 @@ namespace RalleLia.ViewModels
                 return;
             }
 
+            MessagingCenter.Unsubscribe<HolidaysRequestViewModel>(this, "HolidaysRequestList_UpdateHolidaysRequest");
             MessagingCenter.Subscribe<HolidaysRequestViewModel>(this, "HolidaysRequestList_UpdateHolidaysRequest", async (obj) => await UpdateHolidaysRequest());
             var page = new HolidaysRequestView(null, holidaysRequestSummary);
             await Navigation.PushAsync(page);
@@ -241,6 +242,7 @@ namespace RalleLia.ViewModels
                     await messagingService.ShowWarningAsync(AppResources.HolidaysRequestListPage_NoHolidaysPolicyMessage);
                     return;
                 }
+                MessagingCenter.Unsubscribe<HolidaysRequestViewModel>(this, "HolidaysRequestList_UpdateHolidaysRequest");
                 MessagingCenter.Subscribe<HolidaysRequestViewModel>(this, "HolidaysRequestList_UpdateHolidaysRequest", async (obj) => await UpdateHolidaysRequest());
 
                 var page = new HolidaysRequestView(holidaysRequest, holidaysRequestSummary);
