@@ -364,6 +364,7 @@ namespace RalleLia.ViewModels
             {
                 CanExecute = false;
 
+                MessagingCenter.Unsubscribe<HolidaysPoliciesSelectUsersViewModel, List<long>>(this, "HolidaysPolicies_UpdateApprovers");
                 MessagingCenter.Subscribe<HolidaysPoliciesSelectUsersViewModel, List<long>>(this, "HolidaysPolicies_UpdateApprovers", async (obj, selectedUsers) =>
                 {
                     await UpdateApprovers(selectedUsers);
@@ -392,6 +393,7 @@ namespace RalleLia.ViewModels
             {
                 CanExecute = false;
 
+                MessagingCenter.Unsubscribe<HolidaysPoliciesSelectUsersViewModel, List<long>>(this, "HolidaysPolicies_UpdateAssignedUsers");
                 MessagingCenter.Subscribe<HolidaysPoliciesSelectUsersViewModel, List<long>>(this, "HolidaysPolicies_UpdateAssignedUsers", async (obj, selectedUsers) =>
                 {
                     await UpdateAssignedUsers(selectedUsers);
