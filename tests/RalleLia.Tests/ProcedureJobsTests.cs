@@ -130,6 +130,15 @@ namespace RalleLia.Tests
                 policy.PickerHolidaysValidityYearSelectedIndex = 0;
             });
 
+            // No approver chosen: the field shows so and the policy is refused.
+            await Tap(policy.ApproversCommand);
+            var none = await OnScreenAsync<HolidaysPoliciesSelectUsersViewModel>(app, m => m.CanExecute && m.UsersListItemsSource != null);
+            await Tap(none.SaveCommand);
+            await OnScreenAsync<HolidaysPoliciesViewModel>(app, m => m.CanExecute && m.EntryApproversText == AppResources.HolidaysPoliciesPage_NoApproversSelected);
+            int n = Dialogs();
+            await Tap(policy.SaveCommand);
+            await Warned(n, AppResources.HolidaysPoliciesPage_WithoutApprovers);
+
             await Tap(policy.ApproversCommand);
             var approvers = await OnScreenAsync<HolidaysPoliciesSelectUsersViewModel>(app, m => m.CanExecute && m.UsersListItemsSource != null);
             await Select("UsersList", approvers.UsersListItemsSource.Single(u => u.Id == SessionData.LoggedUser.Id));
@@ -436,6 +445,7 @@ namespace RalleLia.Tests
             await Warned(n, AppResources.HolidaysRequestPage_DaysNotSelected);
 
             await TapDays(12);
+            await f.Main(() => { request.EditorNoteToApproversText = "Dentist"; });
             await Tap(request.SaveAndContinueCommand);
             await AppFixture.Until(() => request.CanExecute && request.LabelDaysLeftText.StartsWith("21"));
             await TapDays(12);
@@ -443,7 +453,8 @@ namespace RalleLia.Tests
             await Tap(request.SaveCommand);
             await Warned(n, AppResources.HolidaysRequestRequestedDaysAlreadyRequestedException);
             Assert.IsType<HolidaysRequestView>(await AppFixture.ScreenOf(app));
-            Assert.Single(await f.Main(() => Get<HolidaysRequestBL>().GetHolidaysRequestsByUserAsync(employee.Id, new List<int> { DateTime.Today.Year, DateTime.Today.Year - 1 })));
+            var saved = Assert.Single(await f.Main(() => Get<HolidaysRequestBL>().GetHolidaysRequestsByUserAsync(employee.Id, new List<int> { DateTime.Today.Year, DateTime.Today.Year - 1 })));
+            Assert.Equal("Dentist", saved.Notes.Single().Note);
         }
 
         [Fact]
