@@ -834,6 +834,7 @@ namespace RalleLia.ViewModels
 
         async Task ChangeDayType()
         {
+            bool previousCanExecute = CanExecute;
             try
             {
                 CanExecute = false;
@@ -857,7 +858,7 @@ namespace RalleLia.ViewModels
             }
             finally
             {
-                CanExecute = true;
+                CanExecute = previousCanExecute;
             }
         }
         #endregion
