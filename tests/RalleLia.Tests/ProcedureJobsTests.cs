@@ -321,6 +321,7 @@ namespace RalleLia.Tests
             manage = await OpenAsync<WorkLeavesRequestManageListViewModel>(EProceduresOption.ManageWorkLeaves, m => m.CanExecute && m.PickerStatusItemsSource != null);
             await f.Main(() => { manage.PickerStatusSelectedItem = manage.PickerStatusItemsSource.Single(s => s.Value == (int)EWorkLeaveRequestStatus.WorkLeaveRequestDeleted); });
             await AppFixture.Until(() => manage.CanExecute && manage.WorkLeavesRequestsListItemsSource?.SingleOrDefault()?.Status == EWorkLeaveRequestStatus.WorkLeaveRequestDeleted);
+            Assert.False(manage.WorkLeavesRequestsListItemsSource[0].JustificationSubmitted);
             await Tap(manage.DeleteCommand, manage.WorkLeavesRequestsListItemsSource[0]);
             await AppFixture.Until(() => manage.CanExecute && manage.StackNoWorkLeavesRequestIsVisible);
             Assert.Empty(await f.Main(() => Get<WorkLeavesRequestBL>().GetWorkLeaveRequestGetByDatesUsersAsync(new List<long> { employee.Id }, DateTime.Today.AddYears(-1), DateTime.Today.AddYears(1), new List<int>())));
