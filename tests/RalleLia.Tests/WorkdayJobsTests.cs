@@ -393,9 +393,18 @@ namespace RalleLia.Tests
             // Edit the workday of three days ago: it ends an hour later.
             edit = await EditAsync(app, list, DateTime.Today.AddDays(-3));
             await f.Main(() => edit.PickerEndTimeTime = TimeSpan.FromHours(18));
+            // A pause whose other reason is described keeps its description.
+            await Tap(edit.AddPauseCommand);
+            pause = await OnScreenAsync<WorkdayEditPausesViewModel>(app);
+            await Until(() => pause.PickerPauseReasonItems != null && pause.CanExecute);
+            await f.Main(() => { pause.PickerStartTimeTime = TimeSpan.FromHours(15); pause.PickerEndDateDate = DateTime.Today.AddDays(-3); pause.PickerEndTimeTime = TimeSpan.FromHours(16); pause.PickerPauseReasonSelectedIndex = 4; pause.EntryDescriptionText = "Bank"; });
+            await Tap(pause.SaveCommand);
+            await Until(() => Showing(app, edit) && edit.CanExecute);
             await Tap(edit.SaveCommand);
             await Until(() => Showing(app, list) && list.CanExecute);
             Assert.Equal(DateTime.Today.AddDays(-3).AddHours(18), Assert.Single(await WorkdaysOnAsync(DateTime.Today.AddDays(-3))).EndLocalDate);
+            records = await f.Main(() => Records.GetTimeRecordByUserAsync(SessionData.LoggedUser.Id, DateTime.Today.AddDays(-3), DateTime.Today.AddDays(-2)));
+            Assert.Contains(records, r => r.Type == ETimeRecordType.PauseWorkday && r.PauseExtraInformation == "Bank");
 
             // Filter: the manager's workdays of today.
             await Tap(list.FilterCommand);
