@@ -906,8 +906,9 @@ namespace RalleLia.ViewModels.Calendar
                                     {
                                         holidaytype += ant.ToString("dd MMM yyyy");
                                     }
+                                    dates.RemoveAt(dates.Count - 1);
                                     item.Holidays.Add(new HolidaysDTO { UserId = item.UserId, Dates = dates, MatchesVisible = false, HolidayType = holidaytype, HolidayTypeColor = Color.DodgerBlue, HolidayRequestStatus = EHolidaysRequestStatus.RequestApproved });
-                                    dates = new List<DateTime>();
+                                    dates = new List<DateTime> { act };
                                     ini = act;
                                     ant = act;
                                     holidaytype = AppResources.MyCalendarHolidaysPage_HolidaysApproved + ini.ToString("dd MMM yyyy") + " - ";
@@ -955,8 +956,9 @@ namespace RalleLia.ViewModels.Calendar
                                     {
                                         holidaytype += ant.ToString("dd MMM yyyy");
                                     }
+                                    dates.RemoveAt(dates.Count - 1);
                                     item.Holidays.Add(new HolidaysDTO { MatchesVisible = false, UserId = item.UserId, Dates = dates, HolidayType = holidaytype, HolidayTypeColor = Color.Purple, HolidayRequestStatus = EHolidaysRequestStatus.Request});
-                                    dates = new List<DateTime>();
+                                    dates = new List<DateTime> { act };
                                     ini = act;
                                     ant = act;
                                     holidaytype = AppResources.MyCalendarHolidaysPage_HolidaysRequested + ini.ToString("dd MMM yyyy") + " - ";
