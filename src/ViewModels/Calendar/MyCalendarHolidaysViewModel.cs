@@ -491,7 +491,7 @@ namespace RalleLia.ViewModels.Calendar
         {
             if (TypeFilter == TypeFilterEnum.custom)
             {
-                TypeFilter = typefilterBackup;
+                await ExecuteSelectFilterCommand(typefilterBackup);
             }
             SelectCustom = false;
         }
