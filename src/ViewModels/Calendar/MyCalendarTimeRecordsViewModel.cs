@@ -2303,7 +2303,7 @@ namespace RalleLia.ViewModels.Calendar
         }
         private long GetSummaryScheduleToPauseByCustom(List<ScheduleDTO> schedule)
         {
-            if (schedule.Count > 0)
+            if (schedule.Any(a => a.Time != AppResources.MyCalendarTimerecordsPage_NoScheduleAssigned))
             {
                 long seconds = 0;
                 foreach (var item in schedule)
