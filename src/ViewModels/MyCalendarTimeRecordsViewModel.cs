@@ -113,17 +113,16 @@ namespace RalleLia.ViewModels
                 using (UserDialogs.Instance.Loading(Resources.AppResources.Loading))
                 {
                     SelectCustom = false;
-                    selectedDate = fromDatePrev = FromDate;
-                    toDatePrev = ToDate;
-                    
-                    selectedDateStart = new DateTime(FromDate.Year, FromDate.Month, FromDate.Day, 0, 0, 0);
-                    selectedDateEnd = new DateTime(ToDate.Year, ToDate.Month, ToDate.Day, 23, 59, 59);
-
-                    if ((selectedDateEnd - selectedDateStart).Days > 365 && CustomDetail)
+                    if ((ToDate.Date - FromDate.Date).Days > 365 && CustomDetail)
                     {
                         await messagingService.ShowInfoAsync("Sólo se puede solicitar un año. Para más de un año, seleccionar sin detalle");
                         return;
                     }
+
+                    selectedDate = fromDatePrev = FromDate;
+                    toDatePrev = ToDate;
+                    selectedDateStart = new DateTime(FromDate.Year, FromDate.Month, FromDate.Day, 0, 0, 0);
+                    selectedDateEnd = new DateTime(ToDate.Year, ToDate.Month, ToDate.Day, 23, 59, 59);
 
                     FilterDateTXT = GetWeekIntervalTXT();
 
