@@ -1404,12 +1404,12 @@ namespace RalleLia.ViewModels
                     pendingRequest = true;
                     exist = true;
 
-                    workdayItem.startWorkday = DateTime.ParseExact(updateDTO.TimeRecordsList.First(f => f.Type == ETimeRecordType.StartWorkday).LocalDateInString, "yyyyMMddHHmmss", null);
+                    workdayItem.startWorkday = DateTime.ParseExact(updateDTO.TimeRecordsList.First(f => f.Type == ETimeRecordType.StartWorkday).LocalDateInString, "yyyyMMddHHmmss", CultureInfo.InvariantCulture);
                     workdayItem.startWorkdayId = updateDTO.TimeRecordsList.First(f => f.Type == ETimeRecordType.StartWorkday).Id;
                     workdayItem.startWorkdayKeepPosition = updateDTO.TimeRecordsList.First(f => f.Type == ETimeRecordType.StartWorkday).KeepGeoLocalization;
                     workdayItem.startValidate = updateDTO.TimeRecordsList.First(f => f.Type == ETimeRecordType.StartWorkday).Validated;
 
-                    workdayItem.endWorkday = DateTime.ParseExact(updateDTO.TimeRecordsList.First(f => f.Type == ETimeRecordType.EndWorkday).LocalDateInString, "yyyyMMddHHmmss", null);
+                    workdayItem.endWorkday = DateTime.ParseExact(updateDTO.TimeRecordsList.First(f => f.Type == ETimeRecordType.EndWorkday).LocalDateInString, "yyyyMMddHHmmss", CultureInfo.InvariantCulture);
                     workdayItem.endWorkdayId = updateDTO.TimeRecordsList.First(f => f.Type == ETimeRecordType.EndWorkday).Id;
                     workdayItem.endWorkdayKeepPosition = updateDTO.TimeRecordsList.First(f => f.Type == ETimeRecordType.EndWorkday).KeepGeoLocalization;
                     workdayItem.endValidate = updateDTO.TimeRecordsList.First(f => f.Type == ETimeRecordType.EndWorkday).Validated;
