@@ -560,6 +560,10 @@ namespace RalleLia.ViewModels
                             break;
                         case TypeFilterEnum.year:
                             IsVisibleYEAR = true;
+                            if (!YearsToSelect.Contains(selectedDate.Year))
+                            {
+                                YearsToSelect = YearsToSelect.Concat(new[] { selectedDate.Year }).OrderBy(o => o).ToList();
+                            }
                             SelectedYear = YearsToSelect.FindIndex(f=> f == selectedDate.Year);
                             break;
                         case TypeFilterEnum.custom:
@@ -913,7 +917,7 @@ namespace RalleLia.ViewModels
                 {
                     if (TypeFilter == TypeFilterEnum.custom)
                     {
-                        TypeFilter = typefilterBackup;
+                        await ExecuteSelectFilterCommand(typefilterBackup);
                     }
                     SelectCustom = false;
                 }
