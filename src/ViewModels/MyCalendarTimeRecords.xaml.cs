@@ -533,6 +533,10 @@ namespace RalleLia.ViewModels
                             break;
                         case TypeFilterEnum.year:
                             IsVisibleYEAR = true;
+                            if (!YearsToSelect.Contains(selectedDate.Year))
+                            {
+                                YearsToSelect = YearsToSelect.Concat(new[] { selectedDate.Year }).OrderBy(o => o).ToList();
+                            }
                             SelectedYear = YearsToSelect.FindIndex(f => f == selectedDate.Year);
                             SelectingDateVisible = true;
                             break;

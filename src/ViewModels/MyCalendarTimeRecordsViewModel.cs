@@ -151,7 +151,7 @@ namespace RalleLia.ViewModels
 
                 if (TypeFilter == TypeFilterEnum.custom)
                 {
-                    TypeFilter = typefilterBackup;
+                    await ExecuteSelectFilterCommand(typefilterBackup);
                 }
 
                 SelectCustom = false;
