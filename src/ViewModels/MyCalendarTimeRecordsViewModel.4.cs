@@ -175,8 +175,8 @@ namespace RalleLia.ViewModels
                     {
                         foreach (DayHolidayStateDTO dayState in holidates[0].daysState.Where(w => w.dayHolidayState == EHolidaysRequestStatus.RequestApproved).ToList())
                         {
-                            DateTime.TryParse(dayState.dayHoliday, out DateTime holidayDate);
-                            holidaysDaysOfYear.Add(holidayDate.DayOfYear);
+                            if (DateTime.TryParse(dayState.dayHoliday, out DateTime holidayDate))
+                                holidaysDaysOfYear.Add(holidayDate.DayOfYear);
                         }
                     }
                     long totalWorkedSeconds = 0;
