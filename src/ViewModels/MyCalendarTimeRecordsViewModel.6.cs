@@ -146,7 +146,7 @@ namespace RalleLia.ViewModels
                 {
                     foreach (var r in records)
                     {
-                        var weeknumber = DateUtils.GetWeekNumberOfMonth(r.StartDate) - 1;
+                        var weeknumber = DateUtils.GetWeekNumberOfMonth(r.StartLocalDate) - 1;
                         weeklyWorked[weeknumber] += r.WorkingDurationInSeconds;
                         weeklyPaused[weeknumber] += r.PauseDurationInSeconds;
                     }
@@ -272,7 +272,7 @@ namespace RalleLia.ViewModels
                 {
                     foreach (var r in records)
                     {
-                        var weeknumber = DateUtils.GetWeekNumberOfMonth(r.StartDate) - 1;
+                        var weeknumber = DateUtils.GetWeekNumberOfMonth(r.StartLocalDate) - 1;
                         weeklyWorked[weeknumber] += r.WorkingDurationInSeconds;
                         weeklyPaused[weeknumber] += r.PauseDurationInSeconds;
                     }

@@ -57,10 +57,10 @@ namespace RalleLia.ViewModels
                     foreach (TimeRecordWorkDay timeRecordWorkDay in timeRecordsWorkDay)
                     {
                         //Add hours for each month.
-                        durationsInSecondsWorkByMonth[timeRecordWorkDay.StartDate.Month - 1] += timeRecordWorkDay.WorkingDurationInSeconds;
+                        durationsInSecondsWorkByMonth[timeRecordWorkDay.StartLocalDate.Month - 1] += timeRecordWorkDay.WorkingDurationInSeconds;
 
                         //Add hours for each month.
-                        durationsInSecondsPauseByMonth[timeRecordWorkDay.StartDate.Month - 1] += timeRecordWorkDay.PauseDurationInSeconds;
+                        durationsInSecondsPauseByMonth[timeRecordWorkDay.StartLocalDate.Month - 1] += timeRecordWorkDay.PauseDurationInSeconds;
                     }
 
                     // Initialize a counter for month
