@@ -371,6 +371,7 @@ namespace RalleLia.ViewModels
                 CanExecute = false;
 
                 MessagingCenter.Unsubscribe<AssistedTimeRecordConfirmationViewModel>(this, "PinViewModel_AssistedTimeRecordsReturnSelected");
+                MessagingCenter.Unsubscribe<AssistedTimeRecordConfirmationViewModel>(this, "PinViewModel_AssistedTimeRecordsProcessed");
 
                 Device.BeginInvokeOnMainThread(() => Application.Current.MainPage = new PinView());
             }
