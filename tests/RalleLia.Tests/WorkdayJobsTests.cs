@@ -283,8 +283,11 @@ namespace RalleLia.Tests
             await f.Main(() => Get<HolidaysBL>().AddPolicyAsync(policy));
             await f.PremiumAsync();
             Assert.True(await f.SignInAsync(employee.Email, employee.Password));
+            // Two days apart in one month: two ranges of one day each.
             var day = DateTime.Today.AddDays(1);
-            await f.Main(() => Get<HolidaysRequestBL>().AddHolidaysRequestAsync(new UpdateHolidaysRequestDTO { RequestedUserId = employee.Id, Year = day.Year, DaysRequested = new List<string> { day.ToString("yyyyMMddHHmmss") } }));
+            if (day.AddDays(2).Month != day.Month) day = day.AddDays(2);
+            var later = day.AddDays(2);
+            await f.Main(() => Get<HolidaysRequestBL>().AddHolidaysRequestAsync(new UpdateHolidaysRequestDTO { RequestedUserId = employee.Id, Year = day.Year, DaysRequested = new List<string> { day.ToString("yyyyMMddHHmmss"), later.ToString("yyyyMMddHHmmss") } }));
 
             var app = await f.StartAppAsync();
             await f.TapMenuAsync(app, typeof(MyCalendarView));
@@ -298,10 +301,12 @@ namespace RalleLia.Tests
                 await Tap(holidays.PrevNextIntervalCommand, "Next");
                 await Until(() => holidays.CanExecute);
             }
-            await Until(() => holidays.Items[0].Holidays?.Count == 1);
+            await Until(() => holidays.Items[0].Holidays?.Count == 2);
             var requested = holidays.Items[0].Holidays[0];
             Assert.Equal(EHolidaysRequestStatus.Request, requested.HolidayRequestStatus);
             Assert.Equal(day, Assert.Single(requested.Dates));
+            Assert.DoesNotContain(" - ", requested.HolidayType);
+            Assert.Equal(later, Assert.Single(holidays.Items[0].Holidays[1].Dates));
         }
 
         /// <summary>The signed-in employee opens the workday in WorkdayEditView from the list, moves its end and saves it with a note.</summary>
