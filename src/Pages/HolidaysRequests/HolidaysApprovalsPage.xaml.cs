@@ -226,19 +226,24 @@ namespace RalleLia.Pages.HolidaysRequests
 
             Task.Run(async () =>
             {
-                await LoadHolidaysPolicyAsync();
-            });
-
-            Device.BeginInvokeOnMainThread(() =>
-            {
-                IndicatorPanel.IsVisible = false;
-                indicator.IsRunning = false;
+                try
+                {
+                    await LoadHolidaysPolicyAsync();
+                }
+                finally
+                {
+                    Device.BeginInvokeOnMainThread(() =>
+                    {
+                        IndicatorPanel.IsVisible = false;
+                        indicator.IsRunning = false;
+                    });
+                }
             });
         }
 
         private async Task LoadHolidaysPolicyAsync()
         {
-            _holidaysPolicy = await _gv.GetHolidaysBL().GetPolicyByUserAsync(_gv.LoggedUser.Id);
+            _holidaysPolicy = await _gv.GetHolidaysBL().GetPolicyByUserAsync(_holidaysRequest.UserId);
 
             if (_holidaysPolicy == null) daysOfYear = _workCalendar.CalendarDays;
         }
