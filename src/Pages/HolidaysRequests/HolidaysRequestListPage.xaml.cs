@@ -132,6 +132,7 @@ namespace RalleLia.Pages.HolidaysRequests
                 {
                     StackNoHolidaysRequest.IsVisible = true;
                     HolidaysRequestsList.IsVisible = false;
+                    HolidaysRequestsList.IsRefreshing = false;
                 }
                 else
                 {
