@@ -365,7 +365,7 @@ namespace RalleLia.Pages.HolidaysRequests
             else
                 _daysLeft++;
 
-            LabelDaysLeft.Text = _daysLeft.ToString() + " " + _holidaysRequestSummary.HolidaysTypeID.ToFriendlyString();
+            LabelDaysLeft.Text = _daysLeft.ToString() + " " + _holidaysRequestSummary?.HolidaysTypeID.ToFriendlyString();
 
             var day = holidaysRequestDays.FirstOrDefault(f => f.DayOfYear == e.DayOfYear);
 
