@@ -156,6 +156,8 @@ namespace RalleLia.ViewModels
                 CanExecute = false;
                 using (Acr.UserDialogs.UserDialogs.Instance.Loading(AppResources.Logging))
                 {
+                    EmailErrorIsVisible = false;
+                    PasswordErrorIsVisible = false;
                     #region ErrorsHandlerRelatedWithEmailAndPassword
                     if (string.IsNullOrEmpty(EmailText.Trim()))
                     {
