@@ -217,6 +217,11 @@ namespace RalleLia.Tests
             await AppFixture.Until(() => login.PasswordErrorIsVisible);
             Assert.Equal(AppResources.Login_PasswordError, login.PasswordErrorText);
             Assert.IsType<LoginView>(await ScreenOf(app));
+
+            PlatformStub.Alerts.Clear();
+            await LogInAsync(login, manager.Email, "wrong");
+            await AppFixture.Until(() => PlatformStub.Alerts.Any());
+            Assert.False(login.PasswordErrorIsVisible); // the blank password's message goes once one is typed
         }
 
         [Fact]
