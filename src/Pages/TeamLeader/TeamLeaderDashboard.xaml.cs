@@ -65,7 +65,14 @@ namespace RalleLia.Pages.TeamLeader
 
         private async void CheckNotificationsAsync()
         {
-            _numberUnreadDTOs = await _gv.GetInAppNotificationsBL().GetNumberUnreadAsync();
+            try
+            {
+                _numberUnreadDTOs = await _gv.GetInAppNotificationsBL().GetNumberUnreadAsync();
+            }
+            catch (Exception)
+            {
+                return;
+            }
 
             if (_numberUnreadDTOs > 0)
             {
