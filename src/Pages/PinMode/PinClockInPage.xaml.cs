@@ -207,7 +207,8 @@ namespace RalleLia.Pages.PinMode {
             catch (RalleLia.Exceptions.NewWorkdayOverlapsWithaRequestedHolidayException) {
                 await DisplayAlert(AppResources.Alert_Warning, AppResources.TimeRecordPanel_NewWorkdayOverlapsWithaRequestedHolidayException, AppResources.Ok);
             }
-            catch (Exception) {
+            catch (Exception ex) {
+                await DisplayAlert(AppResources.Alert_Warning, ex.Message, AppResources.Ok);
             }
             finally {
                 Indicator.IsRunning = false;
