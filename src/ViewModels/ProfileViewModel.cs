@@ -65,7 +65,7 @@ namespace RalleLia.ViewModels
             set { SetProperty(ref pickerTimeZones, value); }
         }
 
-        private int pickerTimeZonesIndex;
+        private int pickerTimeZonesIndex = -1;
         public int PickerTimeZonesIndex
         {
             get { return pickerTimeZonesIndex; }
@@ -224,10 +224,9 @@ namespace RalleLia.ViewModels
                     {
                         try
                         {
-                            string selectedTimezone = PickerTimeZones[PickerTimeZonesIndex];
-                            string timezoneValue = _timeZones[selectedTimezone];
+                            string timezoneValue = PickerTimeZonesIndex >= 0 ? _timeZones[PickerTimeZones[PickerTimeZonesIndex]] : SessionData.LoggedUser.Replicated.TimeZoneId;
 
-                            await provisioningBL.UpdateUserAsync(
+                            bool updated = await provisioningBL.UpdateUserAsync(
                                 SessionData.LoggedUser.Id,
                                 SessionData.LoggedUser.Role,
                                 EntryNameText,
@@ -239,7 +238,8 @@ namespace RalleLia.ViewModels
                                 SessionData.LoggedUser.RequestPhotoOnTimeRecord,
                                 SessionData.LoggedUser.SocialSecurityNumber
                             );
-                            SessionData.LoggedUser.Replicated.TimeZoneId = timezoneValue;
+                            if (updated)
+                                SessionData.LoggedUser.Replicated.TimeZoneId = timezoneValue;
 
                             MessagingCenter.Send(Application.Current, "MenuViewFlyout_MenuUpdate");
 
