@@ -202,7 +202,7 @@ namespace RalleLia.ViewModels
             Users = new ObservableCollection<string>();
 
             _users = await usersBL.GetAllAsync();
-            _users = _users.OrderBy(o => o.Disabled).ToList();
+            _users = _users?.OrderBy(o => o.Disabled).ToList();
 
             if (_users != null)
             {
