@@ -402,18 +402,7 @@ namespace RalleLia.ViewModels
             }
             finally
             {
-                try
-                {
-                    await NextTimeRecordAsync();
-                }
-                catch (RentariaException bex)
-                {
-                    await messagingService.ShowMessageAsync(bex);
-                }
-                catch (Exception ex)
-                {
-                    await messagingService.ShowWarningAsync(ex);
-                }
+                await NextTimeRecordShowingErrorAsync();
 
                 EndAnimation?.Invoke("DIDNTWORK");
 
@@ -451,18 +440,7 @@ namespace RalleLia.ViewModels
             }
             finally
             {
-                try
-                {
-                    await NextTimeRecordAsync();
-                }
-                catch (RentariaException bex)
-                {
-                    await messagingService.ShowMessageAsync(bex);
-                }
-                catch (Exception ex)
-                {
-                    await messagingService.ShowWarningAsync(ex);
-                }
+                await NextTimeRecordShowingErrorAsync();
 
                 EndAnimation?.Invoke("DIDNTPAUSE");
 
@@ -599,21 +577,27 @@ namespace RalleLia.ViewModels
             }
             finally
             {
-                try
-                {
-                    await NextTimeRecordAsync();
-                }
-                catch (RentariaException bex)
-                {
-                    await messagingService.ShowMessageAsync(bex);
-                }
-                catch (Exception ex)
-                {
-                    await messagingService.ShowWarningAsync(ex);
-                }
+                await NextTimeRecordShowingErrorAsync();
             }
 
             EndAnimation?.Invoke("CHANGE");
+        }
+
+        /// <summary>NextTimeRecordAsync for a command's finally block: an error is shown, not thrown.</summary>
+        private async Task NextTimeRecordShowingErrorAsync()
+        {
+            try
+            {
+                await NextTimeRecordAsync();
+            }
+            catch (RentariaException bex)
+            {
+                await messagingService.ShowMessageAsync(bex);
+            }
+            catch (Exception ex)
+            {
+                await messagingService.ShowWarningAsync(ex);
+            }
         }
 
         private async Task NextTimeRecordAsync()
