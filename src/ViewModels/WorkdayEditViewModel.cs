@@ -1492,6 +1492,8 @@ namespace RalleLia.ViewModels
                         {
                             await messagingService.ShowWarningAsync(AppResources.WorkdayEditPage_WorkdayNotEnded);
                             await Navigation.PopAsync();
+                            workdayItem.pauses = new List<PauseEditItem>();
+                            return;
                         }
 
                         exist = true;
@@ -1848,6 +1850,11 @@ namespace RalleLia.ViewModels
 
                 WorkdayEditPausesView view = new WorkdayEditPausesView(workdayItem.pauses, workdayItem.projects, workdayItem.startWorkday, workdayItem.endWorkday, SelectedPause);
 
+                MessagingCenter.Subscribe<WorkdayEditPausesViewModel, PauseEditItem>(this, "WorkdayEdit_UpdatePauses", async (obj, _pauseItem) =>
+                {
+                    await UpdatePauses(_pauseItem);
+                });
+
                 await Navigation.PushAsync(view);
             }
             catch (RentariaException exception)
@@ -1877,6 +1884,11 @@ namespace RalleLia.ViewModels
                 CanExecute = false;
 
                 WorkdayEditProjectsView view = new WorkdayEditProjectsView(workdayItem.projects, workdayItem.pauses, workdayItem.startWorkday, workdayItem.endWorkday, SelectedProject);
+
+                MessagingCenter.Subscribe<WorkdayEditProjectsViewModel, ProjectEditItem>(this, "WorkdayEdit_UpdateProjects", async (obj, _projectItem) =>
+                {
+                    await UpdateProjects(_projectItem);
+                });
 
                 await Navigation.PushAsync(view);
             }
