@@ -205,8 +205,8 @@ namespace RalleLia.ViewModels
             {
                 this.CanExecute = false;
 
-                //Execute this command because is more efficent.
-                EditCommand.Execute(item);
+                //Execute the edit command method because is more efficent.
+                await ExecuteEditCommand(item);
             }
             catch (RentariaException ex)
             {
