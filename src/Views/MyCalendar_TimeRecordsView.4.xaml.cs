@@ -27,10 +27,9 @@ namespace RalleLia.Views
                 stackLayout.Children.Add(image);
                                 
 
-                BindableLayout.SetItemsSource(stackLayout, new List<ContentPage>
-                {
-                    this
-                });
+                View pageContent = Content;
+                Content = null;
+                stackLayout.Children.Add(pageContent);
 
                 Content = stackLayout;
             }
