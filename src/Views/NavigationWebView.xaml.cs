@@ -7,7 +7,7 @@ namespace RalleLia.Views
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class NavigationWebView : ContentPage
     {
-        public string TitleText { get; set; }
+        public string TitleText { get => Title; set => Title = value; }
 
         public NavigationWebView(string uri)
         {
