@@ -273,7 +273,7 @@ namespace RalleLia.ViewModels
             {
                 this.CanExecute = false;
 
-                this.EditCommand.Execute(holidaysRequest);
+                await this.ExecuteEditCommand(holidaysRequest);
             }
             catch (RentariaException exception)
             {
