@@ -231,7 +231,7 @@ namespace RalleLia.ViewModels
             try
             {
                 CanExecute = false;
-                EditCommand.Execute(holidayPolicy);
+                await ExecuteEditCommand(holidayPolicy);
             }
             catch (Exceptions.RentariaException ApiEx)
             {
