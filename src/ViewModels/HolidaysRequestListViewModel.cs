@@ -266,7 +266,7 @@ namespace RalleLia.ViewModels
             try
             {
                 CanExecute = false;
-                EditCommand.Execute(holidaysRequest);
+                await ExecuteEditCommand(holidaysRequest);
             }
             catch (RentariaException ex)
             {
