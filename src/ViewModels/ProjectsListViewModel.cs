@@ -203,7 +203,7 @@ namespace RalleLia.ViewModels
             {
                 CanExecute = false;
                 //On tap command we start the edit view
-                this.EditCommand.Execute(project);
+                await this.ExecuteEditCommand(project);
             }
             catch (RentariaException bEx)
             {
