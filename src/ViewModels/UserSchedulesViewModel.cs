@@ -263,7 +263,7 @@ namespace RalleLia.ViewModels
             {
                 CanExecute = false;
 
-                EditScheduleCommand.Execute(schedule);
+                await ExecuteEditScheduleCommand(schedule);
             }
             catch (RentariaException ex)
             {
