@@ -201,7 +201,7 @@ namespace RalleLia.ViewModels
             {
                 CanExecute = false;
 
-                EditCommand.Execute(workCalendar);
+                await ExecuteEditCommand(workCalendar);
             }
             catch (RentariaException ex)
             {
