@@ -323,7 +323,7 @@ namespace RalleLia.ViewModels
             {
                 CanExecute = false;
                 // Editar el elemento.
-                EditCommand.Execute(workLeavesRequest);
+                await ExecuteEditCommand(workLeavesRequest);
             }
             catch (RentariaException exception)
             {
