@@ -289,7 +289,7 @@ namespace RalleLia.ViewModels
             try
             {
                 CanExecute = false;
-                EditCommand.Execute(workLeavesRequest);
+                await ExecuteEditCommand(workLeavesRequest);
             }
             catch (RentariaException e)
             {
