@@ -68,6 +68,9 @@ namespace RalleLia.Tests
         /// <summary>Runs the command on the main thread, as a tap on what binds it does.</summary>
         public static Task Tap(Command command, object parameter = null) => PlatformStub.MainThread.InvokeAsync(() => command.Execute(parameter));
 
+        /// <summary>How many dialogs the app has shown so far.</summary>
+        public static int Dialogs() { lock (Acr.UserDialogs.UserDialogs.Shown) return Acr.UserDialogs.UserDialogs.Shown.Count; }
+
         /// <summary>The element and every element under it.</summary>
         public static System.Collections.Generic.IEnumerable<Element> Descendants(Element e) => new[] { e }.Concat(e.LogicalChildren.SelectMany(Descendants));
 

@@ -105,8 +105,6 @@ namespace RalleLia.Tests
         /// <summary>Taps a row of the named list on screen, as the renderer selects it.</summary>
         Task Select(string list, object item) => f.Main(() => Screen.Current(app).FindByName<ListView>(list).SelectedItem = item);
 
-        static int Dialogs() { lock (UserDialogs.Shown) return UserDialogs.Shown.Count; }
-
         /// <summary>Waits until, after the first n dialogs, the user is warned with the message.</summary>
         static Task Warned(int n, string message) => AppFixture.Until(() => { lock (UserDialogs.Shown) return UserDialogs.Shown.Skip(n).Contains($"[alert] {AppResources.Alert_Warning}: {message}"); });
 

@@ -76,12 +76,11 @@ namespace RalleLia.Tests
             // A workday still running opens with its one warning and goes back to the list.
             await f.Main(() => Records.RegisterStartWorkdayAsync(SessionData.LoggedUser, DateTime.Now, null));
             (app, list) = await WorkdayListAsync();
-            int shown;
-            lock (Acr.UserDialogs.UserDialogs.Shown) shown = Acr.UserDialogs.UserDialogs.Shown.Count;
+            int shown = Dialogs();
             await Tap(list.EditCommand, list.Workdays.SelectMany(g => g).Single(w => w.EndLocalDate == null));
             await Until(() => Told(AppResources.WorkdayEditPage_WorkdayNotEnded) && Showing(app, list) && list.CanExecute);
             await Task.Delay(500);
-            lock (Acr.UserDialogs.UserDialogs.Shown) Assert.Equal(shown + 1, Acr.UserDialogs.UserDialogs.Shown.Count);
+            Assert.Equal(shown + 1, Dialogs());
         }
 
         [Fact]
