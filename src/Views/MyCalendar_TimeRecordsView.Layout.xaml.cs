@@ -309,7 +309,7 @@ namespace RalleLia.Views
 
             internal object LoadDataTemplate ()
             {
-                using (var reader = new StreamReader (typeof (MyCalendar_TimeRecordsView).Assembly.GetManifestResourceStream ("RalleLia.Views.MyCalendar_TimeRecordsView.2.xaml")))
+                using (var reader = new StreamReader (typeof (MyCalendar_TimeRecordsView).Assembly.GetManifestResourceStream ("RalleLia.Views.MyCalendar_TimeRecordsView.UserTimeRecordsTemplate.xaml")))
                     return new StackLayout ().LoadFromXaml (reader.ReadToEnd ());
             }
         }
