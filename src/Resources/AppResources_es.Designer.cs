@@ -6,1746 +6,1166 @@ namespace RalleLia.Resources {
     // class via a tool like ResGen or Visual Studio.
     // To add or remove a member, edit your .ResX file then rerun ResGen
     // with the /str option, or rebuild your VS project.
+    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("Microsoft.Build.Tasks.StronglyTypedResourceBuilder", "15.1.0.0")]
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+    [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
     public partial class AppResources_es {
-
-        /// <summary>
-        ///   Looks up a localized string similar to  approved.
-        /// </summary>
-        public static string MyCalendarHolidaysPage_HolidaysApprovedThisYear {
-            get {
-                return ResourceManager.GetString("MyCalendarHolidaysPage_HolidaysApprovedThisYear", resourceCulture);
-            }
-        }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Holidays requests.
-        /// </summary>
-        public static string MyCalendarHolidaysPage_HolidaysRequested {
-            get {
-                return ResourceManager.GetString("MyCalendarHolidaysPage_HolidaysRequested", resourceCulture);
-            }
-        }
+        private static global::System.Resources.ResourceManager resourceMan;
         
-        /// <summary>
-        ///   Looks up a localized string similar to Matches.
-        /// </summary>
-        public static string MyCalendarHolidaysPage_Matches {
-            get {
-                return ResourceManager.GetString("MyCalendarHolidaysPage_Matches", resourceCulture);
-            }
-        }
+        private static global::System.Globalization.CultureInfo resourceCulture;
         
-        /// <summary>
-        ///   Looks up a localized string similar to pending.
-        /// </summary>
-        public static string MyCalendarHolidaysPage_PendingApproval {
-            get {
-                return ResourceManager.GetString("MyCalendarHolidaysPage_PendingApproval", resourceCulture);
-            }
+        [global::System.Diagnostics.CodeAnalysis.SuppressMessageAttribute("Microsoft.Performance", "CA1811:AvoidUncalledPrivateCode")]
+        internal AppResources_es() {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to pending day.
+        ///   Returns the cached ResourceManager instance used by this class.
         /// </summary>
-        public static string MyCalendarHolidaysPage_PendingApprovalDay {
+        [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
+        public static global::System.Resources.ResourceManager ResourceManager {
             get {
-                return ResourceManager.GetString("MyCalendarHolidaysPage_PendingApprovalDay", resourceCulture);
+                if (object.ReferenceEquals(resourceMan, null)) {
+                    global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("RalleLia.Resources.AppResources.es", typeof(AppResources_es).Assembly);
+                    resourceMan = temp;
+                }
+                return resourceMan;
             }
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to pending.
+        ///   Overrides the current thread's CurrentUICulture property for all
+        ///   resource lookups using this strongly typed resource class.
         /// </summary>
-        public static string MyCalendarHolidaysPage_PendingHolidayDaysPrevYear {
+        [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
+        public static global::System.Globalization.CultureInfo Culture {
             get {
-                return ResourceManager.GetString("MyCalendarHolidaysPage_PendingHolidayDaysPrevYear", resourceCulture);
+                return resourceCulture;
             }
+            set {
+                resourceCulture = value;
+            }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to pending.
-        /// </summary>
-        public static string MyCalendarHolidaysPage_PendingHolidayDaysThisYear {
+        public static string _Empty_1_ {
             get {
-                return ResourceManager.GetString("MyCalendarHolidaysPage_PendingHolidayDaysThisYear", resourceCulture);
+                return ResourceManager.GetString("_Empty[1]", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to To.
-        /// </summary>
-        public static string MyCalendarHolidaysPage_ToDate {
+        public static string AddWorkday_AddNewPauseText {
             get {
-                return ResourceManager.GetString("MyCalendarHolidaysPage_ToDate", resourceCulture);
+                return ResourceManager.GetString("AddWorkday_AddNewPauseText", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Custom.
-        /// </summary>
-        public static string MyCalendarPage_Custom {
+        public static string AddWorkday_CannotWorkdayAddAsUserHasPendingAssistedTimeRecords {
             get {
-                return ResourceManager.GetString("MyCalendarPage_Custom", resourceCulture);
+                return ResourceManager.GetString("AddWorkday_CannotWorkdayAddAsUserHasPendingAssistedTimeRecords", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Day.
-        /// </summary>
-        public static string MyCalendarPage_Day {
+        public static string AddWorkday_Employee {
             get {
-                return ResourceManager.GetString("MyCalendarPage_Day", resourceCulture);
+                return ResourceManager.GetString("AddWorkday_Employee", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Holidays.
-        /// </summary>
-        public static string MyCalendarPage_HolidaysTitle {
+        public static string AddWorkday_EndWorkday {
             get {
-                return ResourceManager.GetString("MyCalendarPage_HolidaysTitle", resourceCulture);
+                return ResourceManager.GetString("AddWorkday_EndWorkday", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Month.
-        /// </summary>
-        public static string MyCalendarPage_Month {
+        public static string AddWorkday_ErrorAdding {
             get {
-                return ResourceManager.GetString("MyCalendarPage_Month", resourceCulture);
+                return ResourceManager.GetString("AddWorkday_ErrorAdding", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Projects.
-        /// </summary>
-        public static string MyCalendarPage_ProjectsTitle {
+        public static string AddWorkday_ErrorPauseLaterEndDateException {
             get {
-                return ResourceManager.GetString("MyCalendarPage_ProjectsTitle", resourceCulture);
+                return ResourceManager.GetString("AddWorkday_ErrorPauseLaterEndDateException", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Timerecords.
-        /// </summary>
-        public static string MyCalendarPage_TimeRecordsTitle {
+        public static string AddWorkday_ErrorPausePriorStartDateException {
             get {
-                return ResourceManager.GetString("MyCalendarPage_TimeRecordsTitle", resourceCulture);
+                return ResourceManager.GetString("AddWorkday_ErrorPausePriorStartDateException", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Calendar.
-        /// </summary>
-        public static string MyCalendarPage_Title {
+        public static string AddWorkday_ErrorResumeLaterEndDateException {
             get {
-                return ResourceManager.GetString("MyCalendarPage_Title", resourceCulture);
+                return ResourceManager.GetString("AddWorkday_ErrorResumeLaterEndDateException", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Week.
-        /// </summary>
-        public static string MyCalendarPage_Week {
+        public static string AddWorkday_ErrorResumePriorPauseException {
             get {
-                return ResourceManager.GetString("MyCalendarPage_Week", resourceCulture);
+                return ResourceManager.GetString("AddWorkday_ErrorResumePriorPauseException", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Year.
-        /// </summary>
-        public static string MyCalendarPage_Year {
+        public static string AddWorkday_ErrorWrongDates {
             get {
-                return ResourceManager.GetString("MyCalendarPage_Year", resourceCulture);
+                return ResourceManager.GetString("AddWorkday_ErrorWrongDates", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Cancel.
-        /// </summary>
-        public static string MyCalendarProjectsPage_Cancel {
+        public static string AddWorkday_Pauses {
             get {
-                return ResourceManager.GetString("MyCalendarProjectsPage_Cancel", resourceCulture);
+                return ResourceManager.GetString("AddWorkday_Pauses", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Customer:.
-        /// </summary>
-        public static string MyCalendarProjectsPage_Customer {
+        public static string AddWorkday_PendingApproval {
             get {
-                return ResourceManager.GetString("MyCalendarProjectsPage_Customer", resourceCulture);
+                return ResourceManager.GetString("AddWorkday_PendingApproval", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Date:.
-        /// </summary>
-        public static string MyCalendarProjectsPage_Date {
+        public static string AddWorkday_SavingWorkday {
             get {
-                return ResourceManager.GetString("MyCalendarProjectsPage_Date", resourceCulture);
+                return ResourceManager.GetString("AddWorkday_SavingWorkday", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to From.
-        /// </summary>
-        public static string MyCalendarProjectsPage_FromDate {
+        public static string AddWorkday_StartDate {
             get {
-                return ResourceManager.GetString("MyCalendarProjectsPage_FromDate", resourceCulture);
+                return ResourceManager.GetString("AddWorkday_StartDate", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to In the period selected you have no worked on any project.
-        /// </summary>
-        public static string MyCalendarProjectsPage_NoProjects {
+        public static string AddWorkday_SubtitleTitle {
             get {
-                return ResourceManager.GetString("MyCalendarProjectsPage_NoProjects", resourceCulture);
+                return ResourceManager.GetString("AddWorkday_SubtitleTitle", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Ok.
-        /// </summary>
-        public static string MyCalendarProjectsPage_Ok {
+        public static string AddWorkdayAddPausePage_EndDate {
             get {
-                return ResourceManager.GetString("MyCalendarProjectsPage_Ok", resourceCulture);
+                return ResourceManager.GetString("AddWorkdayAddPausePage_EndDate", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Project:.
-        /// </summary>
-        public static string MyCalendarProjectsPage_Project {
+        public static string AddWorkdayAddPausePage_PauseReason {
             get {
-                return ResourceManager.GetString("MyCalendarProjectsPage_Project", resourceCulture);
+                return ResourceManager.GetString("AddWorkdayAddPausePage_PauseReason", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Task:.
-        /// </summary>
-        public static string MyCalendarProjectsPage_Task {
+        public static string AddWorkdayAddPausePage_StartDate {
             get {
-                return ResourceManager.GetString("MyCalendarProjectsPage_Task", resourceCulture);
+                return ResourceManager.GetString("AddWorkdayAddPausePage_StartDate", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to To.
-        /// </summary>
-        public static string MyCalendarProjectsPage_ToDate {
+        public static string AddWorkdayAddPausePage_SubTitle {
             get {
-                return ResourceManager.GetString("MyCalendarProjectsPage_ToDate", resourceCulture);
+                return ResourceManager.GetString("AddWorkdayAddPausePage_SubTitle", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to TOTAL TIME WORKED ON PROJECTS:.
-        /// </summary>
-        public static string MyCalendarProjectsPage_TotalTimeProjects {
+        public static string AddWorkdayAddPausePage_Title {
             get {
-                return ResourceManager.GetString("MyCalendarProjectsPage_TotalTimeProjects", resourceCulture);
+                return ResourceManager.GetString("AddWorkdayAddPausePage_Title", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Vacation approved.
-        /// </summary>
-        public static string MyCalendarTimerecordsPage_ApprovedHolidays {
+        public static string AddWorkdayPage_Title {
             get {
-                return ResourceManager.GetString("MyCalendarTimerecordsPage_ApprovedHolidays", resourceCulture);
+                return ResourceManager.GetString("AddWorkdayPage_Title", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Cancel.
-        /// </summary>
-        public static string MyCalendarTimerecordsPage_Cancel {
+        public static string Alert_BuyMoreLicences {
             get {
-                return ResourceManager.GetString("MyCalendarTimerecordsPage_Cancel", resourceCulture);
+                return ResourceManager.GetString("Alert_BuyMoreLicences", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Date:.
-        /// </summary>
-        public static string MyCalendarTimerecordsPage_Date {
+        public static string Alert_Cancel {
             get {
-                return ResourceManager.GetString("MyCalendarTimerecordsPage_Date", resourceCulture);
+                return ResourceManager.GetString("Alert_Cancel", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Variation.
-        /// </summary>
-        public static string MyCalendarTimerecordsPage_Deviation {
+        public static string Alert_EmployeeDisabled {
             get {
-                return ResourceManager.GetString("MyCalendarTimerecordsPage_Deviation", resourceCulture);
+                return ResourceManager.GetString("Alert_EmployeeDisabled", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to From.
-        /// </summary>
-        public static string MyCalendarTimerecordsPage_FromDate {
+        public static string Alert_EmployeeDisabledExplanation {
             get {
-                return ResourceManager.GetString("MyCalendarTimerecordsPage_FromDate", resourceCulture);
+                return ResourceManager.GetString("Alert_EmployeeDisabledExplanation", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Vacation.
-        /// </summary>
-        public static string MyCalendarTimerecordsPage_Holidays {
+        public static string Alert_EmployeeDisabledNotSelectable {
             get {
-                return ResourceManager.GetString("MyCalendarTimerecordsPage_Holidays", resourceCulture);
+                return ResourceManager.GetString("Alert_EmployeeDisabledNotSelectable", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Month.
-        /// </summary>
-        public static string MyCalendarTimerecordsPage_Month {
+        public static string Alert_Informative {
             get {
-                return ResourceManager.GetString("MyCalendarTimerecordsPage_Month", resourceCulture);
+                return ResourceManager.GetString("Alert_Informative", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to On this day you don´t have any schedule configured.
-        /// </summary>
-        public static string MyCalendarTimerecordsPage_NoSchedule {
+        public static string Alert_Ok {
             get {
-                return ResourceManager.GetString("MyCalendarTimerecordsPage_NoSchedule", resourceCulture);
+                return ResourceManager.GetString("Alert_Ok", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to You don´t have any schedule configured in any day.
-        ///We recommend coordinating with your administrator..
-        /// </summary>
-        public static string MyCalendarTimerecordsPage_NoScheduleAssigned {
+        public static string Alert_Warning {
             get {
-                return ResourceManager.GetString("MyCalendarTimerecordsPage_NoScheduleAssigned", resourceCulture);
+                return ResourceManager.GetString("Alert_Warning", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Ok.
-        /// </summary>
-        public static string MyCalendarTimerecordsPage_Ok {
+        public static string All {
             get {
-                return ResourceManager.GetString("MyCalendarTimerecordsPage_Ok", resourceCulture);
+                return ResourceManager.GetString("All", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Breaks:.
-        /// </summary>
-        public static string MyCalendarTimerecordsPage_Pauses {
+        public static string App_LoginBefore {
             get {
-                return ResourceManager.GetString("MyCalendarTimerecordsPage_Pauses", resourceCulture);
+                return ResourceManager.GetString("App_LoginBefore", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Pending vacation.
-        /// </summary>
-        public static string MyCalendarTimerecordsPage_PendingHolidays {
+        public static string App_NoAssistedPending {
             get {
-                return ResourceManager.GetString("MyCalendarTimerecordsPage_PendingHolidays", resourceCulture);
+                return ResourceManager.GetString("App_NoAssistedPending", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Scheduled.
-        /// </summary>
-        public static string MyCalendarTimerecordsPage_Planned {
+        public static string App_NotManagerToPremium {
             get {
-                return ResourceManager.GetString("MyCalendarTimerecordsPage_Planned", resourceCulture);
+                return ResourceManager.GetString("App_NotManagerToPremium", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Projects:.
-        /// </summary>
-        public static string MyCalendarTimerecordsPage_Projects {
+        public static string App_OnlyPlanPremium {
             get {
-                return ResourceManager.GetString("MyCalendarTimerecordsPage_Projects", resourceCulture);
+                return ResourceManager.GetString("App_OnlyPlanPremium", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Scheduled / Provided.
-        /// </summary>
-        public static string MyCalendarTimerecordsPage_ScheduledProvided {
+        public static string App_UserIsNotApprover {
             get {
-                return ResourceManager.GetString("MyCalendarTimerecordsPage_ScheduledProvided", resourceCulture);
+                return ResourceManager.GetString("App_UserIsNotApprover", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to All.
-        /// </summary>
-        public static string MyCalendarTimerecordsPage_ShowDetail {
+        public static string appname {
             get {
-                return ResourceManager.GetString("MyCalendarTimerecordsPage_ShowDetail", resourceCulture);
+                return ResourceManager.GetString("appname", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Timerecords.
-        /// </summary>
-        public static string MyCalendarTimerecordsPage_Timerecords {
+        public static string AssignSchedules_Description {
             get {
-                return ResourceManager.GetString("MyCalendarTimerecordsPage_Timerecords", resourceCulture);
+                return ResourceManager.GetString("AssignSchedules_Description", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to To.
-        /// </summary>
-        public static string MyCalendarTimerecordsPage_ToDate {
+        public static string AssignSchedules_Title {
             get {
-                return ResourceManager.GetString("MyCalendarTimerecordsPage_ToDate", resourceCulture);
+                return ResourceManager.GetString("AssignSchedules_Title", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to TOTAL TIME WORKED:.
-        /// </summary>
-        public static string MyCalendarTimerecordsPage_TotalWorked {
+        public static string assistedPriorTimeRecordIsResumeWorkDay {
             get {
-                return ResourceManager.GetString("MyCalendarTimerecordsPage_TotalWorked", resourceCulture);
+                return ResourceManager.GetString("assistedPriorTimeRecordIsResumeWorkDay", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Week.
-        /// </summary>
-        public static string MyCalendarTimerecordsPage_Week {
+        public static string AssistedTimeRecordConfirmationPage_AssistedDateBeforePriorWorkdayException {
             get {
-                return ResourceManager.GetString("MyCalendarTimerecordsPage_Week", resourceCulture);
+                return ResourceManager.GetString("AssistedTimeRecordConfirmationPage_AssistedDateBeforePriorWorkdayException", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to No info existing.
-        /// </summary>
-        public static string MyCalendarTimerecordsPage_Without {
+        public static string AssistedTimeRecordConfirmationPage_AssistedDatePriorCurrentWorkDayTimerecords {
             get {
-                return ResourceManager.GetString("MyCalendarTimerecordsPage_Without", resourceCulture);
+                return ResourceManager.GetString("AssistedTimeRecordConfirmationPage_AssistedDatePriorCurrentWorkDayTimerecords", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Worked:.
-        /// </summary>
-        public static string MyCalendarTimerecordsPage_Worked {
+        public static string AssistedTimeRecordConfirmationPage_AssistedPriorTimeRecordIsEndWorkDay {
             get {
-                return ResourceManager.GetString("MyCalendarTimerecordsPage_Worked", resourceCulture);
+                return ResourceManager.GetString("AssistedTimeRecordConfirmationPage_AssistedPriorTimeRecordIsEndWorkDay", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Year.
-        /// </summary>
-        public static string MyCalendarTimerecordsPage_Year {
+        public static string AssistedTimeRecordConfirmationPage_AssistedPriorTimeRecordIsNotEndWorkDay {
             get {
-                return ResourceManager.GetString("MyCalendarTimerecordsPage_Year", resourceCulture);
+                return ResourceManager.GetString("AssistedTimeRecordConfirmationPage_AssistedPriorTimeRecordIsNotEndWorkDay", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to There aren´t any customers in the system yet.
-        /// </summary>
-        public static string MyCustomersListPage_NoCustomersDescription {
+        public static string AssistedTimeRecordConfirmationPage_AssistedPriorTimeRecordIsPauseWorkDay {
             get {
-                return ResourceManager.GetString("MyCustomersListPage_NoCustomersDescription", resourceCulture);
+                return ResourceManager.GetString("AssistedTimeRecordConfirmationPage_AssistedPriorTimeRecordIsPauseWorkDay", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to No customers yet!.
-        /// </summary>
-        public static string MyCustomersListPage_NoCustomersTitle {
+        public static string AssistedTimeRecordConfirmationPage_AssistedPriorTimeRecordIsResumeWorkDay {
             get {
-                return ResourceManager.GetString("MyCustomersListPage_NoCustomersTitle", resourceCulture);
+                return ResourceManager.GetString("AssistedTimeRecordConfirmationPage_AssistedPriorTimeRecordIsResumeWorkDay", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Customers.
-        /// </summary>
-        public static string MyCustomersListPage_Title {
+        public static string AssistedTimeRecordConfirmationPage_ChangeDate {
             get {
-                return ResourceManager.GetString("MyCustomersListPage_Title", resourceCulture);
+                return ResourceManager.GetString("AssistedTimeRecordConfirmationPage_ChangeDate", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to All information about this customer will be deleted.
-        /// </summary>
-        public static string MyCustomersPage_AllInformationWillBeDeleted {
+        public static string AssistedTimeRecordConfirmationPage_Description {
             get {
-                return ResourceManager.GetString("MyCustomersPage_AllInformationWillBeDeleted", resourceCulture);
+                return ResourceManager.GetString("AssistedTimeRecordConfirmationPage_Description", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Client name:.
-        /// </summary>
-        public static string MyCustomersPage_CustomerName {
+        public static string AssistedTimeRecordConfirmationPage_FutureDateException {
             get {
-                return ResourceManager.GetString("MyCustomersPage_CustomerName", resourceCulture);
+                return ResourceManager.GetString("AssistedTimeRecordConfirmationPage_FutureDateException", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Client.
-        /// </summary>
-        public static string MyCustomersPage_CustomerNamePlaceholder {
+        public static string AssistedTimeRecordConfirmationPage_GeneralException {
             get {
-                return ResourceManager.GetString("MyCustomersPage_CustomerNamePlaceholder", resourceCulture);
+                return ResourceManager.GetString("AssistedTimeRecordConfirmationPage_GeneralException", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Delete.
-        /// </summary>
-        public static string MyCustomersPage_Delete {
+        public static string AssistedTimeRecordConfirmationPage_NotPaused {
             get {
-                return ResourceManager.GetString("MyCustomersPage_Delete", resourceCulture);
+                return ResourceManager.GetString("AssistedTimeRecordConfirmationPage_NotPaused", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Let´s go!.
-        /// </summary>
-        public static string MyCustomersPage_Description {
+        public static string AssistedTimeRecordConfirmationPage_NotWorkToday {
             get {
-                return ResourceManager.GetString("MyCustomersPage_Description", resourceCulture);
+                return ResourceManager.GetString("AssistedTimeRecordConfirmationPage_NotWorkToday", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Insert a client´s name.
-        /// </summary>
-        public static string MyCustomersPage_EnterCustomerName {
+        public static string AssistedTimeRecordConfirmationPage_Now {
             get {
-                return ResourceManager.GetString("MyCustomersPage_EnterCustomerName", resourceCulture);
+                return ResourceManager.GetString("AssistedTimeRecordConfirmationPage_Now", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to cannot be empty.
-        /// </summary>
-        public static string MyCustomersPage_IsNotEmpty {
+        public static string AssistedTimeRecordConfirmationPage_Ok {
             get {
-                return ResourceManager.GetString("MyCustomersPage_IsNotEmpty", resourceCulture);
+                return ResourceManager.GetString("AssistedTimeRecordConfirmationPage_Ok", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Name:.
-        /// </summary>
-        public static string MyCustomersPage_NamePlaceHolder {
+        public static string AssistedTimeRecordConfirmationPage_Return {
             get {
-                return ResourceManager.GetString("MyCustomersPage_NamePlaceHolder", resourceCulture);
+                return ResourceManager.GetString("AssistedTimeRecordConfirmationPage_Return", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Project 1.
-        /// </summary>
-        public static string MyCustomersPage_ProjectNamePlaceholder {
+        public static string AssistedTimeRecordConfirmationPage_TimeRecordDescription {
             get {
-                return ResourceManager.GetString("MyCustomersPage_ProjectNamePlaceholder", resourceCulture);
+                return ResourceManager.GetString("AssistedTimeRecordConfirmationPage_TimeRecordDescription", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Save.
-        /// </summary>
-        public static string MyCustomersPage_Save {
+        public static string AssistedTimeRecordConfirmationPage_TimeRecordInfo {
             get {
-                return ResourceManager.GetString("MyCustomersPage_Save", resourceCulture);
+                return ResourceManager.GetString("AssistedTimeRecordConfirmationPage_TimeRecordInfo", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Save&amp;create projects.
-        /// </summary>
-        public static string MyCustomersPage_SaveAndContinue {
+        public static string At_address {
             get {
-                return ResourceManager.GetString("MyCustomersPage_SaveAndContinue", resourceCulture);
+                return ResourceManager.GetString("At_address", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Now, create the first project of the customer.
-        ///Later you can create projects.
-        /// </summary>
-        public static string MyCustomersPage_SaveAndContinueDescription {
+        public static string CalendarScheduleTemplate_Description {
             get {
-                return ResourceManager.GetString("MyCustomersPage_SaveAndContinueDescription", resourceCulture);
+                return ResourceManager.GetString("CalendarScheduleTemplate_Description", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to New customer.
-        /// </summary>
-        public static string MyCustomersPage_Title {
+        public static string CalendarScheduleTemplate_Description2 {
             get {
-                return ResourceManager.GetString("MyCustomersPage_Title", resourceCulture);
+                return ResourceManager.GetString("CalendarScheduleTemplate_Description2", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Add.
-        /// </summary>
-        public static string MyCustomersSelectPage_AddCustomer {
+        public static string CalendarScheduleTemplate_Return {
             get {
-                return ResourceManager.GetString("MyCustomersSelectPage_AddCustomer", resourceCulture);
+                return ResourceManager.GetString("CalendarScheduleTemplate_Return", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to No customers yet.
-        /// </summary>
-        public static string MyCustomersSelectPage_NoCustomers {
+        public static string CalendarScheduleTemplate_Subtitle {
             get {
-                return ResourceManager.GetString("MyCustomersSelectPage_NoCustomers", resourceCulture);
+                return ResourceManager.GetString("CalendarScheduleTemplate_Subtitle", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Create a new one to start assigning projects to them.
-        /// </summary>
-        public static string MyCustomersSelectPage_NoCustomersDescription {
+        public static string CameraCapture_ErrorDescription {
             get {
-                return ResourceManager.GetString("MyCustomersSelectPage_NoCustomersDescription", resourceCulture);
+                return ResourceManager.GetString("CameraCapture_ErrorDescription", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to No customers yet!.
-        /// </summary>
-        public static string MyCustomersSelectPage_NoCustomersTitle {
+        public static string CameraCapture_ErrorTitle {
             get {
-                return ResourceManager.GetString("MyCustomersSelectPage_NoCustomersTitle", resourceCulture);
+                return ResourceManager.GetString("CameraCapture_ErrorTitle", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Please select a customer.
-        /// </summary>
-        public static string MyCustomersSelectPage_Title {
+        public static string Cancel {
             get {
-                return ResourceManager.GetString("MyCustomersSelectPage_Title", resourceCulture);
+                return ResourceManager.GetString("Cancel", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to This customer does not exist.
-        /// </summary>
-        public static string MyCustomersView_CustomerNotExist {
+        public static string ChangeEmail_ChangeButton {
             get {
-                return ResourceManager.GetString("MyCustomersView_CustomerNotExist", resourceCulture);
+                return ResourceManager.GetString("ChangeEmail_ChangeButton", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Customer name:.
-        /// </summary>
-        public static string MyFirstProjectPage_Customer {
+        public static string ChangeEmail_ChangedSuccesfully {
             get {
-                return ResourceManager.GetString("MyFirstProjectPage_Customer", resourceCulture);
+                return ResourceManager.GetString("ChangeEmail_ChangedSuccesfully", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Please insert the customer name to whom you provide service.
-        /// </summary>
-        public static string MyFirstProjectPage_CustomerDescription {
+        public static string ChangeEmail_ChangingEmail {
             get {
-                return ResourceManager.GetString("MyFirstProjectPage_CustomerDescription", resourceCulture);
+                return ResourceManager.GetString("ChangeEmail_ChangingEmail", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Customer 1.
-        /// </summary>
-        public static string MyFirstProjectPage_CustomerPlaceholder {
+        public static string ChangeEmail_Code {
             get {
-                return ResourceManager.GetString("MyFirstProjectPage_CustomerPlaceholder", resourceCulture);
+                return ResourceManager.GetString("ChangeEmail_Code", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to All values must be entered.
-        /// </summary>
-        public static string MyFirstProjectPage_EntryAllValues {
+        public static string ChangeEmail_Description {
             get {
-                return ResourceManager.GetString("MyFirstProjectPage_EntryAllValues", resourceCulture);
+                return ResourceManager.GetString("ChangeEmail_Description", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Project name:.
-        /// </summary>
-        public static string MyFirstProjectPage_Project {
+        public static string ChangeEmail_Description2 {
             get {
-                return ResourceManager.GetString("MyFirstProjectPage_Project", resourceCulture);
+                return ResourceManager.GetString("ChangeEmail_Description2", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Dd the name of the project.
-        /// </summary>
-        public static string MyFirstProjectPage_ProjectDescription {
+        public static string ChangeEmail_Email {
             get {
-                return ResourceManager.GetString("MyFirstProjectPage_ProjectDescription", resourceCulture);
+                return ResourceManager.GetString("ChangeEmail_Email", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Now, you can clock your working time for this project..
-        /// </summary>
-        public static string MyFirstProjectPage_ProjectDescription2 {
+        public static string ChangeEmail_EmailAlreadyRegistered {
             get {
-                return ResourceManager.GetString("MyFirstProjectPage_ProjectDescription2", resourceCulture);
+                return ResourceManager.GetString("ChangeEmail_EmailAlreadyRegistered", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Project 1.
-        /// </summary>
-        public static string MyFirstProjectPage_ProjectPlaceholder {
+        public static string ChangeEmail_ErrorChanging {
             get {
-                return ResourceManager.GetString("MyFirstProjectPage_ProjectPlaceholder", resourceCulture);
+                return ResourceManager.GetString("ChangeEmail_ErrorChanging", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Save.
-        /// </summary>
-        public static string MyFirstProjectPage_Save {
+        public static string ChangeEmail_ErrorShortCode {
             get {
-                return ResourceManager.GetString("MyFirstProjectPage_Save", resourceCulture);
+                return ResourceManager.GetString("ChangeEmail_ErrorShortCode", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Let´s GOOOOO with the RalleLia!.
-        /// </summary>
-        public static string MyFirstProjectPage_SubTitle {
+        public static string ChangeEmail_ErrorWrongEmail {
             get {
-                return ResourceManager.GetString("MyFirstProjectPage_SubTitle", resourceCulture);
+                return ResourceManager.GetString("ChangeEmail_ErrorWrongEmail", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Create Project.
-        /// </summary>
-        public static string MyFirstProjectPage_Title {
+        public static string ChangeEmail_SendCode {
             get {
-                return ResourceManager.GetString("MyFirstProjectPage_Title", resourceCulture);
+                return ResourceManager.GetString("ChangeEmail_SendCode", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to All information about this project will be deleted.
-        /// </summary>
-        public static string MyProjectsPage_AllInformationWillBeDeleted {
+        public static string ChangeEmail_Step1 {
             get {
-                return ResourceManager.GetString("MyProjectsPage_AllInformationWillBeDeleted", resourceCulture);
+                return ResourceManager.GetString("ChangeEmail_Step1", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Customer:.
-        /// </summary>
-        public static string MyProjectsPage_Customer {
+        public static string ChangeEmail_Step2 {
             get {
-                return ResourceManager.GetString("MyProjectsPage_Customer", resourceCulture);
+                return ResourceManager.GetString("ChangeEmail_Step2", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Insert the customer&apos;s name.
-        /// </summary>
-        public static string MyProjectsPage_EnterCustomerName {
+        public static string ChangeEmail_Title {
             get {
-                return ResourceManager.GetString("MyProjectsPage_EnterCustomerName", resourceCulture);
+                return ResourceManager.GetString("ChangeEmail_Title", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Insert the project&apos;s name.
-        /// </summary>
-        public static string MyProjectsPage_EnterProjectName {
+        public static string ChangeLicenceInfoPage_Continue {
             get {
-                return ResourceManager.GetString("MyProjectsPage_EnterProjectName", resourceCulture);
+                return ResourceManager.GetString("ChangeLicenceInfoPage_Continue", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Project:.
-        /// </summary>
-        public static string MyProjectsPage_Project {
+        public static string ChangeLicenceInfoPage_Free {
             get {
-                return ResourceManager.GetString("MyProjectsPage_Project", resourceCulture);
+                return ResourceManager.GetString("ChangeLicenceInfoPage_Free", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Name:.
-        /// </summary>
-        public static string MyProjectsPage_ProjectName {
+        public static string ChangeLicenceInfoPage_Premium {
             get {
-                return ResourceManager.GetString("MyProjectsPage_ProjectName", resourceCulture);
+                return ResourceManager.GetString("ChangeLicenceInfoPage_Premium", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Save.
-        /// </summary>
-        public static string MyProjectsPage_Save {
+        public static string ChangeLicenceInfoPage_Subtitle1 {
             get {
-                return ResourceManager.GetString("MyProjectsPage_Save", resourceCulture);
+                return ResourceManager.GetString("ChangeLicenceInfoPage_Subtitle1", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Save &amp; add tasks.
-        /// </summary>
-        public static string MyProjectsPage_SaveAndContinue {
+        public static string ChangeLicenceInfoPage_Subtitle2 {
             get {
-                return ResourceManager.GetString("MyProjectsPage_SaveAndContinue", resourceCulture);
+                return ResourceManager.GetString("ChangeLicenceInfoPage_Subtitle2", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Now, create the first task of the project.
-        ///You can add more tasks  later..
-        /// </summary>
-        public static string MyProjectsPage_SaveAndContinueDescription {
+        public static string ChronosDateTimePicker_Date {
             get {
-                return ResourceManager.GetString("MyProjectsPage_SaveAndContinueDescription", resourceCulture);
+                return ResourceManager.GetString("ChronosDateTimePicker_Date", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Please select a customer.
-        /// </summary>
-        public static string MyProjectsPage_SelectCustomer {
+        public static string ChronosDateTimePicker_Time {
             get {
-                return ResourceManager.GetString("MyProjectsPage_SelectCustomer", resourceCulture);
+                return ResourceManager.GetString("ChronosDateTimePicker_Time", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Create a new project.
-        /// </summary>
-        public static string MyProjectsPage_Title {
+        public static string Continue {
             get {
-                return ResourceManager.GetString("MyProjectsPage_Title", resourceCulture);
+                return ResourceManager.GetString("Continue", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Name.
-        /// </summary>
-        public static string Name {
+        public static string CurrentYear {
             get {
-                return ResourceManager.GetString("Name", resourceCulture);
+                return ResourceManager.GetString("CurrentYear", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Next year.
-        /// </summary>
-        public static string NextYear {
+        public static string Customer {
             get {
-                return ResourceManager.GetString("NextYear", resourceCulture);
+                return ResourceManager.GetString("Customer", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to No.
-        /// </summary>
-        public static string No {
+        public static string DashBoard_End {
             get {
-                return ResourceManager.GetString("No", resourceCulture);
+                return ResourceManager.GetString("DashBoard_End", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to There isn&apos;t any user authenticated.
-        /// </summary>
-        public static string NoAuthenticatedException {
+        public static string DashBoard_GlobalStatusEmployees {
             get {
-                return ResourceManager.GetString("NoAuthenticatedException", resourceCulture);
+                return ResourceManager.GetString("DashBoard_GlobalStatusEmployees", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Could not end your workday right now. It will be automatically finished next time you have a working connection..
-        /// </summary>
-        public static string NoConnection_EndWorkday {
+        public static string DashBoard_LastTimeRecordsTitle {
             get {
-                return ResourceManager.GetString("NoConnection_EndWorkday", resourceCulture);
+                return ResourceManager.GetString("DashBoard_LastTimeRecordsTitle", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to No internet connection.
-        /// </summary>
-        public static string NoConnection_ErrorTitle {
+        public static string DashBoard_NoTimeRecordsYet {
             get {
-                return ResourceManager.GetString("NoConnection_ErrorTitle", resourceCulture);
+                return ResourceManager.GetString("DashBoard_NoTimeRecordsYet", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Failed to load your workday data....
-        /// </summary>
-        public static string NoConnection_FailedLoadWorkdatData {
+        public static string DashBoard_NoTimeRecordsYetDescription {
             get {
-                return ResourceManager.GetString("NoConnection_FailedLoadWorkdatData", resourceCulture);
+                return ResourceManager.GetString("DashBoard_NoTimeRecordsYetDescription", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to In case you don´t have an internet connection you can not perform this action.
-        /// </summary>
-        public static string NoConnection_NeedInternetConnection {
+        public static string DashBoard_Paused {
             get {
-                return ResourceManager.GetString("NoConnection_NeedInternetConnection", resourceCulture);
+                return ResourceManager.GetString("DashBoard_Paused", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Could not unpause your workday right now. It will be automatically unpaused next time you have a working connection..
-        /// </summary>
-        public static string NoConnection_PauseWorkday {
+        public static string DashBoard_Title {
             get {
-                return ResourceManager.GetString("NoConnection_PauseWorkday", resourceCulture);
+                return ResourceManager.GetString("DashBoard_Title", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Could not resume your workday right now. It will be automatically finished next time you have a working connection..
-        /// </summary>
-        public static string NoConnection_ResumeWorkday {
+        public static string DashBoard_Working {
             get {
-                return ResourceManager.GetString("NoConnection_ResumeWorkday", resourceCulture);
+                return ResourceManager.GetString("DashBoard_Working", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Could not start your workday right now. It will be automatically saved next time you have a working connection..
-        /// </summary>
-        public static string NoConnection_StartWorkday {
+        public static string Date {
             get {
-                return ResourceManager.GetString("NoConnection_StartWorkday", resourceCulture);
+                return ResourceManager.GetString("Date", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to No internet connection.
-        /// </summary>
-        public static string NoConnection_Title {
+        public static string DateFilter_Custom {
             get {
-                return ResourceManager.GetString("NoConnection_Title", resourceCulture);
+                return ResourceManager.GetString("DateFilter_Custom", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Try to gain better coverage or try to connect again to a WiFi network..
-        /// </summary>
-        public static string NoConnection_TryBetterCoverage {
+        public static string DateFilter_PreviousMonth {
             get {
-                return ResourceManager.GetString("NoConnection_TryBetterCoverage", resourceCulture);
+                return ResourceManager.GetString("DateFilter_PreviousMonth", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to No GPS detected.
-        /// </summary>
-        public static string NoGPSDetected {
+        public static string DateFilter_PreviousWeek {
             get {
-                return ResourceManager.GetString("NoGPSDetected", resourceCulture);
+                return ResourceManager.GetString("DateFilter_PreviousWeek", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to No GPS could be detected on the device.
-        /// </summary>
-        public static string NoGPSEnabledException {
+        public static string DateFilter_SelectInterval {
             get {
-                return ResourceManager.GetString("NoGPSEnabledException", resourceCulture);
+                return ResourceManager.GetString("DateFilter_SelectInterval", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Go to your employees section to add the first employee and configure their daily signing..
-        /// </summary>
-        public static string NoInfoYet_GoToEmployees {
+        public static string DateFilter_ThisMonth {
             get {
-                return ResourceManager.GetString("NoInfoYet_GoToEmployees", resourceCulture);
+                return ResourceManager.GetString("DateFilter_ThisMonth", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Go to Time Employees.
-        /// </summary>
-        public static string NoInfoYet_GoToTimeEmployeesButton {
+        public static string DateFilter_ThisWeek {
             get {
-                return ResourceManager.GetString("NoInfoYet_GoToTimeEmployeesButton", resourceCulture);
+                return ResourceManager.GetString("DateFilter_ThisWeek", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Go to Time Records.
-        /// </summary>
-        public static string NoInfoYet_GoToTimeRecordsButton {
+        public static string DateFilter_Today {
             get {
-                return ResourceManager.GetString("NoInfoYet_GoToTimeRecordsButton", resourceCulture);
+                return ResourceManager.GetString("DateFilter_Today", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Go to time records section and check if some employee has more than one indicator activated (time records , rest, breaks , etc.)  at the same time to do the correct calculations.
-        /// </summary>
-        public static string NoInfoYet_GoToTimeRecordsForTimeRecords {
+        public static string DateUtils_Day {
             get {
-                return ResourceManager.GetString("NoInfoYet_GoToTimeRecordsForTimeRecords", resourceCulture);
+                return ResourceManager.GetString("DateUtils_Day", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Go to time records section and check if some employee has more than one indicator activated (time records , rest, breaks , etc.)  at the same time to do the correct calculations.
-        /// </summary>
-        public static string NoInfoYet_GoToTimeRecordsForWorkdays {
+        public static string DateUtils_Days {
             get {
-                return ResourceManager.GetString("NoInfoYet_GoToTimeRecordsForWorkdays", resourceCulture);
+                return ResourceManager.GetString("DateUtils_Days", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to There are no time records..
-        /// </summary>
-        public static string NoInfoYet_NoTimeRecords {
+        public static string DateUtils_Hour {
             get {
-                return ResourceManager.GetString("NoInfoYet_NoTimeRecords", resourceCulture);
+                return ResourceManager.GetString("DateUtils_Hour", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to There are no workdays..
-        /// </summary>
-        public static string NoInfoYet_NoWorkDays {
+        public static string DateUtils_Hours {
             get {
-                return ResourceManager.GetString("NoInfoYet_NoWorkDays", resourceCulture);
+                return ResourceManager.GetString("DateUtils_Hours", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Oops!.
-        /// </summary>
-        public static string NoInfoYet_oops {
+        public static string DateUtils_LessThanOneMinute {
             get {
-                return ResourceManager.GetString("NoInfoYet_oops", resourceCulture);
+                return ResourceManager.GetString("DateUtils_LessThanOneMinute", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to No employees yet.
-        /// </summary>
-        public static string NoInfoYet_Title {
+        public static string DateUtils_Minute {
             get {
-                return ResourceManager.GetString("NoInfoYet_Title", resourceCulture);
+                return ResourceManager.GetString("DateUtils_Minute", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to There isn&apos;t any internet connection.
-        /// </summary>
-        public static string NoInternetException {
+        public static string DateUtils_Second {
             get {
-                return ResourceManager.GetString("NoInternetException", resourceCulture);
+                return ResourceManager.GetString("DateUtils_Second", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to There isn&apos;t licences free.
-        /// </summary>
-        public static string NotLicencesFreeException {
+        public static string Day {
             get {
-                return ResourceManager.GetString("NotLicencesFreeException", resourceCulture);
+                return ResourceManager.GetString("Day", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to The user logged is not the manager of your account.
-        /// </summary>
-        public static string NotManagerException {
+        public static string DayAbb_Friday {
             get {
-                return ResourceManager.GetString("NotManagerException", resourceCulture);
+                return ResourceManager.GetString("DayAbb_Friday", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to You are not allowed to approve or deny holidays.
-        /// </summary>
-        public static string NotValidApproverException {
+        public static string DayAbb_Monday {
             get {
-                return ResourceManager.GetString("NotValidApproverException", resourceCulture);
+                return ResourceManager.GetString("DayAbb_Monday", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Not signed in.
-        /// </summary>
-        public static string NotWorking {
+        public static string DayAbb_Saturday {
             get {
-                return ResourceManager.GetString("NotWorking", resourceCulture);
+                return ResourceManager.GetString("DayAbb_Saturday", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Ok.
-        /// </summary>
-        public static string Ok {
+        public static string DayAbb_Sunday {
             get {
-                return ResourceManager.GetString("Ok", resourceCulture);
+                return ResourceManager.GetString("DayAbb_Sunday", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Paused.
-        /// </summary>
-        public static string Paused {
+        public static string DayAbb_Thursday {
             get {
-                return ResourceManager.GetString("Paused", resourceCulture);
+                return ResourceManager.GetString("DayAbb_Thursday", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Breakfast.
-        /// </summary>
-        public static string PauseOptions_Breakfast {
+        public static string DayAbb_Tuesday {
             get {
-                return ResourceManager.GetString("PauseOptions_Breakfast", resourceCulture);
+                return ResourceManager.GetString("DayAbb_Tuesday", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to What´s the reason for breaking the work day?.
-        /// </summary>
-        public static string PauseOptions_Description {
+        public static string DayAbb_Wednesday {
             get {
-                return ResourceManager.GetString("PauseOptions_Description", resourceCulture);
+                return ResourceManager.GetString("DayAbb_Wednesday", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Medical.
-        /// </summary>
-        public static string PauseOptions_Doctor {
+        public static string Days {
             get {
-                return ResourceManager.GetString("PauseOptions_Doctor", resourceCulture);
+                return ResourceManager.GetString("Days", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Lunch.
-        /// </summary>
-        public static string PauseOptions_Lunch {
+        public static string Delete {
             get {
-                return ResourceManager.GetString("PauseOptions_Lunch", resourceCulture);
+                return ResourceManager.GetString("Delete", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Other.
-        /// </summary>
-        public static string PauseOptions_Other {
+        public static string Detail {
             get {
-                return ResourceManager.GetString("PauseOptions_Other", resourceCulture);
+                return ResourceManager.GetString("Detail", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Personal matters.
-        /// </summary>
-        public static string PauseOptions_Personal {
+        public static string Dialog_Informative {
             get {
-                return ResourceManager.GetString("PauseOptions_Personal", resourceCulture);
+                return ResourceManager.GetString("Dialog_Informative", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Please insert a description: .
-        /// </summary>
-        public static string PauseOptions_PleaseInsertDescription {
+        public static string DidntHaveGoodCoverageException {
             get {
-                return ResourceManager.GetString("PauseOptions_PleaseInsertDescription", resourceCulture);
+                return ResourceManager.GetString("DidntHaveGoodCoverageException", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Work&apos;s break.
-        /// </summary>
-        public static string PauseOptions_Title {
+        public static string DidntHaveGoodCoverageInLoginException {
             get {
-                return ResourceManager.GetString("PauseOptions_Title", resourceCulture);
+                return ResourceManager.GetString("DidntHaveGoodCoverageInLoginException", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Done.
-        /// </summary>
-        public static string PauseReason_Breakfast {
+        public static string Edit {
             get {
-                return ResourceManager.GetString("PauseReason_Breakfast", resourceCulture);
+                return ResourceManager.GetString("Edit", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Lunch.
-        /// </summary>
-        public static string PauseReason_Dinner {
+        public static string Email {
             get {
-                return ResourceManager.GetString("PauseReason_Dinner", resourceCulture);
+                return ResourceManager.GetString("Email", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Medical Appointment.
-        /// </summary>
-        public static string PauseReason_Doctor {
+        public static string EmailAlreadyRegisteredException {
             get {
-                return ResourceManager.GetString("PauseReason_Doctor", resourceCulture);
+                return ResourceManager.GetString("EmailAlreadyRegisteredException", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Lunch.
-        /// </summary>
-        public static string PauseReason_Lunch {
+        public static string EmailNotValidatedView_Title {
             get {
-                return ResourceManager.GetString("PauseReason_Lunch", resourceCulture);
+                return ResourceManager.GetString("EmailNotValidatedView_Title", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to {0}.
-        /// </summary>
-        public static string PauseReason_Other {
+        public static string EmailNotVerified_AlreadyValidatedDescription {
             get {
-                return ResourceManager.GetString("PauseReason_Other", resourceCulture);
+                return ResourceManager.GetString("EmailNotVerified_AlreadyValidatedDescription", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Personal.
-        /// </summary>
-        public static string PauseReason_Personal {
+        public static string EmailNotVerified_AlreadyValidatedTitle {
             get {
-                return ResourceManager.GetString("PauseReason_Personal", resourceCulture);
+                return ResourceManager.GetString("EmailNotVerified_AlreadyValidatedTitle", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to creating an Employee pause in {0} for the date {1}.
-        /// </summary>
-        public static string PendingRequestOperation_AddPause {
+        public static string EmailNotVerified_Check {
             get {
-                return ResourceManager.GetString("PendingRequestOperation_AddPause", resourceCulture);
+                return ResourceManager.GetString("EmailNotVerified_Check", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to create/update workday in {0} for the date {1}: .
-        /// </summary>
-        public static string PendingRequestOperation_AddUpdateCompleteWorkday {
+        public static string EmailNotVerified_Description1 {
             get {
-                return ResourceManager.GetString("PendingRequestOperation_AddUpdateCompleteWorkday", resourceCulture);
+                return ResourceManager.GetString("EmailNotVerified_Description1", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to creating an Employee workday in {0} for the date {1}.
-        /// </summary>
-        public static string PendingRequestOperation_AddWorkday {
+        public static string EmailNotVerified_Description2 {
             get {
-                return ResourceManager.GetString("PendingRequestOperation_AddWorkday", resourceCulture);
+                return ResourceManager.GetString("EmailNotVerified_Description2", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to delete workday in {0} the date {1}: .
-        /// </summary>
-        public static string PendingRequestOperation_DeleteWorkday {
+        public static string EmailNotVerified_Description3 {
             get {
-                return ResourceManager.GetString("PendingRequestOperation_DeleteWorkday", resourceCulture);
+                return ResourceManager.GetString("EmailNotVerified_Description3", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to updating an Employee Time Record in {0} for the employee {1}.
-        /// </summary>
-        public static string PendingRequestOperation_UpdateTimeRecord {
+        public static string EmailNotVerified_EmailResend {
             get {
-                return ResourceManager.GetString("PendingRequestOperation_UpdateTimeRecord", resourceCulture);
+                return ResourceManager.GetString("EmailNotVerified_EmailResend", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Photo.
-        /// </summary>
-        public static string Photo {
+        public static string EmailNotVerified_Error {
             get {
-                return ResourceManager.GetString("Photo", resourceCulture);
+                return ResourceManager.GetString("EmailNotVerified_Error", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to The PIN chosen is already in use.
-        /// </summary>
-        public static string PinAlreadyInUseException {
+        public static string EmailNotVerified_MustActivateAccount {
             get {
-                return ResourceManager.GetString("PinAlreadyInUseException", resourceCulture);
+                return ResourceManager.GetString("EmailNotVerified_MustActivateAccount", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Exit.
-        /// </summary>
-        public static string PinClockIn_EndWorkday {
+        public static string EmailNotVerified_NotVerifiedErrorMessage {
             get {
-                return ResourceManager.GetString("PinClockIn_EndWorkday", resourceCulture);
+                return ResourceManager.GetString("EmailNotVerified_NotVerifiedErrorMessage", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Describe the reason...
-        /// </summary>
-        public static string PinClockIn_EndWorkleaveExplanation {
+        public static string EmailNotVerified_ResendAgain {
             get {
-                return ResourceManager.GetString("PinClockIn_EndWorkleaveExplanation", resourceCulture);
+                return ResourceManager.GetString("EmailNotVerified_ResendAgain", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Whole day.
-        /// </summary>
-        public static string PinClockIn_HolidaysAllDay {
+        public static string Employee {
             get {
-                return ResourceManager.GetString("PinClockIn_HolidaysAllDay", resourceCulture);
+                return ResourceManager.GetString("Employee", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Create, manage and approve vacation and leave in Holidays.
-        /// </summary>
-        public static string PinClockIn_ManageHolidaysFromHere {
+        public static string Employee_Disabled {
             get {
-                return ResourceManager.GetString("PinClockIn_ManageHolidaysFromHere", resourceCulture);
+                return ResourceManager.GetString("Employee_Disabled", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Create, manage and approve work permissions in Leave Of Absence section.
-        /// </summary>
-        public static string PinClockIn_ManageWorkleaveFromHeare {
+        public static string Employee_EmployeeDescription {
             get {
-                return ResourceManager.GetString("PinClockIn_ManageWorkleaveFromHeare", resourceCulture);
+                return ResourceManager.GetString("Employee_EmployeeDescription", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Create, manage and approve leaves in Leave of absence.
-        /// </summary>
-        public static string PinClockIn_ManageWorkleaveFromHere {
+        public static string Employee_MenuViewStatus {
             get {
-                return ResourceManager.GetString("PinClockIn_ManageWorkleaveFromHere", resourceCulture);
+                return ResourceManager.GetString("Employee_MenuViewStatus", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to You have holidays.
-        /// </summary>
-        public static string PinClockIn_OngoingHolidays {
+        public static string Employee_StatusTitle {
             get {
-                return ResourceManager.GetString("PinClockIn_OngoingHolidays", resourceCulture);
+                return ResourceManager.GetString("Employee_StatusTitle", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to You have a leave of absence currently.
-        /// </summary>
-        public static string PinClockIn_OngoingWorkLeave {
+        public static string Employee_Title {
             get {
-                return ResourceManager.GetString("PinClockIn_OngoingWorkLeave", resourceCulture);
+                return ResourceManager.GetString("Employee_Title", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Restart.
-        /// </summary>
-        public static string PinClockIn_ResumeWorkday {
+        public static string EmployeeLastActivity_Title {
             get {
-                return ResourceManager.GetString("PinClockIn_ResumeWorkday", resourceCulture);
+                return ResourceManager.GetString("EmployeeLastActivity_Title", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Return.
-        /// </summary>
-        public static string PinClockIn_Return {
+        public static string EmployeeSelectionPage_DescriptionTeamLeader {
             get {
-                return ResourceManager.GetString("PinClockIn_Return", resourceCulture);
+                return ResourceManager.GetString("EmployeeSelectionPage_DescriptionTeamLeader", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Start Date:.
-        /// </summary>
-        public static string PinClockIn_StartDate {
+        public static string EmployeeSelectionPage_Title {
             get {
-                return ResourceManager.GetString("PinClockIn_StartDate", resourceCulture);
+                return ResourceManager.GetString("EmployeeSelectionPage_Title", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Start.
-        /// </summary>
-        public static string PinClockIn_StartWorkday {
+        public static string EmployeeSignupInstructions_GoToLoginPage {
             get {
-                return ResourceManager.GetString("PinClockIn_StartWorkday", resourceCulture);
+                return ResourceManager.GetString("EmployeeSignupInstructions_GoToLoginPage", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Chronos PIN Mode.
-        /// </summary>
-        public static string PinClockIn_Title {
+        public static string EmployeeSignupInstructions_LoginDescription {
             get {
-                return ResourceManager.GetString("PinClockIn_Title", resourceCulture);
+                return ResourceManager.GetString("EmployeeSignupInstructions_LoginDescription", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Holidays.
-        /// </summary>
-        public static string PinClockIn_WorkLeaveAllDay {
+        public static string EmployeeSignupInstructions_LoginTitle {
             get {
-                return ResourceManager.GetString("PinClockIn_WorkLeaveAllDay", resourceCulture);
+                return ResourceManager.GetString("EmployeeSignupInstructions_LoginTitle", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Pause.
-        /// </summary>
-        public static string PinClockInl_PauseWorkday {
+        public static string EmployeeSignupInstructions_NeedHelp {
             get {
-                return ResourceManager.GetString("PinClockInl_PauseWorkday", resourceCulture);
+                return ResourceManager.GetString("EmployeeSignupInstructions_NeedHelp", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Both codes must be the same.
-        /// </summary>
-        public static string PinModeConfig_CheckBothCodesEqual {
+        public static string EmployeeSignupInstructions_ReceiveMailDescription {
             get {
-                return ResourceManager.GetString("PinModeConfig_CheckBothCodesEqual", resourceCulture);
+                return ResourceManager.GetString("EmployeeSignupInstructions_ReceiveMailDescription", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Please confirm your unlock code.
-        /// </summary>
-        public static string PinModeConfig_ConfirmUnlockCode {
+        public static string EmployeeSignupInstructions_ReceiveMailTitle {
             get {
-                return ResourceManager.GetString("PinModeConfig_ConfirmUnlockCode", resourceCulture);
+                return ResourceManager.GetString("EmployeeSignupInstructions_ReceiveMailTitle", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to activates Chronos PIN Mode for individual who uses the device.
-        /// </summary>
-        public static string PinModeConfig_Description {
+        public static string EmployeeSignupInstructions_SetPasswordDescription {
             get {
-                return ResourceManager.GetString("PinModeConfig_Description", resourceCulture);
+                return ResourceManager.GetString("EmployeeSignupInstructions_SetPasswordDescription", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Please contact your administrator to disable PIN mode.
-        ///They will enable it from the management portal for you..
-        /// </summary>
-        public static string PinModeConfig_Description2 {
+        public static string EmployeeSignupInstructions_SetPasswordTitle {
             get {
-                return ResourceManager.GetString("PinModeConfig_Description2", resourceCulture);
+                return ResourceManager.GetString("EmployeeSignupInstructions_SetPasswordTitle", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to PIN or code is a four digits code to lock and unlock the Rallelia to avoid change operations on the device until a strange code is entered..
-        /// </summary>
-        public static string PinModeConfig_Description3 {
+        public static string EmployeeSignupInstructions_Title {
             get {
-                return ResourceManager.GetString("PinModeConfig_Description3", resourceCulture);
+                return ResourceManager.GetString("EmployeeSignupInstructions_Title", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Please create a PIN code with 4 digits for this mode ..
-        /// </summary>
-        public static string PinModeConfig_EnterDescription {
+        public static string EmployeesZonePage_BtnAddLicensesText {
             get {
-                return ResourceManager.GetString("PinModeConfig_EnterDescription", resourceCulture);
+                return ResourceManager.GetString("EmployeesZonePage_BtnAddLicensesText", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Please enter a code.
-        /// </summary>
-        public static string PinModeConfig_EnterPin {
+        public static string EmployeesZonePage_BtnCancelText {
             get {
-                return ResourceManager.GetString("PinModeConfig_EnterPin", resourceCulture);
+                return ResourceManager.GetString("EmployeesZonePage_BtnCancelText", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Please insert a PIN code with 4 digits to unlock Chronos PIN mode manually ..
-        /// </summary>
-        public static string PinModeConfig_EnterUnlockCode {
+        public static string EmployeesZonePage_BtnDisabledText {
             get {
-                return ResourceManager.GetString("PinModeConfig_EnterUnlockCode", resourceCulture);
+                return ResourceManager.GetString("EmployeesZonePage_BtnDisabledText", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Start.
-        /// </summary>
-        public static string PinModeConfig_StartPinMode {
+        public static string EmployeesZonePage_BtnOkText {
             get {
-                return ResourceManager.GetString("PinModeConfig_StartPinMode", resourceCulture);
+                return ResourceManager.GetString("EmployeesZonePage_BtnOkText", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Chronos PIN Mode.
-        /// </summary>
-        public static string PinModeConfig_Title {
+        public static string EmployeesZonePage_DisabledForEdition {
             get {
-                return ResourceManager.GetString("PinModeConfig_Title", resourceCulture);
+                return ResourceManager.GetString("EmployeesZonePage_DisabledForEdition", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Please create a PIN code with 4 digits for unlocking Chronos PIN mode manually .
-        /// </summary>
-        public static string PinModeConfig_UnlockCode {
+        public static string EmployeesZonePage_DisabledUser {
             get {
-                return ResourceManager.GetString("PinModeConfig_UnlockCode", resourceCulture);
+                return ResourceManager.GetString("EmployeesZonePage_DisabledUser", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to This device doesn´t allow to unlock the app..
-        /// </summary>
-        public static string PinPage_DeviceUnlockDisabled {
+        public static string EmployeesZonePage_EnabledText {
             get {
-                return ResourceManager.GetString("PinPage_DeviceUnlockDisabled", resourceCulture);
+                return ResourceManager.GetString("EmployeesZonePage_EnabledText", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Please insert your PIN.
-        /// </summary>
-        public static string PinPage_EnterPin {
+        public static string EmployeesZonePage_NoLicenses {
             get {
-                return ResourceManager.GetString("PinPage_EnterPin", resourceCulture);
+                return ResourceManager.GetString("EmployeesZonePage_NoLicenses", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Unlock Chronos PIN Mode.
-        /// </summary>
-        public static string PinPage_EnterPinToUnlock {
+        public static string EmployeeTemplate_AddEmployeeTitle {
             get {
-                return ResourceManager.GetString("PinPage_EnterPinToUnlock", resourceCulture);
+                return ResourceManager.GetString("EmployeeTemplate_AddEmployeeTitle", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Chronos PIN Mode.
-        /// </summary>
-        public static string PinPage_Title {
+        public static string EmployeeTemplate_AllInformationWillBeDeleted {
             get {
-                return ResourceManager.GetString("PinPage_Title", resourceCulture);
+                return ResourceManager.GetString("EmployeeTemplate_AllInformationWillBeDeleted", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Unlock.
-        /// </summary>
-        public static string PinPage_Unlock {
+        public static string EmployeeTemplate_AnnualScheduleNotAssignedError {
             get {
-                return ResourceManager.GetString("PinPage_Unlock", resourceCulture);
+                return ResourceManager.GetString("EmployeeTemplate_AnnualScheduleNotAssignedError", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Incorrect code.
-        /// </summary>
-        public static string PinPage_WrongUnlockCode {
+        public static string EmployeeTemplate_AssistanceTimeRecordsDescription {
             get {
-                return ResourceManager.GetString("PinPage_WrongUnlockCode", resourceCulture);
+                return ResourceManager.GetString("EmployeeTemplate_AssistanceTimeRecordsDescription", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Activate Chronos PIN mode!.
-        /// </summary>
-        public static string PinPageCarousel_ActivatePinMode {
+        public static string EmployeeTemplate_AssistanceTimeRecordsText {
             get {
-                return ResourceManager.GetString("PinPageCarousel_ActivatePinMode", resourceCulture);
+                return ResourceManager.GetString("EmployeeTemplate_AssistanceTimeRecordsText", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to It allows to clock in using only a PIN code..
-        /// </summary>
-        public static string PinPageCarousel_Description1 {
+        public static string EmployeeTemplate_CannotDeleteEmployee {
             get {
-                return ResourceManager.GetString("PinPageCarousel_Description1", resourceCulture);
+                return ResourceManager.GetString("EmployeeTemplate_CannotDeleteEmployee", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Ideal for withstaff that need to clock their working time using a shared device..
-        /// </summary>
-        public static string PinPageCarousel_Description2_1 {
+        public static string EmployeeTemplate_CannotSendEmail {
             get {
-                return ResourceManager.GetString("PinPageCarousel_Description2_1", resourceCulture);
+                return ResourceManager.GetString("EmployeeTemplate_CannotSendEmail", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to from a shared device.
-        /// </summary>
-        public static string PinPageCarousel_Description2_2 {
+        public static string EmployeeTemplate_DeleteAccount {
             get {
-                return ResourceManager.GetString("PinPageCarousel_Description2_2", resourceCulture);
+                return ResourceManager.GetString("EmployeeTemplate_DeleteAccount", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Along with the PIN to clock, you should enable other three options: .
-        /// </summary>
-        public static string PinPageCarousel_Description3_1 {
+        public static string EmployeeTemplate_DetectLocation {
             get {
-                return ResourceManager.GetString("PinPageCarousel_Description3_1", resourceCulture);
+                return ResourceManager.GetString("EmployeeTemplate_DetectLocation", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to &quot;Clock in/out&quot;, &quot;Clock in/out with signature&quot; and  &quot;Clock in/out with picture&quot; .
-        /// </summary>
-        public static string PinPageCarousel_Description3_2 {
+        public static string EmployeeTemplate_DontHaveFreeLicences {
             get {
-                return ResourceManager.GetString("PinPageCarousel_Description3_2", resourceCulture);
+                return ResourceManager.GetString("EmployeeTemplate_DontHaveFreeLicences", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to What is this mode for?.
-        /// </summary>
-        public static string PinPageCarousel_Title1 {
+        public static string EmployeeTemplate_EmailAlreadyRegistered {
             get {
-                return ResourceManager.GetString("PinPageCarousel_Title1", resourceCulture);
+                return ResourceManager.GetString("EmployeeTemplate_EmailAlreadyRegistered", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Who is it intended for?.
-        /// </summary>
-        public static string PinPageCarousel_Title2 {
+        public static string EmployeeTemplate_EmailEmpty {
             get {
-                return ResourceManager.GetString("PinPageCarousel_Title2", resourceCulture);
+                return ResourceManager.GetString("EmployeeTemplate_EmailEmpty", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to How should I configure it?.
-        /// </summary>
-        public static string PinPageCarousel_Title3 {
+        public static string EmployeeTemplate_EmailIncorrect {
             get {
-                return ResourceManager.GetString("PinPageCarousel_Title3", resourceCulture);
+                return ResourceManager.GetString("EmployeeTemplate_EmailIncorrect", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Email: .
-        /// </summary>
-        public static string PinUnlock_Email {
+        public static string EmployeeTemplate_EmailLongDescription {
             get {
-                return ResourceManager.GetString("PinUnlock_Email", resourceCulture);
+                return ResourceManager.GetString("EmployeeTemplate_EmailLongDescription", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to (address@company.com).
-        /// </summary>
-        public static string PinUnlock_Example {
+        public static string EmployeeTemplate_EmailSent {
             get {
-                return ResourceManager.GetString("PinUnlock_Example", resourceCulture);
+                return ResourceManager.GetString("EmployeeTemplate_EmailSent", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Unlock Chronos PIN Mode.
-        /// </summary>
-        public static string PinUnlock_ExitPinMode {
+        public static string EmployeeTemplate_EmployeeDeleted {
             get {
-                return ResourceManager.GetString("PinUnlock_ExitPinMode", resourceCulture);
+                return ResourceManager.GetString("EmployeeTemplate_EmployeeDeleted", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to This operation is not allowed while you are in Chronos pin mode..
-        /// </summary>
-        public static string PinUnlock_OperationNotAllowed {
+        public static string EmployeeTemplate_ErrorEmptyAssignedEmployees {
             get {
-                return ResourceManager.GetString("PinUnlock_OperationNotAllowed", resourceCulture);
+                return ResourceManager.GetString("EmployeeTemplate_ErrorEmptyAssignedEmployees", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Password.
-        /// </summary>
-        public static string PinUnlock_Password {
+        public static string EmployeeTemplate_ErrorPinAlreadyInUse {
             get {
-                return ResourceManager.GetString("PinUnlock_Password", resourceCulture);
+                return ResourceManager.GetString("EmployeeTemplate_ErrorPinAlreadyInUse", resourceCulture);
             }
         }
         
-        /// <summary>
-        ///   Looks up a localized string similar to Please provide a password to unlock it or enter a valid user email and your password..
-        /// </summary>
-        public static string PinUnlock_PasswordError {
+        public static string EmployeeTemplate_InstructionEmployeeAdded {
             get {
-                return ResourceManager.GetString("PinUnlock_PasswordError", resourceCulture);
+                return ResourceManager.GetString("EmployeeTemplate_InstructionEmployeeAdded", resourceCulture);
             }
         }
     }
