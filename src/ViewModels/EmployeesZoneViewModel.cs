@@ -39,11 +39,11 @@ namespace RalleLia.ViewModels
             set
             {
                 SetProperty(ref canExecute, value);
-                ((Command)AddEmployeeCommand).ChangeCanExecute();
-                ((Command)CancelCommand).ChangeCanExecute();
-                ((Command)LoadUsersCommand).ChangeCanExecute();
-                ((Command)UserEnabledDisabledToggledCommand).ChangeCanExecute();
-                ((Command)OkCommand).ChangeCanExecute();
+                AddEmployeeCommand.ChangeCanExecute();
+                CancelCommand.ChangeCanExecute();
+                LoadUsersCommand.ChangeCanExecute();
+                UserEnabledDisabledToggledCommand.ChangeCanExecute();
+                OkCommand.ChangeCanExecute();
             }
         }
         #endregion
