@@ -203,7 +203,7 @@ namespace RalleLia.ViewModels
                 CanExecute = false;
                 using (UserDialogs.Instance.Loading(AppResources.Loading))
                 {
-                    if((int)holidaysRequest.RequestStatusId != 0)
+                    if(holidaysRequest.RequestStatusId != EHolidaysRequestStatus.Request)
                     {
                         await messagingService.ShowWarningAsync(AppResources.HolidaysRequestPage_ForbiddenByStatus);
                         return;
