@@ -491,7 +491,7 @@ namespace RalleLia.ViewModels
                 else
                 {
                     TimeSpan t = TimeSpan.FromSeconds(seconds);
-                    return ((seconds < 0) ? "-" : "") + ((long)t.Duration().TotalHours).ToString() + "h" + ((TimeSpan)(t.Duration())).Minutes.ToString() + "m";
+                    return ((seconds < 0) ? "-" : "") + ((long)t.Duration().TotalHours).ToString() + "h" + t.Duration().Minutes.ToString() + "m";
                 }
             }
         }
