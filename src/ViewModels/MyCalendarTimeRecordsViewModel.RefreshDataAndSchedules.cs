@@ -99,7 +99,7 @@ namespace RalleLia.ViewModels
                     WorkCalendarDay calendarDay = workCalendar.CalendarDays.FirstOrDefault(f => f.DayOfYear == dayofyear);
                     if (calendarDay != null)
                     {
-                        if (calendarDay.TypeOfDay == 3)
+                        if (calendarDay.TypeOfDay == (int)EWorkCalendarDayType.WorkingDay)
                         {
                             workCalendarDay = "";
                         }
