@@ -397,7 +397,7 @@ namespace RalleLia.ViewModels
                     var calendarDay = workCalendar.CalendarDays.FirstOrDefault(f => f.DayOfYear == _startWorkTime.Value.DayOfYear);
                     if (calendarDay != null)
                     {
-                        if (calendarDay.TypeOfDay != 3)
+                        if (calendarDay.TypeOfDay != (int)EWorkCalendarDayType.WorkingDay)
                         {
                             isNoWorkingDay = true;
                         }
