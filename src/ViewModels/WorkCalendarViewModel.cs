@@ -736,11 +736,11 @@ namespace RalleLia.ViewModels
                     {
                         if (NOworkingweekends)
                         {
-                            item.TypeOfDay = 1;
+                            item.TypeOfDay = (int)EWorkCalendarDayType.NonWorkingDay;
                         }
                         else
                         {
-                            item.TypeOfDay = 3;
+                            item.TypeOfDay = (int)EWorkCalendarDayType.WorkingDay;
                         }
                     }
                 }
