@@ -312,7 +312,7 @@ namespace RalleLia.ViewModels
                 });
                 this.PickerStatusItemsSource =
                     new ObservableCollection<EHolidaysRequestStatusModel>(statusList);
-                this.PickerStatusSelectedItem = this.statusSelected = statusList.First(f => f.Value == 0);
+                this.PickerStatusSelectedItem = this.statusSelected = statusList.First(f => f.Value == (int)EHolidaysRequestStatus.Request);
 
                 await this.LoadHolidaysRequests();
             }
