@@ -583,7 +583,7 @@ namespace RalleLia.ViewModels
                     Text = AppResources.WorkLeaveRequestAll
                 });
                 this.PickerStatusItemsSource = new ObservableCollection<EWorkLeaveRequestStatusModel>(requestStatus);
-                PickerStatusSelectedItem = statusSelected = requestStatus.First(f => f.Value == 0);
+                PickerStatusSelectedItem = statusSelected = requestStatus.First(f => f.Value == (int)EWorkLeaveRequestStatus.WorkLeaveRequest);
                 await LoadData();
             }
             catch (RentariaException e)
