@@ -644,7 +644,7 @@ namespace RalleLia.ViewModels
                         newProjectViewItem.endDate = ti.EndDateLocal;
                         newProjectViewItem.endDateInString = ti.EndDateLocal.ToString("g");
                         newProjectViewItem.durationInSeconds = ti.DurationInSeconds;
-                        newProjectViewItem.Duration = Convert.ToInt64(ti.DurationInSeconds).ToReadableString(false);
+                        newProjectViewItem.Duration = ti.DurationInSeconds.ToReadableString(false);
                         newProjectViewItem.Image = ((ETaskType?)ti.TaskType).GetImageFile();
 
                         newProjectViewItem.taskType = ti.TaskType;
@@ -697,7 +697,7 @@ namespace RalleLia.ViewModels
                         newProjectViewItem.endDate = DateTime.ParseExact(ti.EndDateInString, "yyyyMMddHHmmss", CultureInfo.InvariantCulture);
                         newProjectViewItem.endDateInString = DateTime.ParseExact(ti.EndDateInString, "yyyyMMddHHmmss", CultureInfo.InvariantCulture).ToString("g");
                         newProjectViewItem.durationInSeconds = ti.DurationInSeconds;
-                        newProjectViewItem.Duration = Convert.ToInt64(ti.DurationInSeconds).ToReadableString(false);
+                        newProjectViewItem.Duration = ti.DurationInSeconds.ToReadableString(false);
                         newProjectViewItem.Image = ((ETaskType?)ti.TaskType).GetImageFile();
 
                         newProjectViewItem.taskType = ti.TaskType;
@@ -750,7 +750,7 @@ namespace RalleLia.ViewModels
                         newProjectViewItem.endDate = DateTime.ParseExact(ti.EndDateInString, "yyyyMMddHHmmss", CultureInfo.InvariantCulture);
                         newProjectViewItem.endDateInString = DateTime.ParseExact(ti.EndDateInString, "yyyyMMddHHmmss", CultureInfo.InvariantCulture).ToString("g");
                         newProjectViewItem.durationInSeconds = ti.DurationInSeconds;
-                        newProjectViewItem.Duration = Convert.ToInt64(ti.DurationInSeconds).ToReadableString(false);
+                        newProjectViewItem.Duration = ti.DurationInSeconds.ToReadableString(false);
                         newProjectViewItem.Image = ((ETaskType?)ti.TaskType).GetImageFile();
 
                         newProjectViewItem.taskType = ti.TaskType;
