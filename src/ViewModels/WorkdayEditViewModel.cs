@@ -1695,7 +1695,7 @@ namespace RalleLia.ViewModels
                         project.endDate = DateTime.ParseExact(task.EndDateInString, "yyyyMMddHHmmss", System.Globalization.CultureInfo.InvariantCulture); //Override
                         project.endDateInString = DateTime.ParseExact(task.EndDateInString, "yyyyMMddHHmmss", System.Globalization.CultureInfo.InvariantCulture).ToString("g"); //Override
                         project.durationInSeconds = task.DurationInSeconds;
-                        project.Duration = System.Convert.ToInt64(task.DurationInSeconds).ToReadableString(); //Override
+                        project.Duration = task.DurationInSeconds.ToReadableString(); //Override
                         project.Image = ETaskTypeTypeExtension.GetImageFile(task.TaskType);
                         project.taskType = task.TaskType;
                         project.taskDescription = task.TaskDescription;
