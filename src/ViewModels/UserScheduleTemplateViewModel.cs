@@ -622,12 +622,12 @@ namespace RalleLia.ViewModels
 
         private int GetHoursToSave(ObservableCollection<string> list, int selectedIndex)
         {
-            return Convert.ToInt32(list[selectedIndex].ToString().Replace(HOUR_SUFFIX, ""));
+            return Convert.ToInt32(list[selectedIndex].Replace(HOUR_SUFFIX, ""));
         }
 
         private int GetMinutesToSave(ObservableCollection<string> list, int selectedIndex)
         {
-            return Convert.ToInt32(list[selectedIndex].ToString().Replace(MINUTES_SUFFIX, ""));
+            return Convert.ToInt32(list[selectedIndex].Replace(MINUTES_SUFFIX, ""));
         }
 
         #endregion
