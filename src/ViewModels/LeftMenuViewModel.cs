@@ -156,7 +156,7 @@ namespace RalleLia.ViewModels
                {
                     //Menu---1--->Dashboard
                     new LeftMenuItem {
-                        Id = (int)1,
+                        Id = 1,
                         Title = AppResources.Menu_Dashboard,
                         IconSource = "dashboard.png",
                         PremiumStar = null,
@@ -165,7 +165,7 @@ namespace RalleLia.ViewModels
                     },
                     //Menu----2--->Empleados
                     new LeftMenuItem {
-                        Id = (int)2,
+                        Id = 2,
                         Title = AppResources.Menu_Employees,
                         IconSource = "employee.png",
                         PremiumStar = null,
@@ -174,7 +174,7 @@ namespace RalleLia.ViewModels
                     },
                     //Menu---3----FICHAR
                     new LeftMenuItem {
-                        Id = (int)3,
+                        Id = 3,
                         Title = AppResources.Menu_TimeRecord,
                         IconSource = "clock.png",
                         PremiumStar = null,
@@ -183,7 +183,7 @@ namespace RalleLia.ViewModels
                     },
                     //Menu---4----PIN
                     new LeftMenuItem {
-                        Id = (int)4,
+                        Id = 4,
                         Title = AppResources.Menu_Pin,
                         IconSource = "menu_pin.png",
                         PremiumStar = null,
@@ -192,7 +192,7 @@ namespace RalleLia.ViewModels
                     },
                     //Menu---5----MI JORNADA LABORAL
                     new LeftMenuItem {
-                        Id = (int)5,
+                        Id = 5,
                         Title = AppResources.Menu_Workdays,
                         IconSource = "list.png",
                         PremiumStar = null,
@@ -201,7 +201,7 @@ namespace RalleLia.ViewModels
                     },
                     //Menu---6----CALENDARIO
                     new LeftMenuItem {
-                        Id = (int)6,
+                        Id = 6,
                         Title = AppResources.Menu_Calendar,
                         IconSource = "menu_calendar.png",
                         PremiumStar = SessionData.IsPremium ? null : "premiumstar_20.png",
@@ -211,7 +211,7 @@ namespace RalleLia.ViewModels
                     //Menu---7----FILTRO FICHAJES
                     new LeftMenuItem
                     {
-                        Id = (int)7,
+                        Id = 7,
                         Title = AppResources.Menu_Search,
                         IconSource = "menu_search.png",
                         PremiumStar = null,
@@ -221,7 +221,7 @@ namespace RalleLia.ViewModels
                     //Menu---8----VALIDA
                     new LeftMenuItem
                     {
-                        Id = (int)8,
+                        Id = 8,
                         Title = AppResources.Menu_Validate,
                         IconSource = "menu_validate.png",
                         PremiumStar = null,
@@ -230,7 +230,7 @@ namespace RalleLia.ViewModels
                     },
                     //Menu---9----INFORMES
                     new LeftMenuItem {
-                        Id = (int)9,
+                        Id = 9,
                         Title = AppResources.Menu_Reports,
                         IconSource = "reports.png",
                         PremiumStar = null,
@@ -240,7 +240,7 @@ namespace RalleLia.ViewModels
                     //Menu---10----PROCEDURAL
                     new LeftMenuItem
                     {
-                        Id = (int)10,
+                        Id = 10,
                         Title = AppResources.Menu_Procedures,
                         IconSource = "menu_procedures.png",
                         PremiumStar = null,
@@ -250,7 +250,7 @@ namespace RalleLia.ViewModels
                     //Menu---11----ORGANIZATION
                     new LeftMenuItem
                     {
-                        Id = (int)11,
+                        Id = 11,
                         Title = AppResources.Menu_Enterprise,
                         IconSource = "menu_enterprise.png",
                         PremiumStar = null,
@@ -259,7 +259,7 @@ namespace RalleLia.ViewModels
                     },
                     //Menu---12---AYUDA
                     new LeftMenuItem {
-                        Id = (int)12,
+                        Id = 12,
                         Title = AppResources.Menu_Help,
                         IconSource = "help.png",
                         PremiumStar = null,
@@ -268,7 +268,7 @@ namespace RalleLia.ViewModels
                     },
                     //Menu---13----PERFIL
                     new LeftMenuItem {
-                        Id = (int)13,
+                        Id = 13,
                         Title = AppResources.Menu_Profile,
                         IconSource = "profile.png",
                         PremiumStar = null,
@@ -277,7 +277,7 @@ namespace RalleLia.ViewModels
                     },
                     //Menu---14----WE HEAR YOU
                     new LeftMenuItem {
-                        Id = (int)14,
+                        Id = 14,
                         Title = AppResources.Menu_WeHearYou,
                         IconSource = "hear.png",
                         PremiumStar = null,
@@ -287,7 +287,7 @@ namespace RalleLia.ViewModels
                     //Menu---15---SALIR
                     new LeftMenuItem
                     {
-                        Id = (int)15,
+                        Id = 15,
                         Title = AppResources.Menu_Logout,
                         IconSource = "logout.png",
                         PremiumStar = null,
@@ -309,7 +309,7 @@ namespace RalleLia.ViewModels
                 {
                     MenuItems.Insert(0, new LeftMenuItem
                     {
-                        Id = (int)0,
+                        Id = 0,
                         Title = AppResources.Menu_DiscoverPremium,
                         IconSource = "menu_discoverpremium.png",
                         TargetType = typeof(PremiumInfoView),
@@ -323,7 +323,7 @@ namespace RalleLia.ViewModels
                {
                     //Menu---1--->Dashboard
                     new LeftMenuItem {
-                        Id = (int)1,
+                        Id = 1,
                         Title = AppResources.Menu_Dashboard,
                         IconSource = "dashboard.png",
                         PremiumStar = null,
@@ -332,7 +332,7 @@ namespace RalleLia.ViewModels
                     },
                     //Menu---3----FICHAR
                     new LeftMenuItem {
-                        Id = (int)3,
+                        Id = 3,
                         Title = AppResources.Menu_TimeRecord,
                         IconSource = "clock.png",
                         PremiumStar = null,
@@ -341,7 +341,7 @@ namespace RalleLia.ViewModels
                     },
                     //Menu---4----PIN
                     new LeftMenuItem {
-                        Id = (int)4,
+                        Id = 4,
                         Title = AppResources.Menu_Pin,
                         IconSource = "menu_pin.png",
                         PremiumStar = null,
@@ -350,7 +350,7 @@ namespace RalleLia.ViewModels
                     },
                     //Menu---5--MI JORNADA LABORAL
                     new LeftMenuItem {
-                        Id = (int)5,
+                        Id = 5,
                         Title = AppResources.Menu_Workdays,
                         IconSource = "list.png",
                         PremiumStar = null,
@@ -359,7 +359,7 @@ namespace RalleLia.ViewModels
                     },
                     //Menu---6----CALENDARIO
                     new LeftMenuItem {
-                        Id = (int)6,
+                        Id = 6,
                         Title = AppResources.Menu_Calendar,
                         IconSource = "menu_calendar.png",
                         PremiumStar = SessionData.IsPremium ? null : "premiumstar_20.png",
@@ -369,7 +369,7 @@ namespace RalleLia.ViewModels
                     //Menu---7----FILTRO FICHAJES
                     new LeftMenuItem
                     {
-                        Id = (int)7,
+                        Id = 7,
                         Title = AppResources.Menu_Search,
                         IconSource = "menu_search.png",
                         PremiumStar = null,
@@ -379,7 +379,7 @@ namespace RalleLia.ViewModels
                     //Menu---8----VALIDA
                     new LeftMenuItem
                     {
-                        Id = (int)8,
+                        Id = 8,
                         Title = AppResources.Menu_Validate,
                         IconSource = "menu_validate.png",
                         PremiumStar = null,
@@ -388,7 +388,7 @@ namespace RalleLia.ViewModels
                     },
                     //Menu---9----INFORMES
                     new LeftMenuItem {
-                        Id = (int)9,
+                        Id = 9,
                         Title = AppResources.Menu_Reports,
                         IconSource = "reports.png",
                         PremiumStar = null,
@@ -398,7 +398,7 @@ namespace RalleLia.ViewModels
                     //Menu---10----PROCEDURAL
                     new LeftMenuItem
                     {
-                        Id = (int)10,
+                        Id = 10,
                         Title = AppResources.Menu_Procedures,
                         IconSource = "menu_procedures.png",
                         PremiumStar = null,
@@ -407,7 +407,7 @@ namespace RalleLia.ViewModels
                     },
                     //Menu---12---AYUDA
                     new LeftMenuItem {
-                        Id = (int)12,
+                        Id = 12,
                         Title = AppResources.Menu_Help,
                         IconSource = "help.png",
                         PremiumStar = null,
@@ -416,7 +416,7 @@ namespace RalleLia.ViewModels
                     },
                     //Menu---13----PERFIL
                     new LeftMenuItem {
-                        Id = (int)13,
+                        Id = 13,
                         Title = AppResources.Menu_Profile,
                         IconSource = "profile.png",
                         PremiumStar = null,
@@ -425,7 +425,7 @@ namespace RalleLia.ViewModels
                     },
                     //Menu---14----WE HEAR YOU
                     new LeftMenuItem {
-                        Id = (int)14,
+                        Id = 14,
                         Title = AppResources.Menu_WeHearYou,
                         IconSource = "hear.png",
                         PremiumStar = null,
@@ -435,7 +435,7 @@ namespace RalleLia.ViewModels
                     //Menu---15---SALIR
                     new LeftMenuItem
                     {
-                        Id = (int)15,
+                        Id = 15,
                         Title = AppResources.Menu_Logout,
                         IconSource = "logout.png",
                         PremiumStar = null,
@@ -450,7 +450,7 @@ namespace RalleLia.ViewModels
                 {
                     //Menu---3----FICHAR
                     new LeftMenuItem {
-                        Id = (int)3,
+                        Id = 3,
                         Title = AppResources.Menu_TimeRecord,
                         IconSource = "clock.png",
                         PremiumStar = null,
@@ -459,7 +459,7 @@ namespace RalleLia.ViewModels
                     },
                     //Menu---5--MI JORNADA LABORAL
                     new LeftMenuItem {
-                        Id = (int)5,
+                        Id = 5,
                         Title = AppResources.Menu_Workdays,
                         IconSource = "list.png",
                         PremiumStar = null,
@@ -468,7 +468,7 @@ namespace RalleLia.ViewModels
                     },
                     //Menu---6----CALENDARIO
                     new LeftMenuItem {
-                        Id = (int)6,
+                        Id = 6,
                         Title = AppResources.Menu_Calendar,
                         IconSource = "menu_calendar.png",
                         PremiumStar = SessionData.IsPremium ? null : "premiumstar_20.png",
@@ -478,7 +478,7 @@ namespace RalleLia.ViewModels
                     //Menu---8----VALIDA
                     new LeftMenuItem
                     {
-                        Id = (int)8,
+                        Id = 8,
                         Title = AppResources.Menu_Validate,
                         IconSource = "menu_validate.png",
                         PremiumStar = null,
@@ -487,7 +487,7 @@ namespace RalleLia.ViewModels
                     },
                     //Menu---9----INFORMES
                     new LeftMenuItem {
-                        Id = (int)9,
+                        Id = 9,
                         Title = AppResources.Menu_Reports,
                         IconSource = "reports.png",
                         PremiumStar = null,
@@ -497,7 +497,7 @@ namespace RalleLia.ViewModels
                     //Menu---10----PROCEDURAL
                     new LeftMenuItem
                     {
-                        Id = (int)10,
+                        Id = 10,
                         Title = AppResources.Menu_Procedures,
                         IconSource = "menu_procedures.png",
                         PremiumStar = null,
@@ -506,7 +506,7 @@ namespace RalleLia.ViewModels
                     },
                     //Menu---12----AYUDA
                     new LeftMenuItem {
-                        Id = (int)12,
+                        Id = 12,
                         Title = AppResources.Menu_Help,
                         IconSource = "help.png",
                         PremiumStar = null,
@@ -515,7 +515,7 @@ namespace RalleLia.ViewModels
                     },
                     //Menu---13----PERFIL
                     new LeftMenuItem {
-                        Id = (int)13,
+                        Id = 13,
                         Title = AppResources.Menu_Profile,
                         IconSource = "profile.png",
                         PremiumStar = null,
@@ -524,7 +524,7 @@ namespace RalleLia.ViewModels
                     },
                     //Menu---14----WE HEAR YOU
                     new LeftMenuItem {
-                        Id = (int)14,
+                        Id = 14,
                         Title = AppResources.Menu_WeHearYou,
                         IconSource = "hear.png",
                         PremiumStar = null,
@@ -534,7 +534,7 @@ namespace RalleLia.ViewModels
                     //Menu---15----SALIR
                     new LeftMenuItem
                     {
-                        Id = (int)15,
+                        Id = 15,
                         Title = AppResources.Menu_Logout,
                         IconSource = "logout.png",
                         PremiumStar = null,
