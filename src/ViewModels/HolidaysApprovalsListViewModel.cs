@@ -400,7 +400,7 @@ namespace RalleLia.ViewModels
                 {
                     this.CanExecute = false;
 
-                    if ((object)this.statusSelected != (object)this.PickerStatusSelectedItem)
+                    if (this.statusSelected != this.PickerStatusSelectedItem)
                     {
                         this.statusSelected = this.PickerStatusSelectedItem;
                         await this.LoadHolidaysRequests();
