@@ -299,7 +299,7 @@ namespace RalleLia.ViewModels
                             WorkLeaveId = WorkLeavesRequest.WorkLeaveId,
                             Note = EntryNoteText,
                             UserId = WorkLeavesRequest.UserId,
-                            NoteType = (EWorkLeaveRequestNoteType) (IsJustified ? EWorkLeaveRequestNoteType.Justified: EWorkLeaveRequestNoteType.Unjustified)      
+                            NoteType = IsJustified ? EWorkLeaveRequestNoteType.Justified: EWorkLeaveRequestNoteType.Unjustified      
                         };
                         await workLeavesRequestBL.WorkLeaveRequestUpdate(workLeaveRequestNoteUpdate);
                         WorkLeavesRequest = await workLeavesRequestBL.GetWorkLeaveRequestAsync(WorkLeavesRequest.Id);                       
