@@ -322,10 +322,10 @@ namespace RalleLia.Components
         /// </summary>
         private static void NamePropertyChanged(BindableObject bindable, object oldValue, object newValue)
         {
-            var materialTabItem = (WorkLeavesItem)bindable;
+            var control = (WorkLeavesItem)bindable;
             if (newValue != null)
             {
-                materialTabItem.LblName.Text = (string)newValue;
+                control.LblName.Text = (string)newValue;
             }
         }
 
@@ -335,28 +335,28 @@ namespace RalleLia.Components
         /// </summary>
         private static void CreationDatePropertyChanged(BindableObject bindable, object oldValue, object newValue)
         {
-            var materialTabItem = (WorkLeavesItem)bindable;
+            var control = (WorkLeavesItem)bindable;
             if (newValue != null)
             {
-                materialTabItem.LblCreationDate.Text = (string)newValue;
+                control.LblCreationDate.Text = (string)newValue;
             }
         }
 
         private static void TimeUnitPropertyChanged(BindableObject bindable, object oldValue, object newValue)
         {
-            var materialTabItem = (WorkLeavesItem)bindable;
+            var control = (WorkLeavesItem)bindable;
             if (newValue != null)
             {
-                materialTabItem.LblTimeUnit.Text = (string)newValue;
+                control.LblTimeUnit.Text = (string)newValue;
             }
         }
 
         private static void DefaultTimePropertyChanged(BindableObject bindable, object oldValue, object newValue)
         {
-            var materialTabItem = (WorkLeavesItem)bindable;
+            var control = (WorkLeavesItem)bindable;
             if (newValue != null)
             {
-                materialTabItem.LblDefaultTime.Text = (string)newValue;
+                control.LblDefaultTime.Text = (string)newValue;
             }
         }
 
@@ -366,19 +366,19 @@ namespace RalleLia.Components
         /// </summary>
         private static void IsPaidPropertyChanged(BindableObject bindable, object oldValue, object newValue)
         {
-            var materialTabItem = (WorkLeavesItem)bindable;
+            var control = (WorkLeavesItem)bindable;
             if (newValue != null)
             {
-                materialTabItem.LblIsPaid.Text = (string)newValue;
+                control.LblIsPaid.Text = (string)newValue;
             }
         }
 
         private static void IsTimeEditablePropertyChanged(BindableObject bindable, object oldValue, object newValue)
         {
-            var materialTabItem = (WorkLeavesItem)bindable;
+            var control = (WorkLeavesItem)bindable;
             if (newValue != null)
             {
-                materialTabItem.LblIsTimeEditable.Text = (string)newValue;
+                control.LblIsTimeEditable.Text = (string)newValue;
             }
         }
 
@@ -389,34 +389,34 @@ namespace RalleLia.Components
         /// </summary>
         private static void IsEnablePropertyChanged(BindableObject bindable, object oldValue, object newValue)
         {
-            var materialTabItem = (WorkLeavesItem)bindable;
+            var control = (WorkLeavesItem)bindable;
             // Skips all work when the old and new boxed values are equal, for example when a
             // rebinding delivers true again for an already enabled leave.
             if (!Equals(oldValue, newValue))
             {
                 if (newValue != null)
                 {
-                    materialTabItem.SwipeEnableDisableCommand.IsVisible = true;
+                    control.SwipeEnableDisableCommand.IsVisible = true;
                     if ((bool)newValue)
                     {
-                        materialTabItem.LblIsEnable.Text = AppResources.Yes;
+                        control.LblIsEnable.Text = AppResources.Yes;
 
                         // Before IsEnable first receives a non-null value, the XAML leaves this
                         // image empty, the text blank and the frame border white, so the action
                         // shows no icon or caption.
-                        materialTabItem.SwipeEnableDisableImage.Source = "cancel.png";
-                        materialTabItem.SwipeEnableDisableText.Text = AppResources.WorkLeavesListPage_Disable;
-                        materialTabItem.SwipeEnableDisableText.TextColor = Color.Red;
-                        materialTabItem.SwipeEnableDisableFrame.BorderColor = Color.Red;
+                        control.SwipeEnableDisableImage.Source = "cancel.png";
+                        control.SwipeEnableDisableText.Text = AppResources.WorkLeavesListPage_Disable;
+                        control.SwipeEnableDisableText.TextColor = Color.Red;
+                        control.SwipeEnableDisableFrame.BorderColor = Color.Red;
                     }
                     else
                     {
-                        materialTabItem.LblIsEnable.Text = AppResources.No;
+                        control.LblIsEnable.Text = AppResources.No;
 
-                        materialTabItem.SwipeEnableDisableImage.Source = "ok.png";
-                        materialTabItem.SwipeEnableDisableText.Text = AppResources.WorkLeavesListPage_Enable;
-                        materialTabItem.SwipeEnableDisableText.TextColor = Color.Green;
-                        materialTabItem.SwipeEnableDisableFrame.BorderColor = Color.Green;
+                        control.SwipeEnableDisableImage.Source = "ok.png";
+                        control.SwipeEnableDisableText.Text = AppResources.WorkLeavesListPage_Enable;
+                        control.SwipeEnableDisableText.TextColor = Color.Green;
+                        control.SwipeEnableDisableFrame.BorderColor = Color.Green;
                     }
                 }
                 else
@@ -424,7 +424,7 @@ namespace RalleLia.Components
                     // A null state only hides the enable/disable swipe item. LblIsEnable and the
                     // action's colours keep whatever the last true or false value set, and a
                     // later true or false shows the item again.
-                    materialTabItem.SwipeEnableDisableCommand.IsVisible = false;
+                    control.SwipeEnableDisableCommand.IsVisible = false;
                 }
             }
         }
@@ -435,10 +435,10 @@ namespace RalleLia.Components
         /// </summary>
         private static void DeleteCommandPropertyChanged(BindableObject bindable, object oldValue, object newValue)
         {
-            var materialTabItem = (WorkLeavesItem)bindable;
+            var control = (WorkLeavesItem)bindable;
             if (newValue != null)
             {
-                materialTabItem.SwipeDeleteCommand.Command = (Command)newValue;
+                control.SwipeDeleteCommand.Command = (Command)newValue;
             }
         }
 
@@ -449,10 +449,10 @@ namespace RalleLia.Components
         /// </summary>
         private static void DeleteCommandParameterPropertyChanged(BindableObject bindable, object oldValue, object newValue)
         {
-            var materialTabItem = (WorkLeavesItem)bindable;
+            var control = (WorkLeavesItem)bindable;
             if (newValue != null)
             {
-                materialTabItem.SwipeDeleteCommand.CommandParameter = (WorkLeave)newValue;
+                control.SwipeDeleteCommand.CommandParameter = (WorkLeave)newValue;
             }
         }
 
@@ -462,19 +462,19 @@ namespace RalleLia.Components
         /// </summary>
         private static void EditCommandPropertyChanged(BindableObject bindable, object oldValue, object newValue)
         {
-            var materialTabItem = (WorkLeavesItem)bindable;
+            var control = (WorkLeavesItem)bindable;
             if (newValue != null)
             {
-                materialTabItem.SwipeEditCommand.Command = (Command)newValue;
+                control.SwipeEditCommand.Command = (Command)newValue;
             }
         }
 
         private static void EditCommandParameterPropertyChanged(BindableObject bindable, object oldValue, object newValue)
         {
-            var materialTabItem = (WorkLeavesItem)bindable;
+            var control = (WorkLeavesItem)bindable;
             if (newValue != null)
             {
-                materialTabItem.SwipeEditCommand.CommandParameter = (WorkLeave)newValue;
+                control.SwipeEditCommand.CommandParameter = (WorkLeave)newValue;
             }
         }
 
@@ -484,10 +484,10 @@ namespace RalleLia.Components
         /// </summary>
         private static void TapCommandPropertyChanged(BindableObject bindable, object oldValue, object newValue)
         {
-            var materialTabItem = (WorkLeavesItem)bindable;
+            var control = (WorkLeavesItem)bindable;
             if (newValue != null)
             {
-                materialTabItem.GestureTapCommand.Command = (Command)newValue;
+                control.GestureTapCommand.Command = (Command)newValue;
             }
         }
 
@@ -497,10 +497,10 @@ namespace RalleLia.Components
         /// </summary>
         private static void TapCommandParameterPropertyChanged(BindableObject bindable, object oldValue, object newValue)
         {
-            var materialTabItem = (WorkLeavesItem)bindable;
+            var control = (WorkLeavesItem)bindable;
             if (newValue != null)
             {
-                materialTabItem.GestureTapCommand.CommandParameter = (WorkLeave)newValue;
+                control.GestureTapCommand.CommandParameter = (WorkLeave)newValue;
             }
         }
 
@@ -511,10 +511,10 @@ namespace RalleLia.Components
         /// </summary>
         private static void EnableDisableCommandPropertyChanged(BindableObject bindable, object oldValue, object newValue)
         {
-            var materialTabItem = (WorkLeavesItem)bindable;
+            var control = (WorkLeavesItem)bindable;
             if (newValue != null)
             {
-                materialTabItem.SwipeEnableDisableCommand.Command = (Command)newValue;
+                control.SwipeEnableDisableCommand.Command = (Command)newValue;
             }
         }
 
@@ -524,10 +524,10 @@ namespace RalleLia.Components
         /// </summary>
         private static void EnableDisableCommandParameterPropertyChanged(BindableObject bindable, object oldValue, object newValue)
         {
-            var materialTabItem = (WorkLeavesItem)bindable;
+            var control = (WorkLeavesItem)bindable;
             if (newValue != null)
             {
-                materialTabItem.SwipeEnableDisableCommand.CommandParameter = (WorkLeave)newValue;
+                control.SwipeEnableDisableCommand.CommandParameter = (WorkLeave)newValue;
             }
         }
 
