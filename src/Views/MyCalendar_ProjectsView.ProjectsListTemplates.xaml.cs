@@ -11,7 +11,7 @@ namespace RalleLia.Views {
             return new DataTemplate(() => {
                 var layout = new StackLayout();
                 var label = new Label {
-                    Text = (string)((IMarkupExtension)new TranslateExtension { Text = "MyCalendarProjectsPage_NoProjects" }).ProvideValue(null),
+                    Text = (string)new TranslateExtension { Text = "MyCalendarProjectsPage_NoProjects" }.ProvideValue(null),
                     VerticalOptions = LayoutOptions.Center,
                     HorizontalOptions = LayoutOptions.Start,
                     FontSize = 14d,
