@@ -118,7 +118,7 @@ namespace RalleLia.Views
 
 		private static string Translate(string key)
 		{
-			return (string)((IMarkupExtension)new TranslateExtension { Text = key }).ProvideValue(null);
+			return (string)new TranslateExtension { Text = key }.ProvideValue(null);
 		}
 
 		private static void AddPageBehaviors(ContentPage page)
