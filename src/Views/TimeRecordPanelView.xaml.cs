@@ -66,7 +66,7 @@ namespace RalleLia.Views {
 
         private static string Translate(string key)
         {
-            return (string)((IMarkupExtension)new i18n.TranslateExtension { Text = key }).ProvideValue(null);
+            return (string)new i18n.TranslateExtension { Text = key }.ProvideValue(null);
         }
 
         private static void FillParent(View view, Rectangle bounds)
