@@ -31,8 +31,7 @@ namespace RalleLia.Views
 
         private static string Translate(string key)
         {
-            var extension = new TranslateExtension { Text = key };
-            return (string)((IMarkupExtension)extension).ProvideValue(null);
+            return (string)new TranslateExtension { Text = key }.ProvideValue(null);
         }
 
         private void InitializeComponent()
