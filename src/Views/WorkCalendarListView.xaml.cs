@@ -1,5 +1,3 @@
-using System.Collections.Generic;
-
 using Xamarin.Forms;
 
 using RalleLia.ViewModels;
@@ -26,8 +24,7 @@ namespace RalleLia.Views
 
         private void InitializeToolBar()
         {
-            var toolbarItems = ToolbarItems as IList<ToolbarItem>;
-            toolbarItems.Add(new ToolbarItem
+            ToolbarItems.Add(new ToolbarItem
             {
                 IconImageSource = "toolbar_add.png",
                 Command = viewModel.AddCommand,
