@@ -2,7 +2,6 @@ using RalleLia.Behaviors;
 using RalleLia.Components;
 using RalleLia.i18n;
 using RalleLia.ViewModels;
-using System.Collections.Generic;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
@@ -24,12 +23,11 @@ namespace RalleLia.Views
 
 		private void InitializeToolBar()
 		{
-			IList<ToolbarItem> toolBarItems = this.ToolbarItems;
 			ToolbarItem addToolBarItem = new ToolbarItem();
 			addToolBarItem.IconImageSource = "toolbar_add.png";
 			addToolBarItem.Command = viewModel.AddCommand;
 			addToolBarItem.Priority = 0;
-			toolBarItems.Add(addToolBarItem);
+			ToolbarItems.Add(addToolBarItem);
 		}
 	}
 }
