@@ -13,8 +13,7 @@ namespace RalleLia.Views
         {
             InitializeComponent();
 
-            var serviceProvider = Startup.ServiceProvider;
-            viewModel = serviceProvider?.GetService<RecoverPasswordViewModel>() ?? new RecoverPasswordViewModel(null,null);
+            viewModel = Startup.ServiceProvider?.GetService<RecoverPasswordViewModel>() ?? new RecoverPasswordViewModel(null,null);
             viewModel.Navigation = Navigation;
             BindingContext = viewModel;
         }
