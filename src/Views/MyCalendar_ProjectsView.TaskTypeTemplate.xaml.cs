@@ -7,7 +7,7 @@ namespace RalleLia.Views
     {
         private static DataTemplate CreateTaskTypeDataTemplate()
         {
-                DataTemplate TaskTypeDataTemplate = new DataTemplate(() =>
+                return new DataTemplate(() =>
                 {
                     StackLayout itemStackLayout = new StackLayout
                     {
@@ -48,7 +48,6 @@ namespace RalleLia.Views
                     itemStackLayout.Children.Add(enumsStackLayout);
                     return itemStackLayout;
                 });
-                return TaskTypeDataTemplate;
             }
     }
 }
