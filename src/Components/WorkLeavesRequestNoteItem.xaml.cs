@@ -18,16 +18,16 @@ namespace RalleLia.Components
         /// The binding is OneWay and has a change callback, so the avatar changes only when a
         /// non-null value arrives.
         /// </summary>
-        public static readonly BindableProperty RequestUserPhotoProperty = BindableProperty.Create("RequestUserPhoto", typeof(string), typeof(WorkLeavesRequestNoteItem), (string)null, BindingMode.OneWay, null, RequestUserPhotoPropertyChanged);
+        public static readonly BindableProperty RequestUserPhotoProperty = BindableProperty.Create("RequestUserPhoto", typeof(string), typeof(WorkLeavesRequestNoteItem), null, BindingMode.OneWay, null, RequestUserPhotoPropertyChanged);
         public string RequestUserPhoto { get { return (string)GetValue(RequestUserPhotoProperty); } set { SetValue(RequestUserPhotoProperty, value); } }
 
-        public static readonly BindableProperty RequestDateAndUserProperty = BindableProperty.Create("RequestDateAndUser", typeof(string), typeof(WorkLeavesRequestNoteItem), (string)null, BindingMode.OneWay, null, RequestDateAndUserPropertyChanged);
+        public static readonly BindableProperty RequestDateAndUserProperty = BindableProperty.Create("RequestDateAndUser", typeof(string), typeof(WorkLeavesRequestNoteItem), null, BindingMode.OneWay, null, RequestDateAndUserPropertyChanged);
         public string RequestDateAndUser { get { return (string)GetValue(RequestDateAndUserProperty); } set { SetValue(RequestDateAndUserProperty, value); } }
 
-        public static readonly BindableProperty RequestNoteProperty = BindableProperty.Create("RequestNote", typeof(string), typeof(WorkLeavesRequestNoteItem), (string)null, BindingMode.OneWay, null, RequestNotePropertyChanged);
+        public static readonly BindableProperty RequestNoteProperty = BindableProperty.Create("RequestNote", typeof(string), typeof(WorkLeavesRequestNoteItem), null, BindingMode.OneWay, null, RequestNotePropertyChanged);
         public string RequestNote { get { return (string)GetValue(RequestNoteProperty); } set { SetValue(RequestNoteProperty, value); } }
 
-        public static readonly BindableProperty RequestNoteStatusDescriptionProperty = BindableProperty.Create("RequestNoteStatusDescription", typeof(string), typeof(WorkLeavesRequestNoteItem), (string)null, BindingMode.OneWay, null, RequestNoteStatusDescriptionPropertyChanged);
+        public static readonly BindableProperty RequestNoteStatusDescriptionProperty = BindableProperty.Create("RequestNoteStatusDescription", typeof(string), typeof(WorkLeavesRequestNoteItem), null, BindingMode.OneWay, null, RequestNoteStatusDescriptionPropertyChanged);
         public string RequestNoteStatusDescription { get { return (string)GetValue(RequestNoteStatusDescriptionProperty); } set { SetValue(RequestNoteStatusDescriptionProperty, value); } }
 
         /// <summary>
