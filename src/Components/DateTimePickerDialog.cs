@@ -19,7 +19,7 @@ namespace RalleLia.Components
 
             if (initialDate.HasValue)
             {
-                _dateTimeEntry.SetDefaultDateAndTime(Convert.ToDateTime(initialDate));
+                _dateTimeEntry.SetDefaultDateAndTime(initialDate.Value);
             }
 
             ChronosButtonCancel cancelBtn = new ChronosButtonCancel { Text = AppResources.Cancel, HorizontalOptions = LayoutOptions.FillAndExpand };
