@@ -418,7 +418,7 @@ namespace RalleLia
 
                         if (!silent)
                         {
-                            var toatsConfig = new ToastConfig("")
+                            var toastConfig = new ToastConfig("")
                             {
                                 Message = title + Environment.NewLine + body,
                                 Icon = "bell_24.png",
@@ -430,7 +430,7 @@ namespace RalleLia
 
                             // The toast shows the title and body on separate lines for five
                             // seconds at the top of the screen.
-                            UserDialogs.Instance.Toast(toatsConfig);
+                            UserDialogs.Instance.Toast(toastConfig);
                         }
 
                     }
