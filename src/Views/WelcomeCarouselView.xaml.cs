@@ -32,7 +32,6 @@ namespace RalleLia.Views
 
         private void OnCurrentPageChanged(object sender, EventArgs e)
         {
-            var currentIndex = Children.IndexOf(CurrentPage);
         }
 
         void OnSizeChanged(object sender, EventArgs args)
