@@ -286,9 +286,9 @@ public partial class WorkLeavesRequestItem : ContentView
 
         // Fills the same label whose text colour RequestStatusColor sets, so status text and
         // status colour are supplied independently.
-        if (newValue is string requestingDate)
+        if (newValue is string requestStatusDescription)
         {
-            control.LblRequestStatusDescription.Text = requestingDate;
+            control.LblRequestStatusDescription.Text = requestStatusDescription;
         }
     }
 
