@@ -589,21 +589,21 @@ namespace RalleLia.Helpers
             SessionData.AccessToken = await SecureStorage.GetAsync("AccessToken") ?? "";
             SessionData.NotificationToken = await SecureStorage.GetAsync("NotificationToken") ?? "";
 
-            SessionData.IsAuthenticated = (bool)Preferences.Get("IsAuthenticated", false);
+            SessionData.IsAuthenticated = Preferences.Get("IsAuthenticated", false);
             SessionData.TokenExpirationDate = (DateTime)Preferences.Get("TokenExpirationDate", DateTime.MinValue);
             SessionData.LoggedUser = Preferences.ContainsKey("LoggedUser") ? JsonConvert.DeserializeObject<User>(Preferences.Get("LoggedUser", null)) : null;
             SessionData.LoggedCustomer = Preferences.ContainsKey("LoggedCustomer") ? JsonConvert.DeserializeObject<Customer>(Preferences.Get("LoggedCustomer", null)) : null;
             SessionData.Licence = Preferences.ContainsKey("Licence") ? JsonConvert.DeserializeObject<Licence>(Preferences.Get("Licence", null)) : null;
-            SessionData.InPinMode = (bool)Preferences.Get("InPinMode", false);
-            SessionData.DebugMode = (bool)Preferences.Get("DebugMode", false);
+            SessionData.InPinMode = Preferences.Get("InPinMode", false);
+            SessionData.DebugMode = Preferences.Get("DebugMode", false);
             SessionData.IsPremium = (bool)Preferences.Get("IsPremium", false);
-            SessionData.InAppNotificationsNumber = (int)Preferences.Get("InAppNotificationsNumber", 0);
+            SessionData.InAppNotificationsNumber = Preferences.Get("InAppNotificationsNumber", 0);
             SessionData.UserBuyPremium = (bool)Preferences.Get("UserBuyPremium", false);
             SessionData.PeriodicGeoLocation = Preferences.ContainsKey("PeriodicGeoLocation") ? JsonConvert.DeserializeObject<PeriodicGeoLocation>(Preferences.Get("PeriodicGeoLocation", null)) : null;
-            SessionData.RateMustBeDisplay = (bool)Preferences.Get("RateMustBeDisplay", false);
-            SessionData.RateEventsRemaining = (long)Preferences.Get("RateEventsRemaining", Startup.DEFAULT_EVENT_COUNT);
-            SessionData.RateNextDateDisplay = (string)Preferences.Get("RateNextDateDisplay", "");
-            SessionData.RateStopRequesting = (bool)Preferences.Get("RateStopRequesting", false);
+            SessionData.RateMustBeDisplay = Preferences.Get("RateMustBeDisplay", false);
+            SessionData.RateEventsRemaining = Preferences.Get("RateEventsRemaining", Startup.DEFAULT_EVENT_COUNT);
+            SessionData.RateNextDateDisplay = Preferences.Get("RateNextDateDisplay", "");
+            SessionData.RateStopRequesting = Preferences.Get("RateStopRequesting", false);
             SessionData.PurchaseReceipt = Preferences.ContainsKey("PurchaseReceipt") ? JsonConvert.DeserializeObject<PurchaseReceipt>(Preferences.Get("PurchaseReceipt", null)) : null;
             SessionData.authResult = (EAuthResult)Preferences.Get("AuthResult", (int)EAuthResult.NOTVERIFIED);
 
