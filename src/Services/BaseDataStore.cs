@@ -62,7 +62,7 @@ namespace RalleLia.Services
 
                         if (response.StatusCode == System.Net.HttpStatusCode.Unauthorized)
                         {
-                            ProcessError(101L);
+                            ProcessError(APIErrors.NoAuthenticatedException);
                         }
                         else if (response.IsSuccessStatusCode)
                         {
@@ -77,12 +77,12 @@ namespace RalleLia.Services
                     }
                     else
                     {
-                        ProcessError(101L);
+                        ProcessError(APIErrors.NoAuthenticatedException);
                     }
                 }
                 else
                 {
-                    ProcessError(100L);
+                    ProcessError(APIErrors.NoInternetException);
                 }
                 return content;
             }
@@ -151,12 +151,12 @@ namespace RalleLia.Services
                     }
                     else
                     {
-                        ProcessError(101L);
+                        ProcessError(APIErrors.NoAuthenticatedException);
                     }
                 }
                 else
                 {
-                    ProcessError(100L);
+                    ProcessError(APIErrors.NoInternetException);
                 }
                 return content;
             }
@@ -227,12 +227,12 @@ namespace RalleLia.Services
                     }
                     else
                     {
-                        ProcessError(101L);
+                        ProcessError(APIErrors.NoAuthenticatedException);
                     }
                 }
                 else
                 {
-                    ProcessError(100L);
+                    ProcessError(APIErrors.NoInternetException);
                 }
                 return content;
             }
@@ -286,7 +286,7 @@ namespace RalleLia.Services
 
                         if (response.StatusCode == System.Net.HttpStatusCode.Unauthorized)
                         {
-                            ProcessError(101L);
+                            ProcessError(APIErrors.NoAuthenticatedException);
                         }
                         else if (response.IsSuccessStatusCode)
                         {
@@ -301,12 +301,12 @@ namespace RalleLia.Services
                     }
                     else
                     {
-                        ProcessError(101L);
+                        ProcessError(APIErrors.NoAuthenticatedException);
                     }
                 }
                 else
                 {
-                    ProcessError(100L);
+                    ProcessError(APIErrors.NoInternetException);
                 }
                 return content;
             }
@@ -371,12 +371,12 @@ namespace RalleLia.Services
                     }
                     else
                     {
-                        ProcessError(101L);
+                        ProcessError(APIErrors.NoAuthenticatedException);
                     }
                 }
                 else
                 {
-                    ProcessError(100L);
+                    ProcessError(APIErrors.NoInternetException);
                 }
                 return content;
             }
@@ -503,138 +503,138 @@ namespace RalleLia.Services
                 {
                     switch (returnError.ErrorCode)
                     {
-                        case 100:
+                        case APIErrors.NoInternetException:
                             throw new NoInternetException(Resource.NoInternetException);
-                        case 101:
+                        case APIErrors.NoAuthenticatedException:
                             throw new NoAuthenticatedException(Resource.NoAuthenticatedException);
-                        case 10005:
+                        case APIErrors.TheUserDoNotExist:
                             throw new TheUserDoNotExistException(Resource.TheUserDoNotExistException);
-                        case 10003:
+                        case APIErrors.ERROR_EMAIL_ALREADY_REGISTERED:
                             throw new EmailAlreadyRegisteredException(Resource.EmailAlreadyRegisteredException);
-                        case 4001:
+                        case APIErrors.ERROR_PIN_ALREADY_IN_USE:
                             throw new PinAlreadyInUseException(Resource.PinAlreadyInUseException);
-                        case 10007:
+                        case APIErrors.ERROR_TOKEN_NOT_VALID:
                             throw new TokenNotValidException(Resource.SetNewPasswordPage_TokenExpiredOrNotValidError);
-                        case 4002:
+                        case APIErrors.ERROR_EMAIL_ALREADY_REGISTERED_CHRONOS:
                             throw new EmailAlreadyRegisteredException(Resource.EmailAlreadyRegisteredException);
-                        case 4003:
+                        case APIErrors.ERROR_LAST_MANAGER_IN_ACCOUNT_CHRONOS:
                             throw new LastManagerInAccountException(Resource.LastManagerInAccountException);
                         case 20002:
                             throw new NotLicencesFreeException(Resource.NotLicencesFreeException);
-                        case 30001:
+                        case APIErrors.ERROR_INVALID_DATE_OPERATION:
                             throw new InvalidDateOperationException(returnError.Message);
-                        case 30102:
+                        case APIErrors.DateAfterNextTimeRecord:
                             throw new DateAfterNextTimeRecordException(Resource.TimeRecordEdit_DateAfterNextTimeRecordException);
-                        case 30103:
+                        case APIErrors.DateBeforePriorTimeRecord:
                             throw new DateBeforePriorTimeRecordException(Resource.TimeRecordEdit_DateBeforePriorTimeRecordException);
-                        case 30104:
+                        case APIErrors.DateOverlapsPauses:
                             throw new DateOverlapsPausesException(Resource.TimeRecordEdit_DateOverlapsPausesException);
-                        case 30105:
+                        case APIErrors.PauseLaterResume:
                             throw new PauseLaterResumeException(Resource.TimeRecordEdit_PauseLaterResumeException);
-                        case 30106:
+                        case APIErrors.ResumePriorPause:
                             throw new ResumePriorPauseException(Resource.TimeRecordEdit_ResumePriorPauseException);
-                        case 30107:
+                        case APIErrors.DateOverlapsPreviousWorkday:
                             throw new DateOverlapsPreviousWorkdayException(Resource.TimeRecordEdit_DateOverlapsPreviousWorkdayException);
-                        case 30108:
+                        case APIErrors.DateOverlapsNextWorkDay:
                             throw new DateOverlapsNextWorkDayException(Resource.TimeRecordEdit_DateOverlapsNextWorkDayException);
-                        case 30109:
+                        case APIErrors.StartDateLaterEndDate:
                             throw new StartDateLaterEndDateException(Resource.TimeRecordEdit_StartDateLaterEndDateException);
-                        case 30110:
+                        case APIErrors.EndDateBeforeStartDate:
                             throw new EndDateBeforeStartDateException(Resource.TimeRecordEdit_EndDateBeforeStartDateException);
-                        case 30111:
+                        case APIErrors.FutureDate:
                             throw new FutureDateException(Resource.AssistedTimeRecordConfirmationPage_FutureDateException);
-                        case 30112:
+                        case APIErrors.DateOutWorkday:
                             throw new DateOutWorkdayException(Resource.TimeRecordEdit_DateOutWorkdayException);
-                        case 30113:
+                        case APIErrors.PausePriorStartDate:
                             throw new PausePriorStartDateException(Resource.WorkdayEditPage_PausePriorStartDate);
-                        case 30114:
+                        case APIErrors.PauseLaterEndDate:
                             throw new PauseLaterEndDateException(Resource.AddWorkday_ErrorPauseLaterEndDateException);
-                        case 30115:
+                        case APIErrors.ResumePriorStartDate:
                             throw new ResumePriorStartDateException(Resource.WorkdayEditPage_ResumePriorStartDate);
-                        case 30116:
+                        case APIErrors.ResumeLaterEndDate:
                             throw new ResumeLaterEndDateException(Resource.WorkdayEditPage_ResumeLaterEndDate);
-                        case 30117:
+                        case APIErrors.NewWorkdayOverlapsWithaRequestedHoliday:
                             throw new NewWorkdayOverlapsWithaRequestedHolidayException(Resource.TimeRecordPanel_NewWorkdayOverlapsWithaRequestedHolidayException);
-                        case 30150:
+                        case APIErrors.AssistedDateBeforePriorWorkday:
                             throw new AssistedDateBeforePriorWorkdayException(Resource.AssistedTimeRecordConfirmationPage_AssistedDateBeforePriorWorkdayException);
-                        case 30151:
+                        case APIErrors.AssistedDatePriorCurrentWorkDayTimerecords:
                             throw new AssistedDatePriorCurrentWorkDayTimerecordsException(Resource.AssistedTimeRecordConfirmationPage_AssistedDatePriorCurrentWorkDayTimerecords);
-                        case 30152:
+                        case APIErrors.AssistedPriorTimeRecordIsNotEndWorkDay:
                             throw new AssistedPriorTimeRecordIsNotEndWorkDayException(Resource.AssistedTimeRecordConfirmationPage_AssistedPriorTimeRecordIsNotEndWorkDay);
-                        case 30153:
+                        case APIErrors.AssistedPriorTimeRecordIsPauseWorkDay:
                             throw new AssistedPriorTimeRecordIsPauseWorkDayException(Resource.AssistedTimeRecordConfirmationPage_AssistedPriorTimeRecordIsPauseWorkDay);
-                        case 30154:
+                        case APIErrors.AssistedPriorTimeRecordIsEndWorkDay:
                             throw new AssistedPriorTimeRecordIsEndWorkDayException(Resource.AssistedTimeRecordConfirmationPage_AssistedPriorTimeRecordIsEndWorkDay);
-                        case 30155:
+                        case APIErrors.AssistedPriorTimeRecordIsResumeWorkDay:
                             throw new AssistedPriorTimeRecordIsResumeWorkDayException(Resource.AssistedTimeRecordConfirmationPage_AssistedPriorTimeRecordIsResumeWorkDay);
 
-                        case 30175:
+                        case APIErrors.ProjectDateOutOfWorkdayBounds:
                             throw new ProjectDateOutOfWorkdayBoundsException(Resource.WorkdayEditPage_ProjectDateOutOfWorkdayBounds);
-                        case 30176:
+                        case APIErrors.ProjectDateOverlapsPause:
                             throw new ProjectDateOverlapsPauseException();
-                        case 30177:
+                        case APIErrors.ProjectStartDateLaterEnd:
                             throw new ProjectStartDateLaterEndException(Resource.WorkdayEditProjectsPage_ErrorStartEndDate);
 
 
 
-                        case 30050:
+                        case APIErrors.HolidaysPolicyIsNULL:
                             throw new HolidaysPolicyIsNULLException(Resource.HolidaysPolicyIsNULLException);
-                        case 30051:
+                        case APIErrors.EmptyUserList:
                             throw new EmptyUserListException();
-                        case 30052:
+                        case APIErrors.HolidaysRequestIsNULL:
                             throw new HolidaysRequestIsNULLException(Resource.HolidaysRequestIsNULLException);
-                        case 30053:
+                        case APIErrors.HolidaysRequestDeleteModifiedRequest:
                             throw new HolidaysRequestDeleteModifiedRequestException(Resource.HolidaysRequestDeleteModifiedRequestException);
-                        case 30054:
+                        case APIErrors.HolidaysRequestIsAlreadyApproved:
                             throw new HolidaysRequestIsAlreadyApprovedException(Resource.HolidaysRequestIsAlreadyApprovedException);
-                        case 30055:
+                        case APIErrors.HolidaysPolicyApproverNotValid:
                             throw new HolidaysPolicyApproverNotValidException();
-                        case 30061:
+                        case APIErrors.HolidaysPolicyCannotDeleteRequestsAssociated:
                             throw new HolidaysPolicyCannotDeleteRequestsAssociatedException(Resource.HolidaysPolicyCannotDeleteRequestsAssociatedException);
-                        case 30056:
+                        case APIErrors.HolidaysRequestWorkingDaysNotSeleted:
                             throw new HolidaysRequestWorkingDaysNotSeletedException(Resource.HolidaysRequestWorkingDaysNotSeletedException);
-                        case 30057:
+                        case APIErrors.HolidaysRequestMaxDaysPolicyExceeded:
                             throw new HolidaysRequestMaxDaysPolicyExceededException(Resource.HolidaysRequestMaxDaysPolicyExceededException);
-                        case 30058:
+                        case APIErrors.HolidaysRequestMaxValidDateExceeded:
                             throw new HolidaysRequestMaxValidDateExceededException(Resource.HolidaysRequestMaxValidDateExceededException);
-                        case 30059:
+                        case APIErrors.HolidaysRequestOverlapsTimeRecords:
                             throw new HolidaysRequestOverlapsTimeRecordsException(Resource.HolidaysRequestOverlapsTimeRecordsException);
-                        case 30060:
+                        case APIErrors.HolidaysRequestRequestedDaysAlreadyRequested:
                             throw new HolidaysRequestRequestedDaysAlreadyRequestedException(Resource.HolidaysRequestRequestedDaysAlreadyRequestedException);
-                        case 30063:
+                        case APIErrors.HolidaysRequestBelowMinDay:
                             throw new HolidaysRequestBelowMinDayException(Resource.HolidaysRequestBelowMinDayException);
 
-                        case 30018:
+                        case APIErrors.WorkDayAlreadyStarted:
                             throw new WorkDayAlreadyStartedException(Resource.WorkDayAlreadyStartedException);
-                        case 30019:
+                        case APIErrors.WorkdayNotStarted:
                             throw new WorkdayNotStartedException(Resource.WorkdayNotStartedException);
-                        case 30020:
+                        case APIErrors.WorkdayPauseOrResumeNotValid:
                             throw new WorkdayPauseOrResumeNotValidException(Resource.WorkdayPauseOrResumeNotValidException);
-                        case 30021:
+                        case APIErrors.WorkdayNotInWorking:
                             throw new WorkdayNotInWorkingException(Resource.WorkdayNotInWorkingException);
-                        case 30301:
+                        case APIErrors.NotManager:
                             throw new NotManagerException(Resource.NotManagerException);
-                        case 30302:
+                        case APIErrors.NotTeamLeader:
                             throw new NotTeamLeaderException();
-                        case 30303:
+                        case APIErrors.RequestNotOwned:
                             throw new RequestNotOwnedException();
-                        case 30304:
+                        case APIErrors.UserNotBelongCustomer:
                             throw new UserNotBelongCustomerException();
-                        case 30305:
+                        case APIErrors.UserIsNotOwner:
                             throw new UserIsNotOwnerException();
-                        case 30306:
+                        case APIErrors.NotValidApprover:
                             throw new NotValidApproverException(Resource.NotValidApproverException);
-                        case 35100:
+                        case APIErrors.WorkLeaveRequestIsNULL:
                             throw new WorkLeaveRequestIsNULLException(Resource.WorkLeaveRequestIsNullException);
-                        case 35101:
+                        case APIErrors.WorkLeaveIsDisabled:
                             throw new WorkLeaveIsDisabledException(Resource.WorkLeaveIsDisabledException);
-                        case 35102:
+                        case APIErrors.WorkLeavePropertyNotEditable:
                             throw new WorkLeavePropertyNotEditableException(Resource.WorkLeavePropertyNotEditableException);
-                        case 35103:
+                        case APIErrors.WorkLeaveIsNULL:
                             throw new WorkLeaveIsNULLException(Resource.WorkLeaveIsNULLException);
-                        case 35104:
+                        case APIErrors.WorkLeaveRequestOverlapsOthers:
                             throw new WorkLeaveRequestOverlapsOthersException(Resource.WorkLeaveRequestOverlapsOthersException);
-                        case 35105:
+                        case APIErrors.WorkLeaveHasRequests:
                             throw new WorkLeaveHasRequestsException(Resource.WorkLeaveHasRequestsException);
                         default:
                             throw new Exception(returnError.Message);
@@ -658,13 +658,13 @@ namespace RalleLia.Services
                 ErrorCode = 0
             };
 
-            if (error == 100L)
+            if (error == APIErrors.NoInternetException)
             {
-                returnError.ErrorCode = 100L;
+                returnError.ErrorCode = APIErrors.NoInternetException;
             }
-            else if (error == 101L)
+            else if (error == APIErrors.NoAuthenticatedException)
             {
-                returnError.ErrorCode = 101L;
+                returnError.ErrorCode = APIErrors.NoAuthenticatedException;
             }
             if (returnError.ErrorCode > 0)
             {
