@@ -63,7 +63,7 @@ namespace RalleLia.Models.Enums
             List<CalendarDayType> typeList = new List<CalendarDayType>();
             foreach (int enumValue in Enum.GetValues(typeof(EWorkCalendarDayType)).Cast<int>().Distinct())
             {
-                if (enumValue != 4)
+                if (enumValue != (int)EWorkCalendarDayType.UserHoliday)
                 {
                     typeList.Add(new CalendarDayType
                     {
