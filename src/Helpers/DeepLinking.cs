@@ -83,7 +83,6 @@ namespace RalleLia.Helpers
                             if (await HasPendingAssistanceTimeRecordsAsync())
                             {
                                 List<AssistedTimeRecordGeneratedDTO> list = await assistedTimeRecordsBL.GetAssistedTimeRecordsGeneratedFirstWorkdayAsync();
-                                var page1 = new AssistedTimeRecordConfirmationView(list, SessionData.LoggedUser.Id, false, true);
                                 newPage = new AssistedTimeRecordConfirmationView(list, SessionData.LoggedUser.Id, false, true);
 
                             }
