@@ -47,7 +47,6 @@ namespace RalleLia.Helpers
             {
                 long totalTime = 0;
                 string hostNameOrAddress = "timeservice.example";
-                PingOptions options = new PingOptions();
                 int timeout = 120;
 
                 using (Ping pingSender = new Ping())
