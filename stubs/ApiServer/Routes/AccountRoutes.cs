@@ -66,7 +66,7 @@ namespace ApiServer
             u["RequestPhotoOnTimeRecord"] = r.QB("requestPhotoOnTimeRecord") ?? false;
             u["Pin"] = r.Q("pin");
             u["SocialSecurityNumber"] = r.Q("socialSecurityNumber");
-            ((JsonObject)u["Replicated"])["TimeZoneId"] = r.Q("timeZoneId");
+            u["Replicated"]["TimeZoneId"] = r.Q("timeZoneId");
             return u;
         }
 
@@ -118,7 +118,7 @@ namespace ApiServer
                 var user = NewUser(r.S, customerId);
                 user["Name"] = Str(model, "UserName"); user["Email"] = Str(model, "UserEmail"); user["Role"] = "Manager";
                 user["Language"] = model["Language"]?.DeepClone(); user["Pin"] = Str(model, "Pin");
-                ((JsonObject)user["Replicated"])["TimeZoneId"] = Str(model, "TimeZoneId");
+                user["Replicated"]["TimeZoneId"] = Str(model, "TimeZoneId");
                 r.S.Passwords[Str(model, "UserEmail")] = Str(model, "Password");
                 SendValidation(r.S, user);
                 return new JsonObject { ["CustomerId"] = customerId, ["UserId"] = Long(user, "Id") };
@@ -184,7 +184,7 @@ namespace ApiServer
                 if (r.S.Passwords.Remove(Str(r.Me, "Email"), out var pw)) r.S.Passwords[Str(dto, "NewEmail")] = pw;
                 r.Me["Email"] = Str(dto, "NewEmail");
                 r.Me.Remove("EmailChangeCode");
-                ((JsonObject)r.Me["Replicated"])["EmailValidated"] = false;
+                r.Me["Replicated"]["EmailValidated"] = false;
                 SendValidation(r.S, r.Me);
                 return null;
             };
@@ -217,7 +217,7 @@ namespace ApiServer
             m["GET Users/ValidateEmail"] = r =>
             {
                 var user = r.S.Find("users", UseMailToken(r.S, r.Q("token"), "ValidateEmail"));
-                ((JsonObject)user["Replicated"])["EmailValidated"] = true;
+                user["Replicated"]["EmailValidated"] = true;
                 return null;
             };
             m["GET Users/IsEmailValidated"] = r => Bool((JsonObject)r.Me["Replicated"], "EmailValidated");
