@@ -46,7 +46,7 @@ namespace ApiServer
             }
             if (pauseStart != null) pause += (end - pauseStart.Value).TotalSeconds;
             double total = Math.Max(0, (end - start).TotalSeconds);
-            var v = new JsonObject
+            return new JsonObject
             {
                 ["Id"] = Long(w, "Id"), ["UserId"] = Long(w, "UserId"), ["Username"] = Str(user, "Name"),
                 ["UserPhoto"] = user?["Replicated"]?["PhotoInfo"]?["UrlLowResPhoto"]?.DeepClone(),
@@ -58,7 +58,6 @@ namespace ApiServer
                 ["DurationInSeconds"] = (long)total, ["PauseDurationInSeconds"] = (long)pause, ["WorkingDurationInSeconds"] = (long)(total - pause),
                 ["PausePercentage"] = total == 0 ? 0 : pause * 100 / total, ["WorkingPercentage"] = total == 0 ? 0 : (total - pause) * 100 / total,
             };
-            return v;
         }
 
         static JsonObject OpenWorkday(Store s, long userId) =>
