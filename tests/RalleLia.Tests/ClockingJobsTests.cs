@@ -162,11 +162,11 @@ namespace RalleLia.Tests
         }
 
         /// <summary>The back office proposes the workday's records to the user, as the stand-in API's route does.</summary>
-        void ProposeAssisted(long userId, params (DateTime Local, int Operation)[] records)
+        void ProposeAssisted(long userId, params (DateTime Local, EOperationToExecute Operation)[] records)
         {
             var store = f.Api.Services.GetRequiredService<ApiServer.Store>();
             var list = new JsonArray(records.Select(r => (JsonNode)new JsonObject
-            { ["LocalTime"] = r.Local.ToString("yyyy-MM-ddTHH:mm:ss"), ["OperationToExecute"] = r.Operation, ["PauseReason"] = r.Operation == 1 ? (int)EPauseReason.Lunch : null }).ToArray());
+            { ["LocalTime"] = r.Local.ToString("yyyy-MM-ddTHH:mm:ss"), ["OperationToExecute"] = (int)r.Operation, ["PauseReason"] = r.Operation == EOperationToExecute.PauseWorkday ? (int)EPauseReason.Lunch : null }).ToArray());
             lock (store) ApiServer.TimeRecordRoutes.ProposeAssisted(store, new JsonObject { ["UserId"] = userId, ["Records"] = list });
         }
 
@@ -176,7 +176,7 @@ namespace RalleLia.Tests
             await f.NewCompanyAsync();
             var employee = await f.AddUserAsync(ERole.Employee, "975311");
             var day = DateTime.Today.AddDays(-1);
-            ProposeAssisted(employee.Id, (day.AddHours(8), 0), (day.AddHours(16), 3));
+            ProposeAssisted(employee.Id, (day.AddHours(8), EOperationToExecute.StartWorkday), (day.AddHours(16), EOperationToExecute.EndWorkday));
             var app = await f.StartAppAsync();
             await f.ShownAsync<ManagerDashboardView>(app);
             await PinModeAsync(app);
@@ -212,8 +212,8 @@ namespace RalleLia.Tests
             await f.NewCompanyAsync();
             var employee = await f.AddUserAsync(ERole.Employee, "864213");
             var (first, second) = (DateTime.Today.AddDays(-2), DateTime.Today.AddDays(-1));
-            ProposeAssisted(employee.Id, (first.AddHours(8), 0), (first.AddHours(16), 3));
-            ProposeAssisted(employee.Id, (second.AddHours(8), 0), (second.AddHours(12), 1), (second.AddHours(13), 2), (second.AddHours(16), 3));
+            ProposeAssisted(employee.Id, (first.AddHours(8), EOperationToExecute.StartWorkday), (first.AddHours(16), EOperationToExecute.EndWorkday));
+            ProposeAssisted(employee.Id, (second.AddHours(8), EOperationToExecute.StartWorkday), (second.AddHours(12), EOperationToExecute.PauseWorkday), (second.AddHours(13), EOperationToExecute.ResumeWorkday), (second.AddHours(16), EOperationToExecute.EndWorkday));
             var app = await f.StartAppAsync();
             await f.ShownAsync<ManagerDashboardView>(app);
             await PinModeAsync(app);
