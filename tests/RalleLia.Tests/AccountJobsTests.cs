@@ -454,7 +454,7 @@ namespace RalleLia.Tests
             await AppFixture.Until(() => Detail(app) is HolidaysApprovalsListView);
 
             var store = f.Api.Services.GetRequiredService<ApiServer.Store>();
-            var record = new JsonObject { ["LocalTime"] = DateTime.Today.AddDays(-1).AddHours(8).ToString("yyyy-MM-ddTHH:mm:ss"), ["OperationToExecute"] = 0 };
+            var record = new JsonObject { ["LocalTime"] = DateTime.Today.AddDays(-1).AddHours(8).ToString("yyyy-MM-ddTHH:mm:ss"), ["OperationToExecute"] = (int)EOperationToExecute.StartWorkday };
             lock (store) ApiServer.TimeRecordRoutes.ProposeAssisted(store, new JsonObject { ["UserId"] = SessionData.LoggedUser.Id, ["Records"] = new JsonArray(record) });
             Assert.True(await f.SignInAsync(manager.Email, manager.Password));
             var mailed = f.Outbox.Mails.Last(m => m.To == manager.Email).Link.ToDictionary(p => p.Key, p => p.Value);
