@@ -65,7 +65,7 @@ namespace RalleLia.Tests
         });
 
         [Fact]
-        public async Task A1_first_launch_signed_out_shows_welcome_carousel_ending_in_login()
+        public async Task First_launch_signed_out_shows_welcome_carousel_ending_in_login()
         {
             var (app, _) = await StartSignedOutAsync();
             Assert.IsType<LoginView>(await ScreenOf(app));
@@ -74,7 +74,7 @@ namespace RalleLia.Tests
         [Theory]
         [InlineData(ERole.Manager, typeof(ManagerDashboardView))]
         [InlineData(ERole.Employee, typeof(TimeRecordPanelView))]
-        public async Task A1_signed_in_start_shows_the_menu_with_the_roles_home(ERole role, Type home)
+        public async Task Signed_in_start_shows_the_menu_with_the_roles_home(ERole role, Type home)
         {
             await f.NewCompanyAsync();
             if (role != ERole.Manager)
@@ -87,7 +87,7 @@ namespace RalleLia.Tests
         }
 
         [Fact]
-        public async Task A1_a_signed_in_start_in_pin_mode_shows_the_pin_screen()
+        public async Task A_signed_in_start_in_pin_mode_shows_the_pin_screen()
         {
             await f.NewCompanyAsync();
             SessionData.InPinMode = true;
@@ -100,7 +100,7 @@ namespace RalleLia.Tests
         }
 
         [Fact]
-        public async Task A1_with_the_sign_in_service_out_of_reach_the_no_connection_page_retries_into_the_menu()
+        public async Task With_the_sign_in_service_out_of_reach_the_no_connection_page_retries_into_the_menu()
         {
             await f.NewCompanyAsync();
             SessionData.TokenExpirationDate = DateTime.MinValue;
@@ -130,7 +130,7 @@ namespace RalleLia.Tests
         }
 
         [Fact]
-        public async Task A2_registering_a_taken_e_mail_or_bad_fields_is_refused_with_the_views_messages()
+        public async Task Registering_a_taken_e_mail_or_bad_fields_is_refused_with_the_views_messages()
         {
             var taken = await f.NewCompanyAsync();
             var register = Vm<RegisterViewModel>((await ChooseRoleAsync("Manager")).Page);
@@ -150,7 +150,7 @@ namespace RalleLia.Tests
         }
 
         [Fact]
-        public async Task A2_a_company_registers_and_its_manager_reaches_the_menu()
+        public async Task A_company_registers_and_its_manager_reaches_the_menu()
         {
             var (app, page) = await ChooseRoleAsync("Manager");
             var register = Vm<RegisterViewModel>(page);
@@ -180,13 +180,13 @@ namespace RalleLia.Tests
         }
 
         [Fact]
-        public async Task A2_an_employee_is_shown_the_sign_up_instructions()
+        public async Task An_employee_is_shown_the_sign_up_instructions()
         {
             Assert.IsType<EmployeeSignupInstructionsView>((await ChooseRoleAsync("Employee")).Page);
         }
 
         [Fact]
-        public async Task A3_sign_in_then_sign_out_from_the_menu()
+        public async Task Sign_in_then_sign_out_from_the_menu()
         {
             var manager = await f.NewCompanyAsync();
             await SignLegalAsync();
@@ -204,7 +204,7 @@ namespace RalleLia.Tests
         }
 
         [Fact]
-        public async Task A3_a_wrong_password_shows_the_login_error_and_a_blank_one_the_required_message()
+        public async Task A_wrong_password_shows_the_login_error_and_a_blank_one_the_required_message()
         {
             var manager = await f.NewCompanyAsync();
             var (app, login) = await StartSignedOutAsync();
@@ -225,7 +225,7 @@ namespace RalleLia.Tests
         }
 
         [Fact]
-        public async Task A4_password_recovery_mails_a_link_that_sets_a_new_password()
+        public async Task Password_recovery_mails_a_link_that_sets_a_new_password()
         {
             var manager = await f.NewCompanyAsync();
             await SignLegalAsync();
@@ -259,7 +259,7 @@ namespace RalleLia.Tests
         }
 
         [Fact]
-        public async Task A4_a_refused_new_password_shows_the_views_message_and_keeps_the_old_one()
+        public async Task A_refused_new_password_shows_the_views_message_and_keeps_the_old_one()
         {
             var manager = await f.NewCompanyAsync();
             await f.Main(() => Startup.ServiceProvider.GetService<UsersBL>().RecoverPasswordAsync(manager.Email));
@@ -293,7 +293,7 @@ namespace RalleLia.Tests
         }
 
         [Fact]
-        public async Task A5_an_unvalidated_manager_resends_the_validation_mail_and_its_link_validates()
+        public async Task An_unvalidated_manager_resends_the_validation_mail_and_its_link_validates()
         {
             var manager = await f.NewCompanyAsync();
             var app = await StartSignedInAsync();
@@ -316,7 +316,7 @@ namespace RalleLia.Tests
         }
 
         [Fact]
-        public async Task A5_the_e_mail_is_changed_with_the_mailed_code_and_then_signs_in()
+        public async Task The_e_mail_is_changed_with_the_mailed_code_and_then_signs_in()
         {
             var manager = await f.NewCompanyAsync();
             var app = await StartSignedInAsync();
@@ -342,7 +342,7 @@ namespace RalleLia.Tests
         }
 
         [Fact]
-        public async Task A5_a_wrong_code_is_refused_with_the_views_message()
+        public async Task A_wrong_code_is_refused_with_the_views_message()
         {
             var manager = await f.NewCompanyAsync();
             var change = await f.Main(() => Task.FromResult(Vm<ChangeEmailViewModel>(new ChangeEmailView())));
@@ -354,7 +354,7 @@ namespace RalleLia.Tests
         }
 
         [Fact]
-        public async Task A6_legal_conditions_are_shown_read_and_signed_at_sign_in_and_again_for_a_new_version()
+        public async Task Legal_conditions_are_shown_read_and_signed_at_sign_in_and_again_for_a_new_version()
         {
             var manager = await f.NewCompanyAsync();
             var (app, login) = await StartSignedOutAsync();
@@ -380,7 +380,7 @@ namespace RalleLia.Tests
         }
 
         [Fact]
-        public async Task A6_an_employee_who_accepted_the_legal_conditions_goes_home_at_the_next_sign_in()
+        public async Task An_employee_who_accepted_the_legal_conditions_goes_home_at_the_next_sign_in()
         {
             await f.NewCompanyAsync();
             var employee = await f.AddUserAsync(ERole.Employee);
@@ -398,7 +398,7 @@ namespace RalleLia.Tests
         }
 
         [Fact]
-        public async Task A7_app_links_open_their_pages_and_refuse_with_the_codes_messages()
+        public async Task App_links_open_their_pages_and_refuse_with_the_codes_messages()
         {
             var manager = await f.NewCompanyAsync();
             var app = await StartSignedInAsync();
@@ -429,7 +429,7 @@ namespace RalleLia.Tests
         }
 
         [Fact]
-        public async Task A7_on_the_premium_plan_links_open_their_pages_or_say_there_is_nothing_to_open()
+        public async Task On_the_premium_plan_links_open_their_pages_or_say_there_is_nothing_to_open()
         {
             var manager = await f.NewCompanyAsync();
             await f.PremiumAsync();
@@ -463,7 +463,7 @@ namespace RalleLia.Tests
         }
 
         [Fact]
-        public async Task A7_push_data_shows_the_toast_and_updates_debug_mode_notifications_and_licence()
+        public async Task Push_data_shows_the_toast_and_updates_debug_mode_notifications_and_licence()
         {
             await f.NewCompanyAsync();
             var app = await StartSignedInAsync();
