@@ -31,7 +31,7 @@ namespace RalleLia.Tests
             return (app, (T)await AppFixture.ScreenOf(app));
         }
 
-        /// <summary>The last page pushed on the menu's detail (a carousel page shows one of its children).</summary>
+        /// <summary>Whether the last page pushed on the menu's detail is a T.</summary>
         static bool Pushed<T>(App app) => ((MenuView)app.MainPage).Detail.Navigation.NavigationStack.Last() is T;
 
         static Task<System.Collections.Generic.List<RalleLia.Models.GetAllDTO>> Stored() =>
