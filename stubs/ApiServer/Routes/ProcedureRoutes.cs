@@ -131,7 +131,7 @@ namespace ApiServer
                 throw new ApiError(30306, "The user is not a valid approver");
             w["Name"] = Str(dto, "Name"); w["Description"] = Str(dto, "Description"); w["UserId"] = userId; w["UserName"] = Str(r.S.Find("users", userId), "Name");
             w["WorkLeaveId"] = Long(leave, "Id"); w["FromDate"] = Compact(from); w["ToDate"] = Compact(to);
-            w["Status"] = dto["Status"]?.DeepClone() ?? 0; w["JustificationSubmitted"] = Bool(dto, "JustificationSubmitted");
+            w["Status"] = dto["Status"]?.DeepClone() ?? Requested; w["JustificationSubmitted"] = Bool(dto, "JustificationSubmitted");
             AddLeaveNote(r, w, dto);
         }
 
