@@ -165,7 +165,7 @@ namespace RalleLia.Tests
         void ProposeAssisted(long userId, params (DateTime Local, EOperationToExecute Operation)[] records)
         {
             var store = f.Api.Services.GetRequiredService<ApiServer.Store>();
-            var list = new JsonArray(records.Select(r => (JsonNode)new JsonObject
+            var list = new JsonArray(records.Select(r => new JsonObject
             { ["LocalTime"] = r.Local.ToString("yyyy-MM-ddTHH:mm:ss"), ["OperationToExecute"] = (int)r.Operation, ["PauseReason"] = r.Operation == EOperationToExecute.PauseWorkday ? (int)EPauseReason.Lunch : null }).ToArray());
             lock (store) ApiServer.TimeRecordRoutes.ProposeAssisted(store, new JsonObject { ["UserId"] = userId, ["Records"] = list });
         }
