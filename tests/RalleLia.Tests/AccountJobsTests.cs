@@ -152,6 +152,7 @@ namespace RalleLia.Tests
         [Fact]
         public async Task A_company_registers_and_its_manager_reaches_the_menu()
         {
+            Environment.SetEnvironmentVariable("RALLELIA_TIMEZONE", "Asia/Tokyo"); // a phone zone the app's time-zone table lacks
             var (app, page) = await ChooseRoleAsync("Manager");
             var register = Vm<RegisterViewModel>(page);
             await f.Main(() => register.ViewLegalConditionsCommand.Execute(null));
@@ -177,6 +178,7 @@ namespace RalleLia.Tests
             Assert.IsType<ManagerDashboardView>(Detail(app));
             Assert.Equal(email, SessionData.LoggedUser.Email);
             Assert.Equal(ERole.Manager, SessionData.LoggedUser.Role);
+            Assert.Equal("Asia/Tokyo", SessionData.LoggedUser.Replicated.TimeZoneId);
         }
 
         [Fact]

@@ -549,7 +549,7 @@ namespace RalleLia.Helpers.DateTimeHelper
 
         public static string OlsonToNetTimeZone(string olsonTimeZoneId)
         {
-            return LoadTimeZonesData()[olsonTimeZoneId];
+            return LoadTimeZonesData().TryGetValue(olsonTimeZoneId, out string netTimeZoneId) ? netTimeZoneId : olsonTimeZoneId;
         }
 
         public static string GetTimeZoneId()
