@@ -326,6 +326,8 @@ namespace RalleLia.ViewModels
                     await CheckDataBeforeInsertEdit();
 
                     await holidaysBL.AddPolicyAsync(holidaysPolicy);
+                    HolidaysPolicies.Add(holidaysPolicy);
+                    holidaysPolicy = null;
 
                     EntryNameText = "";
                     EntryTotalDaysPerYearText = "";
@@ -422,9 +424,9 @@ namespace RalleLia.ViewModels
             {
                 CanExecute = false;
 
-                using (UserDialogs.Instance.Loading(AppResources.Loading))
+                if (await UserDialogs.Instance.ConfirmAsync(AppResources.HolidaysPoliciesPage_AllInformationWillBeDeleted, AppResources.Alert_Warning, AppResources.Proceed, AppResources.Cancel))
                 {
-                    if (await UserDialogs.Instance.ConfirmAsync(AppResources.HolidaysPoliciesPage_AllInformationWillBeDeleted, AppResources.Alert_Warning, AppResources.Proceed, AppResources.Cancel))
+                    using (UserDialogs.Instance.Loading(AppResources.Loading))
                     {
                         await holidaysBL.DeletePolicyAsync((long)HolidaysPolicyId);
 

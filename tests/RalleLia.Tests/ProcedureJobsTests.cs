@@ -108,6 +108,17 @@ namespace RalleLia.Tests
         /// <summary>Waits until, after the first n dialogs, the user is warned with the message.</summary>
         static Task Warned(int n, string message) => AppFixture.Until(() => { lock (UserDialogs.Shown) return UserDialogs.Shown.Skip(n).Contains($"[alert] {AppResources.Alert_Warning}: {message}"); });
 
+        /// <summary>Fills the policy form with a calendar-day policy "Standard" of 22 days, valid to 31 December.</summary>
+        Task FillPolicyAsync(HolidaysPoliciesViewModel policy) => f.Main(() =>
+        {
+            policy.EntryNameText = "Standard";
+            policy.EntryTotalDaysPerYearText = "22";
+            policy.PickerHolidaysTypeSelectedIndex = (int)EHolidaysType.CalendarDay;
+            policy.PickerHolidaysValidityDaySelectedIndex = 30;
+            policy.PickerHolidaysValidityMonthSelectedIndex = 11;
+            policy.PickerHolidaysValidityYearSelectedIndex = 0;
+        });
+
         [Fact]
         public async Task Manager_creates_a_holidays_policy_and_assigns_it()
         {
@@ -118,15 +129,7 @@ namespace RalleLia.Tests
 
             await Tap(list.AddCommand);
             var policy = await OnScreenAsync<HolidaysPoliciesViewModel>(app, m => m.CanExecute && m.PickerHolidaysTypeItemsSource != null);
-            await f.Main(() =>
-            {
-                policy.EntryNameText = "Standard";
-                policy.EntryTotalDaysPerYearText = "22";
-                policy.PickerHolidaysTypeSelectedIndex = (int)EHolidaysType.CalendarDay;
-                policy.PickerHolidaysValidityDaySelectedIndex = 30;
-                policy.PickerHolidaysValidityMonthSelectedIndex = 11;
-                policy.PickerHolidaysValidityYearSelectedIndex = 0;
-            });
+            await FillPolicyAsync(policy);
 
             // No approver chosen: the field shows so and the policy is refused.
             await Tap(policy.ApproversCommand);
@@ -154,6 +157,28 @@ namespace RalleLia.Tests
             var saved = await f.Main(() => Get<HolidaysBL>().GetPolicyByUserAsync(employee.Id));
             Assert.Equal(("Standard", 22, 12, 31, (int)EHolidaysType.CalendarDay), (saved.Name, saved.TotalDaysPerYear, saved.MaxMonthValid, saved.MaxDayValid, saved.HolidaysTypeId));
             Assert.Equal(new[] { SessionData.LoggedUser.Id }, saved.Approvers);
+        }
+
+        [Fact]
+        public async Task Save_and_continue_counts_the_saved_name_as_taken()
+        {
+            await f.NewCompanyAsync();
+            await StartAsync();
+            var list = await OpenAsync<HolidaysPoliciesListViewModel>(EEnterpriseOption.HolidaysPolicies, m => m.CanExecute && m.StackNoHolidaysPolicyIsVisible);
+            await Tap(list.AddCommand);
+            var policy = await OnScreenAsync<HolidaysPoliciesViewModel>(app, m => m.CanExecute && m.PickerHolidaysTypeItemsSource != null);
+            await Tap(policy.ApproversCommand);
+            var approvers = await OnScreenAsync<HolidaysPoliciesSelectUsersViewModel>(app, m => m.CanExecute && m.UsersListItemsSource != null);
+            await Select("UsersList", approvers.UsersListItemsSource.Single());
+            await Tap(approvers.SaveCommand);
+            await OnScreenAsync<HolidaysPoliciesViewModel>(app, m => m.CanExecute && m.EntryApproversText == "Manager");
+            await FillPolicyAsync(policy);
+            await Tap(policy.SaveAndContinueCommand);
+            await OnScreenAsync<HolidaysPoliciesViewModel>(app, m => m.CanExecute && m.EntryNameText == "");
+            int n = Dialogs();
+            await f.Main(() => { policy.EntryNameText = "Standard"; });
+            await Tap(policy.SaveCommand);
+            await Warned(n, AppResources.HolidaysPoliciesPage_EnterPolicyNameDuplicate);
         }
 
         [Fact]

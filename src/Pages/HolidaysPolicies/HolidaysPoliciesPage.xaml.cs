@@ -223,7 +223,7 @@ namespace RalleLia.Pages.HolidaysPolicies
                     AppResources.Alert_Ok
                 );
             }
-            else if (string.IsNullOrEmpty(this.EntryTotalDaysPerYear.Text) || this.EntryTotalDaysPerYear.Text == "0")
+            else if (!int.TryParse(this.EntryTotalDaysPerYear.Text, out int totalDaysPerYear) || totalDaysPerYear <= 0)
             {
                 ok = false;
 
@@ -233,7 +233,7 @@ namespace RalleLia.Pages.HolidaysPolicies
                     AppResources.Alert_Ok
                 );
             }
-            else if (int.Parse(this.EntryTotalDaysPerYear.Text) > 365)
+            else if (totalDaysPerYear > 365)
             {
                 ok = false;
 
@@ -423,34 +423,41 @@ namespace RalleLia.Pages.HolidaysPolicies
             _holidaysPolicy.Approvers = _approversTemp;
             _holidaysPolicy.AssignedUsers = _assignedUsersTemp;
 
-            string error = await this.CheckDataBeforeInsertEdit();
-            if (error != "")
+            try
             {
-                await DisplayAlert(
-                    AppResources.Alert_Warning,
-                    error,
-                    AppResources.Alert_Ok
-                );
+                string error = await this.CheckDataBeforeInsertEdit();
+                if (error != "")
+                {
+                    await DisplayAlert(
+                        AppResources.Alert_Warning,
+                        error,
+                        AppResources.Alert_Ok
+                    );
 
-                return;
+                    return;
+                }
+
+                //Ao criar
+                if (_holidaysPolicy.Id == 0)
+                {
+                    await _gv.GetHolidaysBL().AddPolicyAsync(_holidaysPolicy);
+                }
+                else
+                {
+                    await _gv.GetHolidaysBL().UpdatePolicyAsync(_holidaysPolicy);
+                }
+
+                if (HolidaysPolicyModifiedEvent != null)
+                {
+                    HolidaysPolicyModifiedEvent(this, null);
+                }
+
+                Navigation.PopAsync();
             }
-
-            //Ao criar
-            if (_holidaysPolicy.Id == 0)
+            catch (Exception ex)
             {
-                await _gv.GetHolidaysBL().AddPolicyAsync(_holidaysPolicy);
+                await DisplayAlert(AppResources.Alert_Warning, ex.Message, AppResources.Ok);
             }
-            else
-            {
-                await _gv.GetHolidaysBL().UpdatePolicyAsync(_holidaysPolicy);
-            }
-
-            if (HolidaysPolicyModifiedEvent != null)
-            {
-                HolidaysPolicyModifiedEvent(this, null);
-            }
-
-            Navigation.PopAsync();
         }
 
         //Essa não tem atualizar
@@ -476,38 +483,49 @@ namespace RalleLia.Pages.HolidaysPolicies
                 AssignedUsers = _assignedUsersTemp
             };
 
-            string error = await this.CheckDataBeforeInsertEdit();
-            if (error != "")
+            try
             {
+                string error = await this.CheckDataBeforeInsertEdit();
+                if (error != "")
+                {
+                    await DisplayAlert(
+                        AppResources.Alert_Warning,
+                        error,
+                        AppResources.Alert_Ok
+                    );
+
+                    return;
+                }
+
+                await gv.GetHolidaysBL().AddPolicyAsync(_holidaysPolicy);
+                _holidayspolicies.Add(_holidaysPolicy);
+                _holidaysPolicy = null;
+
+                this.EntryName.Text = "";
+                this.EntryTotalDaysPerYear.Text = "";
+                this.PickerHolidaysType.SelectedIndex = -1;
+                this.PickerHolidaysValidityDay.SelectedIndex = -1;
+                this.PickerHolidaysValidityMonth.SelectedIndex = -1;
+                this.PickerHolidaysValidityYear.SelectedIndex = -1;
+                this.EntryApprovers.Text = "";
+                this.EntryAssignedUsers.Text = "";
+                _approversTemp = null;
+                _assignedUsersTemp = null;
+
+                this.EntryName.Focus();
+
+                _somethingSaved = true;
+
                 await DisplayAlert(
-                    AppResources.Alert_Warning,
-                    error,
+                    AppResources.Alert_Informative,
+                    AppResources.HolidaysPoliciesPage_SaveSuccessfully,
                     AppResources.Alert_Ok
                 );
-
-                return;
             }
-
-            await gv.GetHolidaysBL().AddPolicyAsync(_holidaysPolicy);
-
-            this.EntryName.Text = "";
-            this.EntryTotalDaysPerYear.Text = "";
-            this.PickerHolidaysType.SelectedIndex = -1;
-            this.PickerHolidaysValidityDay.SelectedIndex = -1;
-            this.PickerHolidaysValidityMonth.SelectedIndex = -1;
-            this.PickerHolidaysValidityYear.SelectedIndex = -1;
-            this.EntryApprovers.Text = "";
-            this.EntryAssignedUsers.Text = "";
-
-            this.EntryName.Focus();
-
-            _somethingSaved = true;
-
-            await DisplayAlert(
-                AppResources.Alert_Informative,
-                AppResources.HolidaysPoliciesPage_SaveSuccessfully,
-                AppResources.Alert_Ok
-            );
+            catch (Exception ex)
+            {
+                await DisplayAlert(AppResources.Alert_Warning, ex.Message, AppResources.Ok);
+            }
         }
 
         private async void HandleDelete_Clicked(object sender, EventArgs e)
