@@ -203,10 +203,10 @@ namespace RalleLia.ViewModels
             try
             {
                 CanExecute = false;
-                using (UserDialogs.Instance.Loading(Resources.AppResources.Loading))
+                var isOk = await UserDialogs.Instance.ConfirmAsync(Resources.AppResources.HolidaysPoliciesPage_AllInformationWillBeDeleted, Resources.AppResources.Alert_Warning, Resources.AppResources.Proceed, Resources.AppResources.Cancel);
+                if (isOk)
                 {
-                    var isOk = await UserDialogs.Instance.ConfirmAsync(Resources.AppResources.HolidaysPoliciesPage_AllInformationWillBeDeleted, Resources.AppResources.Alert_Warning, Resources.AppResources.Proceed, Resources.AppResources.Cancel);
-                    if (isOk)
+                    using (UserDialogs.Instance.Loading(Resources.AppResources.Loading))
                     {
                         await holidaysBL.DeletePolicyAsync(holidayPolicy.Id);
                         OnAppearingCommand.Execute(null);

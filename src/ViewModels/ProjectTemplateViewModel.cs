@@ -207,9 +207,9 @@ namespace RalleLia.ViewModels
             try
             {               
                 CanExecute = false;
-                using (UserDialogs.Instance.Loading(Resources.AppResources.Loading))
+                if (await UserDialogs.Instance.ConfirmAsync(Resources.AppResources.MyProjectsPage_AllInformationWillBeDeleted, Resources.AppResources.Alert_Warning, Resources.AppResources.Proceed, Resources.AppResources.Cancel))
                 {
-                    if (await UserDialogs.Instance.ConfirmAsync(Resources.AppResources.MyProjectsPage_AllInformationWillBeDeleted, Resources.AppResources.Alert_Warning, Resources.AppResources.Proceed, Resources.AppResources.Cancel))
+                    using (UserDialogs.Instance.Loading(Resources.AppResources.Loading))
                     {
                         await myProjectsBL.DeleteAsync(myProjectId);
                         MessagingCenter.Send(this, "ProjectsListViewModel_UpdateProjects");

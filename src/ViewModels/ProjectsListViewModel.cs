@@ -224,9 +224,9 @@ namespace RalleLia.ViewModels
             try
             {
                 CanExecute = false;
-                using (UserDialogs.Instance.Loading(Resources.AppResources.Loading))
+                if (await UserDialogs.Instance.ConfirmAsync(AppResources.MyProjectsPage_AllInformationWillBeDeleted, AppResources.Alert_Warning, AppResources.Proceed, AppResources.Cancel))
                 {
-                    if (await UserDialogs.Instance.ConfirmAsync(AppResources.MyProjectsPage_AllInformationWillBeDeleted, AppResources.Alert_Warning, AppResources.Proceed, AppResources.Cancel))
+                    using (UserDialogs.Instance.Loading(Resources.AppResources.Loading))
                     {
                         await this.projectsBL.DeleteAsync(project.Id);
                         await LoadProjects();

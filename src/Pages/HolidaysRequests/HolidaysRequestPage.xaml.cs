@@ -483,12 +483,12 @@ namespace RalleLia.Pages.HolidaysRequests
                     updHolidaysRequestDto.HolidaysRequestId = this._holidaysRequest.HolidaysRequestId;
 
                 updHolidaysRequestDto.RequestedUserId = _gv.LoggedUser.Id;
-                updHolidaysRequestDto.Year = (int)PickerYearHolidays.SelectedItem;
+                updHolidaysRequestDto.Year = _yearHolidaysSelected;
 
                 List<string> days = new List<string>();
                 foreach (var d in holidaysRequestDays)
                 {
-                    var newDate = new DateTime((int)PickerYearCalendar.SelectedItem, 1, 1);
+                    var newDate = new DateTime(_yearCalendarSelected, 1, 1);
                     newDate = newDate.AddDays(d.DayOfYear - 1);
                     days.Add(newDate.ToString("yyyyMMddHHmmss"));
                 }
@@ -576,12 +576,12 @@ namespace RalleLia.Pages.HolidaysRequests
                     updHolidaysRequestDto.HolidaysRequestId = this._holidaysRequest.HolidaysRequestId;
 
                 updHolidaysRequestDto.RequestedUserId = _gv.LoggedUser.Id;
-                updHolidaysRequestDto.Year = (int)PickerYearHolidays.SelectedItem;
+                updHolidaysRequestDto.Year = _yearHolidaysSelected;
 
                 List<string> days = new List<string>();
                 foreach (var d in holidaysRequestDays)
                 {
-                    var newDate = new DateTime((int)PickerYearCalendar.SelectedItem, 1, 1);
+                    var newDate = new DateTime(_yearCalendarSelected, 1, 1);
                     newDate = newDate.AddDays(d.DayOfYear - 1);
                     days.Add(newDate.ToString("yyyyMMddHHmmss"));
                 }
